@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using System.Linq;
+using LitJson;
+using LitJson.CalreTo;
+
+#pragma warning disable 168 // variable declared but not used.
+#pragma warning disable 219 // variable assigned but not used.
+#pragma warning disable 414 // private field assigned but not used.
+
+namespace CalreTo.SummonRoad
+{
+  /// <summary>
+  /// Reply to blocking a player, with the updated list. UserList must be set before ToString.
+  /// </summary>
+  public class AddBlacklistUserResponse
+  {
+    // レスポンスコード
+    public int Rescode { get; set; }
+    // プレイヤー情報
+    public List<UserListContainer> UserList { get; set; }
+
+    /// <summary>
+    /// Key order is rescode, then user_list. An empty list is written as [].
+    /// </summary>
+    public override string ToString()
+    {
+      string[] parameters = {
+            "\"rescode\":" + Rescode.ToJson(),
+            "\"user_list\":[" + string.Join(",", UserList.Select(i => i.ToJson()).ToArray()) + "]"
+          };
+      return "{" + string.Join(",", parameters) + "}";
+
+    }
+
+    /// <summary>
+    /// Text becomes JsonData, then fields are filled through the shared overload.
+    /// </summary>
+    public static AddBlacklistUserResponse Parse(string json)
+    {
+      JsonData jsonData = LitJson.JsonMapper.ToObject(json);
+      return Parse(jsonData);
+    }
+
+    public static AddBlacklistUserResponse Parse(JsonData jsonData)
+    {
+      AddBlacklistUserResponse instance = null;
+      instance = jsonData.Create(instance);
+      return instance;
+    }
+  }
+}

@@ -1,0 +1,40 @@
+using LitJson;
+using System;
+using System.Linq;
+
+namespace CalreTo.SummonRoad
+{
+    /// <summary>
+    /// Reply to a multiple cheer. Its fields and keys are the same as CheerForGvgResponse.
+    /// </summary>
+    public class CheerForGvgMultiResponse
+    {
+        public int Rescode { get; set; }
+        public int BoostSp { get; set; }
+        public int Ap { get; set; }
+
+        /// <summary>
+        /// Writes rescode, boost_sp and ap in that order.
+        /// </summary>
+        public override string ToString()
+        {
+            var fields = new string[] {
+                "\"rescode\":" + Rescode.ToJson(),
+                "\"boost_sp\":" + BoostSp.ToJson(),
+                "\"ap\":" + Ap.ToJson(),
+            };
+            return "{" + String.Join(",", fields) + "}";
+        }
+        /// <summary>
+        /// Parses the raw text to JsonData, then maps it through the JsonData overload.
+        /// </summary>
+        public static CheerForGvgMultiResponse Parse(string json)
+        {
+            return Parse(JsonMapper.ToObject(json));
+        }
+        public static CheerForGvgMultiResponse Parse(JsonData jsonData)
+        {
+            return jsonData.Create<CheerForGvgMultiResponse>();
+        }
+    }
+}

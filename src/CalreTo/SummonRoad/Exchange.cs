@@ -1,0 +1,6 @@
+using System.Web;
+using LitJson;
+
+namespace CalreTo.SummonRoad
+{
+}

@@ -1,0 +1,28 @@
+namespace LitJson.CalreTo
+{
+    public class MypageBannerContainer
+    {
+        public int banner_id;
+        public int devicetype;
+        public int type;
+        public short state;
+        public int size;
+        public int x;
+        public int y;
+        public string asset_url;
+        public string[] deco_url;
+        public string link;
+        public string message;
+        public System.DateTime start_date;
+        public System.DateTime end_date;
+
+        public MypageBannerContainer()
+        {
+        }
+
+        public string ToJson()
+        {
+            return this.ToJson();
+        }
+    }
+}

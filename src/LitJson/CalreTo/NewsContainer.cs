@@ -1,0 +1,17 @@
+namespace LitJson.CalreTo
+{
+    public class NewsContainer
+    {
+        public int news_id;
+        public int cmd_type;
+        public string cmd_param;
+        public string url;
+
+        public NewsContainer() {}
+
+        public string ToJson()
+        {
+            return this.ToJson();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace LitJson.CalreTo {
+    public class QuestMapNormalContainer {
+        public QuestMapNormalContainer() { }
+
+        public string ToJson()
+        {
+            return this.ToJson();
+        }
+    }
+}

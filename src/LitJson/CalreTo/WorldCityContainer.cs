@@ -1,0 +1,22 @@
+namespace LitJson.CalreTo
+{
+  /// <summary>
+  /// World city with its ID and name.
+  /// </summary>
+  public class WorldCityContainer
+  {
+    /// <summary>
+    /// 街の固有キー
+    /// </summary>
+    private int world_city_id;
+
+    /// <summary>
+    /// 街の名前
+    /// </summary>
+    private string name;
+        public string ToJson()
+{
+    return ToJson();
+}
+    }
+}

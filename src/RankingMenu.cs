@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty menu. All behavior comes from MenuBaseSingleton.
+/// </summary>
+public class RankingMenu : MenuBaseSingleton<RankingMenu>
+{
+}
