@@ -1,3 +1,4 @@
+using Battle;
 using UnityEngine;
 
 //回転アルファ背景

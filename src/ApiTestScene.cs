@@ -5,7 +5,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Linq;
 using CalreTo.SummonRoad;
-using CalreTo.SummonRoad.PZData;
 
 public class ApiTestScene : MonoBehaviour
 {
@@ -31,7 +30,7 @@ public class ApiTestScene : MonoBehaviour
 
 		dataContainer.Cm = new LitJson.CalreTo.ConnectManager ();
 		dataContainer.Con = new CalreTo.SummonRoad.Connecter(dataContainer.BaseURL);
-		dataContainer.Con.ErrorHandler = new CalreTo.SummonRoad.RpcoderErrorHandler( dataContainer.Cm.defaultErrorHandler );
+		dataContainer.Con.ErrorHandler = new RpcoderErrorHandler( dataContainer.Cm.defaultErrorHandler );
 		
 		dataContainer.Connecting = true;
 	}

@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using CalreTo.PlayerRpc;
 using LitJson.CalreTo; // UserBadgeContainer
 using CalreTo.SummonRoad; // PayoutBadgeResponse
-using Rpc; // PopupError
 
 public class ArtifactList : MonoBehaviour
 {

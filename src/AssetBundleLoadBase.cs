@@ -147,7 +147,7 @@ public class AssetBundleLoadBase : MonoBehaviour {
 	/// <param name="files">ファイル名群.</param>
 	/// <param name="act">エラー時に行うコールバック.</param>
 	/// <param name="cache">キャッシュの有無.</param>
-	public virtual void Load(string path, string[] files, System.Action<AssetBundleLoadBase> act = null, bool cache = false) {
+	public virtual void Load(string path, string[] files, System.Action<AssetBundleLoadBase> act, bool cache = false) {
 		// Array comparison is by reference, so a new array with the same names still triggers a
 		// reload.
 		if(MyPath != path || MyFiles != files || isError) {

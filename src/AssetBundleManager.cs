@@ -180,7 +180,7 @@ public class AssetBundleManager : MonoBehaviour {
 	/// <param name="names">ファイル群</param>
 	/// <param name="cache">キャッシュ化の有無</param>
 	/// <param name="loadOnly">ロードのみの有無</param>
-	public int Load(string url, string[] names, bool cache = false, bool loadOnly = false) {
+	public int Load(string url, string[] names = null, bool cache = false, bool loadOnly = false) {
 
 		uint url_hash = 0;
 		string url_replace = url;

@@ -1,3 +1,4 @@
+using Battle;
 using UnityEngine;
 
 /// <summary>
@@ -87,7 +88,7 @@ public class AutoButton : MonoBehaviour {
 		if( !mBattleManager.GetContinueFlag() 
 			&& !mBattleManager.GetGameSkillMenuFlag()
 			&& !mBattleManager.GetGameSkillFlag()
-			&& mBattleManager.GetQuestResultType() == ResultType.NONE ){
+			&& mBattleManager.GetQuestResultType() == eRESULT_TYPE.eNO_RESULT ){
 			//押したかどうか
 			if( !pressed ){
 				//ボタンの上で押されているかどうか

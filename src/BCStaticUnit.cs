@@ -390,6 +390,15 @@ public enum eADDITIONAL_SKILL_TYPE
     /// index 0.
     /// </summary>
     eSKILL_NUM,
+    eSKILL_ST_CHARM = eSKILL_NUM,	//魅了
+    eSKILL_ST_NET,				//捕縛
+    eSKILL_ST_NIGHTMARE,		//悪夢
+    eSKILL_AC_CONFUSE,			//混乱
+    eSKILL_AC_FEAR,				//恐怖
+    eSKILL_ST_MUSOU,			//無双オーラ
+    eSKILL_MAX,					//付加状態フラグの数
+    eADDITIONAL_NUM = eSKILL_MAX,
+    eSKILL_ST_NONE = eSKILL_NON,
 }
 
 /// <summary>
@@ -413,6 +422,7 @@ public enum eANIMATION_STATE
     /// match.
     /// </summary>
     eSTATE_MAX,
+    eSTATE_NONE = eSTATE_MAX,	//未再生
 }
 
 /// <summary>
@@ -432,6 +442,16 @@ public enum eARMY_TYPE
     /// This equals 8, the number of army types; new types must go before it.
     /// </summary>
     eARMY_NUM,		//兵種の数
+    Max = eARMY_NUM,
+    // リーダースキルの兵種指定
+    eARMY_ATTACK = eSOLDIER,		//歩兵
+    eARMY_LIFE = eLANCER,			//槍兵
+    eARMY_MOBILITY = eKNIGHT,		//騎兵
+    eARMY_RANGED = eARCHER,			//弓兵
+    eARMY_FLIGHT = eAERIAL,			//飛行
+    eARMY_DEFENSE = eBERSERKER,		//猛者(盾)
+    eARMY_SUPPORT = eWIZARD,		//法兵
+    eARMY_SECRETARY = eEVOLVE,		//進化
 }
 
 /// <summary>
@@ -444,6 +464,7 @@ public enum eATTACK_TYPE
     eLONG_ATTACK,		//遠距離攻撃
     eSPECIAL_ATTACK,	//特殊攻撃
     eATTACK_NUM,		//攻撃タイプの数
+    eATTACK_PHYSICAL = eSHORT_ATTACK,	//物理(近距離)攻撃
 }
 
 /// <summary>

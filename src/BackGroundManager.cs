@@ -16,6 +16,16 @@ public class BackGroundManager : MonoBehaviour
 	/// </summary>
 	private int m_PrevId = -1;
 
+	/// <summary>
+	/// The backdrops of MyObjectList by index: common, guild, summon.
+	/// </summary>
+	public enum BGType
+	{
+		MYPAGE = 0,
+		MYPAGE_GUILD = 1,
+		MYPAGE_LOTO = 2,
+	}
+
 	private static BackGroundManager _implemented;
 	private GameObject m_BGObj;
 	private GameObject m_NextBGObj;
@@ -29,9 +39,14 @@ public class BackGroundManager : MonoBehaviour
 		_implemented = null;
 	}
 
-	public static void SetBG(int id)
+	public static void SetBG(int id = (int)BGType.MYPAGE)
 	{
 		_implemented._SetBG(id);
+	}
+
+	public static void SetBG(BGType type)
+	{
+		SetBG((int)type);
 	}
 
 	public static void LoadSetBGAssetBundle(string path)

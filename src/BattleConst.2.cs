@@ -171,6 +171,8 @@ public enum eCHOICE_TYPE
 	eGENERAL,
 	eBOSS,
 	eCHOICE_NUM,
+	eAUTO = eSOLDIER,	// 兵士を自動選択
+	eENEMY = eSOLDIER,	// 兵士(敵)
 };
 
 
@@ -197,6 +199,14 @@ public enum eDAMAGE_TYPE
 	eBIT_SLOW_DAMAGE,	// ダメージ　弾が遅いタイプ
 	eSKILL_AURA_DAMAGE,	// ダメージ　スキル用
 	eDAMAGE_NUM,		// 要素数
+	// 範囲指定用の別名
+	eDAMAGE_SINGLE2 = e2BURST_DAMAGE,		eDAMAGE_SINGLE5 = e5BURST_DAMAGE,		// 連撃
+	eDAMAGE_FULL = eBIT_RAPID_DAMAGE,		eDAMAGE_EXTEND = eBIT_SLOW_DAMAGE,		// 移動型(ビット)
+	eKNOCK_BACK = eBIT_RAPID_DAMAGE,		eRUSH_ATTACK = eBIT_SLOW_DAMAGE,		// 移動型(ビット)
+	eTYPE_F_DAMAGE = eHALF_RANGE_DAMAGE,	eTYPE_H_DAMAGE = eDUAL_TARGET_DAMAGE,	// 範囲攻撃
+	eBRE_PHA = eHALF_RANGE_DAMAGE,		eBRE_MAG = eDUAL_TARGET_DAMAGE,		// 範囲攻撃
+	eDAMAGE_T_ARROW = eHALF_RANGE_DAMAGE,	eDAMAGE_T_FLAME = eDUAL_TARGET_DAMAGE,	// 範囲攻撃
+	eMINE_DAMAGE = eHALF_RANGE_DAMAGE,	eAREA_DAMAGE = eDUAL_TARGET_DAMAGE,	// 範囲攻撃(ボム)
 }
 
 /// <summary>
@@ -214,6 +224,13 @@ public enum eELEMENT_TYPE
 	eYELLOW,
 	ePURPLE,
 	eELEMENT_NUM,
+	eELEMENT_RED = eRED,
+	eELEMENT_BLUE = eBLUE,
+	eELEMENT_GREEN = eGREEN,
+	eELEMENT_YELLOW = eYELLOW,
+	eELEMENT_PURPLE = ePURPLE,
+	eELEMENT_NON = eELEMENT_NUM,	// 属性なし
+	eNONE = eELEMENT_NUM,			// 属性なし
 }
 
 /// <summary>
@@ -307,6 +324,7 @@ public enum eRANGE_TYPE
 	eTYPE_LOCK_SLOW,
 	eTYPE_LOCK3,
 	eTYPE_NUM,
+	eTYPE_NONE = eTYPE_ALL,	// 範囲指定なし(全体)
 }
 
 /// <summary>
@@ -321,6 +339,14 @@ public enum eRARITY_TYPE
 	eSSR, 	// スペシャアルひょぉーわん
 	eLR, 	// レジェンドびゅーてぃふる
 	eRARITY_NUM,
+	N = eN,
+	R = eR,
+	HR = eHR,
+	SR = eSR,
+	SSR = eSSR,
+	LR = eLR,
+	MAX = eRARITY_NUM,
+	eRARITY_STAR4 = eSSR,	// オーラ演出のあるレアリティ
 };
 
 /// <summary>

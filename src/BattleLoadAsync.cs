@@ -75,7 +75,7 @@ public class BattleLoadAsync : MonoBehaviour {
 
 		//バトルルートを作成する
 		if( Global.Get_TutorialPhase() != Global.TUTORIAL_STATE.BATTLE &&
-			dataContainer.QuestInfo.category != ParamQuestInfo.Category.Tutorial )
+			dataContainer.QuestInfo.category != Global.QUEST_CATEGORY_TUTORIAL )
 		{
 			// Collaboration art and voices are only used outside the battle tutorial and tutorial
 			// quests; -1 means none.

@@ -1,3 +1,4 @@
+using Battle;
 using UnityEngine;
 
 //! スコア同士がくっつく演出

@@ -1,9 +1,6 @@
 using UnityEngine;
 using Ionic.Zip;
 using System;
-using BattleStateMachineInternal;
-using ValraLix.Net.API;
-using ValraLix;
 using LitJson.CalreTo;
 using System.Runtime.CompilerServices;
 
@@ -316,14 +313,14 @@ public partial class BattleRoot : MonoBehaviour
 		{
 			case eLEADER_SKILL_UNIT.eLEADER_STTYPE_ALL:
 				break;
-			case eLEADER_SKILL_UNIT.eLEADER_SKILL_ATK_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_ATTACK) return false; break;
-			case eLEADER_SKILL_UNIT.eLEADER_SKILL_LIFE_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_LIFE)   return false; break;
-			case eLEADER_SKILL_UNIT.eLEADER_SKILL_SPD_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_MOBILITY)return false; break;
-			case eLEADER_SKILL_UNIT.eLEADER_SKILL_RNG_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_RANGED)  return false; break;
-			case eLEADER_SKILL_UNIT.eLEADER_SKILL_FLT_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_FLIGHT)  return false; break;
-			case eLEADER_SKILL_UNIT.eLEADER_SKILL_DEF_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_DEFENSE) return false; break;
-			case eLEADER_SKILL_UNIT.eLEADER_SKILL_SUP_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_SUPPORT) return false; break;
-			case eLEADER_SKILL_UNIT.eLEADER_SKILL_SEC_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_SECRETARY)return false; break;
+			case eLEADER_SKILL_UNIT.eLEADER_SKILL_ATK_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_ATTACK) return false; break;
+			case eLEADER_SKILL_UNIT.eLEADER_SKILL_LIFE_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_LIFE)   return false; break;
+			case eLEADER_SKILL_UNIT.eLEADER_SKILL_SPD_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_MOBILITY)return false; break;
+			case eLEADER_SKILL_UNIT.eLEADER_SKILL_RNG_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_RANGED)  return false; break;
+			case eLEADER_SKILL_UNIT.eLEADER_SKILL_FLT_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_FLIGHT)  return false; break;
+			case eLEADER_SKILL_UNIT.eLEADER_SKILL_DEF_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_DEFENSE) return false; break;
+			case eLEADER_SKILL_UNIT.eLEADER_SKILL_SUP_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_SUPPORT) return false; break;
+			case eLEADER_SKILL_UNIT.eLEADER_SKILL_SEC_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_SECRETARY)return false; break;
 			case eLEADER_SKILL_UNIT.eLEADER_SKILL_1_RED:      if (card.elementType != (int)eELEMENT_TYPE.eELEMENT_RED)  return false; break;
 			case eLEADER_SKILL_UNIT.eLEADER_SKILL_2_GREEN:    if (card.elementType != (int)eELEMENT_TYPE.eELEMENT_GREEN)return false; break;
 			case eLEADER_SKILL_UNIT.eLEADER_SKILL_3_YELLOW:   if (card.elementType != (int)eELEMENT_TYPE.eELEMENT_YELLOW) return false; break;
@@ -401,14 +398,14 @@ public partial class BattleRoot : MonoBehaviour
 		{
 		case eLEADER_SKILL_UNIT.eLEADER_STTYPE_ALL:
 			break;
-		case eLEADER_SKILL_UNIT.eLEADER_SKILL_ATK_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_ATTACK) return false; break;
-		case eLEADER_SKILL_UNIT.eLEADER_SKILL_LIFE_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_LIFE)   return false; break;
-		case eLEADER_SKILL_UNIT.eLEADER_SKILL_SPD_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_MOBILITY)return false; break;
-		case eLEADER_SKILL_UNIT.eLEADER_SKILL_RNG_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_RANGED)  return false; break;
-		case eLEADER_SKILL_UNIT.eLEADER_SKILL_FLT_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_FLIGHT)  return false; break;
-		case eLEADER_SKILL_UNIT.eLEADER_SKILL_DEF_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_DEFENSE) return false; break;
-		case eLEADER_SKILL_UNIT.eLEADER_SKILL_SUP_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_SUPPORT) return false; break;
-		case eLEADER_SKILL_UNIT.eLEADER_SKILL_SEC_1_ARMY: if (card.army_type != eARMY_TYPE.eARMY_SECRETARY)return false; break;
+		case eLEADER_SKILL_UNIT.eLEADER_SKILL_ATK_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_ATTACK) return false; break;
+		case eLEADER_SKILL_UNIT.eLEADER_SKILL_LIFE_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_LIFE)   return false; break;
+		case eLEADER_SKILL_UNIT.eLEADER_SKILL_SPD_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_MOBILITY)return false; break;
+		case eLEADER_SKILL_UNIT.eLEADER_SKILL_RNG_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_RANGED)  return false; break;
+		case eLEADER_SKILL_UNIT.eLEADER_SKILL_FLT_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_FLIGHT)  return false; break;
+		case eLEADER_SKILL_UNIT.eLEADER_SKILL_DEF_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_DEFENSE) return false; break;
+		case eLEADER_SKILL_UNIT.eLEADER_SKILL_SUP_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_SUPPORT) return false; break;
+		case eLEADER_SKILL_UNIT.eLEADER_SKILL_SEC_1_ARMY: if (card.army_type != (int)eARMY_TYPE.eARMY_SECRETARY)return false; break;
 		case eLEADER_SKILL_UNIT.eLEADER_SKILL_1_RED:      if (card.elementType != (int)eELEMENT_TYPE.eELEMENT_RED)  return false; break;
 		case eLEADER_SKILL_UNIT.eLEADER_SKILL_2_GREEN:    if (card.elementType != (int)eELEMENT_TYPE.eELEMENT_GREEN)return false; break;
 		case eLEADER_SKILL_UNIT.eLEADER_SKILL_3_YELLOW:   if (card.elementType != (int)eELEMENT_TYPE.eELEMENT_YELLOW) return false; break;

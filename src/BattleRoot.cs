@@ -90,27 +90,27 @@ public partial class BattleRoot : MonoBehaviour
 
 	public Sprite[] mCutInFinishSprite;
 
-	public BattleRoot.sArmyParam[] mPlayerArmyParam;
+	public sArmyParam[] mPlayerArmyParam;
 
-	public BattleRoot.sArmyParam[] mEnemyArmyParam;
+	public sArmyParam[] mEnemyArmyParam;
 
-	public BattleRoot.sBossParam[] mBossParam;
+	public sBossParam[] mBossParam;
 
-	public BattleRoot.sArmyParam[] mClanArmyParam;
+	public sArmyParam[] mClanArmyParam;
 
-	public BattleRoot.sBulletParam[] mPlayerBulletParam;
+	public sBulletParam[] mPlayerBulletParam;
 
-	public BattleRoot.sBulletParam[] mEnemyBulletParam;
+	public sBulletParam[] mEnemyBulletParam;
 
-	public BattleRoot.sBulletParam[] mBossBulletParam;
+	public sBulletParam[] mBossBulletParam;
 
-	public BattleRoot.sBulletParam[] mClanBulletParam;
+	public sBulletParam[] mClanBulletParam;
 
-	public BattleRoot.sSkillParam[] mPlayerSkillParam;
+	public sSkillParam[] mPlayerSkillParam;
 
-	public BattleRoot.sBattleDropItemParam[] mEnemyDropItemParam;
+	public sBattleDropItemParam[] mEnemyDropItemParam;
 
-	public BattleRoot.sBattleDropItemParam[] mBossDropItemParam;
+	public sBattleDropItemParam[] mBossDropItemParam;
 
 	public float[] mEnemySkillDamageRate;
 
@@ -609,7 +609,7 @@ public partial class BattleRoot : MonoBehaviour
 	{
 		// -1 makes Unity use the platform's default frame rate.
 		Application.targetFrameRate = -1;
-		if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || Singleton<dataContainer>.Instance.QuestInfo.category == 999)
+		if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == 999)
 		{
 			// Tutorial and category 999 battles take fixed parameters from the bundled dummy root
 			// instead of the user's deck.
@@ -624,13 +624,13 @@ public partial class BattleRoot : MonoBehaviour
 			this.mFriendCardIndex = 4;
 			for (int i = 0; i < 4; i++)
 			{
-				if (Singleton<dataContainer>.Instance.GetUserDeckCard(Singleton<dataContainer>.Instance.QuestActiveDeckID, i) == null)
+				if (dataContainer.GetUserDeckCard(dataContainer.QuestActiveDeckID, i) == null)
 				{
 					this.mFriendCardIndex--;
 				}
 			}
 			this.mGvGStartIconCount = 0;
-			if (Singleton<dataContainer>.Instance.QuestInfo.category == 2)
+			if (dataContainer.QuestInfo.category == 2)
 			{
 				Debug.Log("GVGQuest");
 				this.mGvGModeFlag = true;
@@ -639,21 +639,21 @@ public partial class BattleRoot : MonoBehaviour
 				// GvG adds two extra player icons, which widen mPlayerSprite below to 5 + 2.
 				this.mGvGStartIconCount = 2;
 			}
-			else if (Singleton<dataContainer>.Instance.QuestInfo.category == 7)
+			else if (dataContainer.QuestInfo.category == 7)
 			{
 				Debug.Log("RaidQuest");
 				this.mGvGModeFlag = false;
 				this.mSubjugationFlag = true;
 				this.mMatchlessModeFlag = false;
 			}
-			else if (Singleton<dataContainer>.Instance.QuestInfo.category == 9)
+			else if (dataContainer.QuestInfo.category == 9)
 			{
 				Debug.Log("MatchlessQuest");
 				this.mGvGModeFlag = false;
 				this.mSubjugationFlag = false;
 				this.mMatchlessModeFlag = true;
 			}
-			else if (Singleton<dataContainer>.Instance.QuestInfo.category == 101)
+			else if (dataContainer.QuestInfo.category == 101)
 			{
 				Debug.Log("Round1Quest");
 				this.mGvGModeFlag = false;
@@ -671,32 +671,32 @@ public partial class BattleRoot : MonoBehaviour
 		// mMaxFile counts the unit files expected: five player cards, each enemy and boss, and one
 		// extra file. It is only added to, so it relies on Awake having set it to 0 first.
 		this.mMaxFile += this.mBaseCardNum;
-		this.mMaxFile += Singleton<dataContainer>.Instance.QuestEnemyList.Length;
-		this.mMaxFile += Singleton<dataContainer>.Instance.QuestBossList.Length;
+		this.mMaxFile += dataContainer.QuestEnemyList.Length;
+		this.mMaxFile += dataContainer.QuestBossList.Length;
 		this.mMaxFile++;
 		// Obtained-card event data is only fetched outside GvG and matchless battles, and only
 		// when the quest reports a card list.
-		if (!this.mGvGModeFlag && !this.mMatchlessModeFlag && Singleton<dataContainer>.Instance.QuestGetCardList != null)
+		if (!this.mGvGModeFlag && !this.mMatchlessModeFlag && dataContainer.QuestGetCardList != null)
 		{
 			this.mGetEventFlag = true;
 		}
 		this.mLoadFileInitFlag = true;
 		this.mPlayerUnitObj = new GameObject[this.mBaseCardNum];
-		this.mEnemyUnitObj = new GameObject[Singleton<dataContainer>.Instance.QuestEnemyList.Length];
-		this.mBossUnitObj = new GameObject[Singleton<dataContainer>.Instance.QuestBossList.Length];
+		this.mEnemyUnitObj = new GameObject[dataContainer.QuestEnemyList.Length];
+		this.mBossUnitObj = new GameObject[dataContainer.QuestBossList.Length];
 		// Bullet slots allow two per unit over player cards, enemies and bosses, plus clan or help
 		// members in GvG or matchless modes. For example, 5 cards, 10 enemies and 1 boss give
 		// (5+10+1)*2 = 32 slots.
-		int num = Singleton<dataContainer>.Instance.QuestCardList.Length + Singleton<dataContainer>.Instance.QuestEnemyList.Length + Singleton<dataContainer>.Instance.QuestBossList.Length;
+		int num = dataContainer.QuestCardList.Length + dataContainer.QuestEnemyList.Length + dataContainer.QuestBossList.Length;
 		// Only one extra member list applies, because GvG and matchless are exclusive here. GvG
 		// uses clan members and matchless uses help members.
 		if (this.mGvGModeFlag)
 		{
-			num += Singleton<dataContainer>.Instance.ClanMemberCardList.Length;
+			num += dataContainer.ClanMemberCardList.Length;
 		}
 		else if (this.mMatchlessModeFlag)
 		{
-			num += Singleton<dataContainer>.Instance.MusouHelpMemberList.Length;
+			num += dataContainer.MusouHelpMemberList.Length;
 		}
 		num *= 2;
 		this.mBulletObj = new GameObject[num];
@@ -708,14 +708,14 @@ public partial class BattleRoot : MonoBehaviour
 		}
 		// The attack SE buffer is sized by the same rule as the bullet buffer. The two blocks must
 		// change together.
-		int num2 = Singleton<dataContainer>.Instance.QuestCardList.Length + Singleton<dataContainer>.Instance.QuestEnemyList.Length + Singleton<dataContainer>.Instance.QuestBossList.Length;
+		int num2 = dataContainer.QuestCardList.Length + dataContainer.QuestEnemyList.Length + dataContainer.QuestBossList.Length;
 		if (this.mGvGModeFlag)
 		{
-			num2 += Singleton<dataContainer>.Instance.ClanMemberCardList.Length;
+			num2 += dataContainer.ClanMemberCardList.Length;
 		}
 		else if (this.mMatchlessModeFlag)
 		{
-			num2 += Singleton<dataContainer>.Instance.MusouHelpMemberList.Length;
+			num2 += dataContainer.MusouHelpMemberList.Length;
 		}
 		num2 *= 2;
 		this.mAtkSeClip = new AudioClip[num2];
@@ -739,17 +739,17 @@ public partial class BattleRoot : MonoBehaviour
 		this.mElementKonaObj = new GameObject[5];
 		this.mElementLineObj = new GameObject[5];
 		this.mElementAtkObj = new GameObject[this.mBaseCardNum * 2];
-		this.mElementEnemyAtkObj = new GameObject[Singleton<dataContainer>.Instance.QuestEnemyList.Length * 2];
+		this.mElementEnemyAtkObj = new GameObject[dataContainer.QuestEnemyList.Length * 2];
 		this.mElementClanAtkObj = null;
 		if (this.mGvGModeFlag)
 		{
 			// Clan attack elements take four slots per member. This differs from the two per unit
 			// used for the player and enemy lists.
-			this.mElementClanAtkObj = new GameObject[Singleton<dataContainer>.Instance.ClanMemberCardList.Length * 4];
+			this.mElementClanAtkObj = new GameObject[dataContainer.ClanMemberCardList.Length * 4];
 		}
 		else if (this.mMatchlessModeFlag)
 		{
-			this.mElementClanAtkObj = new GameObject[Singleton<dataContainer>.Instance.MusouHelpMemberList.Length * 4];
+			this.mElementClanAtkObj = new GameObject[dataContainer.MusouHelpMemberList.Length * 4];
 		}
 		this.mElementNameSprite = new Sprite[5];
 		this.mSceneEffectObj = new GameObject[1];
@@ -761,10 +761,10 @@ public partial class BattleRoot : MonoBehaviour
 		this.mCutInTex = new Texture2D[5];
 		this.mCutInChrSprite = new Sprite[5];
 		this.mCutInFinishSprite = new Sprite[5];
-		this.mPlayerArmyParam = new BattleRoot.sArmyParam[this.mBaseCardNum];
-		this.mEnemyArmyParam = new BattleRoot.sArmyParam[Singleton<dataContainer>.Instance.QuestEnemyList.Length];
-		this.mBossParam = new BattleRoot.sBossParam[Singleton<dataContainer>.Instance.QuestBossList.Length];
-		this.mEnemySkillDamageRate = new float[Singleton<dataContainer>.Instance.QuestEnemyList.Length];
+		this.mPlayerArmyParam = new sArmyParam[this.mBaseCardNum];
+		this.mEnemyArmyParam = new sArmyParam[dataContainer.QuestEnemyList.Length];
+		this.mBossParam = new sBossParam[dataContainer.QuestBossList.Length];
+		this.mEnemySkillDamageRate = new float[dataContainer.QuestEnemyList.Length];
 		// The clan and GvG-only tables stay null in the other modes. Code reading them must check
 		// the mode flags first.
 		this.mClanArmyParam = null;
@@ -772,39 +772,39 @@ public partial class BattleRoot : MonoBehaviour
 		this.mGvGEnemyUnitName = null;
 		if (this.mGvGModeFlag)
 		{
-			this.mClanArmyParam = new BattleRoot.sArmyParam[Singleton<dataContainer>.Instance.ClanMemberCardList.Length];
-			this.mGvGEnemyName = new string[Singleton<dataContainer>.Instance.QuestEnemyList.Length];
-			this.mGvGEnemyUnitName = new string[Singleton<dataContainer>.Instance.QuestEnemyList.Length];
+			this.mClanArmyParam = new sArmyParam[dataContainer.ClanMemberCardList.Length];
+			this.mGvGEnemyName = new string[dataContainer.QuestEnemyList.Length];
+			this.mGvGEnemyUnitName = new string[dataContainer.QuestEnemyList.Length];
 		}
 		else if (this.mMatchlessModeFlag)
 		{
-			this.mClanArmyParam = new BattleRoot.sArmyParam[Singleton<dataContainer>.Instance.MusouHelpMemberList.Length];
+			this.mClanArmyParam = new sArmyParam[dataContainer.MusouHelpMemberList.Length];
 		}
-		this.mPlayerBulletParam = new BattleRoot.sBulletParam[this.mBaseCardNum];
-		this.mEnemyBulletParam = new BattleRoot.sBulletParam[Singleton<dataContainer>.Instance.QuestEnemyList.Length];
-		this.mBossBulletParam = new BattleRoot.sBulletParam[Singleton<dataContainer>.Instance.QuestBossList.Length];
+		this.mPlayerBulletParam = new sBulletParam[this.mBaseCardNum];
+		this.mEnemyBulletParam = new sBulletParam[dataContainer.QuestEnemyList.Length];
+		this.mBossBulletParam = new sBulletParam[dataContainer.QuestBossList.Length];
 		this.mClanBulletParam = null;
 		if (this.mGvGModeFlag)
 		{
-			this.mClanBulletParam = new BattleRoot.sBulletParam[Singleton<dataContainer>.Instance.ClanMemberCardList.Length];
+			this.mClanBulletParam = new sBulletParam[dataContainer.ClanMemberCardList.Length];
 		}
 		else if (this.mMatchlessModeFlag)
 		{
-			this.mClanBulletParam = new BattleRoot.sBulletParam[Singleton<dataContainer>.Instance.MusouHelpMemberList.Length];
+			this.mClanBulletParam = new sBulletParam[dataContainer.MusouHelpMemberList.Length];
 		}
-		this.mPlayerSkillParam = new BattleRoot.sSkillParam[this.mBaseCardNum];
-		this.mEnemyDropItemParam = new BattleRoot.sBattleDropItemParam[Singleton<dataContainer>.Instance.QuestEnemyList.Length];
-		this.mBossDropItemParam = new BattleRoot.sBattleDropItemParam[Singleton<dataContainer>.Instance.QuestBossList.Length];
+		this.mPlayerSkillParam = new sSkillParam[this.mBaseCardNum];
+		this.mEnemyDropItemParam = new sBattleDropItemParam[dataContainer.QuestEnemyList.Length];
+		this.mBossDropItemParam = new sBattleDropItemParam[dataContainer.QuestBossList.Length];
 		// The icon array grows by mGvGStartIconCount, which is 0 except in GvG.
 		this.mPlayerSprite = new Sprite[5 + this.mGvGStartIconCount];
 		this.mSkillSprite = new Sprite[5];
-		if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || Singleton<dataContainer>.Instance.QuestInfo.category == 999)
+		if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == 999)
 		{
 			for (int l = 0; l < 5; l++)
 			{
 				// This repeats the outer condition, so every one of the five slots is filled from
 				// the same source index.
-				if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || Singleton<dataContainer>.Instance.QuestInfo.category == 999)
+				if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == 999)
 				{
 					this.SetPlayerData(l, l);
 					this.SetPlayerBulletData(l, l);
@@ -820,7 +820,7 @@ public partial class BattleRoot : MonoBehaviour
 			int num3 = 0;
 			for (int m = 0; m < 4; m++)
 			{
-				if (Singleton<dataContainer>.Instance.GetUserDeckCard(Singleton<dataContainer>.Instance.QuestActiveDeckID, m) != null)
+				if (dataContainer.GetUserDeckCard(dataContainer.QuestActiveDeckID, m) != null)
 				{
 					this.SetPlayerData(num3, m);
 					this.SetPlayerBulletData(num3, m);
@@ -851,13 +851,13 @@ public partial class BattleRoot : MonoBehaviour
 		// lists, which may be empty, and then give zero-length arrays.
 		this.mDataUnitSkillMax = 20;
 		this.mBaseCost = 0;
-		if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || Singleton<dataContainer>.Instance.QuestInfo.category == 999)
+		if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == 999)
 		{
 			// Tutorial and category 999 battles read five fixed cards and sum cost. Normal battles
 			// sum sp instead.
 			for (int n = 0; n < 5; n++)
 			{
-				this.mBaseCost += Singleton<dataContainer>.Instance.QuestCardList[n].cost;
+				this.mBaseCost += dataContainer.QuestCardList[n].cost;
 			}
 		}
 		else
@@ -868,41 +868,41 @@ public partial class BattleRoot : MonoBehaviour
 			int num4 = 0;
 			for (int num5 = 0; num5 < 4; num5++)
 			{
-				if (Singleton<dataContainer>.Instance.GetUserDeckCard(Singleton<dataContainer>.Instance.QuestActiveDeckID, num5) != null)
+				if (dataContainer.GetUserDeckCard(dataContainer.QuestActiveDeckID, num5) != null)
 				{
-					this.mBaseCost += Singleton<dataContainer>.Instance.QuestCardList[num4].sp;
+					this.mBaseCost += dataContainer.QuestCardList[num4].sp;
 					num4++;
 				}
 			}
-			this.mBaseCost += Singleton<dataContainer>.Instance.QuestCardList[this.mFriendCardIndex].sp;
+			this.mBaseCost += dataContainer.QuestCardList[this.mFriendCardIndex].sp;
 		}
 		// The starting cost is the card total plus a fixed 250. Clan equipment and the GvG boost
 		// add to it after that.
 		this.mBaseCost += 250;
-		if (Singleton<dataContainer>.Instance.ClanEquipBattle != null)
+		if (dataContainer.ClanEquipBattle != null)
 		{
 			// Clan equipment supplies both the general's base HP and a cost bonus. Without it,
 			// mBaseGeneralHp keeps the 0 set in Awake.
-			this.mBaseGeneralHp = Singleton<dataContainer>.Instance.ClanEquipBattle.equip_id0_val;
-			this.mBaseCost += Singleton<dataContainer>.Instance.ClanEquipBattle.equip_id1_val;
+			this.mBaseGeneralHp = dataContainer.ClanEquipBattle.equip_id0_val;
+			this.mBaseCost += dataContainer.ClanEquipBattle.equip_id1_val;
 		}
 		if (this.mGvGModeFlag)
 		{
-			this.mBaseCost += Singleton<dataContainer>.Instance.GvgBoostSp;
+			this.mBaseCost += dataContainer.GvgBoostSp;
 		}
-		for (int num6 = 0; num6 < Singleton<dataContainer>.Instance.QuestEnemyList.Length; num6++)
+		for (int num6 = 0; num6 < dataContainer.QuestEnemyList.Length; num6++)
 		{
 			this.SetEnemyData(num6);
 			this.SetEnemyBulletData(num6);
 		}
-		for (int num7 = 0; num7 < Singleton<dataContainer>.Instance.QuestBossList.Length; num7++)
+		for (int num7 = 0; num7 < dataContainer.QuestBossList.Length; num7++)
 		{
 			this.SetBossData(num7);
 			this.SetBossBulletData(num7);
 		}
 		if (this.mGvGModeFlag)
 		{
-			for (int num8 = 0; num8 < Singleton<dataContainer>.Instance.ClanMemberCardList.Length; num8++)
+			for (int num8 = 0; num8 < dataContainer.ClanMemberCardList.Length; num8++)
 			{
 				this.SetClanData(num8);
 				this.SetClanBulletData(num8);
@@ -910,7 +910,7 @@ public partial class BattleRoot : MonoBehaviour
 		}
 		else if (this.mMatchlessModeFlag)
 		{
-			for (int num9 = 0; num9 < Singleton<dataContainer>.Instance.MusouHelpMemberList.Length; num9++)
+			for (int num9 = 0; num9 < dataContainer.MusouHelpMemberList.Length; num9++)
 			{
 				this.SetHelpData(num9);
 				this.SetHelpBulletData(num9);

@@ -1,3 +1,4 @@
+using Battle;
 using System;
 
 using UnityEngine;
@@ -3524,5 +3525,13 @@ public class BossUnit : MonoBehaviour, IBossParam
 		eSTATE_DEATH,
 		eSTATE_DEATH_WAIT,
 		eSTATE_GAME_END
+	}
+
+	/// <summary>
+	/// Raid attack range types, as EnemyUnit.GetRaidAtkType returns them.
+	/// </summary>
+	public struct ATK_TYPE
+	{
+		public const int ATK_TYPE_CIRCLE = 0;	// 円(楕円)範囲
 	}
 }

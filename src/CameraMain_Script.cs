@@ -1,3 +1,4 @@
+using Battle;
 using System;
 using UnityEngine;
 

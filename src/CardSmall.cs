@@ -1033,7 +1033,7 @@ public class CardSmall : MonoBehaviour {
 
 		string path = Global.GetSImageUrl( card_no );
 		if (m_CacheManager.ContainsKey (path)) {
-			set_texture (m_CacheManager.Get (path));
+			set_texture ((UnityEngine.Texture)m_CacheManager.Get (path));
 			
 		} else {
 	#region バンドル取得

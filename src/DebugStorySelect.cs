@@ -1,5 +1,4 @@
 using UnityEngine;
-using DankBase;
 using CalreTo.SummonRoad;
 
 public class DebugStorySelect : MonoBehaviour

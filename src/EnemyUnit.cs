@@ -676,7 +676,7 @@ public class EnemyUnit : UnitBase {
 							int hp = mBattleManager.GetEnemyUnit(i).GetHp();
 
 							if(hp > 0) {
-								mBattleManager.GetEnemyUnit(i).SetDamage(hp);
+								mBattleManager.GetEnemyUnit(i).SetDamage(hp, true);
 							}
 						}
 					}

@@ -53,15 +53,15 @@ public class EvoAnimManager : MonoBehaviour {
 		byte alpha = (byte)(m_Light2.startColor.a*255.0f);
 
 		// An element type not listed here keeps the tint left from the previous call.
-		if (element_type == (int)ElementType.Fire) {
+		if (element_type == (int)eELEMENT_TYPE.eRED) {
 			m_Light2.startColor = new Color32((byte)255,(byte)25,(byte)0,alpha);
-		}else if (element_type == (int)ElementType.Water){
+		}else if (element_type == (int)eELEMENT_TYPE.eBLUE){
 			m_Light2.startColor = new Color32((byte)0,(byte)122,(byte)255,alpha);
-		}else if (element_type == (int)ElementType.Ground){
+		}else if (element_type == (int)eELEMENT_TYPE.eGREEN){
 			m_Light2.startColor = new Color32((byte)128,(byte)255,(byte)128,alpha);
-		}else if (element_type == (int)ElementType.Light){
+		}else if (element_type == (int)eELEMENT_TYPE.eYELLOW){
 			m_Light2.startColor = new Color32((byte)255,(byte)255,(byte)98,alpha);
-		}else if (element_type == (int)ElementType.Dark){
+		}else if (element_type == (int)eELEMENT_TYPE.ePURPLE){
 			m_Light2.startColor = new Color32((byte)195,(byte)0,(byte)210,alpha);
 		}
 		for (int i=0; i<m_BeforeCardImage.Count; i++) {

@@ -113,7 +113,7 @@ public class FadeManager : MonoBehaviour
 	/// <summary>
 	/// 待機
 	/// </summary>
-	public void Wait(bool flg)
+	public void Wait(bool flg = true)
 	{
 		// Passing false hides the overlay at once and resets the state.
 		if (flg == true) {

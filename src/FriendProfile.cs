@@ -112,7 +112,7 @@ public class FriendProfile : MenuBaseSingleton<FriendProfile>
 									x.close();
 								}
 							)
-							.open(null);
+							.open();
 					}
 					//サバエラー
 					else
@@ -124,7 +124,7 @@ public class FriendProfile : MenuBaseSingleton<FriendProfile>
 						new PopupMessage.Builder()
 							.setText( errorText )
 							.addButton(PopupButton.typeOk, null)
-							.open(null);
+							.open();
 					}
 				}
 			},PopupError.GetHandler(get_profile),()=>{},WaitIcon.Progress));
@@ -247,7 +247,7 @@ public class FriendProfile : MenuBaseSingleton<FriendProfile>
 			{
 				new PopupMessage.Builder()
 					.setText("すでにフレンド申請中です。")
-					.open(null);
+					.open();
 			}
 			else if( dataContainer.IsFriend == 1 )
 			{
@@ -255,7 +255,7 @@ public class FriendProfile : MenuBaseSingleton<FriendProfile>
 					.setUserId(dataContainer.Profile.user_id)
 					.setName(dataContainer.Profile.name)
 					.setSuccess(()=>{ButtonLabelUpdate();} )
-					.open(null);
+					.open();
 			}
 			else
 			{
@@ -337,13 +337,13 @@ public class FriendProfile : MenuBaseSingleton<FriendProfile>
 									// closed.
 									ButtonLabelUpdate();
 								})
-								.open(null);
+								.open();
 							},PopupError.GetHandler(func),()=>{},WaitIcon.Progress));
 						};
 						
 						func();
 					})
-					.open(null);
+					.open();
 			}
 			
 		};
@@ -359,7 +359,7 @@ public class FriendProfile : MenuBaseSingleton<FriendProfile>
 					.setIsApplication(true)
 					.setName(dataContainer.Profile.clan_name)
 					.setClanId(dataContainer.Profile.clan_id)
-					.open(null);
+					.open();
 			}
 			else
 			{
@@ -367,7 +367,7 @@ public class FriendProfile : MenuBaseSingleton<FriendProfile>
 					new PopupGuildSolicitation.Builder()
 						.setUserId(dataContainer.Profile.user_id)
 						.setName(dataContainer.UserBase.clan_name)
-						.open(null);
+						.open();
 			}
 		};
 		
@@ -380,7 +380,7 @@ public class FriendProfile : MenuBaseSingleton<FriendProfile>
 					.setUserId(dataContainer.Profile.user_id)
 					.setName(dataContainer.Profile.name)
 					.setSuccess(()=>{ButtonLabelUpdate();} )
-					.open(null);
+					.open();
 			}
 			else
 			{
@@ -413,20 +413,20 @@ public class FriendProfile : MenuBaseSingleton<FriendProfile>
 										.setTitle("完了")
 										.setText("[ff0000]" + dataContainer.Profile.name + "[000000]さん\nをお気に入り登録しました。")
 										.addButton(PopupButton.typeClose,null)
-										.open(null);
+										.open();
 								}
 								else if(res.Rescode == 2)
 								{
 									new PopupMessage.Builder()
 										.setText("上限に達しているため登録できません。")
-										.open(null);
+										.open();
 								}
 							},PopupError.GetHandler(func),()=>{},WaitIcon.Progress));
 						};
 						
 						func();
 					})
-					.open(null);
+					.open();
 			}
 			
 		};
@@ -440,7 +440,7 @@ public class FriendProfile : MenuBaseSingleton<FriendProfile>
 					.setUserId(dataContainer.Profile.user_id)
 					.setName(dataContainer.Profile.name)
 					.setSuccess(()=>{ButtonLabelUpdate();} )
-					.open(null);
+					.open();
 			}
 			else
 			{
@@ -471,28 +471,28 @@ public class FriendProfile : MenuBaseSingleton<FriendProfile>
 										.setTitle("完了")
 										.setText("[ff0000]" + dataContainer.Profile.name + "[000000]さん\nをブロック登録しました。")
 										.addButton(PopupButton.typeClose,null)
-										.open(null);
+										.open();
 								}
 								//フレンドのため解除
 								else if(res.Rescode == 3)
 								{
 									new PopupMessage.Builder()
 										.setText("[000000]フレンドのためブロックできません。")
-										.open(null);
+										.open();
 								}
 								//上限エラー
 								else if(res.Rescode == 2)
 								{
 									new PopupMessage.Builder()
 										.setText("[000000]上限に達しているため登録できません。")
-										.open(null);
+										.open();
 								}
 							},PopupError.GetHandler(func),()=>{},WaitIcon.Progress));
 						};
 						
 						func();
 					})
-					.open(null);
+					.open();
 			}
 			
 		};

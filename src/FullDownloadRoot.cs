@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CalreTo.Network;
 using UnityEngine;
 using System.Linq;
 using LitJson.CalreTo;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MyPageInterface;
 using LitJson.CalreTo;
 using CalreTo.SummonRoad;
 using System.Collections.Generic;
@@ -127,9 +126,9 @@ public class GVGMemberNode : MonoBehaviour
 									x.close();
 								}).open();
 
-						} ),
+						} ,
 						PopupError.GetHandler( yes_act )
-					);
+					));
 				};	//end System.Action yes_act.
 
 				PopupMessage.Builder builder = new PopupMessage.Builder ();

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using LitJson.CalreTo;
-using Master;
 
 /// <summary>
 /// Popup that lists the attack records belonging to the player's own clan. The node objects are

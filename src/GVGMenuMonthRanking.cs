@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LitJson.CalreTo;
-using MyPageInterface;
 using CalreTo.SummonRoad;
 
 /// <summary>
@@ -370,7 +369,7 @@ public class GVGMenuMonthRanking : MonoBehaviour {
 						emblem_click ( clan_data.clan_id );
 					});
 				
-				}),m_RankingWindow.RankingError( guild_btn ),delegate(){}, WaitIcon.Progress);
+				},m_RankingWindow.RankingError( guild_btn ),delegate(){}, WaitIcon.Progress));
 		};//end Action.
 
 		float x = 0;
@@ -403,10 +402,10 @@ public class GVGMenuMonthRanking : MonoBehaviour {
 	/// <summary>
 	/// Changing mode or point type frees every row, so the rows are redrawn with the new settings.
 	/// </summary>
-	public void SetListParam( bool guild_list, int point_type )
+	public void SetListParam( bool _ListType, int _RankingType )
 	{
-		m_ListGuldMode = guild_list;
-		m_ListPointType = point_type;
+		m_ListGuldMode = _ListType;
+		m_ListPointType = _RankingType;
 		
 		InitRankNode();
 	}

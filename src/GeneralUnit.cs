@@ -1,3 +1,4 @@
+using Battle;
 using UnityEngine;
 
 /// <summary>
@@ -235,7 +236,7 @@ public class GeneralUnit : MonoBehaviour, IGeneralParam
         }
         // 制圧戦のタイム切れチェック
         else if (mBattleManager.GetSubjugationFlag() == true && mBattleManager.GetTimerManager().IsTimeEnd() == true 
-            && mBattleManager.GetContinueFlag() == false && mBattleManager.GetQuestResultType() == QuestDefs.eResult_Type.NONE)
+            && mBattleManager.GetContinueFlag() == false && mBattleManager.GetQuestResultType() == eRESULT_TYPE.eNO_RESULT)
         {
             mBattleManager.SetGameQuickFlag(false);
             mBattleManager.ContinueSelectWait();
@@ -358,7 +359,7 @@ public class GeneralUnit : MonoBehaviour, IGeneralParam
         // Game over may be raised here as well as from the time-out check in FixedUpdate; the
         // continue flag and result type keep it from repeating.
         if (mGeneralParamData.paramHp <= 0 
-            && mBattleManager.GetContinueFlag() == false && mBattleManager.GetQuestResultType() == QuestDefs.eResult_Type.NONE)
+            && mBattleManager.GetContinueFlag() == false && mBattleManager.GetQuestResultType() == eRESULT_TYPE.eNO_RESULT)
         {
             mBattleManager.SetGameQuickFlag(false);
             mBattleManager.ContinueSelectWait();

@@ -985,4 +985,9 @@ public class Global : UnityEngine.MonoBehaviour
         get;
         set;
     }
+
+	/// <summary>
+	/// Quest category of the tutorial quest (DbResQuest.category).
+	/// </summary>
+	public const int QUEST_CATEGORY_TUTORIAL = 999;
 }

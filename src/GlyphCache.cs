@@ -74,6 +74,11 @@ public class GlyphCache : MonoBehaviour {
         }
     }
 
+    // フォントサイズ
+    public const int fontSize15 = 15;
+    public const int fontSize20 = 20;
+    public const int fontSize25 = 25;
+
     public void add(int fontSize, string text) {
         Value tmp;
         if (!m_Values.TryGetValue(fontSize, out tmp)) {

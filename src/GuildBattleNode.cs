@@ -97,7 +97,7 @@ public class GuildBattleNode : MonoBehaviour {
 		}
 	}
 	
-	public void Set( ViewMode mode, AllyHandSide side, GvgMapElementContainer gvd_map, System.Action click, bool is_popupanim, int attacker_num ) {
+	public void Set( ViewMode mode, AllyHandSide side, GvgMapElementContainer gvd_map, System.Action click = null, bool is_popupanim = false, int attacker_num = 0 ) {
 		m_Click.m_Action = click;
 		// With no handler the collider is switched off, so taps do nothing.
 		if( click == null ) {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-using CommonPopupMessage;
 
 public class GuildMemberNode : MonoBehaviour {
     public const string PrefabPath = "Prefabs/MyPage/Guild/GuildMemberNode";

@@ -286,7 +286,7 @@ public class GuildMenuRecruitUser : MenuBaseSingleton<GuildMenuRecruitUser>
             				dataContainer.Cm.finish();
 							WaitIcon.Stop();
 
-							if(answerRecruitRes.Rescode == (int)ApiEventResponse.EventResultStatus.Success) 
+							if(answerRecruitRes.Rescode == ResCode.typeSuccess) 
 							{
 								// After a successful answer, the applicant is dropped from the
 								// local list and NodeReset frees every row, so Update rebuilds the

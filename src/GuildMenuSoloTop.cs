@@ -86,11 +86,11 @@ public class GuildMenuSoloTop : MenuBaseSingleton<GuildMenuSoloTop>
 	private void GetNoGuildInfo()
 	{
 		WaitIcon.Go(0.8f);
-		this.dataContainer.Cm.setTask(this.dataContainer.Con.GetLayoutXml("NoGuild.txt", (GetLayoutXmlResponse res) => {
+		dataContainer.Cm.setTask(dataContainer.Con.GetLayoutXml("NoGuild.txt", (GetLayoutXmlResponse res) => {
 			WaitIcon.Stop();
 			
 			switch (res.Rescode) {
-			case SuccessDefine.SUCCESS:
+			case GetLayoutXmlResponse_RESCODE.SUCCESS:
 				// The response text is parsed as JSON despite the name, and only the first
 				// container is used; an empty list throws.
 				this.MyNoGuildContainer = LitJson.JsonMapper.ToObject<List<NoGuildContainer>>( res.XmlData ).First();
@@ -227,7 +227,7 @@ public class GuildMenuSoloTop : MenuBaseSingleton<GuildMenuSoloTop>
 					this.MyWebViewObject = Global.CreateWebViewObject();
 					var ui = this.MyWebViewObject.GetComponent<WebViewPopup>();
 					ui.Opening(
-						new WebViewPopup.InitialState().Set("詳細", url.StartsWith("http") ? url : string.Format("{0}{1}", this.dataContainer.InfoURL, url),
+						new WebViewPopup.InitialState().Set("詳細", url.StartsWith("http") ? url : string.Format("{0}{1}", dataContainer.InfoURL, url),
 						                                    () => { this.MyWebViewObject = null; } )
 						.SetReceiver( (link) => {
 							CommonAudio.PlaySE(CommonAudio.SE.NOMAL_TAP);

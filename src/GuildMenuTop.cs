@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using LitJson;
 using CalreTo;
 using CalreTo.SummonRoad;
+using LitJson.CalreTo;
 using System.Xml;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Guild home menu. Lifecycle is Initialize, then IsInitializeEnd polled until true, then Begin;
@@ -204,7 +204,7 @@ public class GuildMenuTop : MenuBaseSingleton<GuildMenuTop>
 
         if(dataContainer.GvgInfo.get_campaign_reward_status == 0)
         {
-            MyMedalGetLoader.Load(null);
+            MyMedalGetLoader.Load();
         }else
         {
             if(MyMedalGetLoader.hasObject != null)
@@ -712,7 +712,7 @@ public class GuildMenuTop : MenuBaseSingleton<GuildMenuTop>
         else
         {
             //背景のセットアップ
-            BackGroundManager.SetBG(BackGroundManager.TYPE.MAIN);
+            BackGroundManager.SetBG(BackGroundManager.BGType.MYPAGE_GUILD);
         }
 
         // Clan id -1 means no guild, so nothing below is filled in.

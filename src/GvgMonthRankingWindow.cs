@@ -837,7 +837,7 @@ public class GVGMonthRankingWindow : PopupStackable
 	{
 		// Forces a garbage collection and asset unload on every button switch, before the sprites
 		// are swapped to another atlas entry.
-		Global.GarbageCollection(isGarbageCollection: true, isUnloadAssets: true);
+		Global.GarbageCollection(true, true);
 		////使いまわすので、初期化しておく
 		m_UserSprite[4].color = new Color(1,1,1,0.5f);
 		m_UserSprite[5].color = new Color(1,1,1,0.5f);
@@ -962,7 +962,7 @@ public class GVGMonthRankingWindow : PopupStackable
 	void ChangeGuildButton( int nID )
 	{
 
-		Global.GarbageCollection(isGarbageCollection: true, isUnloadAssets: true);
+		Global.GarbageCollection(true, true);
 		////使いまわすので、初期化しておく
 		m_GuildSprite[3].color = new Color(1,1,1,0.5f);
 		m_GuildSprite[4].color = new Color(1,1,1,0.5f);

@@ -61,7 +61,7 @@ public class InheritingInputWindow : PopupStackable
 	{
 		EscapeKeyAction();
 	}
-	public static void Open( Action close_act )
+	public static void Open( Action close_act = null )
 	{
 		PopupBase.load<InheritingInputWindow>("Prefabs/Frontmost/InheritingInputWindow")._Open( close_act );
 	}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using JALTARO.CalreTo.Utility;
 using LitJson.CalreTo;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using Battle;
 using UnityEngine;
 
 
@@ -149,7 +150,7 @@ public class LevelUpButton : MonoBehaviour
 			return;
 		}
 		
-		if( !mBattleManager.GetContinueFlag() && !mBattleManager.GetGameSkillMenuFlag() && !mBattleManager.GetGameSkillFlag() && mBattleManager.IsGameStartInitEnd() && mBattleManager.GetQuestResultType() == QuestResultType.NONE )
+		if( !mBattleManager.GetContinueFlag() && !mBattleManager.GetGameSkillMenuFlag() && !mBattleManager.GetGameSkillFlag() && mBattleManager.IsGameStartInitEnd() && mBattleManager.GetQuestResultType() == eRESULT_TYPE.eNO_RESULT )
 		{
 			if( !pressed )
 			{

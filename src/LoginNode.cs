@@ -74,7 +74,7 @@ public class LoginNode : MonoBehaviour
 		h.Add ("y", 6f);
 		h.Add ("time", 1f);
 		h.Add ("delay", 0.4f);
-		h.Add ("easetype", iTween.EaseType.EaseOutBack);
+		h.Add ("easetype", iTween.EaseType.easeOutBack);
 		h.Add ("onstart", "StampActive");
 		h.Add ("onstarttarget", this.gameObject);
 		h.Add ("oncomplete", "StampAnimEnd");

@@ -4,12 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using CalreTo;
-using CalreTo.User;
-using SB.CalreTo; // local
-using CalreTo.Resource;
 using LitJson;
 using LitJson.CalreTo;
-using LOD;
 using CalreTo.SummonRoad;
 
 /// <summary>

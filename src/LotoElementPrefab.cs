@@ -8,7 +8,6 @@ using CalreTo;
 using LitJson;
 using LitJson.CalreTo;
 using CalreTo.SummonRoad;
-using CalreTo.ServerConst;
 
 
 

@@ -35,6 +35,31 @@ public class LotoMenu : MenuBaseManagerSingleton<LotoMenu>
 		BEGINNER_SU, // ビギナーズステップアップガチャ
 	}
 
+	// 限定タブのサーバーガチャタイプ (1回 / 10連); ints, as LotoData.type and gacha_type are
+	public static class TYPE
+	{
+		public const int BEGINNER1 = 20;	// ビギナーガチャ
+		public const int BEGINNER10 = 21;
+		public const int ADVANCE1 = 22;		// アドバンスガチャ
+		public const int ADVANCE10 = 23;
+		public const int LIMIT1 = 30;		// 限定ガチャ
+		public const int LIMIT10 = 31;
+	}
+
+	// サーバーガチャタイプ
+	public enum LotoType : int
+	{
+		Scratch10 = 14,
+		StepUp = 26,
+		StepUp10 = 27,
+	}
+
+	// スクラッチの素材 (None is a panel with no item)
+	public enum LotoMaterialType : int
+	{
+		None = -1,
+	}
+
 	private class ReserveParam
 	{
 		public Type m_GachaType;

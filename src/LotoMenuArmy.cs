@@ -121,7 +121,7 @@ public class LotoMenuArmy : MenuBaseSingleton<LotoMenuArmy>
     private void LoadXML(System.Action complete)
     {
         WaitIcon.Go();
-        this.dataContainer.Cm.setTask(this.dataContainer.Con.GetLayoutXml(
+        dataContainer.Cm.setTask(dataContainer.Con.GetLayoutXml(
 			"Loto/LotoMenuArmy.xml",
 			delegate(CalreTo.SummonRoad.GetLayoutXmlResponse res)
 			{
@@ -564,7 +564,7 @@ public class LotoMenuArmy : MenuBaseSingleton<LotoMenuArmy>
 						result_ret,
 						LotoMenuResultList.ResultType.Army,
 						LotoAnimMenu.LOTO_STONE.Rare,
-						this.dataContainer.GetRarest(this.dataContainer.GachaResultList),
+						dataContainer.GetRarest(dataContainer.GachaResultList),
 						result_again));
 			};
             // The result screen is shown only after the page data has been reloaded.
@@ -572,25 +572,25 @@ public class LotoMenuArmy : MenuBaseSingleton<LotoMenuArmy>
         };
 
         WaitIcon.Go();
-        MyPageConnectAPI.RunGacha.Request(gacha_list.gacha_id, amount, (runGachaRes) =>
+        MyPageConnectAPI.RunGacha.Request(gacha_list.gacha_id, amount, (CalreTo.SummonRoad.RunGachaResponse runGachaRes) =>
         {
-            this.dataContainer.GachaResultList = runGachaRes.GachaCardList.ToArray();
-	        Debug.Log("GachaResultList len =" + this.dataContainer.GachaResultList.Length);
-	        this.dataContainer.GachaNewJuel = runGachaRes.UserBase[0].juel;
-	        this.dataContainer.GachaNewMoney = runGachaRes.UserBase[0].money;
-	        this.dataContainer.GachaBonusItem = runGachaRes.PresentList.ToArray();
-            this.dataContainer.SetUserBase(runGachaRes.UserBase[0]);
-	        this.dataContainer.IsReloadUserCardList = true;
-			this.dataContainer.AdjustGachaAwake();
+            dataContainer.GachaResultList = runGachaRes.GachaCardList.ToArray();
+	        Debug.Log("GachaResultList len =" + dataContainer.GachaResultList.Length);
+	        dataContainer.GachaNewJuel = runGachaRes.UserBase[0].juel;
+	        dataContainer.GachaNewMoney = runGachaRes.UserBase[0].money;
+	        dataContainer.GachaBonusItem = runGachaRes.PresentList.ToArray();
+            dataContainer.SetUserBase(runGachaRes.UserBase[0]);
+	        dataContainer.IsReloadUserCardList = true;
+			dataContainer.AdjustGachaAwake();
 
             // 事前読み込みのアセットバンドルをリセットセット
             AssetBundleLoader temp = UnityEngine.Resources.Load<AssetBundleLoader>(
                 "OnRom/MyPage/AssetBundleLoader");
             AssetBundleLoader alr = (AssetBundleLoader)GameObject.Instantiate(temp);
-            string[] urls = new string[this.dataContainer.GachaResultList.Length];
-            for (int i = 0; i < this.dataContainer.GachaResultList.Length; i++)
+            string[] urls = new string[dataContainer.GachaResultList.Length];
+            for (int i = 0; i < dataContainer.GachaResultList.Length; i++)
             {
-                urls[i] = Global.GetMImageUrl(this.dataContainer.GachaResultList[i].cardno);
+                urls[i] = Global.GetMImageUrl(dataContainer.GachaResultList[i].cardno);
             }
             alr.LoadAssetBundles(urls, 0, true);
 
@@ -603,12 +603,12 @@ public class LotoMenuArmy : MenuBaseSingleton<LotoMenuArmy>
     {
 		// When jewels are short the player is only offered the shop; the summon action is never
 		// called from this branch.
-		if (this.dataContainer.UserBase.juel < gacha_list.value) {
+		if (dataContainer.UserBase.juel < gacha_list.value) {
 			PopupMessage.Builder builder = new PopupMessage.Builder();
 			builder.setText(
                 "[000000]ジュエルが不足しています。\n"+
                 "購入しますか？\n\n"+
-                "[ff0000]現在の所持ジュエル：" + this.dataContainer.UserBase.juel + "個"
+                "[ff0000]現在の所持ジュエル：" + dataContainer.UserBase.juel + "個"
                 ).addButton (PopupButton.typeNo, null).addButton (PopupButton.typeYes,
 			(x) =>
 			{
@@ -639,14 +639,14 @@ public class LotoMenuArmy : MenuBaseSingleton<LotoMenuArmy>
         // product list button instead.
         string unique = string.Empty;
         int page = 0;
-        if (this.dataContainer.LotoWebViews != null)
+        if (dataContainer.LotoWebViews != null)
         {
             int gacha1_id = m_GameParam.m_ArmyParam[LotoMenu.GetInstance().MyArmyIndex]
                 .m_Summon1.gacha_id;
             int gacha10_id = m_GameParam.m_ArmyParam[LotoMenu.GetInstance().MyArmyIndex]
                 .m_Summon10.gacha_id;
             LotoMenuDataContainers.LotoWebView lwv
-                = System.Array.Find(this.dataContainer.LotoWebViews, x => (x.id == gacha1_id) || (x.id == gacha10_id));
+                = System.Array.Find(dataContainer.LotoWebViews, x => (x.id == gacha1_id) || (x.id == gacha10_id));
             if (lwv != null)
             {
                 unique = lwv.url;
@@ -750,7 +750,7 @@ public class LotoMenuArmy : MenuBaseSingleton<LotoMenuArmy>
 			// A block whose id is not in the current gacha list is ignored, which keeps the screen
 			// on the first matching block that is still on sale.
 			if (!System.Array.Exists(
-                this.dataContainer.GachaList,
+                dataContainer.GachaList,
                 x => x.gacha_id == id))
 		 	{
 			    continue;
@@ -790,10 +790,10 @@ public class LotoMenuArmy : MenuBaseSingleton<LotoMenuArmy>
                 ArmyParam ap = new ArmyParam();
                 ap.m_Type = type;
 				ap.m_Summon1 = System.Array.Find(
-					this.dataContainer.GachaList,
+					dataContainer.GachaList,
 					x => x.gacha_id == gacha1_id);
 				ap.m_Summon10 = System.Array.Find(
-					this.dataContainer.GachaList,
+					dataContainer.GachaList,
 					x => x.gacha_id == gacha10_id);
 
 				ap.m_CardNo = cardNo;

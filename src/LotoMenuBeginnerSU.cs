@@ -31,7 +31,7 @@ public class LotoMenuBeginnerSU : MenuBaseSingleton<LotoMenuBeginnerSU>
 		LotoMenuDataContainers.LotoData lotoData = null;
 		// MyStartGachaID must be set through GetInstance(int) first; if it matches no lottery, an
 		// error popup opens and nothing below runs, so no asset load starts.
-		lotoData = this.dataContainer.LotoDatas.Find((LotoMenuDataContainers.LotoData x) => x.id == this.MyStartGachaID);
+		lotoData = dataContainer.LotoDatas.Find((LotoMenuDataContainers.LotoData x) => x.id == this.MyStartGachaID);
 		if (lotoData == null)
 		{
 			PopupError.Open(null, null);
@@ -40,13 +40,13 @@ public class LotoMenuBeginnerSU : MenuBaseSingleton<LotoMenuBeginnerSU>
 		this.MyGroupID = lotoData.groupId;
 		// Type 32 is taken as the single draw and type 33 as the ten draw; either stays -1 when
 		// the group lacks it.
-		lotoData = this.dataContainer.LotoDatas.Find((LotoMenuDataContainers.LotoData x) => x.groupId == this.MyGroupID && x.type == 32);
+		lotoData = dataContainer.LotoDatas.Find((LotoMenuDataContainers.LotoData x) => x.groupId == this.MyGroupID && x.type == 32);
 		this.My1GachaID = -1;
 		if (lotoData != null)
 		{
 			this.My1GachaID = lotoData.id;
 		}
-		lotoData = this.dataContainer.LotoDatas.Find((LotoMenuDataContainers.LotoData x) => x.groupId == this.MyGroupID && x.type == 33);
+		lotoData = dataContainer.LotoDatas.Find((LotoMenuDataContainers.LotoData x) => x.groupId == this.MyGroupID && x.type == 33);
 		this.My10GachaID = -1;
 		if (lotoData != null)
 		{
@@ -57,7 +57,7 @@ public class LotoMenuBeginnerSU : MenuBaseSingleton<LotoMenuBeginnerSU>
 		{
 			// Either id may match, so one asset serves both draws; the first match in list order
 			// wins.
-			LotoMenuDataContainers.LotoPrefab lotoPrefab = this.dataContainer.LotoPrefabs.Find((LotoMenuDataContainers.LotoPrefab x) => x.id == this.My1GachaID || x.id == this.My10GachaID);
+			LotoMenuDataContainers.LotoPrefab lotoPrefab = dataContainer.LotoPrefabs.Find((LotoMenuDataContainers.LotoPrefab x) => x.id == this.My1GachaID || x.id == this.My10GachaID);
 			if (lotoPrefab != null)
 			{
 				this.MyPrefabLoad.Load(lotoPrefab.path, new Action<AssetBundleLoadBase>(this.CreateErrorAssetBundleWindow), false);

@@ -45,7 +45,7 @@ public class LotoMenuElement : MenuBaseSingleton<LotoMenuElement>
 		LotoMenuDataContainers.LotoData lotoData = null;
 		// MyStartGachaID must be set through GetInstance(int); an unknown id opens an error popup
 		// and skips the asset load.
-		lotoData = this.dataContainer.LotoDatas.Find((LotoMenuDataContainers.LotoData x) => x.id == this.MyStartGachaID);
+		lotoData = dataContainer.LotoDatas.Find((LotoMenuDataContainers.LotoData x) => x.id == this.MyStartGachaID);
 		if (lotoData == null)
 		{
 			PopupError.Open(null, null);
@@ -54,13 +54,13 @@ public class LotoMenuElement : MenuBaseSingleton<LotoMenuElement>
 		this.MyGroupID = lotoData.groupId;
 		// Type 28 is taken as the single draw and type 29 as the ten draw; either stays -1 when
 		// the group lacks it.
-		lotoData = this.dataContainer.LotoDatas.Find((LotoMenuDataContainers.LotoData x) => x.groupId == this.MyGroupID && x.type == 28);
+		lotoData = dataContainer.LotoDatas.Find((LotoMenuDataContainers.LotoData x) => x.groupId == this.MyGroupID && x.type == 28);
 		this.My1GachaID = -1;
 		if (lotoData != null)
 		{
 			this.My1GachaID = lotoData.id;
 		}
-		lotoData = this.dataContainer.LotoDatas.Find((LotoMenuDataContainers.LotoData x) => x.groupId == this.MyGroupID && x.type == 29);
+		lotoData = dataContainer.LotoDatas.Find((LotoMenuDataContainers.LotoData x) => x.groupId == this.MyGroupID && x.type == 29);
 		this.My10GachaID = -1;
 		if (lotoData != null)
 		{
@@ -71,7 +71,7 @@ public class LotoMenuElement : MenuBaseSingleton<LotoMenuElement>
 		{
 			// The first asset whose id matches either draw is loaded; with neither id found, the
 			// loader's default path is used.
-			LotoMenuDataContainers.LotoPrefab lotoPrefab = this.dataContainer.LotoPrefabs.Find((LotoMenuDataContainers.LotoPrefab x) => x.id == this.My1GachaID || x.id == this.My10GachaID);
+			LotoMenuDataContainers.LotoPrefab lotoPrefab = dataContainer.LotoPrefabs.Find((LotoMenuDataContainers.LotoPrefab x) => x.id == this.My1GachaID || x.id == this.My10GachaID);
 			if (lotoPrefab != null)
 			{
 				this.MyPrefabLoad.Load(lotoPrefab.path, new Action<AssetBundleLoadBase>(this.CreateErrorAssetBundleWindow), false);

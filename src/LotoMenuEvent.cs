@@ -6,9 +6,6 @@ using System.Xml;
 using Ionic.Zip;
 using LitJson.CalreTo;
 using CalreTo.SummonRoad;
-using UnitRoad.Log;
-using UnitRoad.Log.RestAPI;
-using DrawingOutLine;
 
 public class LotoMenuEvent : MenuBaseSingleton<LotoMenuEvent>
 {

@@ -85,7 +85,7 @@ public class LotoMenuFriend : MenuBaseSingleton<LotoMenuFriend>
     this.m_HighGachaList = (GachaListContainer) null;
     // m_StartGachaId picks the group. An unknown id or -1 leaves m_Group at -1, and that value is
     // passed on to TryOnceLotoData.
-    LotoMenuDataContainers.LotoData lotoData = this.dataContainer.LotoDatas.Find((Predicate<LotoMenuDataContainers.LotoData>) (x => x.id == this.m_StartGachaId));
+    LotoMenuDataContainers.LotoData lotoData = dataContainer.LotoDatas.Find((Predicate<LotoMenuDataContainers.LotoData>) (x => x.id == this.m_StartGachaId));
     this.m_Group = -1;
     if (lotoData != null)
       this.m_Group = lotoData.groupId;
@@ -245,31 +245,31 @@ public class LotoMenuFriend : MenuBaseSingleton<LotoMenuFriend>
       WaitIcon.Go(0.8f);
       Action<RunGachaResponse> onResponse = (Action<RunGachaResponse>) (runGachaRes =>
       {
-        this.dataContainer.Cm.finish();
+        dataContainer.Cm.finish();
         WaitIcon.Stop();
-        this.dataContainer.GachaResultList = runGachaRes.GachaCardList.ToArray();
+        dataContainer.GachaResultList = runGachaRes.GachaCardList.ToArray();
         // UserBase keeps the pre-draw juel and money; the server's new values go only to
         // GachaNewJuel and GachaNewMoney. SetUserBase overwrites everything, so the old values are
         // captured first and written back afterwards.
-        int oldJuel = this.dataContainer.UserBase.juel;
-        int oldMoney = this.dataContainer.UserBase.money;
-        this.dataContainer.SetUserBase(runGachaRes.UserBase[0]);
-        this.dataContainer.GachaNewJuel = this.dataContainer.UserBase.juel;
-        this.dataContainer.GachaNewMoney = this.dataContainer.UserBase.money;
-        this.dataContainer.UserBase.juel = oldJuel;
-        this.dataContainer.UserBase.money = oldMoney;
-        this.dataContainer.IsReloadUserCardList = true;
+        int oldJuel = dataContainer.UserBase.juel;
+        int oldMoney = dataContainer.UserBase.money;
+        dataContainer.SetUserBase(runGachaRes.UserBase[0]);
+        dataContainer.GachaNewJuel = dataContainer.UserBase.juel;
+        dataContainer.GachaNewMoney = dataContainer.UserBase.money;
+        dataContainer.UserBase.juel = oldJuel;
+        dataContainer.UserBase.money = oldMoney;
+        dataContainer.IsReloadUserCardList = true;
         // The friend point total from the response replaces the local one, both in LotoMenu and on
         // the label.
         LotoMenu.GetInstance().m_FriendPoint = runGachaRes.FriendPoint;
         this.m_FP.text = runGachaRes.FriendPoint.ToString();
-        this.dataContainer.AdjustGachaAwake();
+        dataContainer.AdjustGachaAwake();
         AssetBundleLoader loaderPrefab = Resources.Load<AssetBundleLoader>("OnRom/MyPage/AssetBundleLoader");
         AssetBundleLoader loader = (AssetBundleLoader) UnityEngine.Object.Instantiate((UnityEngine.Object) loaderPrefab);
         // One image URL per won card, in result order, is preloaded before the animation.
-        string[] urls = new string[this.dataContainer.GachaResultList.Length];
-        for (int i = 0; i < this.dataContainer.GachaResultList.Length; i++)
-          urls[i] = Global.GetMImageUrl(this.dataContainer.GachaResultList[i].cardno);
+        string[] urls = new string[dataContainer.GachaResultList.Length];
+        for (int i = 0; i < dataContainer.GachaResultList.Length; i++)
+          urls[i] = Global.GetMImageUrl(dataContainer.GachaResultList[i].cardno);
         loader.LoadAssetBundles(urls, 0, true);
         Action return_act = (Action) (() => MyPageTransControl.Instance.Back());
         Action retry = (Action) (() =>
@@ -292,7 +292,7 @@ public class LotoMenuFriend : MenuBaseSingleton<LotoMenuFriend>
             resultType = LotoMenuResultList.ResultType.Chance;
           else
             resultType = LotoMenuResultList.ResultType.Noraml;
-          MyPageTransControl.Instance.Trans("LotoAnimMenu", (object) new MyPageTransControl.LOTO_ANIM_INFO(return_act, resultType, LotoAnimMenu.LOTO_STONE.Normal, this.dataContainer.GetRarest(this.dataContainer.GachaResultList), retry));
+          MyPageTransControl.Instance.Trans("LotoAnimMenu", (object) new MyPageTransControl.LOTO_ANIM_INFO(return_act, resultType, LotoAnimMenu.LOTO_STONE.Normal, dataContainer.GetRarest(dataContainer.GachaResultList), retry));
         });
         // The transition to the animation happens only inside GetMyPage's callback.
         LotoMenu.GetInstance().GetMyPage(onMyPage);
@@ -308,7 +308,7 @@ public class LotoMenuFriend : MenuBaseSingleton<LotoMenuFriend>
     action = (Action) (() =>
     {
       WaitIcon.Go(0.8f);
-      this.dataContainer.Cm.setTask(this.dataContainer.Con.GetLayoutXml("Loto/LotoMenuFriend.xml", (Action<GetLayoutXmlResponse>) (GetLayoutXmlRes =>
+      dataContainer.Cm.setTask(dataContainer.Con.GetLayoutXml("Loto/LotoMenuFriend.xml", (Action<GetLayoutXmlResponse>) (GetLayoutXmlRes =>
       {
         // Any nonzero Rescode falls back to the built-in button sprites, and loading still
         // continues.

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using CalreTo.SummonRoad;
-using CalreTo.Api;
 using LitJson;
 using System.Linq;
 
@@ -529,7 +528,7 @@ public class LotoMenuKiller : MenuBaseSingleton<LotoMenuKiller> {
 		Action stuff = null;
 		stuff = delegate() {
 			WaitIcon.Go(0.8f);
-			CalreTo.Api.MyPageConnectAPI.RunGacha.Request( gacha_list_id, amount,
+			MyPageConnectAPI.RunGacha.Request( gacha_list_id, amount,
 				(CalreTo.SummonRoad.RunGachaResponse runGachaRes) => {
 					// The result list must be stored before the preload below, because the image
 					// URLs are built from its card numbers.
@@ -605,8 +604,8 @@ public class LotoMenuKiller : MenuBaseSingleton<LotoMenuKiller> {
 		});
 	}
 	
-	public CalreTo.SummonRoad.RpcoderErrorHandler RunGachaError() {
-		var errorHandler = new CalreTo.SummonRoad.RpcoderErrorHandler((string errorType, string message, string targetScene, object errorData) => {
+	public RpcoderErrorHandler RunGachaError() {
+		var errorHandler = new RpcoderErrorHandler((string errorType, string message, string targetScene, object errorData) => {
 			Action ret_home = delegate () {
 				// The card list is flagged for reload before going home after a failed request.
 				dataContainer.IsReloadUserCardList = true;

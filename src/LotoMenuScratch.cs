@@ -1,4 +1,3 @@
-using PreviewLabs;
 using System;
 using System.Collections.Generic;
 using LitJson.CalreTo;

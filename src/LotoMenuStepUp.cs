@@ -3,7 +3,6 @@ using System.Collections;
 using CalreTo.SummonRoad;
 using LitJson.CalreTo;
 using System.Collections.Generic;
-using PreviewLabs;
 
 public class LotoMenuStepUp : MenuBaseSingleton<LotoMenuStepUp>
 {

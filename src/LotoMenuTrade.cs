@@ -7,7 +7,6 @@ using System.Security.Cryptography;
 using CalreTo;
 using CalreTo.SummonRoad;
 using LitJson.CalreTo;
-using MyPageKnightInfo;
 
 public class LotoMenuTrade : MenuBaseSingleton<LotoMenuTrade>
 {
@@ -191,7 +190,7 @@ public class LotoMenuTrade : MenuBaseSingleton<LotoMenuTrade>
 
         SetSprites();
 
-        BackGroundManager.SetBG(DataTables.eBGParams.Trade);
+        BackGroundManager.SetBG(BackGroundManager.BGType.MYPAGE_LOTO);
     }
 
     void SetSprites()

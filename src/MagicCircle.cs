@@ -1,3 +1,4 @@
+using Battle;
 using UnityEngine;
 
 /// <summary>
@@ -97,7 +98,7 @@ public class MagicCircle : MonoBehaviour {
 		SkillCheck();
 		// Once the quest has a result only the effect keeps animating. On success the general's
 		// walk animation is also switched off.
-		if (mBattleManager.GetQuestResultType() != eRESULT_TYPE.eCONTINUE)
+		if (mBattleManager.GetQuestResultType() != eRESULT_TYPE.eNO_RESULT)
 		{
 			if (mBattleManager.GetQuestResultType() == eRESULT_TYPE.eSUCCESS)
 			{

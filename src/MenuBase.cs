@@ -8,8 +8,7 @@ public abstract class MenuBase : MonoBehaviour
 	/// <summary>
 	/// The manager.
 	/// </summary>
-	[System.NonSerialized]
-	public	MenuManagerBase		Manager;
+	public	virtual	MenuManagerBase		Manager { get; set; }
 	
 	/// <summary>
 	/// Initialize this instance.

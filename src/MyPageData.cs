@@ -51,7 +51,66 @@ public static class MyPageData
     /// </summary>
     public const int ListSortUpper = 0;
     public const int ListSortDowner = 1;
+
+    /// <summary>
+    /// The card sort keys above, by name (BadgeList's card list).
+    /// </summary>
+    public enum SortType
+    {
+        Rare = SortTypeRare,
+        Level = SortTypeLevel,
+        HP = SortTypeHp,
+        Attack = SortTypeAtk,
+        Defense = SortTypeDef,
+        Cri = SortTypeCri,
+        AttackSpeed = SortTypeSpeed,
+        CostChg = SortTypeEvo,
+        SP = SortTypeSp,
+        ID = SortTypeCardNo,
+        Get = SortTypeGetDate,
+    }
+
+    /// <summary>
+    /// HIGH is direction 0, the one drawn with the "2" sort-bar sprite, as in CardList.
+    /// </summary>
+    public enum SortDir
+    {
+        HIGH = ListSortUpper,
+    }
+
+    /// <summary>
+    /// The badge sort keys; ints, since they are passed as a sort type.
+    /// </summary>
+    public static class UserBadgeListSortType
+    {
+        public const int Element = SortTypeElement;
+        public const int Power = SortTypeMagicPower;
+        public const int Rarity = SortTypeQuality;
+        public const int Protect = SortTypeProtect;
+    }
     #endregion
+
+    /// <summary>
+    /// Present contents types (contents_type), in the numbering of ItemIconPrefab_v2 and
+    /// PresentItemFrameBase: 0 money, 1 orb, 2 card, 3 artifact, 4 item, 5 jewel, 6 medal,
+    /// 10 friend slots, 11 and 12 pets.
+    /// </summary>
+    public enum PresentType
+    {
+        INVALID = -1,
+        OCTAVALUMN = 0,
+        ORB = 1,
+        CARD = 2,
+        ARTIFACT = 3,
+        PRESENT_ITEM = 4,
+        JEWEL = 5,
+        MEDAL = 6,
+        BP_ITEM = 7,
+        BOX_ITEM = 8,
+        FRIEND_NUM = 10,
+        PET = 11,
+        PET_ITEM = 12,
+    }
 
     public const int ClanNameLength = 8;
 

@@ -6,13 +6,6 @@ using LitJson.CalreTo;
 
 public partial class MyPageTransControl
 {
-    /// <summary>
-    /// Static so that every instance shares one table and one history. Each new instance replaces
-    /// both.
-    /// </summary>
-    static public Dictionary<string, TRANS_ACTION> MyTransDictionary = new Dictionary<string, TRANS_ACTION>();
-    static public LinkedList<TRANS_LOG> MyTransLog = new LinkedList<TRANS_LOG>();
-
     public MyPageTransControl()
     {
         // The table is rebuilt from scratch on each construction. Add throws on a duplicate code,

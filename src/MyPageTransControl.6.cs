@@ -25,18 +25,29 @@ public partial class MyPageTransControl
     /// </summary>
     public struct UNIT_STATUS_INFO
     {
+        // 自分のユニットを表示
+        public const int TYPE_VIEW = UnitStatusParam.ListType_GetMyUnit;
+
         public int MyType;
         public long MyIndex;
         public Action MyRet;
         public UserDetailCardContainer MyDummy;
 
-        public UNIT_STATUS_INFO(int type, long index, Action act, UserDetailCardContainer user)
+        public UNIT_STATUS_INFO(int type, long index, Action act, UserDetailCardContainer user = null)
         {
             MyType = type;
             MyIndex = index;
             MyRet = act;
             MyDummy = user;
         }
+    }
+
+    /// <summary>
+    /// Where the unit status screen was opened from; the value is the screen's list type.
+    /// </summary>
+    public enum UNIT_STATUS_ORIGIN
+    {
+        BEFORE_TRANS_MULT = UnitStatusParam.ListType_GetMyUnit,   // 召喚結果一覧から
     }
 
     public struct LOTO_INFO
@@ -71,7 +82,7 @@ public partial class MyPageTransControl
         public int MyTopRarity;
         public Action MyRetry;
 
-        public LOTO_ANIM_INFO(Action ret, LotoMenuResultList.ResultType result, LotoAnimMenu.LOTO_STONE type, int rarity, Action retry)
+        public LOTO_ANIM_INFO(Action ret, LotoMenuResultList.ResultType result, LotoAnimMenu.LOTO_STONE type, int rarity, Action retry = null)
         {
             MyReturnAct = ret;
             MyResultType = result;

@@ -1,6 +1,6 @@
 public partial class MyPageTransControl
 {
-	private static MyPageTransControl _Instance;
+	private static MyPageTransControl _Instance = new MyPageTransControl();
 
 	/// <summary>
 	/// Actions looked up by transition code; readonly, so the table itself is never replaced.

@@ -306,7 +306,7 @@ public class OtherGuildMemberMenu : MenuBaseSingleton<OtherGuildMemberMenu> {
 	public override void Begin () {
 		gameObject.SetActive(true);
 		MenuFrame.SetTitlePlate(MenuFrame.TitlePlateType.Member);
-		BackGroundManager.SetBG(BackGroundManager.BackGroundType.Blue);
+		BackGroundManager.SetBG(BackGroundManager.BGType.MYPAGE_GUILD);
 		InitNodes();
 		if( m_ReturnAct == null){
 			MenuStatusBar.GetInstance().SetReturnBar(delegate(){

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Global = SingletonCustom<DataSetMyPage>;
 
 public class OtherMenu : MenuBaseManagerSingleton<OtherMenu>
 {

@@ -85,7 +85,7 @@ public class OtherMenuItem : MenuBaseSingleton<OtherMenuItem>
 				       			dataContainer.Con.GetUserItemList(
 				       				(CalreTo.SummonRoad.GetUserItemListResponse GetUserItemtRes) =>
 				                    {
-				        				Debug.Log("GetUserItemList Complete.\n");
+				        				UnityEngine.Debug.Log("GetUserItemList Complete.\n");
 				        				
 				        				//タスク成功
 				        				dataContainer.Cm.finish();

@@ -131,7 +131,7 @@ public class OtherMenuSelectTargetCard : MenuBaseSingleton<OtherMenuSelectTarget
 									MainMenu.GetInstance().hasCardList.gameObject.SetActive(false);
 									MyPageTransControl.Instance.Trans("UnitStatusParam",
 							                                      new MyPageTransControl.UNIT_STATUS_INFO(
-																			DetailCardContainerParam.PAGE_TYPE.TYPE_BOND_FRIEND,
+																			UnitStatusParam.ListType_GetMyUnit,
 																			id,
 																			()=>{MyPageTransControl.Instance.Back();},
 																			null));

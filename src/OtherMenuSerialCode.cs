@@ -1,6 +1,5 @@
 using UnityEngine;
 using LitJson;
-using AssetBundles;
 using CalreTo;
 using CalreTo.SummonRoad;
 

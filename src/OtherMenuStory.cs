@@ -3,11 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using Utage;
 using CalreTo;
 using CalreTo.SummonRoad;
 using LitJson.CalreTo;
-using RenviniaLibrary.GoConvert;
 
 public class OtherMenuStory : MenuBaseSingleton<OtherMenuStory>
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using RenviniaLibrary.GoConvert;
 using CalreTo.SummonRoad;
 
 public class OtherMenuTop : MenuBaseSingleton< OtherMenuTop >

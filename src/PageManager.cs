@@ -1,5 +1,4 @@
 using UnityEngine;
-using JALTARO.CalreTo.Utility;
 
 /// <summary>
 /// Page管理.

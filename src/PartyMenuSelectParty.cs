@@ -110,7 +110,7 @@ public class PartyMenuSelectParty : MenuBaseSingleton<PartyMenuSelectParty>
                 MyPageTransControl.Instance.Trans(
                     "UnitStatusParam",
                     new MyPageTransControl.UNIT_STATUS_INFO(
-                        Const.UnitStatusOpenType.MY_CARD,
+                        UnitStatusParam.ListType_GetMyUnit,
                         card_id,
                         () => { MyPageTransControl.Instance.Back(); }
                     )

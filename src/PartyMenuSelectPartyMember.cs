@@ -138,7 +138,7 @@ public class PartyMenuSelectPartyMember : MenuBaseSingleton<PartyMenuSelectParty
 			MyPageTransControl.Instance.Trans(
                 "UnitStatusParam",
                 new MyPageTransControl.UNIT_STATUS_INFO(
-                    Const.UnitStatusOpenType.MY_CARD,
+                    UnitStatusParam.ListType_GetMyUnit,
                     user_card_id,
                     () => { MyPageTransControl.Instance.Back(); }
                 )

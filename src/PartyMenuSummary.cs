@@ -57,7 +57,7 @@ public class PartyMenuSummary : MenuBaseSingleton<PartyMenuSummary>
             MyPageTransControl.Instance.Trans(
                 "UnitStatusParam",
                 new MyPageTransControl.UNIT_STATUS_INFO(
-                    Const.UnitStatusOpenType.MY_CARD,
+                    UnitStatusParam.ListType_GetMyUnit,
                     id,
                     () => { MyPageTransControl.Instance.Back(); }
                 )

@@ -1,3 +1,4 @@
+using Battle;
 using UnityEngine;
 
 /// <summary>
@@ -182,7 +183,7 @@ public class PlayerCard : MonoBehaviour
         if(mBattleManager.GetGameSkillFlag() == true
            || mBattleManager.GetGamePauseFlag() == true
            || mBattleManager.GetContinueFlag() == true
-           || mBattleManager.GetQuestResultType() != eRESULT_TYPE.NON)
+           || mBattleManager.GetQuestResultType() != eRESULT_TYPE.eNO_RESULT)
         {
             lb_OnFlag = false;
         }
@@ -391,7 +392,7 @@ public class PlayerCard : MonoBehaviour
            && mBattleManager.GetGameSkillMenuFlag() == false
            && mBattleManager.GetGameSkillFlag() == false
            && mBattleManager.IsGameStartInitEnd() == true
-           && mBattleManager.GetQuestResultType() == eRESULT_TYPE.NON
+           && mBattleManager.GetQuestResultType() == eRESULT_TYPE.eNO_RESULT
            && pressed == false
            && CheckOnButton() == true)
         {

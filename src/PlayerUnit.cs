@@ -515,7 +515,7 @@ public class PlayerUnit : UnitBase
 						else if (nRt == 1)
 						{//戦闘状態
 							mBlockObjRange = 0;
-							mUnitAnim.PlayAnim(UnitBaseAnim.eANIMATION_STATE.eSTATE_WAIT, mPosVec);
+							mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_WAIT, mPosVec);
 							mUnitState = eUNIT_STATE.eSTATE_BATTLE;
 						}
 					}
@@ -542,7 +542,7 @@ public class PlayerUnit : UnitBase
 			else if (nRt == 1)
 			{//戦闘状態
 				mBlockObjRange = 0;
-				mUnitAnim.PlayAnim(UnitBaseAnim.eANIMATION_STATE.eSTATE_WAIT, mPosVec);
+				mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_WAIT, mPosVec);
 				mUnitState = eUNIT_STATE.eSTATE_BATTLE;
 			}
 			else if (nRt == 0)
@@ -1462,7 +1462,7 @@ public class PlayerUnit : UnitBase
 		}
 
 		//アニメセット
-		mUnitAnim.PlayAnim(UnitBaseAnim.eANIMATION_STATE.eSTATE_WAIT, mPosVec);
+		mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_WAIT, mPosVec);
 
 		//SE表現
 		mBattleManager.GetAudioManager().PlaySe(9);
@@ -1581,17 +1581,17 @@ public class PlayerUnit : UnitBase
 			transform.localPosition = new Vector3(vPos.x, vPos.y, 0.0f);
 
 			//歩きアニメーションセット
-				if (mUnitAnim.GetAnimState() != UnitBaseAnim.eANIMATION_STATE.eSTATE_MOVE)
+				if (mUnitAnim.GetAnimState() != eANIMATION_STATE.eSTATE_MOVE)
 				{
-					mUnitAnim.PlayAnim(UnitBaseAnim.eANIMATION_STATE.eSTATE_MOVE, mPosVec);
+					mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_MOVE, mPosVec);
 				}
 		}
 		else
 		{
 			//待機アニメーションセット
-				if (mUnitAnim.GetAnimState() != UnitBaseAnim.eANIMATION_STATE.eSTATE_WAIT)
+				if (mUnitAnim.GetAnimState() != eANIMATION_STATE.eSTATE_WAIT)
 				{
-					mUnitAnim.PlayAnim(UnitBaseAnim.eANIMATION_STATE.eSTATE_WAIT, mPosVec);
+					mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_WAIT, mPosVec);
 				}
 		}
 	}
@@ -1643,9 +1643,9 @@ public class PlayerUnit : UnitBase
 				transform.localPosition = new Vector3(vPos.x, vPos.y, 0.0f);
 
 				//歩きアニメーションセット
-				if (mUnitAnim.GetAnimState() != UnitBaseAnim.eANIMATION_STATE.eSTATE_MOVE)
+				if (mUnitAnim.GetAnimState() != eANIMATION_STATE.eSTATE_MOVE)
 				{
-					mUnitAnim.PlayAnim(UnitBaseAnim.eANIMATION_STATE.eSTATE_MOVE, mPosVec);
+					mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_MOVE, mPosVec);
 				}
 			}
 			else
@@ -1661,16 +1661,16 @@ public class PlayerUnit : UnitBase
 
 				if(!bMoveAnime)
 				{
-					if (mUnitAnim.GetAnimState() != UnitBaseAnim.eANIMATION_STATE.eSTATE_WAIT)
+					if (mUnitAnim.GetAnimState() != eANIMATION_STATE.eSTATE_WAIT)
 					{
-						mUnitAnim.PlayAnim(UnitBaseAnim.eANIMATION_STATE.eSTATE_WAIT, mPosVec);
+						mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_WAIT, mPosVec);
 					}
 				}
 				else
 				{
-					if (mUnitAnim.GetAnimState() != UnitBaseAnim.eANIMATION_STATE.eSTATE_MOVE)
+					if (mUnitAnim.GetAnimState() != eANIMATION_STATE.eSTATE_MOVE)
 					{
-						mUnitAnim.PlayAnim(UnitBaseAnim.eANIMATION_STATE.eSTATE_MOVE, mPosVec);
+						mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_MOVE, mPosVec);
 					}
 				}
 			}
@@ -1679,18 +1679,18 @@ public class PlayerUnit : UnitBase
 		{
 			if (!bMoveAnime)
 			{
-				if (mUnitAnim.GetAnimState() != UnitBaseAnim.eANIMATION_STATE.eSTATE_WAIT)
+				if (mUnitAnim.GetAnimState() != eANIMATION_STATE.eSTATE_WAIT)
 				{
-					mUnitAnim.PlayAnim(UnitBaseAnim.eANIMATION_STATE.eSTATE_WAIT, mPosVec);
+					mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_WAIT, mPosVec);
 				}
 			}
 			else
 			{
 				transform.localPosition = new Vector3(mRecoveryPos.x, mRecoveryPos.y, 0.0f);
 
-				if (mUnitAnim.GetAnimState() != UnitBaseAnim.eANIMATION_STATE.eSTATE_MOVE)
+				if (mUnitAnim.GetAnimState() != eANIMATION_STATE.eSTATE_MOVE)
 				{
-					mUnitAnim.PlayAnim(UnitBaseAnim.eANIMATION_STATE.eSTATE_MOVE, mPosVec);
+					mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_MOVE, mPosVec);
 				}
 			}
 		}
@@ -2267,8 +2267,8 @@ public class PlayerUnit : UnitBase
 	public void TutorialWaitSet()
 	{
 		//マップリミットの設定
-		mMapLimitLU = mBattleManager.GetTileMap().GetPostRaceLimited((int)MapLimitType.LU);
-		mMapLimitRD = mBattleManager.GetTileMap().GetPostRaceLimited((int)MapLimitType.RD);
+		mMapLimitLU = mBattleManager.GetTileMap().GetPostRaceLimited((int)BattleRaceLimitedMap.MAP_RLIMITED_LU);
+		mMapLimitRD = mBattleManager.GetTileMap().GetPostRaceLimited((int)BattleRaceLimitedMap.MAP_RLIMITED_RD);
 
 		mTileTipWidth = mBattleManager.GetTileMap().GetTipWidth();
 		mTileTipHeight = mBattleManager.GetTileMap().GetTipHeight();
@@ -2352,9 +2352,9 @@ public class PlayerUnit : UnitBase
 					mPosVec.x = 1.0f;
 					mPosVec.y = 0.0f;
 
-					if (mUnitAnim.GetAnimState() != UnitBaseAnim.eANIMATION_STATE.eSTATE_MOVE)
+					if (mUnitAnim.GetAnimState() != eANIMATION_STATE.eSTATE_MOVE)
 					{
-						mUnitAnim.PlayAnim(UnitBaseAnim.eANIMATION_STATE.eSTATE_MOVE, mPosVec);
+						mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_MOVE, mPosVec);
 					}
 				}
 				else if (!mManualMarchMode)
@@ -2539,7 +2539,7 @@ public class PlayerUnit : UnitBase
 	/// </summary>
 	public void SetForceWaitAnim()
 	{
-		mUnitAnim.PlayAnim(UnitBaseAnim.eANIMATION_STATE.eSTATE_WAIT, mPosVec);
+		mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_WAIT, mPosVec);
 	}
 
 	/// <summary>

@@ -741,7 +741,7 @@ public class QuestMenuConfirmation : MenuBaseSingleton<QuestMenuConfirmation>
 					// the scene fade sends nothing.
 					m_Clicks ["QuestStartButton"].m_Action = null;
 
-					MasterQuestDataContainer questData = null;
+					QuestDataContainer questData = null;
 
 					if (dataContainer.QuestTypeID == dataContainer.QuestType.Normal)
 					{	// 通常クエスト。

@@ -5,7 +5,6 @@ using CalreTo.SummonRoad;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using UnityEngine.Assertions;
 using System.Linq;
 
 public class QuestStartStory : MenuBaseSingleton<QuestStartStory> {

@@ -1,3 +1,4 @@
+using Battle;
 using UnityEngine;
 
 /// <summary>
@@ -61,7 +62,7 @@ public class QuickButton : MonoBehaviour {
 		//ボタンOFF
 		if (mBattleManager.GetContinueFlag()) {
 		}
-		else if (mBattleManager.GetQuestResultType() != BattleParam.eQuestResult.NON) {
+		else if (mBattleManager.GetQuestResultType() != eRESULT_TYPE.eNO_RESULT) {
 		}
 		else if (!pressed) {
 			//ボタンON

@@ -1,6 +1,5 @@
 using UnityEngine;
 using CalreTo.SummonRoad;
-using CalreTo.Common.DH;
 using LitJson.CalreTo;
 
 public class RaidQuestFailed : PopupBase

@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 
 using CalreTo.SummonRoad;
-using CalreTo.Common.DH;
 using LitJson.CalreTo;
 
 

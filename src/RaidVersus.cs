@@ -2,11 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Global = CalreTo.Global;
 using Constant = CalreTo.Constant;
+using LitJson.CalreTo;
 using LitJson;
-using Message = CalreTo.Message;
-using Message_v2 = CalreTo.Message_v2;
 using CalreTo.SummonRoad;
 
 public class RaidVersus : MenuBaseSingleton<RaidVersus>
@@ -389,9 +387,9 @@ public class RaidVersus : MenuBaseSingleton<RaidVersus>
 					// Cleared after both success and failure, which lets _RenewGetRaidTop's wait
 					// loop end and the next poll start.
 					MyRaidGetTop = null;
-				}),
+				},
 				PopupError.GetHandler(() => GetRaidTop(reload, complete))
-		);
+		));
 	}
 
 	#region CONFIG
@@ -412,9 +410,9 @@ public class RaidVersus : MenuBaseSingleton<RaidVersus>
 						MyRaidBossConfigContainer = JsonMapper.ToObject<List<RaidBossConfigContainer>>(res.XmlData).First();
 					}
 					MyConfigLoaded = true;
-				}),
+				},
 				PopupError.GetHandler(() => GetRaidBossConfig())
-		);
+		));
 	}
 	#endregion
 
@@ -617,9 +615,9 @@ public class RaidVersus : MenuBaseSingleton<RaidVersus>
 									{
 										Renew();
 									});
-								}),
+								},
 							PopupError.GetHandler(okAct)
-					);
+					));
 				};
 				nextObj.GetComponent<RaidQuestSuccess>().Set(MyKillCount, container, okAct);
 				break;

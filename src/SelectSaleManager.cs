@@ -302,7 +302,7 @@ public class SelectSaleManager : MenuBaseSingleton<SelectSaleManager> {
 			}
 
 			//保護されているカードかチェック
-			UserCardContainer uc = dataContainer.getUserCardContainer(user_card_id);
+			UserDetailCardContainer uc = dataContainer.getUserCardContainer(user_card_id);
 			// Any non-zero protect value counts as protected.
 			bool protect = uc.protect != 0;
 			//********

@@ -1,3 +1,4 @@
+using Battle;
 using UnityEngine;
 
 /// <summary>
@@ -555,7 +556,7 @@ public class SkillProductionManager {
 				mSkillParticleObject.transform.localScale 	= new Vector3(1,1,1);
 
 				//オーラを消して
-				if(mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
+				if((int)mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
 				{
 					mBattleManager.GetPlayerUnit(mUseUnitID).AuraEnd();
 				}
@@ -566,7 +567,7 @@ public class SkillProductionManager {
 				mSkillParticleObject.transform.localPosition 	= mBattleManager.GetPlayerUnit(mUseUnitID).GetTransPosition();
 				mSkillParticleObject.SetActive(true);
 				mBattleManager.GetPlayerUnit(mUseUnitID).SetSkillAtkAnim();
-				if(mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
+				if((int)mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
 				{
 					mBattleManager.GetPlayerUnit(mUseUnitID).DoppelStart();
 				}
@@ -622,7 +623,7 @@ public class SkillProductionManager {
 			if(!mSkillSkipFlag)
 			{
 				//オーラを出して
-				if(mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
+				if((int)mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
 				{
 					mBattleManager.GetPlayerUnit(mUseUnitID).SetSkillWaitAnim();
 					mSkillBack.SetFadeOut(0.05f, 0.8f);
@@ -667,7 +668,7 @@ public class SkillProductionManager {
 	{
 
 		bool bFlag = false;
-		if(mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
+		if((int)mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
 		{
 			bFlag = true;
 		}
@@ -738,7 +739,7 @@ public class SkillProductionManager {
 				Time.timeScale = 2.0f;
 			}
 
-			if(mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
+			if((int)mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
 			{
 				mBattleManager.GetPlayerUnit(mUseUnitID).DoppelEnd();
 			}

@@ -1,3 +1,4 @@
+using Battle;
 public class SkillRange : UnityEngine.MonoBehaviour
 {
     public BattleManager_Script mBattleManager;

@@ -4,8 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Xml;
-using LitJson.CalreTo.SummonRoad;
-using WebViewExtensions;
 using System;
 
 public class StoryQuest : MenuBaseSingleton<StoryQuest> {

@@ -1,10 +1,10 @@
+using Battle;
 using UnityEngine;
 using System.Collections;
 using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Xml;
-using SDATA;
 
 public class TileMap : MonoBehaviour
 {

@@ -22,7 +22,7 @@ public class TimeFunctionCall : MonoBehaviour {
     /// <summary>
     /// Restarts the interval from now; false stops the calls.
     /// </summary>
-    public void Init( bool act ) {
+    public void Init( bool act = true ) {
         this._UpdateBeforeTime();
         this.bActive = act;
     }

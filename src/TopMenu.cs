@@ -742,7 +742,7 @@ public class TopMenu : MenuBaseSingleton<TopMenu>
 
 		XUIUtil.loadXml("XUI/top_news/TopNewsCount.xml");
 		MenuFrame.SetTitlePlate(MenuFrame.TitlePlateType.Home);
-		BackGroundManager.SetBG((int)BackGroundManager.MyPagePath.Home);
+		BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE);
 		m_MenuState = MenuState.StartUp1;
 
 

@@ -1,3 +1,4 @@
+using Battle;
 using UnityEngine;
 
 
@@ -729,7 +730,7 @@ public class TouchManager : MonoBehaviour
 	{
 		// mClearEffectFlag latches once the clear effect begins, so a result is processed for only
 		// that first time. Until then, state is forced to END every frame.
-		if( mBattleManager.GetQuestResultType() != eRESULT_TYPE.eNONE && !mClearEffectFlag)
+		if( mBattleManager.GetQuestResultType() != eRESULT_TYPE.eNO_RESULT && !mClearEffectFlag)
 		{
 			eTouchState = eTOUCH_STATE.eSTATE_END;
 			mBattleManager.GetTimerManager().TimerStop();

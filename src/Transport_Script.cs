@@ -1,3 +1,4 @@
+using Battle;
 using UnityEngine;
 using System.Collections;
 
@@ -63,8 +64,8 @@ public class Transport_Script : MonoBehaviour {
 		mBattleManager = GameObject.Find("BattleManager").transform.GetComponent<BattleManager_Script>() ;
 		TileMap tileMap = mBattleManager.GetTileMap() ;
 
-		mMapLimitLU = tileMap.GetPostRaceLimited( TileMap.eRACE.eRACE_LU ) ;
-		mMapLimitRD = tileMap.GetPostRaceLimited( TileMap.eRACE.eRACE_RD ) ;
+		mMapLimitLU = tileMap.GetPostRaceLimited( BattleRaceLimitedMap.MAP_RLIMITED_LU ) ;
+		mMapLimitRD = tileMap.GetPostRaceLimited( BattleRaceLimitedMap.MAP_RLIMITED_RD ) ;
 
 		mHitRadius = 30.0f ;
 		mMoveSpeed = 1.5f ;

@@ -21,8 +21,8 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
     /// </summary>
     protected virtual void Start()
     {
-		mMapLimitLU	= mBattleManager.GetTileMap().GetPostRaceLimited(TileMap.eTILE_XY.eLEFTUP);
-		mMapLimitRD	= mBattleManager.GetTileMap().GetPostRaceLimited(TileMap.eTILE_XY.eRIGHTDOWN);
+		mMapLimitLU	= mBattleManager.GetTileMap().GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_LU);
+		mMapLimitRD	= mBattleManager.GetTileMap().GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_RD);
 		mTileTipWidth		= mBattleManager.GetTileMap().GetTipWidth();
 		mTileTipHeight		= mBattleManager.GetTileMap().GetTipHeight();
 		mTileMapWidth		= mBattleManager.GetTileMap().GetMapWidth();
@@ -104,7 +104,7 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
 
 		// Shields and misses cancel the whole hit, including the colour flash and the HP bar
 		// update.
-		if(mAbilityShield || miss || mAdditionalTypeFlag[ (int)eADDITIONAL.eSHIELD ]) return;
+		if(mAbilityShield || miss || mAdditionalTypeFlag[ (int)eADDITIONAL_SKILL_TYPE.eSKILL_ST_ALLBARRIER ]) return;
 
 		mColorCount	= COLOR_DAMAGE_COUNT;
 		
@@ -140,12 +140,12 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
         // The hit particle is skipped on a killing blow.
         if (effect && mArmyParamData.paramHp > 0) {
 	        if(mPlayerFlag) {
-				mBattleManager.GetEffectManager().OneShotParticle( (int)EffectManager.eEFFECT_ID.eHIT_BAR, 
+				mBattleManager.GetEffectManager().OneShotParticle( (int)EffectManager_Script.eParticleList.eEfcUnitHit, 
 																	transform.localPosition.x + mArmyParamData.paramHitEffOffsetX,
 																	transform.localPosition.y + mArmyParamData.paramHitEffOffsetY
 																	);
 			} else {
-				mBattleManager.GetEffectManager().OneShotParticle( (int)EffectManager.eEFFECT_ID.eHIT_STONE, 
+				mBattleManager.GetEffectManager().OneShotParticle( (int)EffectManager_Script.eParticleList.eEfcEnemyHit, 
 																	transform.localPosition.x + mArmyParamData.paramHitEffOffsetX,
 																	transform.localPosition.y + mArmyParamData.paramHitEffOffsetY
 																	);
@@ -504,15 +504,15 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
 			if(mUnitMapAttr != tAttr) {	//アトリビュート変更
 				mUnitMapAttr = tAttr;
 				switch(mUnitMapAttr) {
-				case (int)eATTRIBUTE.eGROUND:	//地上
+				case (int)BattleUnitMapAttr.MAP_ATTR_NORMAL:	//地上
 					mArmyParamData.paramMoveSpeed	= mParamMaxMoveSpeed;
 					break;
-				case (int)eATTRIBUTE.eWATER:	//水上
+				case (int)BattleUnitMapAttr.MAP_ATTR_SLOW:	//水上
 					mArmyParamData.paramMoveSpeed	= mParamMaxMoveSpeed*0.5f;
 					break;
 				// A non-movable tile leaves the speed unchanged, marking the unit for death
 				// through PushBack.
-				case (int)eATTRIBUTE.eNOT_MOVE:	//移動不可
+				case (int)BattleUnitMapAttr.MAP_ATTR_DEATH:	//移動不可
 					mDeathFlag						= true;
 					break;
 				}
@@ -841,12 +841,12 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
 					//動作ない場合もあるけれど判断は飛ばす
 					if(mArmyParamData.paramHp > 0) {
 						if(mPlayerFlag) {
-							mBattleManager.GetEffectManager().OneShotParticle( (int)EffectManager.eEFFECT_ID.eHIT_BAR, 
+							mBattleManager.GetEffectManager().OneShotParticle( (int)EffectManager_Script.eParticleList.eEfcUnitHit, 
 																				transform.localPosition.x + mArmyParamData.paramHitEffOffsetX,
 																				transform.localPosition.y + mArmyParamData.paramHitEffOffsetY
 																				);
 						} else {
-							mBattleManager.GetEffectManager().OneShotParticle( (int)EffectManager.eEFFECT_ID.eHIT_STONE, 
+							mBattleManager.GetEffectManager().OneShotParticle( (int)EffectManager_Script.eParticleList.eEfcEnemyHit, 
 																				transform.localPosition.x + mArmyParamData.paramHitEffOffsetX,
 																				transform.localPosition.y + mArmyParamData.paramHitEffOffsetY
 																				);
@@ -891,12 +891,12 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
 					//動作ない場合もあるけれど判断は飛ばす
 					if(mArmyParamData.paramHp > 0) {
 						if(mPlayerFlag) {
-							mBattleManager.GetEffectManager().OneShotParticle( (int)EffectManager.eEFFECT_ID.eHIT_BAR, 
+							mBattleManager.GetEffectManager().OneShotParticle( (int)EffectManager_Script.eParticleList.eEfcUnitHit, 
 																				transform.localPosition.x + mArmyParamData.paramHitEffOffsetX,
 																				transform.localPosition.y + mArmyParamData.paramHitEffOffsetY
 																				);
 						} else {
-							mBattleManager.GetEffectManager().OneShotParticle( (int)EffectManager.eEFFECT_ID.eHIT_STONE, 
+							mBattleManager.GetEffectManager().OneShotParticle( (int)EffectManager_Script.eParticleList.eEfcEnemyHit, 
 																				transform.localPosition.x + mArmyParamData.paramHitEffOffsetX,
 																				transform.localPosition.y + mArmyParamData.paramHitEffOffsetY
 																				);
@@ -1016,7 +1016,7 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
 	public void SetDamageVal(int set, bool critical = false, int nVal = 0, bool bUpdate = false, bool miss = false)
 	{
 		if(mUnitState != eUNIT_STATE.eSTATE_DEATH) {
-			if(mAbilityShield || miss || mAdditionalTypeFlag[ (int)eADDITIONAL.eSHIELD ]) {
+			if(mAbilityShield || miss || mAdditionalTypeFlag[ (int)eADDITIONAL_SKILL_TYPE.eSKILL_ST_ALLBARRIER ]) {
 				// A blocked hit shows display type 5 with zero damage, unless the value is type 2,
 				// which is left as is; CheckForceSkillWaitDamage uses 2 for recovery numbers.
 				if(nVal != 2) {
@@ -1063,7 +1063,7 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
     //==============================
 	protected void CheckParalysisWait()
 	{
-		if(mAdditionalTypeFlag[ (int)eADDITIONAL.ePARALYSIS ]) {
+		if(mAdditionalTypeFlag[ (int)eADDITIONAL_SKILL_TYPE.eSKILL_AC_PARALYSIS ]) {
 			if(mUnitAnim.GetAnimState() != eANIMATION_STATE.eSTATE_DAMAGE01) mUnitAnim.PlayAnim(eANIMATION_STATE.eSTATE_DAMAGE01, mPosVec);
 		} else {
 			mUnitState		= eUNIT_STATE.eSTATE_WAIT;

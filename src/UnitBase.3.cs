@@ -679,7 +679,7 @@ public partial class UnitBase : MonoBehaviour, IArmyParam {
 		}
 
 		//平常時.
-		if(mAdditionalTypeFlag[(int)eAURA.eMUSOU]){
+		if(mAdditionalTypeFlag[(int)eADDITIONAL_SKILL_TYPE.eSKILL_ST_MUSOU]){
 			mCheckFlag = false;
 		}
 
@@ -889,7 +889,7 @@ public partial class UnitBase : MonoBehaviour, IArmyParam {
 		}
 
 		//平常時.
-		if(mAdditionalTypeFlag[(int)eAURA.eMUSOU]){
+		if(mAdditionalTypeFlag[(int)eADDITIONAL_SKILL_TYPE.eSKILL_ST_MUSOU]){
 			mCheckFlag = false;
 		}
 

@@ -15,7 +15,7 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
 			return;
 		}
 
-		if( mAdditionalTypeFlag[(int)eSKILL_ADDITIONAL_TYPE.eHYPNOSIS] == true )
+		if( mAdditionalTypeFlag[(int)eADDITIONAL_SKILL_TYPE.eSKILL_ST_NIGHTMARE] == true )
 		{
 			return ;
 		}

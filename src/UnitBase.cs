@@ -1,3 +1,4 @@
+using Battle;
 using UnityEngine;
 
 public partial class UnitBase : MonoBehaviour, IArmyParam {
@@ -218,16 +219,6 @@ public partial class UnitBase : MonoBehaviour, IArmyParam {
 	protected	int							mPoisonAtkUnitID;	//!< 攻撃ユニットID保存用
 	protected	bool						mAtkUnitSkill;		//!< 攻撃スキルフラグ保存用
 
-	protected	enum eUNIT_STATE {						//!<	ユニットの状態
-		eSTATE_NONE,
-		eSTATE_WAIT,
-		eSTATE_MARCH1,
-		eSTATE_MARCH2,
-		eSTATE_MARCH3,
-		eSTATE_BATTLE,
-		eSTATE_RECOVERY,
-		eSTATE_DEATH,
-	};
 
 
 	protected	eUNIT_STATE		mUnitState;

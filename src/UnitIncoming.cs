@@ -1,3 +1,4 @@
+using Battle;
 using System;
 using UnityEngine;
 
@@ -22,7 +23,7 @@ public class UnitIncoming : MonoBehaviour
 		}
 		// Once the quest has a result the marker is hidden for good and not flagged as hidden by a
 		// skill.
-		if (this.mBattleManager.GetQuestResultType() != QuestResultType.NONE)
+		if (this.mBattleManager.GetQuestResultType() != eRESULT_TYPE.eNO_RESULT)
 		{
 			this.mSkillInvisible = false;
 			this.SetInvisible();

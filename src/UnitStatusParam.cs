@@ -44,7 +44,7 @@ public class UnitStatusParam : MenuBaseSingleton<UnitStatusParam>
 
     public static UnitStatusParam GetInstance()
     {
-	    return GetInstance<UnitStatusParam>("Prefabs/MyPage/UnitStatus/UnitParamMenu");
+	    return MenuBaseSingleton<UnitStatusParam>.GetInstance("Prefabs/MyPage/UnitStatus/UnitParamMenu");
     }
 
     override public MenuManagerBase Manager
@@ -942,7 +942,7 @@ public class UnitStatusParam : MenuBaseSingleton<UnitStatusParam>
 				Debug.Log("Set Unit Model");
 				// The model is placed only while the pivot is hidden. Showing the pivot then stops
 				// this from instantiating a second model.
-				m_Model = UnityEngine.Object.Instantiate(m_UnitModel.Object[0].asset, Vector3.zero, Quaternion.identity) as GameObject;
+				m_Model = UnityEngine.Object.Instantiate((GameObject)m_UnitModel.Object[0].asset, Vector3.zero, Quaternion.identity) as GameObject;
                 Global.assetBundleManager.Unload(m_UnitLoadNo);
 				m_Model.transform.SetParent(m_UnitModelPivot, false);
 				m_Model.transform.localScale = Vector3.one * 1.1f;

@@ -8,8 +8,8 @@ public class WaitIcon
 	/// <summary>
 	/// 通信開始
 	/// </summary>
-	/// <param name="alpha">アルファ値</param>
-	public static void Go(float alpha = 0.8f) {
+	/// <param name="timeout">アルファ値</param>
+	public static void Go(float timeout = 0.8f) {
 		LoadingIcon.Instance.ON();
 	}
 

@@ -11,6 +11,7 @@ public class XUIElement : Dictionary<string, object> {
 
     public enum PROGSTAT
     {
+        NON = 0,
         CREATE = 0,
         BEGIN = 1,
         WAIT = 2,

@@ -225,6 +225,7 @@ public static class dataContainer
 		Musou,
 		Round1,
 		MiniStory,
+		None,
 	};		// クエストタイプ
 	public static QuestType QuestTypeID		= QuestType.Normal;
 	public static int IsStoryQuest		= 0;
@@ -1511,4 +1512,36 @@ public static class dataContainer
 	}
 
 #endregion
+
+	//---------------------------------------
+	// チュートリアル結果 (GetInitialUnits)
+	//---------------------------------------
+	public static List<int> TutorialClearSectionList	= new List<int>();	// クリアしたチュートリアルのセクション
+	public static int OfferRate		= 0;		// オファー率
+	public static int OfferUnitId	= 0;		// オファーユニットID
+	public static List<CarouselGachaBanner> StoreData	= new List<CarouselGachaBanner>();	// ショップのデータ
+	public static SaleGachaData SaleGacha	= null;		// セールガチャ (ショップ取得後に設定)
+	public static List<int> StoryData	= new List<int>();		// 次のチュートリアルストーリー
+	public static List<string> MyPageTutoReulst		= new List<string>();	// マイページチュートリアル結果
+	public static List<string> StoryTitleTutoReulst	= new List<string>();	// ストーリータイトルチュートリアル結果
+
+	public class SaleGachaData
+	{
+		public List<CarouselGachaBanner> banners = new List<CarouselGachaBanner>();
+	}
+
+	// チュートリアルのセクションをクリア済みにする
+	public static void ClearTutorialScore(int section)
+	{
+		if(!TutorialClearSectionList.Contains(section))
+		{
+			TutorialClearSectionList.Add(section);
+		}
+	}
+
+	public static void SetOfferParam(int rate, int unit_id)
+	{
+		OfferRate = rate;
+		OfferUnitId = unit_id;
+	}
 }

@@ -27,7 +27,7 @@ namespace MyPageConnectAPI
 						{
 							x.close();
 							MainMenu.GetInstance().ChangeSceneFade("MyPage");
-						}).open(null);
+						}).open();
 						break;
 					}
 				case 9002:
@@ -38,7 +38,7 @@ namespace MyPageConnectAPI
 						{
 							x.close();
 							MainMenu.GetInstance().ChangeSceneFade("Title");
-						}).open(null);
+						}).open();
 						break;
 					}
 				case 0:

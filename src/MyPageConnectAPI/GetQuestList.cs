@@ -35,7 +35,7 @@ namespace MyPageConnectAPI
 						{
 							x.close();
 							go_home();
-						}).open(null);
+						}).open();
 						break;
 					}
 				#endregion
@@ -53,7 +53,7 @@ namespace MyPageConnectAPI
 						{
 							x.close();
 							go_title();
-						}).open(null);
+						}).open();
 						break;
 					}
 				#endregion

@@ -97,7 +97,7 @@ namespace MyPageConnectAPI
 			}
 			WaitIcon.Stop();
 			PopupMessage.Builder builder = new PopupMessage.Builder();
-			builder.setTitle("確認").setText(text).addButton(PopupButton.typeOk, ok_action).open(null);
+			builder.setTitle("確認").setText(text).addButton(PopupButton.typeOk, ok_action).open();
 		}
 
 		private static RpcoderErrorHandler RunGachaError()
@@ -116,7 +116,7 @@ namespace MyPageConnectAPI
 					// before the failure.
 					dataContainer.IsReloadUserCardList = true;
 					MyPageTransControl.Instance.Trans("HomeTopMenu", null);
-				}).open(null);
+				}).open();
 			};
 			return rpcoderErrorHandler;
 		}

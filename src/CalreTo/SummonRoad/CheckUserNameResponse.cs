@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using LitJson;
 using LitJson.CalreTo;
-using LitJson.CalreTo.Decorators;
 
 
 namespace CalreTo.SummonRoad

@@ -1,6 +1,5 @@
 using System.Linq;
 using System.Collections.Generic;
-using CalreTo.JsonExtensions;
 using Ionic.Zip;
 
 namespace CalreTo.SummonRoad

@@ -2,38 +2,15 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using Utf8Json;
-using SimpleJSON;
 using LitJson;
 using MiniJSON;
 using System.Security;
+using static CalreTo.SummonRoad.ConnecterDummyServer;
 namespace CalreTo.SummonRoad
 {
 	public partial class Connecter : ConnecterInterface, IResponseRaiser
 	{
 
-
-		/// <summary>
-		/// ゴールドの手持ち合成を行う
-		/// </summary>
-		public IEnumerator CompositionCardEx(string userCardId, string money, int beforeLv, int afterLv, Action<CompositionCardExResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
-		{
-			// The route string is the server path for this call, and both overloads of each call
-			// repeat it. If you change one, change its twin, or the two overloads will reach
-			// different endpoints.
-			yield return InternalSend("Card/CompositionCardEx", new CompositionCardExRequest() 
-			{
-				// ユーザカードID BIGINT(20)
-				UserCardId = userCardId,
-				// ゴールド数 String
-				Money = money,
-				// 合成前のLv
-				BeforeLv = beforeLv,
-				// 合成後のLv
-				AfterLv = afterLv,
-				
-			}, success, error, throwIfCancelRequested, reportProgress);
-		}
 
 		/// <summary>
 		/// 進化情報取得
@@ -43,27 +20,29 @@ namespace CalreTo.SummonRoad
 			// This short overload passes null for the error handler, the cancel check and the
 			// progress reporter. Failures, cancellation and progress therefore never reach the
 			// caller through this method's arguments. Use the longer overload when those matter.
-			yield return InternalSend("Card/GetEvolutionInfo", new GetEvolutionInfoRequest() 
+			foreach (var step in InternalSend("Card/GetEvolutionInfo", new GetEvolutionInfoRequest() 
 			{
 				// ユーザカードID BIGINT(20)
 				UserCardId = userCardId,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// 進化情報取得
 		/// </summary>
-		public IEnumerator GetEvolutionInfo(string userCardId, Action<GetEvolutionInfoResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator GetEvolutionInfo(string userCardId, Action<GetEvolutionInfoResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			// The full overload forwards all four callbacks unchanged. It sends the same request
 			// body as the short overload above, so the two differ only in what is reported back.
-			yield return InternalSend("Card/GetEvolutionInfo", new GetEvolutionInfoRequest() 
+			foreach (var step in InternalSend("Card/GetEvolutionInfo", new GetEvolutionInfoRequest() 
 			{
 				// ユーザカードID BIGINT(20)
 				UserCardId = userCardId,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -74,25 +53,27 @@ namespace CalreTo.SummonRoad
 			// Evolution is a state-changing call and it passes null for the error handler. A
 			// caller using this overload only hears about the outcome through success being
 			// called.
-			yield return InternalSend("Card/EvolutionCard", new EvolutionCardRequest() 
+			foreach (var step in InternalSend("Card/EvolutionCard", new EvolutionCardRequest() 
 			{
 				// ユーザカードID BIGINT(20)
 				UserCardId = userCardId,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// 進化する
 		/// </summary>
-		public IEnumerator EvolutionCard(string userCardId, Action<EvolutionCardResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator EvolutionCard(string userCardId, Action<EvolutionCardResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Card/EvolutionCard", new EvolutionCardRequest() 
+			foreach (var step in InternalSend("Card/EvolutionCard", new EvolutionCardRequest() 
 			{
 				// ユーザカードID BIGINT(20)
 				UserCardId = userCardId,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -103,7 +84,7 @@ namespace CalreTo.SummonRoad
 			// Unlike the card calls above, UpdateDeck takes the user card ID as a long, not a
 			// string. Callers holding the string form must parse it before calling, and an ID
 			// outside the long range cannot be sent this way.
-			yield return InternalSend("Card/UpdateDeck", new UpdateDeckRequest() 
+			foreach (var step in InternalSend("Card/UpdateDeck", new UpdateDeckRequest() 
 			{
 				// ユーザカードID BIGINT(20)
 				UserCardId = userCardId,
@@ -112,15 +93,16 @@ namespace CalreTo.SummonRoad
 				// デッキ位置
 				Pos = pos,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// デッキ登録
 		/// </summary>
-		public IEnumerator UpdateDeck(long userCardId, int deckId, int pos, Action<UpdateDeckResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator UpdateDeck(long userCardId, int deckId, int pos, Action<UpdateDeckResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Card/UpdateDeck", new UpdateDeckRequest() 
+			foreach (var step in InternalSend("Card/UpdateDeck", new UpdateDeckRequest() 
 			{
 				// ユーザカードID BIGINT(20)
 				UserCardId = userCardId,
@@ -129,7 +111,8 @@ namespace CalreTo.SummonRoad
 				// デッキ位置
 				Pos = pos,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -139,21 +122,23 @@ namespace CalreTo.SummonRoad
 		{
 			// The request has no fields, so the server works out the new card limit from the
 			// session alone. Calling this twice asks for two separate expansions.
-			yield return InternalSend("Card/ExtendCardMax", new ExtendCardMaxRequest() 
+			foreach (var step in InternalSend("Card/ExtendCardMax", new ExtendCardMaxRequest() 
 			{
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// カード所持最大枠拡張
 		/// </summary>
-		public IEnumerator ExtendCardMax(Action<ExtendCardMaxResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator ExtendCardMax(Action<ExtendCardMaxResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Card/ExtendCardMax", new ExtendCardMaxRequest() 
+			foreach (var step in InternalSend("Card/ExtendCardMax", new ExtendCardMaxRequest() 
 			{
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -173,7 +158,7 @@ namespace CalreTo.SummonRoad
 			// Offset and Limit page through the room list. For example, offset 20 with limit 10
 			// asks for the third page of ten. What the server does with a zero or negative limit
 			// is not fixed on the client.
-			yield return InternalSend("Chat/GetChatRoom", new GetChatRoomRequest() 
+			foreach (var step in InternalSend("Chat/GetChatRoom", new GetChatRoomRequest() 
 			{
 				// チャット取得タイプ 0.部屋名検索 1.room_id指定 2.フッター検索
 				ChatGetType = chatGetType,
@@ -194,7 +179,8 @@ namespace CalreTo.SummonRoad
 				// お願いがあります
 				IconRequest = iconRequest,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -209,9 +195,9 @@ namespace CalreTo.SummonRoad
 		/// <param name="iconFriend">ともだち募集中</param>
 		/// <param name="iconQuestion">困っています</param>
 		/// <param name="iconRequest">お願いがあります</param>
-		public IEnumerator GetChatRoom(int chatGetType, string keyword, string roomId, int offset, int limit, bool iconTalk, bool iconFriend, bool iconQuestion, bool iconRequest, Action<GetChatRoomResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator GetChatRoom(int chatGetType, string keyword, string roomId, int offset, int limit, bool iconTalk, bool iconFriend, bool iconQuestion, bool iconRequest, Action<GetChatRoomResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Chat/GetChatRoom", new GetChatRoomRequest() 
+			foreach (var step in InternalSend("Chat/GetChatRoom", new GetChatRoomRequest() 
 			{
 				// チャット取得タイプ 0.部屋名検索 1.room_id指定 2.フッター検索
 				ChatGetType = chatGetType,
@@ -232,7 +218,8 @@ namespace CalreTo.SummonRoad
 				// お願いがあります
 				IconRequest = iconRequest,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -248,7 +235,7 @@ namespace CalreTo.SummonRoad
 		{
 			// ChatId is a long, while RoomId is a string. Keep those types when adding new chat
 			// calls so the request bodies stay consistent with these two.
-			yield return InternalSend("Chat/GetChatList", new GetChatListRequest() 
+			foreach (var step in InternalSend("Chat/GetChatList", new GetChatListRequest() 
 			{
 				// チャット種別  1.プレイヤー「個人」、2.運営アナウンス 3.クラン「グループ」
 				ChatType = chatType,
@@ -263,7 +250,8 @@ namespace CalreTo.SummonRoad
 				// リミット
 				Limit = limit,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -275,9 +263,9 @@ namespace CalreTo.SummonRoad
 		/// <param name="roomId">ルームID</param>
 		/// <param name="offset">オフセット</param>
 		/// <param name="limit">リミット</param>
-		public IEnumerator GetChatList(int chatType, int chatGetType, long chatId, string roomId, int offset, int limit, Action<GetChatListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator GetChatList(int chatType, int chatGetType, long chatId, string roomId, int offset, int limit, Action<GetChatListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Chat/GetChatList", new GetChatListRequest() 
+			foreach (var step in InternalSend("Chat/GetChatList", new GetChatListRequest() 
 			{
 				// チャット種別  1.プレイヤー「個人」、2.運営アナウンス 3.クラン「グループ」
 				ChatType = chatType,
@@ -292,7 +280,8 @@ namespace CalreTo.SummonRoad
 				// リミット
 				Limit = limit,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -307,7 +296,7 @@ namespace CalreTo.SummonRoad
 		{
 			// SendChat also carries Offset and Limit, although it sends a message rather than
 			// fetching a page.
-			yield return InternalSend("Chat/SendChat", new SendChatRequest() 
+			foreach (var step in InternalSend("Chat/SendChat", new SendChatRequest() 
 			{
 				// チャット種別  1.プレイヤー「個人」、2.運営アナウンス 3.クラン「グループ」
 				ChatType = chatType,
@@ -320,7 +309,8 @@ namespace CalreTo.SummonRoad
 				// メッセージ
 				Message = message,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -331,9 +321,9 @@ namespace CalreTo.SummonRoad
 		/// <param name="offset">オフセット</param>
 		/// <param name="limit">リミット</param>
 		/// <param name="message">メッセージ</param>
-		public IEnumerator SendChat(int chatType, string roomId, int offset, int limit, string message, Action<SendChatResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator SendChat(int chatType, string roomId, int offset, int limit, string message, Action<SendChatResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Chat/SendChat", new SendChatRequest() 
+			foreach (var step in InternalSend("Chat/SendChat", new SendChatRequest() 
 			{
 				// チャット種別  1.プレイヤー「個人」、2.運営アナウンス 3.クラン「グループ」
 				ChatType = chatType,
@@ -346,7 +336,8 @@ namespace CalreTo.SummonRoad
 				// メッセージ
 				Message = message,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -359,7 +350,7 @@ namespace CalreTo.SummonRoad
 		{
 			// Type carries no field comment. Its allowed values are set by the server, and the
 			// client passes the int through unchecked.
-			yield return InternalSend("Chat/CreateChatRoom", new CreateChatRoomRequest() 
+			foreach (var step in InternalSend("Chat/CreateChatRoom", new CreateChatRoomRequest() 
 			{
 				// 名前
 				Name = name,
@@ -367,7 +358,8 @@ namespace CalreTo.SummonRoad
 				Info = info,
 				Type = type,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -376,9 +368,9 @@ namespace CalreTo.SummonRoad
 		/// <param name="name">名前</param>
 		/// <param name="info">詳細</param>
 		/// <param name="type">input</param>
-		public IEnumerator CreateChatRoom(string name, string info, int type, Action<CreateChatRoomResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator CreateChatRoom(string name, string info, int type, Action<CreateChatRoomResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Chat/CreateChatRoom", new CreateChatRoomRequest() 
+			foreach (var step in InternalSend("Chat/CreateChatRoom", new CreateChatRoomRequest() 
 			{
 				// 名前
 				Name = name,
@@ -386,7 +378,8 @@ namespace CalreTo.SummonRoad
 				Info = info,
 				Type = type,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -400,7 +393,7 @@ namespace CalreTo.SummonRoad
 		{
 			// UpdateChatRoom sends every field together. Fields left null or empty are sent as
 			// they are, not skipped.
-			yield return InternalSend("Chat/UpdateChatRoom", new UpdateChatRoomRequest() 
+			foreach (var step in InternalSend("Chat/UpdateChatRoom", new UpdateChatRoomRequest() 
 			{
 				// ルームID
 				RoomId = roomId,
@@ -410,7 +403,8 @@ namespace CalreTo.SummonRoad
 				Info = info,
 				Type = type,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -420,9 +414,9 @@ namespace CalreTo.SummonRoad
 		/// <param name="name">名前</param>
 		/// <param name="info">詳細</param>
 		/// <param name="type">input</param>
-		public IEnumerator UpdateChatRoom(string roomId, string name, string info, int type, Action<UpdateChatRoomResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator UpdateChatRoom(string roomId, string name, string info, int type, Action<UpdateChatRoomResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Chat/UpdateChatRoom", new UpdateChatRoomRequest() 
+			foreach (var step in InternalSend("Chat/UpdateChatRoom", new UpdateChatRoomRequest() 
 			{
 				// ルームID
 				RoomId = roomId,
@@ -432,7 +426,8 @@ namespace CalreTo.SummonRoad
 				Info = info,
 				Type = type,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -443,26 +438,28 @@ namespace CalreTo.SummonRoad
 		{
 			// Deleting a room takes only its ID. The client does not check ownership before
 			// sending.
-			yield return InternalSend("Chat/DeleteChatRoom", new DeleteChatRoomRequest() 
+			foreach (var step in InternalSend("Chat/DeleteChatRoom", new DeleteChatRoomRequest() 
 			{
 				// ルームID
 				RoomId = roomId,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// チャット部屋削除 
 		/// </summary>
 		/// <param name="roomId">ルームID</param>
-		public IEnumerator DeleteChatRoom(string roomId, Action<DeleteChatRoomResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator DeleteChatRoom(string roomId, Action<DeleteChatRoomResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Chat/DeleteChatRoom", new DeleteChatRoomRequest() 
+			foreach (var step in InternalSend("Chat/DeleteChatRoom", new DeleteChatRoomRequest() 
 			{
 				// ルームID
 				RoomId = roomId,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -473,14 +470,15 @@ namespace CalreTo.SummonRoad
 		public IEnumerator GetChatBalloon(bool clan, bool room, Action<GetChatBalloonResponse> success)
 		{
 			// Clan and Room are plain flags for the request, and both are always sent.
-			yield return InternalSend("Chat/GetChatBalloon", new GetChatBalloonRequest() 
+			foreach (var step in InternalSend("Chat/GetChatBalloon", new GetChatBalloonRequest() 
 			{
 				// クランメンター
 				Clan = clan,
 				// 部屋設立者
 				Room = room,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -488,16 +486,17 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		/// <param name="clan">クランメンター</param>
 		/// <param name="room">部屋設立者</param>
-		public IEnumerator GetChatBalloon(bool clan, bool room, Action<GetChatBalloonResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator GetChatBalloon(bool clan, bool room, Action<GetChatBalloonResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Chat/GetChatBalloon", new GetChatBalloonRequest() 
+			foreach (var step in InternalSend("Chat/GetChatBalloon", new GetChatBalloonRequest() 
 			{
 				// クランメンター
 				Clan = clan,
 				// 部屋設立者
 				Room = room,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -505,21 +504,23 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		public IEnumerator GetUserItemList(Action<GetUserItemListResponse> success)
 		{
-			yield return InternalSend("Item/GetUserItemList", new GetUserItemListRequest() 
+			foreach (var step in InternalSend("Item/GetUserItemList", new GetUserItemListRequest() 
 			{
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// アイテム所持数リストを取得する
 		/// </summary>
-		public IEnumerator GetUserItemList(Action<GetUserItemListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator GetUserItemList(Action<GetUserItemListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Item/GetUserItemList", new GetUserItemListRequest() 
+			foreach (var step in InternalSend("Item/GetUserItemList", new GetUserItemListRequest() 
 			{
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -531,14 +532,15 @@ namespace CalreTo.SummonRoad
 		{
 			// ItemId and UserCardId are both strings here, matching the string card ID used by the
 			// card calls.
-			yield return InternalSend("Item/UseAwakeItem", new UseAwakeItemRequest() 
+			foreach (var step in InternalSend("Item/UseAwakeItem", new UseAwakeItemRequest() 
 			{
 				// アイテムID
 				ItemId = itemId,
 				// USERカードID
 				UserCardId = userCardId,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -546,16 +548,17 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		/// <param name="itemId">アイテムID</param>
 		/// <param name="userCardId">USERカードID</param>
-		public IEnumerator UseAwakeItem(string itemId, string userCardId, Action<UseAwakeItemResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator UseAwakeItem(string itemId, string userCardId, Action<UseAwakeItemResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Item/UseAwakeItem", new UseAwakeItemRequest() 
+			foreach (var step in InternalSend("Item/UseAwakeItem", new UseAwakeItemRequest() 
 			{
 				// アイテムID
 				ItemId = itemId,
 				// USERカードID
 				UserCardId = userCardId,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -563,21 +566,23 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		public IEnumerator GetShopItemList(Action<GetShopItemListResponse> success)
 		{
-			yield return InternalSend("Item/GetShopItemList", new GetShopItemListRequest() 
+			foreach (var step in InternalSend("Item/GetShopItemList", new GetShopItemListRequest() 
 			{
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// ショップリストを取得する
 		/// </summary>
-		public IEnumerator GetShopItemList(Action<GetShopItemListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator GetShopItemList(Action<GetShopItemListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Item/GetShopItemList", new GetShopItemListRequest() 
+			foreach (var step in InternalSend("Item/GetShopItemList", new GetShopItemListRequest() 
 			{
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -589,14 +594,15 @@ namespace CalreTo.SummonRoad
 		{
 			// Amount is sent unchecked. Zero, negative or very large quantities are left to the
 			// server to accept or refuse.
-			yield return InternalSend("Item/BuyShopItem", new BuyShopItemRequest() 
+			foreach (var step in InternalSend("Item/BuyShopItem", new BuyShopItemRequest() 
 			{
 				// ショップID
 				ShopId = shopId,
 				// 数量
 				Amount = amount,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -604,16 +610,17 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		/// <param name="shopId">ショップID</param>
 		/// <param name="amount">数量</param>
-		public IEnumerator BuyShopItem(int shopId, int amount, Action<BuyShopItemResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator BuyShopItem(int shopId, int amount, Action<BuyShopItemResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Item/BuyShopItem", new BuyShopItemRequest() 
+			foreach (var step in InternalSend("Item/BuyShopItem", new BuyShopItemRequest() 
 			{
 				// ショップID
 				ShopId = shopId,
 				// 数量
 				Amount = amount,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -621,21 +628,23 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		public IEnumerator GetUserBadgeList(Action<GetUserBadgeListResponse> success)
 		{
-			yield return InternalSend("Badge/GetUserBadgeList", new GetUserBadgeListRequest() 
+			foreach (var step in InternalSend("Badge/GetUserBadgeList", new GetUserBadgeListRequest() 
 			{
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// バッジ情報のリストを取得
 		/// </summary>
-		public IEnumerator GetUserBadgeList(Action<GetUserBadgeListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator GetUserBadgeList(Action<GetUserBadgeListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Badge/GetUserBadgeList", new GetUserBadgeListRequest() 
+			foreach (var step in InternalSend("Badge/GetUserBadgeList", new GetUserBadgeListRequest() 
 			{
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -647,14 +656,15 @@ namespace CalreTo.SummonRoad
 		{
 			// NumItem is the number of material badges selected for the composition, not the total
 			// the user owns.
-			yield return InternalSend("Badge/CompositionBadge", new CompositionBadgeRequest() 
+			foreach (var step in InternalSend("Badge/CompositionBadge", new CompositionBadgeRequest() 
 			{
 				// USERバッジID BIGINT(20) 素材バッジ
 				UserBadgeId = userBadgeId,
 				// 所持数 選択素材数
 				NumItem = numItem,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -662,16 +672,17 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		/// <param name="userBadgeId">USERバッジID</param>
 		/// <param name="numItem">所持数</param>
-		public IEnumerator CompositionBadge(long userBadgeId, int numItem, Action<CompositionBadgeResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator CompositionBadge(long userBadgeId, int numItem, Action<CompositionBadgeResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Badge/CompositionBadge", new CompositionBadgeRequest() 
+			foreach (var step in InternalSend("Badge/CompositionBadge", new CompositionBadgeRequest() 
 			{
 				// USERバッジID BIGINT(20) 素材バッジ
 				UserBadgeId = userBadgeId,
 				// 所持数 選択素材数
 				NumItem = numItem,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -685,7 +696,7 @@ namespace CalreTo.SummonRoad
 		{
 			// Equipflg is a bool here, although the request comment describes it as 0 or 1. The
 			// serializer decides how it appears on the wire.
-			yield return InternalSend("Badge/EquipBadge", new EquipBadgeRequest() 
+			foreach (var step in InternalSend("Badge/EquipBadge", new EquipBadgeRequest() 
 			{
 				// 装着フラグ 0:外す1:装着する
 				Equipflg = equipflg,
@@ -696,7 +707,8 @@ namespace CalreTo.SummonRoad
 				// Userカードid
 				UserCardId = userCardId,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -706,9 +718,9 @@ namespace CalreTo.SummonRoad
 		/// <param name="position">装着位置 位置 0：白 1:黒 2:BEST 3:白SUB1 4:白SUB2 5:白SUB3 6:黒SUB1 7:黒SUB2 8:黒SUB3※装着の場合のみ</param>
 		/// <param name="userBadgeId">USERバッジID</param>
 		/// <param name="userCardId">Userカードid</param>
-		public IEnumerator EquipBadge(bool equipflg, int position, long userBadgeId, long userCardId, Action<EquipBadgeResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator EquipBadge(bool equipflg, int position, long userBadgeId, long userCardId, Action<EquipBadgeResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Badge/EquipBadge", new EquipBadgeRequest() 
+			foreach (var step in InternalSend("Badge/EquipBadge", new EquipBadgeRequest() 
 			{
 				// 装着フラグ 0:外す1:装着する
 				Equipflg = equipflg,
@@ -719,7 +731,8 @@ namespace CalreTo.SummonRoad
 				// Userカードid
 				UserCardId = userCardId,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -732,14 +745,15 @@ namespace CalreTo.SummonRoad
 			// The caller's IEnumerable reference is stored in the request as is, not copied. A
 			// lazy sequence is only enumerated when the request is serialized, so it must stay
 			// valid until then.
-			yield return InternalSend("Badge/EquipBadgeMulti", new EquipBadgeMultiRequest() 
+			foreach (var step in InternalSend("Badge/EquipBadgeMulti", new EquipBadgeMultiRequest() 
 			{
 				// USERバッジID  ,区切り
 				UserBadgeIds = userBadgeIds,
 				// USERカードID
 				UserCardId = userCardId,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -747,16 +761,17 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		/// <param name="userBadgeIds">USERバッジID</param>
 		/// <param name="userCardId">USERカードID</param>
-		public IEnumerator EquipBadgeMulti(IEnumerable<string> userBadgeIds, long userCardId, Action<EquipBadgeMultiResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator EquipBadgeMulti(IEnumerable<string> userBadgeIds, long userCardId, Action<EquipBadgeMultiResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Badge/EquipBadgeMulti", new EquipBadgeMultiRequest() 
+			foreach (var step in InternalSend("Badge/EquipBadgeMulti", new EquipBadgeMultiRequest() 
 			{
 				// USERバッジID  ,区切り
 				UserBadgeIds = userBadgeIds,
 				// USERカードID
 				UserCardId = userCardId,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -768,14 +783,15 @@ namespace CalreTo.SummonRoad
 		{
 			// Lockflg is an int here (0 to unlock, 1 to lock), while EquipBadge uses a bool flag.
 			// Other values are passed through unchecked.
-			yield return InternalSend("Badge/UpdateBadgeLock", new UpdateBadgeLockRequest() 
+			foreach (var step in InternalSend("Badge/UpdateBadgeLock", new UpdateBadgeLockRequest() 
 			{
 				// ロックフラグ 0:解除1:ロック中
 				Lockflg = lockflg,
 				// USERバッジID (任意)※装着の場合のみ
 				UserBadgeId = userBadgeId,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -783,16 +799,17 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		/// <param name="lockflg">ロックフラグ 0:解除1:ロック中</param>
 		/// <param name="userBadgeId">USERバッジID</param>
-		public IEnumerator UpdateBadgeLock(int lockflg, long userBadgeId, Action<UpdateBadgeLockResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator UpdateBadgeLock(int lockflg, long userBadgeId, Action<UpdateBadgeLockResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Badge/UpdateBadgeLock", new UpdateBadgeLockRequest() 
+			foreach (var step in InternalSend("Badge/UpdateBadgeLock", new UpdateBadgeLockRequest() 
 			{
 				// ロックフラグ 0:解除1:ロック中
 				Lockflg = lockflg,
 				// USERバッジID (任意)※装着の場合のみ
 				UserBadgeId = userBadgeId,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -803,26 +820,28 @@ namespace CalreTo.SummonRoad
 		{
 			// PayoutBadge sends the whole list in one request. An empty sequence still produces a
 			// call.
-			yield return InternalSend("Badge/PayoutBadge", new PayoutBadgeRequest() 
+			foreach (var step in InternalSend("Badge/PayoutBadge", new PayoutBadgeRequest() 
 			{
 				// ユーザーバッジIDs
 				UserBadgeIds = userBadgeIds,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// バッジ破棄
 		/// </summary>
 		/// <param name="userBadgeIds">ユーザーバッジIDs</param>
-		public IEnumerator PayoutBadge(IEnumerable<string> userBadgeIds, Action<PayoutBadgeResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator PayoutBadge(IEnumerable<string> userBadgeIds, Action<PayoutBadgeResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Badge/PayoutBadge", new PayoutBadgeRequest() 
+			foreach (var step in InternalSend("Badge/PayoutBadge", new PayoutBadgeRequest() 
 			{
 				// ユーザーバッジIDs
 				UserBadgeIds = userBadgeIds,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -831,26 +850,28 @@ namespace CalreTo.SummonRoad
 		/// <param name="userBadgeId">USERバッジID</param>
 		public IEnumerator GetBadgeCompositionItem(long userBadgeId, Action<GetBadgeCompositionItemResponse> success)
 		{
-			yield return InternalSend("Badge/GetBadgeCompositionItem", new GetBadgeCompositionItemRequest() 
+			foreach (var step in InternalSend("Badge/GetBadgeCompositionItem", new GetBadgeCompositionItemRequest() 
 			{
 				// USERバッジID BIGINT(20)
 				UserBadgeId = userBadgeId,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// 作成素材情報の取得
 		/// </summary>
 		/// <param name="userBadgeId">USERバッジID</param>
-		public IEnumerator GetBadgeCompositionItem(long userBadgeId, Action<GetBadgeCompositionItemResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator GetBadgeCompositionItem(long userBadgeId, Action<GetBadgeCompositionItemResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Badge/GetBadgeCompositionItem", new GetBadgeCompositionItemRequest() 
+			foreach (var step in InternalSend("Badge/GetBadgeCompositionItem", new GetBadgeCompositionItemRequest() 
 			{
 				// USERバッジID BIGINT(20)
 				UserBadgeId = userBadgeId,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -860,21 +881,23 @@ namespace CalreTo.SummonRoad
 		{
 			// GetCampaignList has no parameters. The list returned depends only on the session the
 			// request is sent under.
-			yield return InternalSend("Campaign/GetCampaignList", new GetCampaignListRequest() 
+			foreach (var step in InternalSend("Campaign/GetCampaignList", new GetCampaignListRequest() 
 			{
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// キャンペーンリストを取得する
 		/// </summary>
-		public IEnumerator GetCampaignList(Action<GetCampaignListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator GetCampaignList(Action<GetCampaignListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Campaign/GetCampaignList", new GetCampaignListRequest() 
+			foreach (var step in InternalSend("Campaign/GetCampaignList", new GetCampaignListRequest() 
 			{
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -886,14 +909,15 @@ namespace CalreTo.SummonRoad
 		{
 			// The serial code is sent exactly as typed, with no trimming or case change on the
 			// client. Callers that want normalized input must do it before calling.
-			yield return InternalSend("Campaign/UseSerialCode", new UseSerialCodeRequest() 
+			foreach (var step in InternalSend("Campaign/UseSerialCode", new UseSerialCodeRequest() 
 			{
 				// キャンペーンID
 				CampaignId = campaignId,
 				// シリアルコード
 				SerialCode = serialCode,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
@@ -901,16 +925,17 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		/// <param name="campaignId">キャンペーンID</param>
 		/// <param name="serialCode">シリアルコード</param>
-		public IEnumerator UseSerialCode(int campaignId, string serialCode, Action<UseSerialCodeResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator UseSerialCode(int campaignId, string serialCode, Action<UseSerialCodeResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Campaign/UseSerialCode", new UseSerialCodeRequest() 
+			foreach (var step in InternalSend("Campaign/UseSerialCode", new UseSerialCodeRequest() 
 			{
 				// キャンペーンID
 				CampaignId = campaignId,
 				// シリアルコード
 				SerialCode = serialCode,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -918,21 +943,23 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		public IEnumerator GetFavoriteUserList(Action<GetFavoriteUserListResponse> success)
 		{
-			yield return InternalSend("Favorite/GetFavoriteUserList", new GetFavoriteUserListRequest() 
+			foreach (var step in InternalSend("Favorite/GetFavoriteUserList", new GetFavoriteUserListRequest() 
 			{
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// フレンドリストを取得する
 		/// </summary>
-		public IEnumerator GetFavoriteUserList(Action<GetFavoriteUserListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator GetFavoriteUserList(Action<GetFavoriteUserListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Favorite/GetFavoriteUserList", new GetFavoriteUserListRequest() 
+			foreach (var step in InternalSend("Favorite/GetFavoriteUserList", new GetFavoriteUserListRequest() 
 			{
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -943,26 +970,28 @@ namespace CalreTo.SummonRoad
 		{
 			// TargetUserId is a long. Adding a user who is already a friend is left for the server
 			// to handle.
-			yield return InternalSend("Favorite/AddFavoriteUser", new AddFavoriteUserRequest() 
+			foreach (var step in InternalSend("Favorite/AddFavoriteUser", new AddFavoriteUserRequest() 
 			{
 				// 対象ユーザID
 				TargetUserId = targetUserId,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// フレンド追加
 		/// </summary>
 		/// <param name="targetUserId">対象ユーザID</param>
-		public IEnumerator AddFavoriteUser(long targetUserId, Action<AddFavoriteUserResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator AddFavoriteUser(long targetUserId, Action<AddFavoriteUserResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Favorite/AddFavoriteUser", new AddFavoriteUserRequest() 
+			foreach (var step in InternalSend("Favorite/AddFavoriteUser", new AddFavoriteUserRequest() 
 			{
 				// 対象ユーザID
 				TargetUserId = targetUserId,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -971,26 +1000,28 @@ namespace CalreTo.SummonRoad
 		/// <param name="targetUserId">対象ユーザID</param>
 		public IEnumerator RemoveFavoriteUser(long targetUserId, Action<RemoveFavoriteUserResponse> success)
 		{
-			yield return InternalSend("Favorite/RemoveFavoriteUser", new RemoveFavoriteUserRequest() 
+			foreach (var step in InternalSend("Favorite/RemoveFavoriteUser", new RemoveFavoriteUserRequest() 
 			{
 				// 対象ユーザID
 				TargetUserId = targetUserId,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// フレンド削除
 		/// </summary>
 		/// <param name="targetUserId">対象ユーザID</param>
-		public IEnumerator RemoveFavoriteUser(long targetUserId, Action<RemoveFavoriteUserResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator RemoveFavoriteUser(long targetUserId, Action<RemoveFavoriteUserResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Favorite/RemoveFavoriteUser", new RemoveFavoriteUserRequest() 
+			foreach (var step in InternalSend("Favorite/RemoveFavoriteUser", new RemoveFavoriteUserRequest() 
 			{
 				// 対象ユーザID
 				TargetUserId = targetUserId,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -998,21 +1029,23 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		public IEnumerator GetBlacklistUserList(Action<GetBlacklistUserListResponse> success)
 		{
-			yield return InternalSend("Blacklist/GetBlacklistUserList", new GetBlacklistUserListRequest() 
+			foreach (var step in InternalSend("Blacklist/GetBlacklistUserList", new GetBlacklistUserListRequest() 
 			{
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// ブラックリストを取得する 
 		/// </summary>
-		public IEnumerator GetBlacklistUserList(Action<GetBlacklistUserListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator GetBlacklistUserList(Action<GetBlacklistUserListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Blacklist/GetBlacklistUserList", new GetBlacklistUserListRequest() 
+			foreach (var step in InternalSend("Blacklist/GetBlacklistUserList", new GetBlacklistUserListRequest() 
 			{
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -1023,26 +1056,28 @@ namespace CalreTo.SummonRoad
 		{
 			// Blacklist calls use the same TargetUserId shape as the friend calls, so the same
 			// user ID can appear in both lists.
-			yield return InternalSend("Blacklist/AddBlacklistUser", new AddBlacklistUserRequest() 
+			foreach (var step in InternalSend("Blacklist/AddBlacklistUser", new AddBlacklistUserRequest() 
 			{
 				// 対象ユーザID
 				TargetUserId = targetUserId,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 
 		/// <summary>
 		/// ブラックリスト登録
 		/// </summary>
 		/// <param name="targetUserId">対象ユーザID</param>
-		public IEnumerator AddBlacklistUser(long targetUserId, Action<AddBlacklistUserResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator AddBlacklistUser(long targetUserId, Action<AddBlacklistUserResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
-			yield return InternalSend("Blacklist/AddBlacklistUser", new AddBlacklistUserRequest() 
+			foreach (var step in InternalSend("Blacklist/AddBlacklistUser", new AddBlacklistUserRequest() 
 			{
 				// 対象ユーザID
 				TargetUserId = targetUserId,
 				
-			}, success, error, throwIfCancelRequested, reportProgress);
+			}, success, error, throwIfCancelRequested, reportProgress))
+				yield return step;
 		}
 
 		/// <summary>
@@ -1053,12 +1088,13 @@ namespace CalreTo.SummonRoad
 		{
 			// Only the short overload exists for this call in this file, so removing a user from
 			// the blacklist here reports no errors or progress to the caller.
-			yield return InternalSend("Blacklist/RemoveBlacklistUser", new RemoveBlacklistUserRequest() 
+			foreach (var step in InternalSend("Blacklist/RemoveBlacklistUser", new RemoveBlacklistUserRequest() 
 			{
 				// 対象ユーザID
 				TargetUserId = targetUserId,
 				
-			}, success, null, null, null);
+			}, success, null, null, null))
+				yield return step;
 		}
 	}
 }

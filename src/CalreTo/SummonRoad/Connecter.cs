@@ -236,6 +236,14 @@ namespace CalreTo.SummonRoad
 		public const string PARSE_ERROR = "PARSE_ERROR";
 
 		/// <summary>
+		/// レスポンスの rescode
+		/// </summary>
+		public static class RESCODE
+		{
+			public const int SUCCESS = 0;
+		}
+
+		/// <summary>
 		/// This alphabet has 36 symbols: the ten digits plus lowercase a to z.
 		/// </summary>
 		static readonly string passwordChars = "0123456789abcdefghijklmnopqrstuvwxyz";
@@ -256,22 +264,24 @@ namespace CalreTo.SummonRoad
 		public IEnumerator CheckClientVersion (int clientVersion, int devicetype,
 			                                   Action<CheckClientVersionResponse> success,
 												RpcoderErrorHandler error,
-												Action throwIfCancelRequested,
-												Action<float> reportProgress)
+												Action throwIfCancelRequested = null,
+												Action<float> reportProgress = null)
 		{
 			// The factory is only called when ConnectAPI invokes it, so GetResponseData is read
 			// after the request has finished, not when the coroutine is built.
-			Func<CheckClientVersionResponse> func = () =>  new CheckClientVersionResponse (this.GetResponseData());
+			Func<CheckClientVersionResponse> func = () =>  CheckClientVersionResponse.Parse (this.GetResponseData());
 
-			// Because the request is run with StartCoroutine and yielded, this coroutine resumes
+			// Because the steps of ConnectAPI are yielded one by one, this coroutine finishes
 			// only after ConnectAPI has completed.
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"CheckClientVersion",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.CheckClientVersionRequest { ClientVersion = clientVersion, Devicetype = devicetype }))
+				yield return step;
 		}
 
 		#endregion
@@ -290,20 +300,22 @@ namespace CalreTo.SummonRoad
 
 		public IEnumerator FirstAuth (string encData, Action<FirstAuthResponse> success,
 								      RpcoderErrorHandler error,
-									  Action throwIfCancelRequested,
-									  Action<float> reportProgress)
+									  Action throwIfCancelRequested = null,
+									  Action<float> reportProgress = null)
 		{
 			// This is the same deferred construction as the other requests: the response object is
 			// built from whatever GetResponseData returns at completion time.
-			Func<FirstAuthResponse> func = () =>  new FirstAuthResponse (this.GetResponseData());
+			Func<FirstAuthResponse> func = () =>  FirstAuthResponse.Parse (this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"FirstAuth",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.FirstAuthRequest { EncData = encData }))
+				yield return step;
 		}
 
 		#endregion
@@ -322,18 +334,20 @@ namespace CalreTo.SummonRoad
 		public IEnumerator RegistUser (string username, int devicetype,
                                        string deviceinfo, Action<RegistUserResponse> success,
 									   RpcoderErrorHandler error,
-									   Action throwIfCancelRequested,
-									   Action<float> reportProgress)
+									   Action throwIfCancelRequested = null,
+									   Action<float> reportProgress = null)
 		{
-			Func<RegistUserResponse> func = () =>  new RegistUserResponse (this.GetResponseData());
+			Func<RegistUserResponse> func = () =>  RegistUserResponse.Parse (this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"RegistUser",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.RegistUserRequest { Username = username, Devicetype = devicetype, Deviceinfo = deviceinfo }))
+				yield return step;
 		}
 		#endregion
 
@@ -349,18 +363,20 @@ namespace CalreTo.SummonRoad
 
 		public IEnumerator RunFirstGacha (Action<RunFirstGachaResponse> success,
 									   RpcoderErrorHandler error,
-									   Action throwIfCancelRequested,
-									   Action<float> reportProgress)
+									   Action throwIfCancelRequested = null,
+									   Action<float> reportProgress = null)
 		{
-			Func<RunFirstGachaResponse> func = () => new RunFirstGachaResponse (this.GetResponseData());
+			Func<RunFirstGachaResponse> func = () => RunFirstGachaResponse.Parse (this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"RunFirstGacha",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.RunFirstGachaRequest {}))
+				yield return step;
 		}
 
 
@@ -380,20 +396,22 @@ namespace CalreTo.SummonRoad
 		public IEnumerator Login (string accountId, int devicetype,
 			string deviceinfo, Action<LoginResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<LoginResponse> func = () =>  new LoginResponse (this.GetResponseData());
+			Func<LoginResponse> func = () =>  LoginResponse.Parse (this.GetResponseData());
 
 			// The request name sent here is the literal below, which callers of Login should
 			// expect in logs and error handling.
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"LoginBonus",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.LoginRequest { AccountId = accountId, Devicetype = devicetype, Deviceinfo = deviceinfo }))
+				yield return step;
 		}
 
 		#endregion
@@ -411,18 +429,20 @@ namespace CalreTo.SummonRoad
 		public IEnumerator CheckUserName (string username,
 			Action<CheckUserNameResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<CheckUserNameResponse> func = () =>  new CheckUserNameResponse (this.GetResponseData());
+			Func<CheckUserNameResponse> func = () =>  CheckUserNameResponse.Parse (this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"CheckUserName",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.CheckUserNameRequest { Username = username }))
+				yield return step;
 		}
 
 		#endregion
@@ -446,19 +466,21 @@ namespace CalreTo.SummonRoad
 		public IEnumerator SetDeviceToken (int devicetype, string deviceinfo,
 			string deviceToken, Action<SetDeviceTokenResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<SetDeviceTokenResponse> func = () =>  new SetDeviceTokenResponse (
+			Func<SetDeviceTokenResponse> func = () =>  SetDeviceTokenResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"SetDeviceToken",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.SetDeviceTokenRequest { Devicetype = devicetype, Deviceinfo = deviceinfo, DeviceToken = deviceToken }))
+				yield return step;
 		}
 
 		#endregion
@@ -476,19 +498,21 @@ namespace CalreTo.SummonRoad
 		public IEnumerator GetLayoutXml (string xmlName,
 			Action<GetLayoutXmlResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetLayoutXmlResponse> func = () =>  new GetLayoutXmlResponse (
+			Func<GetLayoutXmlResponse> func = () =>  GetLayoutXmlResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetLayoutXml",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetLayoutXmlRequest { XmlName = xmlName }))
+				yield return step;
 		}
 		#endregion
 
@@ -506,19 +530,21 @@ namespace CalreTo.SummonRoad
 		public IEnumerator ReadFullBanner (int bannerId,
 			Action<ReadFullBannerResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<ReadFullBannerResponse> func = () =>  new ReadFullBannerResponse (
+			Func<ReadFullBannerResponse> func = () =>  ReadFullBannerResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"ReadFullBanner",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.ReadFullBannerRequest { BannerId = bannerId }))
+				yield return step;
 		}
 		#endregion
 
@@ -536,19 +562,21 @@ namespace CalreTo.SummonRoad
 		public IEnumerator GetMyPage (int devicetype,
 			Action<GetMyPageResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetMyPageResponse> func = () =>  new GetMyPageResponse (
+			Func<GetMyPageResponse> func = () =>  GetMyPageResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetMyPage",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetMyPageRequest { Devicetype = devicetype }))
+				yield return step;
 		}
 		#endregion
 
@@ -566,19 +594,21 @@ namespace CalreTo.SummonRoad
 		public IEnumerator GetUserLimitList (int devicetype,
 			Action<GetUserLimitListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetUserLimitListResponse> func = () =>  new GetUserLimitListResponse (
+			Func<GetUserLimitListResponse> func = () =>  GetUserLimitListResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetUserLimitList",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetUserLimitListRequest { Devicetype = devicetype }))
+				yield return step;
 		}
 		#endregion
 
@@ -596,19 +626,21 @@ namespace CalreTo.SummonRoad
 		public IEnumerator GetProfile (long targetUserId,
 			Action<GetProfileResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetProfileResponse> func = () =>  new GetProfileResponse (
+			Func<GetProfileResponse> func = () =>  GetProfileResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetProfile",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetProfileRequest { TargetUserId = targetUserId }))
+				yield return step;
 		}
 		#endregion
 		#region GetLeaderCardDetail
@@ -628,19 +660,21 @@ namespace CalreTo.SummonRoad
 		public IEnumerator GetLeaderCardDetail (long targetUserId,
 			Action<GetLeaderCardDetailResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetLeaderCardDetailResponse> func = () =>  new GetLeaderCardDetailResponse (
+			Func<GetLeaderCardDetailResponse> func = () =>  GetLeaderCardDetailResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetLeaderCardDetail",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetLeaderCardDetailRequest { TargetUserId = targetUserId }))
+				yield return step;
 		}
 
 		#endregion
@@ -657,19 +691,21 @@ namespace CalreTo.SummonRoad
 		}
 		public IEnumerator GetQuestListCompress (Action<GetQuestListCompressResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetQuestListCompressResponse> func = () =>  new GetQuestListCompressResponse (
+			Func<GetQuestListCompressResponse> func = () =>  GetQuestListCompressResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetQuestListCompress",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetQuestListCompressRequest {}))
+				yield return step;
 		}
 		#endregion
 
@@ -685,19 +721,21 @@ namespace CalreTo.SummonRoad
 		}
 		public IEnumerator GetNormalQuestList (Action<GetNormalQuestListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetNormalQuestListResponse> func = () =>  new GetNormalQuestListResponse (
+			Func<GetNormalQuestListResponse> func = () =>  GetNormalQuestListResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetNormalQuestList",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetNormalQuestListRequest {}))
+				yield return step;
 		}
 		#endregion
 
@@ -713,19 +751,21 @@ namespace CalreTo.SummonRoad
 		}
 		public IEnumerator GetEventList (Action<GetEventListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetEventListResponse> func = () =>  new GetEventListResponse (
+			Func<GetEventListResponse> func = () =>  GetEventListResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetEventList",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetEventListRequest {}))
+				yield return step;
 		}
 		#endregion
 		#region GetQuestNovelList
@@ -740,19 +780,21 @@ namespace CalreTo.SummonRoad
 		}
 		public IEnumerator GetQuestNovelList (Action<GetQuestNovelListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetQuestNovelListResponse> func = () =>  new GetQuestNovelListResponse (
+			Func<GetQuestNovelListResponse> func = () =>  GetQuestNovelListResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetQuestNovelList",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetQuestNovelListRequest {}))
+				yield return step;
 		}
 		#endregion
 		#region GetQuestSupporterList
@@ -767,19 +809,21 @@ namespace CalreTo.SummonRoad
 		}
 		public IEnumerator GetQuestSupporterList (Action<GetQuestSupporterListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetQuestSupporterListResponse> func = () =>  new GetQuestSupporterListResponse (
+			Func<GetQuestSupporterListResponse> func = () =>  GetQuestSupporterListResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetQuestSupporterList",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetQuestSupporterListRequest {}))
+				yield return step;
 		}
 		#endregion
 
@@ -798,19 +842,21 @@ namespace CalreTo.SummonRoad
 		public IEnumerator StartQuest (int questId, int deck, string supportId,
 			Action<StartQuestResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<StartQuestResponse> func = () =>  new StartQuestResponse (
+			Func<StartQuestResponse> func = () =>  StartQuestResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"StartQuest",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.StartQuestRequest { QuestId = questId, Deck = deck, SupportId = supportId }))
+				yield return step;
 		}
 		#endregion
 		#region GetNovel
@@ -825,19 +871,21 @@ namespace CalreTo.SummonRoad
 		}
 		public IEnumerator GetNovel (string novelId, Action<GetNovelResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetNovelResponse> func = () =>  new GetNovelResponse (
+			Func<GetNovelResponse> func = () =>  GetNovelResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetNovel",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetNovelRequest { NovelId = novelId }))
+				yield return step;
 		}
 		#endregion
 		#region ClearQuest
@@ -861,19 +909,21 @@ namespace CalreTo.SummonRoad
 			int numKilledGoblin, int numKilledSkeleton, int numKilledArmor,
 			int numKilledByKill, int numSkillChainMax, Action<ClearQuestResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<ClearQuestResponse> func = () =>  new ClearQuestResponse (
+			Func<ClearQuestResponse> func = () =>  ClearQuestResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"ClearQuest",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.ClearQuestRequest { QuestId = questId, ClearTime = clearTime, NumKilledGoblin = numKilledGoblin, NumKilledSkeleton = numKilledSkeleton, NumKilledArmor = numKilledArmor, NumKilledByKill = numKilledByKill, NumSkillChainMax = numSkillChainMax }))
+				yield return step;
 		}
 		#endregion
 
@@ -891,19 +941,21 @@ namespace CalreTo.SummonRoad
 		public IEnumerator SendQuestRecord (IEnumerable<string> recordsCount,
 			Action<SendQuestRecordResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<SendQuestRecordResponse> func = () =>  new SendQuestRecordResponse (
+			Func<SendQuestRecordResponse> func = () =>  SendQuestRecordResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"SendQuestRecord",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.SendQuestRecordRequest { RecordsCount = recordsCount }))
+				yield return step;
 		}
 		#endregion
 
@@ -919,19 +971,21 @@ namespace CalreTo.SummonRoad
 		}
 		public IEnumerator ProcessQuest (Action<ProcessQuestResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<ProcessQuestResponse> func = () =>  new ProcessQuestResponse (
+			Func<ProcessQuestResponse> func = () =>  ProcessQuestResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"ProcessQuest",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.ProcessQuestRequest {}))
+				yield return step;
 		}
 		#endregion
 
@@ -947,19 +1001,21 @@ namespace CalreTo.SummonRoad
 		}
 		public IEnumerator ContinueQuest (int questId, Action<ContinueQuestResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<ContinueQuestResponse> func = () =>  new ContinueQuestResponse (
+			Func<ContinueQuestResponse> func = () =>  ContinueQuestResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"ContinueQuest",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.ContinueQuestRequest { QuestId = questId }))
+				yield return step;
 		}
 		#endregion
 		#region GameOver
@@ -974,19 +1030,21 @@ namespace CalreTo.SummonRoad
 		}
 		public IEnumerator GameOver (Action<GameOverResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GameOverResponse> func = () =>  new GameOverResponse (
+			Func<GameOverResponse> func = () =>  GameOverResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GameOver",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GameOverRequest {}))
+				yield return step;
 		}
 		#endregion
 
@@ -1002,19 +1060,21 @@ namespace CalreTo.SummonRoad
 		}
 		public IEnumerator RestHp (Action<RestHpResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<RestHpResponse> func = () =>  new RestHpResponse (
+			Func<RestHpResponse> func = () =>  RestHpResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"RestHp",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.RestHpRequest {}))
+				yield return step;
 		}
 		#endregion
 
@@ -1030,19 +1090,21 @@ namespace CalreTo.SummonRoad
 		}
 		public IEnumerator GetUserCardList (Action<GetUserCardListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetUserCardListResponse> func = () =>  new GetUserCardListResponse (
+			Func<GetUserCardListResponse> func = () =>  GetUserCardListResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetUserCardList",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetUserCardListRequest {}))
+				yield return step;
 		}
 		#endregion
 
@@ -1058,19 +1120,21 @@ namespace CalreTo.SummonRoad
 		}
 		public IEnumerator GetZukanCardList (Action<GetZukanCardListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested,
-			Action<float> reportProgress)
+			Action throwIfCancelRequested = null,
+			Action<float> reportProgress = null)
 		{
-			Func<GetZukanCardListResponse> func = () =>  new GetZukanCardListResponse (
+			Func<GetZukanCardListResponse> func = () =>  GetZukanCardListResponse.Parse (
 				this.GetResponseData());
 
-			yield return StartCoroutine (this.ConnectAPI (
+			foreach (var step in this.ConnectAPI (
 				"GetZukanCardList",
 				func,
 				success,
 				error,
 				throwIfCancelRequested,
-				reportProgress));
+				reportProgress,
+				new ConnecterDummyServer.GetZukanCardListRequest {}))
+				yield return step;
 		}
 		#endregion
 		#region SetUserName

@@ -1,16 +1,6 @@
-using CalreTo.GvGClanging;
-using CalreTo.GvGPlanning;
-using CalreTo.LegendMusou;
-using CalreTo.MetaFantasia;
-using CalreTo.QuestBooster;
-using CalreTo.RequestCoordinator;
 using CalreTo.SummonRoad;
-using CalreTo.TaskCatalog;
-using CalreTo.WorldOfConquest;
-using HTTP;
 using Ionic.Zip;
 using MiniJSON;
-using MonoBinding;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

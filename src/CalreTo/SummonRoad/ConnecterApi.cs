@@ -1,13 +1,10 @@
 namespace CalreTo.SummonRoad
 {
-	using RPC;
 	using UnityEngine;
-	using Rpcoder;
 	using System;
 	using System.Collections;
 	using System.Collections.Generic;
 	using System.Security.Cryptography.X509Certificates;
-	using Multithreaded;
 
 	/*
 		Connecter クラスには、実際の RPC 通信時に呼ばれるメソッドがすべて記載されています。
@@ -23,7 +20,7 @@ namespace CalreTo.SummonRoad
 		/// </summary>
 		/// <param name="name">ユーザネーム</param>
 		/// <returns></returns>
-		public IEnumerator SetUserName(string name, Action<SetUserNameResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		public IEnumerator SetUserName(string name, Action<SetUserNameResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			// Everything up to the return runs as soon as the method is called, even if the
 			// returned enumerator is never stepped. Starting a second request on this Connecter
@@ -56,7 +53,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator SetUserProfile(string profile, Action<SetUserProfileResponse> success,
-		                                  RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                  RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			SetUserProfileRequestValue request = requestCreator.Create("setUserProfile");
 			request.profile = profile;
@@ -80,7 +77,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator SetLeaderUserCardId(long leaderUserCardId, Action<SetLeaderUserCardIdResponse> success,
-		                                       RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                       RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			SetLeaderUserCardIdRequestValue request = requestCreator.Create("setLeaderUserCardId");
 			request.leaderUserCardId = leaderUserCardId;
@@ -104,7 +101,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator SetLeaderUserCardIdEx(int leaderCardId, Action<SetLeaderUserCardIdExResponse> success,
-		                                         RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                         RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			SetLeaderUserCardIdExRequestValue request = requestCreator.Create("setLeaderUserCardIdEx");
 			// The request field is a string, so the int is turned into its decimal text. For
@@ -128,7 +125,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator SetIconCardId(int iconCardId, Action<SetIconCardIdResponse> success,
-		                                 RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                 RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			SetIconCardIdRequestValue request = requestCreator.Create("setIconCardId");
 			request.iconCardId = iconCardId;
@@ -150,7 +147,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator SetSupportUserCardId(long supportUserCardId, Action<SetSupportUserCardIdResponse> success,
-		                                        RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                        RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			SetSupportUserCardIdRequestValue request = requestCreator.Create("setSupportUserCardId");
 			request.supportUserCardId = supportUserCardId;
@@ -170,7 +167,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator GetGachaListEx(Action<GetGachaListExResponse> success,
-		                                  RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                  RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			GetGachaListExRequestValue request = requestCreator.Create("getGachaListEx");
 
@@ -195,7 +192,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator GetGachaLineup(int gachaId, Action<GetGachaLineupResponse> success,
-		                                  RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                  RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			GetGachaLineupRequestValue request = requestCreator.Create("getGachaLineup");
 			// The gacha id is the id from the gacha master data.
@@ -216,7 +213,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator GetGachaRecommendList(Action<GetGachaRecommendListResponse> success,
-		                                         RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                         RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			GetGachaRecommendListRequestValue request = requestCreator.Create("getGachaRecommendList");
 
@@ -239,7 +236,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator RunGacha(int gachaId, int amount, Action<RunGachaResponse> success,
-		                            RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                            RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			RunGachaRequestValue request = requestCreator.Create("runGacha");
 			request.gachaId = gachaId;
@@ -263,7 +260,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator RunGachaEx(int gachaId, int amount, Action<RunGachaExResponse> success,
-		                              RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                              RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			RunGachaExRequestValue request = requestCreator.Create("runGachaEx");
 			request.gachaId = gachaId;
@@ -289,7 +286,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator RunItemGacha(int itemId, int amount, Action<RunItemGachaResponse> success,
-		                                RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			RunItemGachaRequestValue request = requestCreator.Create("runItemGacha");
 			request.itemId = itemId;
@@ -311,7 +308,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator GetFriendList(Action<GetFriendListResponse> success,
-		                                 RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                 RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			GetFriendListRequestValue request = requestCreator.Create("getFriendList");
 
@@ -331,7 +328,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator FriendDelete(string targetId, Action<FriendDeleteResponse> success,
-		                                RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			FriendDeleteRequestValue request = requestCreator.Create("friendDelete");
 			// The target is the internal user id, not the display id used by FriendSearch.
@@ -353,7 +350,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator FriendSearch(string dispId, Action<FriendSearchResponse> success,
-		                                RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			FriendSearchRequestValue request = requestCreator.Create("friendSearch");
 			// The search key is the display id, which differs from the user id that the other
@@ -376,7 +373,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator FriendRequest(IEnumerable<String> toUserIds, Action<FriendRequestResponse> success,
-		                                 RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                 RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			FriendRequestRequestValue request = requestCreator.Create("friendRequest");
 			// The ids are copied into a new list when the method is called. Changes to the
@@ -398,7 +395,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator GetFriendRequest(Action<GetFriendRequestResponse> success,
-		                                    RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                    RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			GetFriendRequestRequestValue request = requestCreator.Create("getFriendRequest");
 
@@ -417,7 +414,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator GetFriendTargetRequest(Action<GetFriendTargetRequestResponse> success,
-		                                          RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                          RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			GetFriendTargetRequestRequestValue request = requestCreator.Create("getFriendTargetRequest");
 
@@ -438,7 +435,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator AnswerFriendRequest(string targetId, bool answer, Action<AnswerFriendRequestResponse> success,
-		                                       RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                       RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			AnswerFriendRequestRequestValue request = requestCreator.Create("answerFriendRequest");
 			request.targetId = targetId;
@@ -460,7 +457,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator CancelFriendTargetRequest(string targetId, Action<CancelFriendTargetRequestResponse> success,
-		                                             RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                             RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			CancelFriendTargetRequestRequestValue request = requestCreator.Create("cancelFriendTargetRequest");
 			request.targetId = targetId;
@@ -482,7 +479,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator SendMessage(IEnumerable<string> targetIds, string message, Action<SendMessageResponse> success,
-		                               RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                               RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			SendMessageRequestValue request = requestCreator.Create("sendMessage");
 			// The recipients are copied into a list now, and a null sequence throws
@@ -505,7 +502,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator SendMessageToGuildMember(string message, Action<SendMessageToGuildMemberResponse> success,
-		                                            RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                            RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			SendMessageToGuildMemberRequestValue request = requestCreator.Create("sendMessageToGuildMember");
 			// No recipient list is sent, because the request goes to the guild as a whole.
@@ -528,7 +525,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator GetMessage(string targetId, int pageNum, string type, Action<GetMessageResponse> success,
-		                              RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                              RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			GetMessageRequestValue request = requestCreator.Create("getMessage");
 			request.targetId = targetId;
@@ -557,7 +554,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator DeleteMessage(string messageId, string targetId, int pageNum, string type, Action<DeleteMessageResponse> success,
-		                                 RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                 RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			DeleteMessageRequestValue request = requestCreator.Create("deleteMessage");
 			request.messageId = messageId;
@@ -583,7 +580,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator ReadMessage(string messageId, Action<ReadMessageResponse> success,
-		                               RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                               RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			ReadMessageRequestValue request = requestCreator.Create("readMessage");
 			// Only the message id is sent, with no user or page.
@@ -604,7 +601,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator GetPresentList(Action<GetPresentListResponse> success,
-		                                  RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                  RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			GetPresentListRequestValue request = requestCreator.Create("getPresentList");
 
@@ -624,7 +621,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator ReceivePresent(IEnumerable<String> targetIds, Action<ReceivePresentResponse> success,
-		                                  RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                  RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			ReceivePresentRequestValue request = requestCreator.Create("receivePresent");
 			// The caller's ids are copied into the userPresentIds field. A null sequence throws
@@ -645,7 +642,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator ReceivePresentAll(Action<ReceivePresentAllResponse> success,
-		                                     RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                     RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			// This request has no fields; the server decides which presents are collected.
 			ReceivePresentAllRequestValue request = requestCreator.Create("receivePresentAll");
@@ -666,7 +663,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator ReceivePresentMulti(int numRecv, int isRecvCard, Action<ReceivePresentMultiResponse> success,
-		                                       RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                       RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			ReceivePresentMultiRequestValue request = requestCreator.Create("receivePresentMulti");
 			request.numRecv = numRecv;
@@ -692,7 +689,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator PayoutCard(IEnumerable<String> userCardIds, Action<PayoutCardResponse> success,
-		                              RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                              RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			PayoutCardRequestValue request = requestCreator.Create("payoutCard");
 			// The card ids are strings here, while the leader and support setters take longs. The
@@ -715,7 +712,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator UpdateCardLock(string usercardId, int lockflag, Action<UpdateCardLockResponse> success,
-		                                  RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                  RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			UpdateCardLockRequestValue request = requestCreator.Create("updateCardLock");
 			request.usercardId = usercardId;
@@ -738,7 +735,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator CompositionCard(string userCardId, string money, Action<CompositionCardResponse> success,
-		                                   RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                   RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			CompositionCardRequestValue request = requestCreator.Create("compositionCard");
 			request.userCardId = userCardId;
@@ -766,7 +763,7 @@ namespace CalreTo.SummonRoad
 		}
 		
 		public IEnumerator CompositionCardEx(string userCardId, string money, int beforeLv, int afterLv, Action<CompositionCardExResponse> success,
-		                                     RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+		                                     RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null)
 		{
 			CompositionCardExRequestValue request = requestCreator.Create("compositionCardEx");
 			request.userCardId = userCardId;

@@ -11,11 +11,8 @@ namespace CalreTo.SummonRoad
 	/// null for the error handler, the cancel check and the progress reporter. The full overload
 	/// either reports a simulated error or builds the response from the canned values.
 	/// </summary>
-	public class ConnecterDummy : ConnecterInterface
+	public partial class ConnecterDummy : ConnecterInterface
 	{
-
-		// Errorの中身
-		private RpcoderError error;
 
 
 

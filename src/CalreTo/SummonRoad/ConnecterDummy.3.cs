@@ -21,7 +21,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// カードロック状態書き換え
     /// </summary>
-    public IEnumerator UpdateCardLock(string usercardId, int lockflag, Action<UpdateCardLockResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator UpdateCardLock(string usercardId, int lockflag, Action<UpdateCardLockResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       // success runs only when HandleError returns false. So either the configured error goes to
       // the handler or success is called, never both. The lockflag and usercardId arguments are
@@ -54,7 +54,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// カード合成
     /// </summary>
-    public IEnumerator CompositionCard(string userCardId, string money, Action<CompositionCardResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator CompositionCard(string userCardId, string money, Action<CompositionCardResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -79,7 +79,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// カード合成(EX)
     /// </summary>
-    public IEnumerator CompositionCardEx(string userCardId, string money, int beforeLv, int afterLv, Action<CompositionCardExResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator CompositionCardEx(string userCardId, string money, int beforeLv, int afterLv, Action<CompositionCardExResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -104,7 +104,7 @@ namespace CalreTo.SummonRoad
     /// 進化一覧取得
     /// </summary>
     /// <param name="userCardId">参加するユーザカードID</param>
-    public IEnumerator GetEvolutionInfo(string userCardId, Action<GetEvolutionInfoResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator GetEvolutionInfo(string userCardId, Action<GetEvolutionInfoResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -129,7 +129,7 @@ namespace CalreTo.SummonRoad
     /// 進化
     /// </summary>
     /// <param name="userCardId">参加するユーザカードID</param>
-    public IEnumerator EvolutionCard(string userCardId, Action<EvolutionCardResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator EvolutionCard(string userCardId, Action<EvolutionCardResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -153,7 +153,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// デッキ更新
     /// </summary>
-    public IEnumerator UpdateDeck(long userCardId, int deckId, int pos, Action<UpdateDeckResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator UpdateDeck(long userCardId, int deckId, int pos, Action<UpdateDeckResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -176,7 +176,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// 所持カード枠拡張
     /// </summary>
-    public IEnumerator ExtendCardMax(Action<ExtendCardMaxResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator ExtendCardMax(Action<ExtendCardMaxResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -198,7 +198,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// チャットメッセージ取得
     /// </summary>
-    public IEnumerator GetChatRoom(int chatGetType, string keyword, string roomId, int offset, int limit, bool iconTalk, bool iconFriend, bool iconQuestion, bool iconRequest, Action<GetChatRoomResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator GetChatRoom(int chatGetType, string keyword, string roomId, int offset, int limit, bool iconTalk, bool iconFriend, bool iconQuestion, bool iconRequest, Action<GetChatRoomResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -221,7 +221,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// チャットメッセージリスト取得
     /// </summary>
-    public IEnumerator GetChatList(int chatType, int chatGetType, long chatId, string roomId, int offset, int limit, Action<GetChatListResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator GetChatList(int chatType, int chatGetType, long chatId, string roomId, int offset, int limit, Action<GetChatListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -244,7 +244,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// チャット投稿
     /// </summary>
-    public IEnumerator SendChat(int chatType, string roomId, int offset, int limit, string message, Action<SendChatResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator SendChat(int chatType, string roomId, int offset, int limit, string message, Action<SendChatResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -267,7 +267,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// チャットルーム作成
     /// </summary>
-    public IEnumerator CreateChatRoom(string name, string info, int type, Action<CreateChatRoomResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator CreateChatRoom(string name, string info, int type, Action<CreateChatRoomResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -290,7 +290,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// チャットルーム情報更新
     /// </summary>
-    public IEnumerator UpdateChatRoom(string roomId, string name, string info, int type, Action<UpdateChatRoomResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator UpdateChatRoom(string roomId, string name, string info, int type, Action<UpdateChatRoomResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -313,7 +313,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// チャットルーム削除
     /// </summary>
-    public IEnumerator DeleteChatRoom(string roomId, Action<DeleteChatRoomResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator DeleteChatRoom(string roomId, Action<DeleteChatRoomResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -336,7 +336,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// チャット可能バルーン取得
     /// </summary>
-    public IEnumerator GetChatBalloon(bool clan, bool room, Action<GetChatBalloonResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator GetChatBalloon(bool clan, bool room, Action<GetChatBalloonResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -359,7 +359,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// 所持アイテムリスト取得
     /// </summary>
-    public IEnumerator GetUserItemList(Action<GetUserItemListResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator GetUserItemList(Action<GetUserItemListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -381,7 +381,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// 限界突破アイテム使用
     /// </summary>
-    public IEnumerator UseAwakeItem(string itemId, string userCardId, Action<UseAwakeItemResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator UseAwakeItem(string itemId, string userCardId, Action<UseAwakeItemResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -404,7 +404,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// ショップアイテムリスト取得
     /// </summary>
-    public IEnumerator GetShopItemList(Action<GetShopItemListResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator GetShopItemList(Action<GetShopItemListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -426,7 +426,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// 商品購入
     /// </summary>
-    public IEnumerator BuyShopItem(int shopId, int amount, Action<BuyShopItemResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator BuyShopItem(int shopId, int amount, Action<BuyShopItemResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -449,7 +449,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// 所持バッジリスト取得
     /// </summary>
-    public IEnumerator GetUserBadgeList(Action<GetUserBadgeListResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator GetUserBadgeList(Action<GetUserBadgeListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -471,7 +471,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// バッジ合成
     /// </summary>
-    public IEnumerator CompositionBadge(long userBadgeId, int numItem, Action<CompositionBadgeResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator CompositionBadge(long userBadgeId, int numItem, Action<CompositionBadgeResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -494,7 +494,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// バッジ装着
     /// </summary>
-    public IEnumerator EquipBadge(bool equipflg, int position, long userBadgeId, long userCardId, Action<EquipBadgeResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator EquipBadge(bool equipflg, int position, long userBadgeId, long userCardId, Action<EquipBadgeResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -517,7 +517,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// バッジ装着(一括)
     /// </summary>
-    public IEnumerator EquipBadgeMulti(IEnumerable<string> userBadgeIds, long userCardId, Action<EquipBadgeMultiResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator EquipBadgeMulti(IEnumerable<string> userBadgeIds, long userCardId, Action<EquipBadgeMultiResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -540,7 +540,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// バッジロック状態切り替え
     /// </summary>
-    public IEnumerator UpdateBadgeLock(int lockflg, long userBadgeId, Action<UpdateBadgeLockResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator UpdateBadgeLock(int lockflg, long userBadgeId, Action<UpdateBadgeLockResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -562,7 +562,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// バッジ売却
     /// </summary>
-    public IEnumerator PayoutBadge(IEnumerable<string> userBadgeIds, Action<PayoutBadgeResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator PayoutBadge(IEnumerable<string> userBadgeIds, Action<PayoutBadgeResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -584,7 +584,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// バッジ合成候補取得
     /// </summary>
-    public IEnumerator GetBadgeCompositionItem(long userBadgeId, Action<GetBadgeCompositionItemResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator GetBadgeCompositionItem(long userBadgeId, Action<GetBadgeCompositionItemResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -607,7 +607,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// キャンペーンリスト取得
     /// </summary>
-    public IEnumerator GetCampaignList(Action<GetCampaignListResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator GetCampaignList(Action<GetCampaignListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -629,7 +629,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// シリアルコード使用
     /// </summary>
-    public IEnumerator UseSerialCode(int campaignId, string serialCode, Action<UseSerialCodeResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator UseSerialCode(int campaignId, string serialCode, Action<UseSerialCodeResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -652,7 +652,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// お気に入りユーザ一覧取得
     /// </summary>
-    public IEnumerator GetFavoriteUserList(Action<GetFavoriteUserListResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator GetFavoriteUserList(Action<GetFavoriteUserListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -674,7 +674,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// お気に入りユーザ追加
     /// </summary>
-    public IEnumerator AddFavoriteUser(long targetUserId, Action<AddFavoriteUserResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator AddFavoriteUser(long targetUserId, Action<AddFavoriteUserResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {
@@ -697,7 +697,7 @@ namespace CalreTo.SummonRoad
     /// <summary>
     /// お気に入りユーザ削除
     /// </summary>
-    public IEnumerator RemoveFavoriteUser(long targetUserId, Action<RemoveFavoriteUserResponse> success, EvnedorErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
+    public IEnumerator RemoveFavoriteUser(long targetUserId, Action<RemoveFavoriteUserResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
     {
       if (!HandleError(error))
       {

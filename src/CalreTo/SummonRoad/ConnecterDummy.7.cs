@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using LitJson;
 using LitJson.CalreTo;
-using RPCoder;
 using System;
 
 namespace CalreTo.SummonRoad

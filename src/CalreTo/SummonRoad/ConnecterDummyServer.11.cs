@@ -9,7 +9,7 @@ namespace CalreTo.SummonRoad {
 	/// <summary>
 	/// ConnecterInterfaceをDummyServerを使用して実装したコネクター.
 	/// </summary>
-	public partial class ConnecterDummyServer : ConnecterInterface, RPCoder.IResponseRaiser {
+	public partial class ConnecterDummyServer : ConnecterInterface, IResponseRaiser {
 		
 		#region Other
 
@@ -30,7 +30,7 @@ namespace CalreTo.SummonRoad {
 				// fails here, with a NullReferenceException, once the logic reports success.
 				return RunWithCancellationToken((GetEventRoundOneTopLogic(new GetEventRoundOneTopRequest() {
 					QuestEventId = questEventId,
-					Success = x => { success(x); ((RPCoder.IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
+					Success = x => { success(x); ((IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
 					Error = error ?? ErrorHandler,
 				})), throwIfCancelRequested);
 			}
@@ -68,7 +68,7 @@ namespace CalreTo.SummonRoad {
 				// RunWithCancellationToken pairs the logic's enumerator with
 				// throwIfCancelRequested, which may be null when the short overload is used.
 				return RunWithCancellationToken((GetAndroidAchievedListLogic(new GetAndroidAchievedListRequest() {
-					Success = x => { success(x); ((RPCoder.IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
+					Success = x => { success(x); ((IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
 					Error = error ?? ErrorHandler,
 				})), throwIfCancelRequested);
 			}
@@ -106,7 +106,7 @@ namespace CalreTo.SummonRoad {
 				// Responded gets a re-parsed JsonData copy of the response, not the response
 				// object the callback received.
 				return RunWithCancellationToken((GetIosAchievedListLogic(new GetIosAchievedListRequest() {
-					Success = x => { success(x); ((RPCoder.IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
+					Success = x => { success(x); ((IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
 					Error = error ?? ErrorHandler,
 				})), throwIfCancelRequested);
 			}
@@ -141,7 +141,7 @@ namespace CalreTo.SummonRoad {
 			if (GetEventCollaboTopLogic != null) {
 				return RunWithCancellationToken((GetEventCollaboTopLogic(new GetEventCollaboTopRequest() {
 					QuestEventId = questEventId,
-					Success = x => { success(x); ((RPCoder.IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
+					Success = x => { success(x); ((IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
 					Error = error ?? ErrorHandler,
 				})), throwIfCancelRequested);
 			}
@@ -179,7 +179,7 @@ namespace CalreTo.SummonRoad {
 				// notification.
 				return RunWithCancellationToken((CheckDeviceTokenLogic(new CheckDeviceTokenRequest() {
 					DeviceId = deviceId,
-					Success = x => { success(x); ((RPCoder.IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
+					Success = x => { success(x); ((IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
 					Error = error ?? ErrorHandler,
 				})), throwIfCancelRequested);
 			}
@@ -217,7 +217,7 @@ namespace CalreTo.SummonRoad {
 				// drop.
 				return RunWithCancellationToken((DeleteMessageAllLogic(new DeleteMessageAllRequest() {
 					UserId = userId,
-					Success = x => { success(x); ((RPCoder.IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
+					Success = x => { success(x); ((IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
 					Error = error ?? ErrorHandler,
 				})), throwIfCancelRequested);
 			}
@@ -252,7 +252,7 @@ namespace CalreTo.SummonRoad {
 				return RunWithCancellationToken((SetMessageStatusLogic(new SetMessageStatusRequest() {
 					MessageId = messageId,
 					StatusId = statusId,
-					Success = x => { success(x); ((RPCoder.IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
+					Success = x => { success(x); ((IResponseRaiser)this).RaiseResponded(LitJson.JsonMapper.ToObject(x.ToJson())); },
 					Error = error ?? ErrorHandler,
 				})), throwIfCancelRequested);
 			}
@@ -293,12 +293,12 @@ namespace CalreTo.SummonRoad {
 				// snake_case as written, not the property names. A new field needs its own
 				// "\"key\":" entry here, or it will be missing from the output.
 				var items = new string[] {
-					"\"client_version\":" + RPCoder.JsonExtensions.ToJson(ClientVersion),
-					"\"devicetype\":" + RPCoder.JsonExtensions.ToJson(Devicetype),
+					"\"client_version\":" + JsonExtensions.ToJson(ClientVersion),
+					"\"devicetype\":" + JsonExtensions.ToJson(Devicetype),
 				};
 				// Joins the pairs into a single object. Two entries come out as
 				// {"client_version":…,"devicetype":…}, with the values as
-				// RPCoder.JsonExtensions.ToJson writes them.
+				// JsonExtensions.ToJson writes them.
 				return "{" + string.Join(",", items) + "}";
 			}
 		}
@@ -322,7 +322,7 @@ namespace CalreTo.SummonRoad {
 				// The key here is camelCase encData, unlike the snake_case keys of the other
 				// requests. Keep it spelled exactly like this.
 				var items = new string[] {
-					"\"encData\":" + RPCoder.JsonExtensions.ToJson(EncData),
+					"\"encData\":" + JsonExtensions.ToJson(EncData),
 				};
 				// A null EncData is written however ToJson writes null strings. No check is made
 				// here.
@@ -360,9 +360,9 @@ namespace CalreTo.SummonRoad {
 			{
 				// Three fields, always written in the order username, devicetype, deviceinfo.
 				var items = new string[] {
-					"\"username\":" + RPCoder.JsonExtensions.ToJson(Username),
-					"\"devicetype\":" + RPCoder.JsonExtensions.ToJson(Devicetype),
-					"\"deviceinfo\":" + RPCoder.JsonExtensions.ToJson(Deviceinfo),
+					"\"username\":" + JsonExtensions.ToJson(Username),
+					"\"devicetype\":" + JsonExtensions.ToJson(Devicetype),
+					"\"deviceinfo\":" + JsonExtensions.ToJson(Deviceinfo),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -418,9 +418,9 @@ namespace CalreTo.SummonRoad {
 			{
 				// The property AccountId is written under the key account_id.
 				var items = new string[] {
-					"\"account_id\":" + RPCoder.JsonExtensions.ToJson(AccountId),
-					"\"devicetype\":" + RPCoder.JsonExtensions.ToJson(Devicetype),
-					"\"deviceinfo\":" + RPCoder.JsonExtensions.ToJson(Deviceinfo),
+					"\"account_id\":" + JsonExtensions.ToJson(AccountId),
+					"\"devicetype\":" + JsonExtensions.ToJson(Devicetype),
+					"\"deviceinfo\":" + JsonExtensions.ToJson(Deviceinfo),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -444,7 +444,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// Only the name to be checked is sent.
 				var items = new string[] {
-					"\"username\":" + RPCoder.JsonExtensions.ToJson(Username),
+					"\"username\":" + JsonExtensions.ToJson(Username),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -480,9 +480,9 @@ namespace CalreTo.SummonRoad {
 			{
 				// device_token comes last, and its key differs from the property name DeviceToken.
 				var items = new string[] {
-					"\"devicetype\":" + RPCoder.JsonExtensions.ToJson(Devicetype),
-					"\"deviceinfo\":" + RPCoder.JsonExtensions.ToJson(Deviceinfo),
-					"\"device_token\":" + RPCoder.JsonExtensions.ToJson(DeviceToken),
+					"\"devicetype\":" + JsonExtensions.ToJson(Devicetype),
+					"\"deviceinfo\":" + JsonExtensions.ToJson(Deviceinfo),
+					"\"device_token\":" + JsonExtensions.ToJson(DeviceToken),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -506,7 +506,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// The key is xml_name, not the property name XmlName.
 				var items = new string[] {
-					"\"xml_name\":" + RPCoder.JsonExtensions.ToJson(XmlName),
+					"\"xml_name\":" + JsonExtensions.ToJson(XmlName),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -530,7 +530,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// BannerId is an int, so its value is never null.
 				var items = new string[] {
-					"\"banner_id\":" + RPCoder.JsonExtensions.ToJson(BannerId),
+					"\"banner_id\":" + JsonExtensions.ToJson(BannerId),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -556,7 +556,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// Only devicetype is sent, using the same key as the other requests that carry it.
 				var items = new string[] {
-					"\"devicetype\":" + RPCoder.JsonExtensions.ToJson(Devicetype),
+					"\"devicetype\":" + JsonExtensions.ToJson(Devicetype),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -582,7 +582,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// Same single-field shape as GetMyPageRequest.
 				var items = new string[] {
-					"\"devicetype\":" + RPCoder.JsonExtensions.ToJson(Devicetype),
+					"\"devicetype\":" + JsonExtensions.ToJson(Devicetype),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -607,7 +607,7 @@ namespace CalreTo.SummonRoad {
 				// TargetUserId is a long. Its value is written through the long overload of
 				// ToJson.
 				var items = new string[] {
-					"\"target_user_id\":" + RPCoder.JsonExtensions.ToJson(TargetUserId),
+					"\"target_user_id\":" + JsonExtensions.ToJson(TargetUserId),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -631,7 +631,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// Same key and type as GetProfileRequest.
 				var items = new string[] {
-					"\"target_user_id\":" + RPCoder.JsonExtensions.ToJson(TargetUserId),
+					"\"target_user_id\":" + JsonExtensions.ToJson(TargetUserId),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -761,9 +761,9 @@ namespace CalreTo.SummonRoad {
 				// support_id is a string even though the other ids are ints, so it is written as a
 				// JSON string.
 				var items = new string[] {
-					"\"quest_id\":" + RPCoder.JsonExtensions.ToJson(QuestId),
-					"\"deck\":" + RPCoder.JsonExtensions.ToJson(Deck),
-					"\"support_id\":" + RPCoder.JsonExtensions.ToJson(SupportId),
+					"\"quest_id\":" + JsonExtensions.ToJson(QuestId),
+					"\"deck\":" + JsonExtensions.ToJson(Deck),
+					"\"support_id\":" + JsonExtensions.ToJson(SupportId),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -787,7 +787,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// NovelId is a string, unlike the numeric ids elsewhere.
 				var items = new string[] {
-					"\"novel_id\":" + RPCoder.JsonExtensions.ToJson(NovelId),
+					"\"novel_id\":" + JsonExtensions.ToJson(NovelId),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -842,13 +842,13 @@ namespace CalreTo.SummonRoad {
 				// Seven counters, written in declaration order. Adding a property without adding
 				// it here leaves it out of the JSON.
 				var items = new string[] {
-					"\"quest_id\":" + RPCoder.JsonExtensions.ToJson(QuestId),
-					"\"clear_time\":" + RPCoder.JsonExtensions.ToJson(ClearTime),
-					"\"num_killed_goblin\":" + RPCoder.JsonExtensions.ToJson(NumKilledGoblin),
-					"\"num_killed_skeleton\":" + RPCoder.JsonExtensions.ToJson(NumKilledSkeleton),
-					"\"num_killed_armor\":" + RPCoder.JsonExtensions.ToJson(NumKilledArmor),
-					"\"num_killed_by_kill\":" + RPCoder.JsonExtensions.ToJson(NumKilledByKill),
-					"\"num_skill_chain_max\":" + RPCoder.JsonExtensions.ToJson(NumSkillChainMax),
+					"\"quest_id\":" + JsonExtensions.ToJson(QuestId),
+					"\"clear_time\":" + JsonExtensions.ToJson(ClearTime),
+					"\"num_killed_goblin\":" + JsonExtensions.ToJson(NumKilledGoblin),
+					"\"num_killed_skeleton\":" + JsonExtensions.ToJson(NumKilledSkeleton),
+					"\"num_killed_armor\":" + JsonExtensions.ToJson(NumKilledArmor),
+					"\"num_killed_by_kill\":" + JsonExtensions.ToJson(NumKilledByKill),
+					"\"num_skill_chain_max\":" + JsonExtensions.ToJson(NumSkillChainMax),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -874,7 +874,7 @@ namespace CalreTo.SummonRoad {
 				// "records_count":[]. A null RecordsCount makes Select throw
 				// ArgumentNullException. The sequence is enumerated each time ToString runs.
 				var items = new string[] {
-					"\"records_count\":[" + string.Join(",", RecordsCount.Select(i => RPCoder.JsonExtensions.ToJson(i)).ToArray()) + "]",
+					"\"records_count\":[" + string.Join(",", RecordsCount.Select(i => JsonExtensions.ToJson(i)).ToArray()) + "]",
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -917,7 +917,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// Only quest_id is sent.
 				var items = new string[] {
-					"\"quest_id\":" + RPCoder.JsonExtensions.ToJson(QuestId),
+					"\"quest_id\":" + JsonExtensions.ToJson(QuestId),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -1017,7 +1017,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// The new name is written as given. Any escaping is left to ToJson.
 				var items = new string[] {
-					"\"name\":" + RPCoder.JsonExtensions.ToJson(Name),
+					"\"name\":" + JsonExtensions.ToJson(Name),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -1041,7 +1041,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// The profile text is written as given. Any escaping is left to ToJson.
 				var items = new string[] {
-					"\"profile\":" + RPCoder.JsonExtensions.ToJson(Profile),
+					"\"profile\":" + JsonExtensions.ToJson(Profile),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -1065,7 +1065,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// This is the long-typed user card id, written under the key leader_user_card_id.
 				var items = new string[] {
-					"\"leader_user_card_id\":" + RPCoder.JsonExtensions.ToJson(LeaderUserCardId),
+					"\"leader_user_card_id\":" + JsonExtensions.ToJson(LeaderUserCardId),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -1089,7 +1089,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// The Ex variant sends an int under leader_card_id instead.
 				var items = new string[] {
-					"\"leader_card_id\":" + RPCoder.JsonExtensions.ToJson(LeaderCardId),
+					"\"leader_card_id\":" + JsonExtensions.ToJson(LeaderCardId),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -1113,7 +1113,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// icon_card_id is an int.
 				var items = new string[] {
-					"\"icon_card_id\":" + RPCoder.JsonExtensions.ToJson(IconCardId),
+					"\"icon_card_id\":" + JsonExtensions.ToJson(IconCardId),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -1137,7 +1137,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// support_user_card_id is a long, matching LeaderUserCardId.
 				var items = new string[] {
-					"\"support_user_card_id\":" + RPCoder.JsonExtensions.ToJson(SupportUserCardId),
+					"\"support_user_card_id\":" + JsonExtensions.ToJson(SupportUserCardId),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -1180,7 +1180,7 @@ namespace CalreTo.SummonRoad {
 			{
 				// Only gacha_id is sent.
 				var items = new string[] {
-					"\"gacha_id\":" + RPCoder.JsonExtensions.ToJson(GachaId),
+					"\"gacha_id\":" + JsonExtensions.ToJson(GachaId),
 				};
 				return "{" + string.Join(",", items) + "}";
 			}
@@ -1228,8 +1228,8 @@ namespace CalreTo.SummonRoad {
 			{
 				// Amount is sent as given. No range check is made here.
 				var items = new string[] {
-					"\"gacha_id\":" + RPCoder.JsonExtensions.ToJson(GachaId),
-					"\"amount\":" + RPCoder.JsonExtensions.ToJson(Amount),
+					"\"gacha_id\":" + JsonExtensions.ToJson(GachaId),
+					"\"amount\":" + JsonExtensions.ToJson(Amount),
 				};
 				// Two entries give {"gacha_id":…,"amount":…}.
 				return "{" + string.Join(",", items) + "}";

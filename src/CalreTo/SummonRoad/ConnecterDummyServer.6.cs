@@ -2,7 +2,6 @@ using LitJson;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Enchantress;
 
 namespace CalreTo.SummonRoad {
   public partial class ConnecterDummyServer : ConnecterInterface, IResponseRaiser {

@@ -2,11 +2,8 @@ namespace CalreTo.SummonRoad {
 
 	using System;
 	using UnityEngine;
-	using Rpcoder;
-	using Pamxy.Json;
 	using System.Collections.Generic;
 	using System.Linq;
-	using Rpcoder.Model;
 
 	/* partial */ public partial class ConnecterDummyServer {
 		public partial class SetGvgMessageRequest : IDummyRequest<SetGvgMessageResponse> {

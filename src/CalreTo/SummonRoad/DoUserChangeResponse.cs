@@ -1,5 +1,4 @@
 using System.Linq;
-using CalreTo.JsonExtensions;
 using Ionic.Zip;
 
 namespace CalreTo.SummonRoad

@@ -53,6 +53,14 @@ namespace CalreTo.SummonRoad
 	}
 
 	public class FriendSearchResponse{
+		// Rescode の値 (FriendRequestResponse.Error と同じ番号)
+		public enum Error {
+			TargetFriendListFull = 4,
+			BlockedFriend = 6,
+			AlreadyFriends = 8,
+			RecentRequestList = 10,
+		}
+
 		public int Rescode {get;set;}
 		/// <summary>
 		/// The profile is held as a list, so a search with no match is written as "profile":[]
@@ -77,6 +85,22 @@ namespace CalreTo.SummonRoad
 	}
 
 	public class FriendRequestResponse{
+		// Rescode の値 (FriendProfile が同じ番号で判定している)
+		public enum Error {
+			Result_OK = 0,
+			Error_UserIDFormat = 1,
+			Error_AccessToken = 2,
+			FriendListFull = 3,
+			TargetFriendListFull = 4,
+			ApiResult = 5,
+			BlockedFriend = 6,
+			RequestListFull = 7,
+			AlreadyFriends = 8,
+			TargetRequestListFull = 9,
+			RecentRequestList = 10,
+			TargetBlocked = 11,
+		}
+
 		public int Rescode {get;set;}
 		public override string ToString() {
 			string[] jsonParams = new string[] {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using LitJson;
 using LitJson.CalreTo;
-using LitJson.CalreTo.Decorators;
 
 
 namespace CalreTo.SummonRoad

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Collections;
 using LitJson;
-using HTTP;
+using LitJson.CalreTo;
 using MiniJSON;
 using CalreTo;
 
@@ -3504,6 +3504,36 @@ namespace CalreTo.SummonRoad
 
             var temp = new SetMessageStatusResponse();
             temp.Rescode = (int)jsonData.GetValueOrDefault("rescode");
+            return temp;
+        }
+
+        public static string ToJson(this GetInitialUnitsResponse item)
+        {
+            return item != null ? item.ToString() : "null";
+        }
+
+        public static GetInitialUnitsResponse Create(this JsonData jsonData, GetInitialUnitsResponse dummy)
+        {
+            if (jsonData == null || !jsonData.IsObject) return null;
+
+            var temp = new GetInitialUnitsResponse();
+            temp.Rescode = (int)jsonData.GetValueOrDefault("rescode");
+            temp.offerRate = (int)jsonData.GetValueOrDefault("offer_rate");
+            temp.offerUnitId = (int)jsonData.GetValueOrDefault("offer_unit_id");
+            temp.GachaBanner5 = jsonData.ContainsKey("gacha_banner5") ? Enumerable.Range(0, jsonData["gacha_banner5"].Count).Select(i => jsonData["gacha_banner5"][i].Create((CarouselGachaBanner)null)).ToList() : null;
+            temp.StoryData = jsonData.ContainsKey("story_data") ? JsonMapper.ToObject<int[]>(jsonData["story_data"].ToJson()) : null;
+            temp.MypageTutorialResult = (int)jsonData.GetValueOrDefault("mypage_tutorial_result");
+            temp.StoryTitleTutorialResult = (int)jsonData.GetValueOrDefault("story_title_tutorial_result");
+            return temp;
+        }
+
+        public static CarouselGachaBanner Create(this JsonData jsonData, CarouselGachaBanner dummy)
+        {
+            if (jsonData == null || !jsonData.IsObject) return null;
+
+            var temp = new CarouselGachaBanner();
+            temp.ShopType = (int)jsonData.GetValueOrDefault("shop_type");
+            temp.ShopCount = (int)jsonData.GetValueOrDefault("shop_count");
             return temp;
         }
     }

@@ -147,6 +147,14 @@ namespace CalreTo.SummonRoad
 		public BuyFriendMaxResponse()
 		{
 	    }
+
+		// Rescode の値 (BuyBadgeMax と同じ番号)
+		public enum Error
+		{
+			Ok = 0,
+			ShortJewel = 1001,
+			OverLimit = 1101,
+		}
 		
 	    public	int	Rescode { get; set; }
 		

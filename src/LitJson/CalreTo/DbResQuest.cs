@@ -46,6 +46,7 @@ namespace LitJson.CalreTo
 		public int timelimit;		//時間制クエストのタイムリミット（単位秒）
 		public int opt;
 		public int hero_id;		//主役カードID
+		public int section;		//チュートリアルのセクション
 
 		public string ToJson() {return JsonMapper.ToJson(this);}
 	}

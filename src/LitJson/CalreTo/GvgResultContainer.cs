@@ -20,5 +20,11 @@ namespace LitJson.CalreTo
 		public string fine_player_name;		//今回一番貢献度の高かったプレイヤー名
 
 		public string ToJson() {return JsonMapper.ToJson(this);}
+
+		// status の値 (others are a draw), as in the schedule's status
+		public enum Status {
+			WIN = 0,
+			LOSE = 1,
+		}
 	}
 }

@@ -28,6 +28,23 @@ namespace LitJson.CalreTo
 
         public PresentContainer() {}
 
+        // contents_type の種類
+        public enum CONTENT_TYPE
+        {
+            STONE = 0,
+            ORB = 1,
+            CARD = 2,
+            BADGE = 3,
+            ITEM = 4,
+            JEWEL = 5,
+            MEDAL = 6,
+            TITLE = 7,
+            ICON = 8,
+            REPUTATION = 9,
+            FRIEND = 10,
+            TICKET = 11,
+        }
+
         public string ToJson()
         {
             return this.ToJson();

@@ -7,6 +7,13 @@ namespace LitJson.CalreTo
 
         public QuestMapContainer() { }
 
+        // 通常 / EXクエストのページ (dataContainer.SelectAreaMode)
+        public enum Mode
+        {
+            Normal = 0,
+            Ex = 1,
+        }
+
         public string ToJson()
         {
             return this.ToJson();

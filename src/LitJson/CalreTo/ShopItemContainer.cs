@@ -35,7 +35,7 @@ namespace LitJson.CalreTo
     public string limit_item_bundle_url;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

@@ -27,7 +27,7 @@ namespace LitJson.CalreTo
     public int buy_limit;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

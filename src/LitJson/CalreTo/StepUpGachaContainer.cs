@@ -35,7 +35,7 @@ namespace LitJson.CalreTo
         }
     public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

@@ -9,7 +9,7 @@ namespace LitJson.CalreTo
     public ChapterContainer[] chapter;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

@@ -60,7 +60,7 @@ namespace LitJson.CalreTo
     public float sp_card_point_rate;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

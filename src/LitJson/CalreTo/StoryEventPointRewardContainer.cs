@@ -23,7 +23,7 @@ namespace LitJson.CalreTo
     public PresentContainer present;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

@@ -21,7 +21,7 @@ namespace LitJson.CalreTo
     public string leader_skill_summary;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

@@ -15,7 +15,7 @@ namespace LitJson.CalreTo
     public string crc;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

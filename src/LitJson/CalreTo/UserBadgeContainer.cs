@@ -47,7 +47,7 @@ namespace LitJson.CalreTo
     public int cost;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

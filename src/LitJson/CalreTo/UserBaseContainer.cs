@@ -93,7 +93,7 @@ namespace LitJson.CalreTo
     public int is_daily_drop_up;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

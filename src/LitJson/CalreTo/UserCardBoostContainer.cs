@@ -31,7 +31,7 @@ namespace LitJson.CalreTo
     public float killer_boost;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

@@ -27,7 +27,7 @@ namespace LitJson.CalreTo
     public int is_active;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

@@ -187,7 +187,7 @@ namespace LitJson.CalreTo
     public long get_date;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     /// <summary>
     /// Shallow copy: value fields are copied, and reference-type fields point to the same objects

@@ -52,7 +52,7 @@ namespace LitJson.CalreTo
     public long effect_limit_type3;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

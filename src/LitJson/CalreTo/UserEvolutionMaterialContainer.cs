@@ -8,7 +8,7 @@ namespace LitJson.CalreTo
         public DbResEvolutionMaterial material;
         public DbResUserEvolutionMaterial user_material;
         public string ToJson() {
-              return ToJson();
+              return JsonMapper.ToJson(this);
             }
     }
 }

@@ -51,7 +51,7 @@ namespace LitJson.CalreTo
     public int count;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

@@ -16,7 +16,7 @@ namespace LitJson.CalreTo
     public long limit_time;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

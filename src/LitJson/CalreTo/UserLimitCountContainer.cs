@@ -19,7 +19,7 @@ namespace LitJson.CalreTo
     public long limit_count;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

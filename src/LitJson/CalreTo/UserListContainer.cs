@@ -22,7 +22,7 @@ namespace LitJson.CalreTo
     public long time_ago;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

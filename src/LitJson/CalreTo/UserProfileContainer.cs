@@ -67,7 +67,7 @@ namespace LitJson.CalreTo
     public int user_emblem_id;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

@@ -43,7 +43,7 @@ namespace LitJson.CalreTo
     public int timeout_sec;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

@@ -59,7 +59,7 @@ namespace LitJson.CalreTo
     public int is_special;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

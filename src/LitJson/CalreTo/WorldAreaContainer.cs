@@ -33,7 +33,7 @@ namespace LitJson.CalreTo
     public int element;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

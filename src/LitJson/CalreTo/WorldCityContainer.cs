@@ -16,7 +16,7 @@ namespace LitJson.CalreTo
     private string name;
         public string ToJson()
 {
-    return ToJson();
+    return JsonMapper.ToJson(this);
 }
     }
 }

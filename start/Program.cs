@@ -1,0 +1,45 @@
+// The start: what Unity's player does for this game and no more. It registers the scene table, then runs the player
+// loop from scene 0 until the program quits, or for GAME_FRAMES frames when that setting is given. Lines typed on
+// standard input are the touch screen and the keys: "tap <object name or path>", "back" (the Escape key), "quit".
+using System;
+using System.Threading;
+using UnityEngine;
+
+namespace Start
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			SceneTable.Register();
+			string frames = Environment.GetEnvironmentVariable("GAME_FRAMES");
+			EngineHost.RealTime = string.IsNullOrEmpty(frames);
+			new Thread(ReadInput) { IsBackground = true }.Start();
+			EngineHost.Run(string.IsNullOrEmpty(frames) ? -1 : int.Parse(frames));
+			return 0;
+		}
+
+		static void ReadInput()
+		{
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				string[] words = line.Trim().Split(' ', 2);
+				switch (words[0])
+				{
+					case "tap":
+						string target = words.Length > 1 ? words[1] : "";
+						EngineHost.Post(() =>
+						{
+							GameObject go = GameObject.Find(target);
+							if (go == null) Debug.Log("tap: no active object " + target);
+							else UICamera.Click(go);
+						});
+						break;
+					case "back": EngineHost.Post(() => Input.PressKey(KeyCode.Escape)); break;
+					case "quit": EngineHost.Post(Application.Quit); break;
+				}
+			}
+		}
+	}
+}

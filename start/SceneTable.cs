@@ -1,0 +1,81 @@
+// The start's scene table: what Unity's build settings and scene files would hold. No scene file exists, so each
+// scene is its root objects, made with the classes that the code names as that scene's roots (notes/jobs.md §1.2).
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+namespace Start
+{
+	public static class SceneTable
+	{
+		// Each scene: its name, then its objects as "[-]Parent/Name[#Tag]:Component,Component" ("-": made inactive). Index 0 is the StartUp scene.
+		static readonly string[][] Scenes =
+		{
+			new[] { "StartUp", "StartUp:StartUp", "-NCMBManager:", "-NCMBSettings:", "CommonUIRoot:CommonUIRoot",
+				"CommonUIRoot/FadeManager:FadeManager,UI2DSprite", "CommonUIRoot/LoadingIcon:LoadingIcon",
+				"CommonUIRoot/FrontmostCamera:FrontmostCamera,Camera", "CommonUIRoot/CommonAudio:CommonAudio,AudioManager",
+				"CommonUIRoot/XUIManager:XUIManager", "AssetBundleManager:AssetBundleManager", "NativeGameService:NativeGameService" },
+			new[] { "Title", "TitleRoot:TitleRoot,ServerConnect,OnEventSendMessage" },
+			new[] { "Maintenance", "MaintenanceRoot:MaintenanceRoot" },
+			new[] { "DataCheck", "DataCheckRoot:DataCheckRoot" },
+			new[] { "Tutorial", "TutorialRoot:TutorialRoot" },
+			new[] { "Tutorial_Agreement", "TutorialAgreement:TutorialAgreement" },
+			new[] { "FirstDownload", "FirstDownloadRoot:FirstDownloadRoot" },
+			new[] { "Prologue", "PrologueRoot:PrologueRoot" },
+			new[] { "Story", "StoryManager:StoryManager" },
+			new[] { "BattleLoad", "BattleLoadAsync:BattleLoadAsync" },
+			new[] { "Battle", "BattleController:BattleController", "BattleManager#BattleManager:Battle.BattleManager_Script", "TouchManager:TouchManager" },
+			new[] { "BattleEndScene", "BattleEndScene:BattleEndScene" },
+			new[] { "Tutorial_NameEntry", "TutorialNameEntry:TutorialNameEntry" },
+			new[] { "Tutorial_Login", "TutorialLogin:TutorialLogin,ServerConnect" },
+			new[] { "MyPage", "MenuRoot:MenuRoot", "MainMenu:MainMenu", "MenuStatusBar:MenuStatusBar", "MenuFrame:MenuFrame",
+				"BackGroundManager:BackGroundManager" },
+			new[] { "FullDownload", "FullDownloadRoot:FullDownloadRoot" },
+		};
+
+		public static void Register()
+		{
+			for (int i = 0; i < Scenes.Length; i++)
+			{
+				string[] scene = Scenes[i];
+				EngineHost.RegisterScene(i, scene[0], () => Build(scene));
+			}
+		}
+
+		static void Build(string[] scene)
+		{
+			var made = new List<Component>();
+			var objects = new Dictionary<string, GameObject>();
+			for (int i = 1; i < scene.Length; i++)
+			{
+				string[] parts = scene[i].Split(':');
+				bool inactive = parts[0].StartsWith("-");
+				string[] tagged = parts[0].TrimStart('-').Split('#');
+				string path = tagged[0];
+				int slash = path.LastIndexOf('/');
+				var go = new GameObject(path.Substring(slash + 1));
+				if (slash >= 0) go.transform.SetParent(objects[path.Substring(0, slash)].transform);
+				if (tagged.Length > 1) go.tag = tagged[1];
+				if (inactive) go.SetActive(false);
+				objects[path] = go;
+				foreach (string typeName in parts[1].Split(',', StringSplitOptions.RemoveEmptyEntries))
+				{
+					Type type = Type.GetType(typeName + ", Game") ?? Type.GetType(typeName + ", Stubs") ?? Type.GetType("UnityEngine." + typeName + ", Stubs");
+					if (type == null) { Debug.LogError("scene " + scene[0] + ": class " + typeName + " is not built"); continue; }
+					made.Add(go.AddComponent(type));
+				}
+			}
+			// What the scene file would have wired: a null field that names another root object, or the type of another root component.
+			foreach (Component c in made)
+				for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (f.GetValue(c) != null) continue;
+						if (f.FieldType == typeof(GameObject) && objects.TryGetValue(f.Name, out GameObject named)) f.SetValue(c, named);
+						else foreach (Component other in made)
+							if (other != c && f.FieldType.IsInstanceOfType(other)) { f.SetValue(c, other); break; }
+					}
+		}
+	}
+}

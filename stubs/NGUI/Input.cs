@@ -1,0 +1,92 @@
+// Stand-in for NGUI's input side: UICamera (which turns touches into OnPress/OnClick messages), UIInput and
+// UIButtonScale (NGUI, a commercial UI library, is not on this machine). Written from the game's callers. There is no
+// touch screen: the host calls UICamera.Click(go) for a tap typed on standard input, and the click reaches go's
+// components as NGUI would deliver a tap on it.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+	/// <summary>Screen position of the last touch.</summary>
+	public static Vector2 lastTouchPosition = Vector2.zero;
+
+	/// <summary>The object that was last pressed.</summary>
+	public static GameObject selectedObject;
+
+	/// <summary>A tap on go: OnPress(true), OnClick(), OnPress(false) sent to its components. An object that is not
+	/// active in the hierarchy cannot be touched and gets nothing.</summary>
+	public static void Click(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return;
+		selectedObject = go;
+		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+	}
+}
+
+/// <summary>A text field: holds its value and shows it on its label; onSubmit runs on a submitted entry.</summary>
+public class UIInput : MonoBehaviour
+{
+	public enum OnReturnKey { Default, Submit, NewLine }
+
+	public UILabel label;
+	public int characterLimit = 0;
+	public bool hideInput = false;
+	public OnReturnKey onReturnKey = OnReturnKey.Default;
+	public List<EventDelegate> onSubmit = new List<EventDelegate>();
+
+	[SerializeField] string mValue = "";
+
+	public string value
+	{
+		get { return mValue; }
+		set
+		{
+			mValue = value ?? "";
+			if (label != null) label.text = mValue;
+		}
+	}
+
+	/// <summary>Nothing holds the keyboard focus here, so there is nothing to let go of.</summary>
+	public void RemoveFocus() { }
+}
+
+/// <summary>Scales tweenTarget while the object is pressed (and hovered), back again on release.</summary>
+public class UIButtonScale : MonoBehaviour
+{
+	public Transform tweenTarget;
+	public Vector3 hover = new Vector3(1.1f, 1.1f, 1.1f);
+	public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
+	public float duration = 0.2f;
+
+	Vector3 mScale;
+	bool mStarted;
+
+	void Start()
+	{
+		if (mStarted) return;
+		mStarted = true;
+		if (tweenTarget == null) tweenTarget = transform;
+		mScale = tweenTarget.localScale;
+	}
+
+	void OnDisable()
+	{
+		if (mStarted && tweenTarget != null) tweenTarget.localScale = mScale;
+	}
+
+	void OnPress(bool isPressed)
+	{
+		if (!enabled) return;
+		Start();
+		tweenTarget.localScale = isPressed ? Vector3.Scale(mScale, pressed) : mScale;
+	}
+
+	void OnHover(bool isOver)
+	{
+		if (!enabled) return;
+		Start();
+		tweenTarget.localScale = isOver ? Vector3.Scale(mScale, hover) : mScale;
+	}
+}

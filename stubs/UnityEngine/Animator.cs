@@ -1,0 +1,137 @@
+// Stand-in for Unity's UnityEngine.Animator and AnimatorStateInfo (the engine is not on this machine): no clip data
+// exists, so every state lasts one second. The current state's normalizedTime advances with Time.time (times speed,
+// while the animator is enabled) and reaches 1 about a second after Play, so callers that poll for the end get there.
+// Parameters (triggers, bools, ints, floats) are only kept.
+using System.Collections.Generic;
+using System.Text;
+
+namespace UnityEngine
+{
+	public struct AnimatorStateInfo
+	{
+		internal int m_FullPath;
+		internal int m_Short;
+		internal float m_NormalizedTime;
+		internal float m_Length;
+		internal bool m_Loop;
+
+		public int nameHash { get { return m_FullPath; } }
+		public int fullPathHash { get { return m_FullPath; } }
+		public int shortNameHash { get { return m_Short; } }
+		public float normalizedTime { get { return m_NormalizedTime; } }
+		public float length { get { return m_Length; } }
+		public bool loop { get { return m_Loop; } }
+
+		public bool IsName(string name)
+		{
+			int h = Animator.StringToHash(name);
+			return h == m_FullPath || h == m_Short;
+		}
+	}
+
+	public class Animator : Behaviour
+	{
+		private const string BaseLayer = "Base Layer.";
+		private const float StateLength = 1f;
+
+		private int m_FullPath = StringToHash(BaseLayer + "Default");
+		private int m_Short = StringToHash("Default");
+		private float m_Normalized;
+		private float m_LastTime = float.NaN;
+		private float m_Speed = 1f;
+		private readonly Dictionary<int, object> m_Params = new Dictionary<int, object>();
+		private readonly HashSet<int> m_Triggers = new HashSet<int>();
+
+		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+		public float speed
+		{
+			get { return m_Speed; }
+			set
+			{
+				Advance();
+				m_Speed = value;
+			}
+		}
+
+		// CRC-32 of the UTF-8 name, as Unity hashes state and parameter names.
+		public static int StringToHash(string name)
+		{
+			if (name == null) name = string.Empty;
+			uint crc = 0xFFFFFFFFu;
+			foreach (byte b in Encoding.UTF8.GetBytes(name))
+			{
+				crc ^= b;
+				for (int k = 0; k < 8; k++) crc = (crc & 1u) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
+			}
+			return (int)~crc;
+		}
+
+		// Brings normalizedTime up to Time.time.
+		private void Advance()
+		{
+			float now = Time.time;
+			if (!float.IsNaN(m_LastTime) && enabled && gameObject != null && gameObject.activeInHierarchy)
+			{
+				m_Normalized += (now - m_LastTime) * m_Speed / StateLength;
+			}
+			m_LastTime = now;
+		}
+
+		private void Enter(int fullPath, int shortHash, float normalizedTime)
+		{
+			Advance();
+			bool same = fullPath == m_FullPath;
+			m_FullPath = fullPath;
+			m_Short = shortHash;
+			if (!float.IsNegativeInfinity(normalizedTime)) m_Normalized = normalizedTime;
+			else if (!same) m_Normalized = 0f;
+		}
+
+		private void Enter(string stateName, float normalizedTime)
+		{
+			if (stateName == null) stateName = string.Empty;
+			int dot = stateName.LastIndexOf('.');
+			if (dot >= 0) Enter(StringToHash(stateName), StringToHash(stateName.Substring(dot + 1)), normalizedTime);
+			else Enter(StringToHash(BaseLayer + stateName), StringToHash(stateName), normalizedTime);
+		}
+
+		public void Play(string stateName) { Enter(stateName, float.NegativeInfinity); }
+		public void Play(string stateName, int layer) { Enter(stateName, float.NegativeInfinity); }
+		public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName, normalizedTime); }
+		public void Play(int stateNameHash) { Enter(stateNameHash, stateNameHash, float.NegativeInfinity); }
+		public void Play(int stateNameHash, int layer) { Enter(stateNameHash, stateNameHash, float.NegativeInfinity); }
+		public void Play(int stateNameHash, int layer, float normalizedTime) { Enter(stateNameHash, stateNameHash, normalizedTime); }
+
+		public void CrossFade(string stateName, float transitionDuration) { Enter(stateName, float.NegativeInfinity); }
+		public void CrossFade(string stateName, float transitionDuration, int layer) { Enter(stateName, float.NegativeInfinity); }
+		public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Enter(stateName, normalizedTime); }
+		public void CrossFade(int stateNameHash, float transitionDuration) { Enter(stateNameHash, stateNameHash, float.NegativeInfinity); }
+		public void CrossFade(int stateNameHash, float transitionDuration, int layer) { Enter(stateNameHash, stateNameHash, float.NegativeInfinity); }
+		public void CrossFade(int stateNameHash, float transitionDuration, int layer, float normalizedTime) { Enter(stateNameHash, stateNameHash, normalizedTime); }
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+		{
+			Advance();
+			AnimatorStateInfo info = new AnimatorStateInfo();
+			info.m_FullPath = m_FullPath;
+			info.m_Short = m_Short;
+			info.m_NormalizedTime = m_Normalized;
+			info.m_Length = StateLength;
+			info.m_Loop = false;
+			return info;
+		}
+
+		public void SetTrigger(string name) { m_Triggers.Add(StringToHash(name)); }
+		public void SetTrigger(int id) { m_Triggers.Add(id); }
+		public void ResetTrigger(string name) { m_Triggers.Remove(StringToHash(name)); }
+		public void ResetTrigger(int id) { m_Triggers.Remove(id); }
+
+		public void SetBool(string name, bool value) { m_Params[StringToHash(name)] = value; }
+		public void SetBool(int id, bool value) { m_Params[id] = value; }
+		public void SetInteger(string name, int value) { m_Params[StringToHash(name)] = value; }
+		public void SetInteger(int id, int value) { m_Params[id] = value; }
+		public void SetFloat(string name, float value) { m_Params[StringToHash(name)] = value; }
+		public void SetFloat(int id, float value) { m_Params[id] = value; }
+	}
+}

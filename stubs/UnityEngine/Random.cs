@@ -1,0 +1,85 @@
+// Stand-in for Unity's UnityEngine.Random (the engine is not on this machine): a seeded generator backed by System.Random.
+using System;
+
+namespace UnityEngine
+{
+	public static class Random
+	{
+		private static int s_Seed = Environment.TickCount;
+		private static System.Random s_Random = new System.Random(s_Seed);
+
+		public static int seed
+		{
+			get { return s_Seed; }
+			set
+			{
+				s_Seed = value;
+				s_Random = new System.Random(value);
+			}
+		}
+
+		public static void InitState(int seed)
+		{
+			Random.seed = seed;
+		}
+
+		// Float range: both ends included.
+		public static float Range(float min, float max)
+		{
+			return min + (float)s_Random.NextDouble() * (max - min);
+		}
+
+		// Int range: max excluded (returns min when max <= min).
+		public static int Range(int min, int max)
+		{
+			if (max <= min) return min;
+			return s_Random.Next(min, max);
+		}
+
+		public static float value { get { return (float)s_Random.NextDouble(); } }
+
+		public static Vector3 insideUnitSphere
+		{
+			get
+			{
+				Vector3 v;
+				do
+				{
+					v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
+				} while (v.sqrMagnitude > 1f);
+				return v;
+			}
+		}
+
+		public static Vector2 insideUnitCircle
+		{
+			get
+			{
+				Vector2 v;
+				do
+				{
+					v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
+				} while (v.sqrMagnitude > 1f);
+				return v;
+			}
+		}
+
+		public static Vector3 onUnitSphere
+		{
+			get
+			{
+				Vector3 v;
+				do
+				{
+					v = insideUnitSphere;
+				} while (v.sqrMagnitude < 1E-06f);
+				return v.normalized;
+			}
+		}
+
+		public static Quaternion rotation
+		{
+			get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); }
+		}
+	}
+}

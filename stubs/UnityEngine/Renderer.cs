@@ -1,0 +1,55 @@
+// Stand-in for Unity's UnityEngine.Renderer, SpriteRenderer and MeshRenderer (the engine is not on this machine):
+// nothing is drawn; a renderer keeps its material(s), sorting and colour settings.
+namespace UnityEngine
+{
+	public class Renderer : Component
+	{
+		private Material[] m_Materials = new Material[0];
+
+		public bool enabled { get; set; } = true;
+		public int sortingOrder { get; set; }
+		public string sortingLayerName { get; set; } = "Default";
+
+		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+
+		public Material sharedMaterial
+		{
+			get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
+			set
+			{
+				if (m_Materials.Length == 0) m_Materials = new Material[1];
+				m_Materials[0] = value;
+			}
+		}
+
+		// Unity hands out the renderer's own copy of the material; here the first use makes one.
+		public Material material
+		{
+			get
+			{
+				if (m_Materials.Length == 0) m_Materials = new Material[1];
+				if (m_Materials[0] == null) m_Materials[0] = new Material(Shader.Find("Sprites/Default"));
+				return m_Materials[0];
+			}
+			set { sharedMaterial = value; }
+		}
+
+		public Material[] materials
+		{
+			get { return (Material[])m_Materials.Clone(); }
+			set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; }
+		}
+	}
+
+	public class SpriteRenderer : Renderer
+	{
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
+		public bool flipX { get; set; }
+		public bool flipY { get; set; }
+	}
+
+	public class MeshRenderer : Renderer
+	{
+	}
+}
