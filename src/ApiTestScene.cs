@@ -25,8 +25,8 @@ public class ApiTestScene : MonoBehaviour
 	void Start ()
 	{
 		//接続サーバはとりあえずローカル
-		dataContainer.BaseURL = "http://203.0.113.10:10380";
-		dataContainer.XUIResourceURL = "http://203.0.113.10:10390";
+		dataContainer.BaseURL = dataContainer.ServerAddress("http://203.0.113.10:10380");
+		dataContainer.XUIResourceURL = dataContainer.ServerAddress("http://203.0.113.10:10390");
 
 		dataContainer.Cm = new LitJson.CalreTo.ConnectManager ();
 		dataContainer.Con = new CalreTo.SummonRoad.Connecter(dataContainer.BaseURL);

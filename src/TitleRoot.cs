@@ -187,7 +187,7 @@ public class TitleRoot : MonoBehaviour
 	
 	IEnumerator _Maintenance()
 	{
-		using (WWW www = new WWW("http://www.game.example/mainte/metaInfo.json?day=" + System.DateTime.Now.Ticks.ToString()))
+		using (WWW www = new WWW(dataContainer.ServerAddress("http://www.game.example/mainte/metaInfo.json?day=" + System.DateTime.Now.Ticks.ToString())))
 		{
 			float exitTime = Time.realtimeSinceStartup + dataContainer.WWW_TIMEOUT;
 			float progress = 0f;
@@ -232,8 +232,8 @@ public class TitleRoot : MonoBehaviour
 					}
 				}
 
-				dataContainer.serverUrl = "http://cdn.game.example/summonroad_data/AssetBundle/android/";
-				dataContainer.XUIResourceURL = "http://cdn.game.example";
+				dataContainer.serverUrl = dataContainer.ServerAddress("http://cdn.game.example/summonroad_data/AssetBundle/android/");
+				dataContainer.XUIResourceURL = dataContainer.ServerAddress("http://cdn.game.example");
 				
 				if( state.CompareTo( "0" ) != 0 )
 				{

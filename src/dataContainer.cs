@@ -86,11 +86,20 @@ public static class dataContainer
 	public static int ScreenMinimumWidth		= 960;
 	public static int DefaultFPS		= 30;
 	public static int WWW_TIMEOUT		= 10;
-	public static string BaseURL		= "http://gameapp.example";
-	public static string serverUrl		= "http://cdn.gameapp.example/summonroad_data/AssetBundle/android/";
+	public static string BaseURL		= ServerAddress("http://gameapp.example");
+	public static string serverUrl		= ServerAddress("http://cdn.gameapp.example/summonroad_data/AssetBundle/android/");
 	public static string MaintenaceMessage		= string.Empty;
 
-	public static string InfoURL		= "http://gamesite.example/";
+	public static string InfoURL		= ServerAddress("http://gamesite.example/");
+
+	// The one setting: GAME_SERVER_URL points every server address of the program at a server on this machine,
+	// keeping the address's path. Unset, the addresses stay the placeholders written here.
+	public static string ServerAddress(string url)
+	{
+		string root = System.Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+		int path = url.IndexOf('/', url.IndexOf("//") + 2);
+		return string.IsNullOrEmpty(root) ? url : root.TrimEnd('/') + (path < 0 ? "" : url.Substring(path));
+	}
 
 	public static float LastGetCommonStoryInfo;
 
@@ -554,7 +563,7 @@ public static class dataContainer
 		string adminFile	= RootPath+"/"+DebugLogFileName;
 
 		string log = string.Empty;
-		string upload_url = "http://gameapp.example/UploadDebugLog";
+		string upload_url = ServerAddress("http://gameapp.example/UploadDebugLog");
 
 		if(File.Exists(adminFile))
 		{
@@ -588,7 +597,7 @@ public static class dataContainer
 
 	public static IEnumerator uploadUserProgress(int progress_id)
 	{
-		string upload_url = "http://gameapp.example/UploadUserProgress";
+		string upload_url = ServerAddress("http://gameapp.example/UploadUserProgress");
 
 		WWWForm form = new WWWForm();
 		form.AddField("progress_id", progress_id.ToString());

@@ -1,5 +1,3 @@
-using System.IO;
-using Start;
 using UnityEngine;
 using Xunit;
 
@@ -12,9 +10,7 @@ namespace Game.Tests
 		[Fact]
 		public void StartUpLoadsSceneOneThroughThePlayerLoop()
 		{
-			EngineHost.Reset();
-			EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
-			SceneTable.Register();
+			GameRun.Fresh();
 			EngineHost.Run(1);
 			Assert.Equal("StartUp", Application.loadedLevelName);
 			Assert.NotNull(GameObject.Find("StartUp").GetComponent<StartUp>());

@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using Start;
+using UnityEngine;
+
+namespace Game.Tests
+{
+	// Runs the program as the start does: the engine stand-in, the start's scene table, PlayerPrefs in a new folder.
+	public static class GameRun
+	{
+		public static void Fresh()
+		{
+			EngineHost.Reset();
+			EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
+			SceneTable.Register();
+		}
+
+		// Steps frames until the condition holds; false if it never did within maxFrames.
+		public static bool StepUntil(Func<bool> condition, int maxFrames = 3000)
+		{
+			for (int i = 0; i < maxFrames; i++)
+			{
+				if (condition()) return true;
+				EngineHost.Step();
+			}
+			return condition();
+		}
+	}
+}
