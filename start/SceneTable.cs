@@ -9,14 +9,17 @@ namespace Start
 {
 	public static class SceneTable
 	{
-		// Each scene: its name, then its objects as "[-]Parent/Name[#Tag]:Component,Component" ("-": made inactive). Index 0 is the StartUp scene.
+		// Each scene: its name, then its objects as "[-]Parent/Name[#Tag]:Component,Component" ("-": made inactive), and its
+		// wiring as "Path>field=Path" (the field of a component on the first object gets the second object). Index 0 is StartUp.
 		static readonly string[][] Scenes =
 		{
 			new[] { "StartUp", "StartUp:StartUp", "-NCMBManager:", "-NCMBSettings:", "CommonUIRoot:CommonUIRoot",
 				"CommonUIRoot/FadeManager:FadeManager,UI2DSprite", "CommonUIRoot/LoadingIcon:LoadingIcon",
 				"CommonUIRoot/FrontmostCamera:FrontmostCamera,Camera", "CommonUIRoot/CommonAudio:CommonAudio,AudioManager",
 				"CommonUIRoot/XUIManager:XUIManager", "AssetBundleManager:AssetBundleManager", "NativeGameService:NativeGameService" },
-			new[] { "Title", "TitleRoot:TitleRoot,ServerConnect,OnEventSendMessage" },
+			new[] { "Title", "TitleRoot:TitleRoot,ServerConnect", "TitleRoot/TitleBG:OnEventSendMessage", "TitleRoot/TitleBG>MyReceiver=TitleRoot",
+				"TitleRoot/MyButtonsObject:", "TitleRoot/MyButtonsObject/IDConnectButton:OnEventSendMessage",
+				"TitleRoot/MyButtonsObject/IDConnectButton>MyReceiver=TitleRoot" },
 			new[] { "Maintenance", "MaintenanceRoot:MaintenanceRoot" },
 			new[] { "DataCheck", "DataCheckRoot:DataCheckRoot" },
 			new[] { "Tutorial", "TutorialRoot:TutorialRoot" },
@@ -49,6 +52,13 @@ namespace Start
 			var objects = new Dictionary<string, GameObject>();
 			for (int i = 1; i < scene.Length; i++)
 			{
+				if (scene[i].Contains('>'))
+				{
+					string[] wire = scene[i].Split('>', '=');
+					foreach (Component c in objects[wire[0]].GetComponents<Component>())
+						c.GetType().GetField(wire[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.SetValue(c, objects[wire[2]]);
+					continue;
+				}
 				string[] parts = scene[i].Split(':');
 				bool inactive = parts[0].StartsWith("-");
 				string[] tagged = parts[0].TrimStart('-').Split('#');
@@ -59,6 +69,7 @@ namespace Start
 				if (tagged.Length > 1) go.tag = tagged[1];
 				if (inactive) go.SetActive(false);
 				objects[path] = go;
+				objects.TryAdd(go.name, go);
 				foreach (string typeName in parts[1].Split(',', StringSplitOptions.RemoveEmptyEntries))
 				{
 					Type type = Type.GetType(typeName + ", Game") ?? Type.GetType(typeName + ", Stubs") ?? Type.GetType("UnityEngine." + typeName + ", Stubs");
