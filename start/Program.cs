@@ -1,5 +1,6 @@
 // The start: what Unity's player does for this game and no more. It registers the scene table, then runs the player
-// loop from scene 0 until the program quits, or for GAME_FRAMES frames when that setting is given. Lines typed on
+// loop from scene 0 until the program quits, or for GAME_FRAMES frames when that setting is given. Unless the setting
+// GAME_SERVER_URL names a server, it starts the game-server stand-in on this machine for its run. Lines typed on
 // standard input are the touch screen and the keys: "tap <object name or path>", "back" (the Escape key), "quit".
 using System;
 using System.Threading;
@@ -11,6 +12,8 @@ namespace Start
 	{
 		public static int Main(string[] args)
 		{
+			if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("GAME_SERVER_URL")))
+				Environment.SetEnvironmentVariable("GAME_SERVER_URL", new GameServer.Server().Start());
 			SceneTable.Register();
 			string frames = Environment.GetEnvironmentVariable("GAME_FRAMES");
 			EngineHost.RealTime = string.IsNullOrEmpty(frames);

@@ -10,13 +10,16 @@ namespace Start
 	public static class SceneTable
 	{
 		// Each scene: its name, then its objects as "[-]Parent/Name[#Tag]:Component,Component" ("-": made inactive), and its
-		// wiring as "Path>field=Path" (the field of a component on the first object gets the second object). Index 0 is StartUp.
+		// wiring as "Path>field=Path" (the field of a component on the first object gets the second object, or its component
+		// of the field's type; a path the scene does not make names an object kept from the scene before). Index 0 is StartUp.
 		static readonly string[][] Scenes =
 		{
 			new[] { "StartUp", "StartUp:StartUp", "-NCMBManager:", "-NCMBSettings:", "CommonUIRoot:CommonUIRoot",
 				"CommonUIRoot/FadeManager:FadeManager,UI2DSprite", "CommonUIRoot/LoadingIcon:LoadingIcon",
 				"CommonUIRoot/FrontmostCamera:FrontmostCamera,Camera", "CommonUIRoot/CommonAudio:CommonAudio,AudioManager",
-				"CommonUIRoot/XUIManager:XUIManager", "AssetBundleManager:AssetBundleManager", "NativeGameService:NativeGameService" },
+				"CommonUIRoot/XUIManager:XUIManager",
+				"CommonUIRoot/XUIManager/XUILocalResources:", "CommonUIRoot/XUIManager/XUILocalResources/font:",
+				"CommonUIRoot/XUIManager/XUILocalResources/animator:", "AssetBundleManager:AssetBundleManager", "NativeGameService:NativeGameService" },
 			new[] { "Title", "TitleRoot:TitleRoot,ServerConnect", "TitleRoot/TitleBG:OnEventSendMessage", "TitleRoot/TitleBG>MyReceiver=TitleRoot",
 				"TitleRoot/MyButtonsObject:", "TitleRoot/MyButtonsObject/IDConnectButton:OnEventSendMessage",
 				"TitleRoot/MyButtonsObject/IDConnectButton>MyReceiver=TitleRoot" },
@@ -28,7 +31,8 @@ namespace Start
 			new[] { "Prologue", "PrologueRoot:PrologueRoot" },
 			new[] { "Story", "StoryManager:StoryManager" },
 			new[] { "BattleLoad", "BattleLoadAsync:BattleLoadAsync" },
-			new[] { "Battle", "BattleController:BattleController", "BattleManager#BattleManager:Battle.BattleManager_Script", "TouchManager:TouchManager" },
+			new[] { "Battle", "BattleController:BattleController", "BattleManager#BattleManager:Battle.BattleManager_Script,EffectManager_Script,PointItemManager",
+				"BattleManager>mBattleRoot=BattleRoot", "TouchManager:TouchManager" },
 			new[] { "BattleEndScene", "BattleEndScene:BattleEndScene" },
 			new[] { "Tutorial_NameEntry", "TutorialNameEntry:TutorialNameEntry" },
 			new[] { "Tutorial_Login", "TutorialLogin:TutorialLogin,ServerConnect" },
@@ -55,8 +59,12 @@ namespace Start
 				if (scene[i].Contains('>'))
 				{
 					string[] wire = scene[i].Split('>', '=');
+					GameObject target = objects.TryGetValue(wire[2], out GameObject own) ? own : GameObject.Find(wire[2]);
 					foreach (Component c in objects[wire[0]].GetComponents<Component>())
-						c.GetType().GetField(wire[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.SetValue(c, objects[wire[2]]);
+					{
+						FieldInfo f = c.GetType().GetField(wire[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+						if (f != null) f.SetValue(c, f.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(f.FieldType));
+					}
 					continue;
 				}
 				string[] parts = scene[i].Split(':');

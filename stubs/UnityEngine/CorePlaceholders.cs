@@ -2,8 +2,13 @@
 // so the references a scene or prefab would have filled are blank placeholders: before a game script's Awake,
 // each null field that Unity would serialize ([SerializeField] at any access level, or public and neither
 // [NonSerialized] nor [HideInInspector]) whose type is GameObject, Transform or a concrete component type gets a
-// new child GameObject named after the field, carrying that component; a null array or List<> of those types
-// becomes empty. The child is itself a placeholder. The host stops at a depth of a few levels.
+// new child GameObject named after the field, carrying that component; a field of a game script's type that the
+// object or one of its parents carries gets that one (the script that owns it). A null array or List<> of those
+// types, of an asset type (AudioClip, Sprite, Texture ...) or of strings gets ListLength of them, assets blank,
+// strings empty (the code reads such lists by index: the clips of a sound list, the digits of a counter, the parts
+// of a prefab list, a list of tips). The child is itself a placeholder. The host stops at a depth of a few levels.
+// A placeholder prefab asset's components are filled the same way when they are added (see
+// EngineHost.OnComponentAdded), with children outside the scene.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -13,6 +18,8 @@ namespace UnityEngine
 	internal static class CorePlaceholders
 	{
 		private const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+		private const int ListLength = 32;
 
 		private static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
 
@@ -27,26 +34,49 @@ namespace UnityEngine
 				if (value != null) continue;
 				if (IsReferenceType(ft))
 				{
-					if (ft != typeof(GameObject) && ft != typeof(Transform) && !GameObject.CanAddForPlaceholder(ft)) continue;
-					GameObject child = new GameObject(f.Name);
-					child.IsPlaceholder = true;
-					child.m_PlaceholderDepth = go.m_PlaceholderDepth + 1;
-					child.m_Transform.SetParent(go.m_Transform, false);
-					object filled;
-					if (ft == typeof(GameObject)) filled = child;
-					else if (ft == typeof(Transform)) filled = child.m_Transform;
-					else filled = child.AddComponentCore(ft, true);
+					object filled = Make(go, ft, f.Name);
 					if (filled != null && f.GetValue(mb) == null) f.SetValue(mb, filled);
 				}
 				else if (ft.IsArray)
 				{
-					f.SetValue(mb, Array.CreateInstance(ft.GetElementType(), 0));
+					Type et = ft.GetElementType();
+					Array array = Array.CreateInstance(et, ListLength);
+					for (int i = 0; i < array.Length; i++) array.SetValue(Make(go, et, f.Name + i), i);
+					f.SetValue(mb, array);
 				}
 				else
 				{
-					f.SetValue(mb, Activator.CreateInstance(ft));
+					System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(ft);
+					Type et = ft.GetGenericArguments()[0];
+					for (int i = 0; i < ListLength; i++) list.Add(Make(go, et, f.Name + i));
+					f.SetValue(mb, list);
 				}
 			}
+		}
+
+		// One placeholder for a field (or an entry of a list field) of a component on go: a blank asset, the game
+		// script of that type on go or a parent, or a new child of go (outside the scene when go is) that is, or
+		// carries, what the field's type asks.
+		private static object Make(GameObject go, Type ft, string name)
+		{
+			if (ft == typeof(string)) return string.Empty;
+			if (IsAssetType(ft)) return EngineHost.MakePlaceholder(ft, name);
+			if (ft != typeof(GameObject) && ft != typeof(Transform) && !GameObject.CanAddForPlaceholder(ft)) return null;
+			if (typeof(MonoBehaviour).IsAssignableFrom(ft) && ft.Assembly != typeof(MonoBehaviour).Assembly)
+			{
+				for (Transform t = go.m_Transform; t != null; t = t.m_Parent)
+				{
+					Component owner = t.m_GameObject.FindComponent(ft);
+					if (owner != null) return owner;
+				}
+			}
+			GameObject child = new GameObject(name, go.m_IsAsset);
+			child.IsPlaceholder = true;
+			child.m_PlaceholderDepth = go.m_PlaceholderDepth + 1;
+			child.m_Transform.SetParent(go.m_Transform, false);
+			if (ft == typeof(GameObject)) return child;
+			if (ft == typeof(Transform)) return child.m_Transform;
+			return child.AddComponentCore(ft, true);
 		}
 
 		// The fields of a game script that a placeholder may fill (the library stand-ins in this assembly are left alone).
@@ -84,10 +114,19 @@ namespace UnityEngine
 			return t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t);
 		}
 
+		// An asset a scene refers to: an Object that is neither in a scene (GameObject, Component) nor abstract.
+		private static bool IsAssetType(Type t)
+		{
+			return typeof(Object).IsAssignableFrom(t) && !IsReferenceType(t) && !t.IsAbstract && t != typeof(Object);
+		}
+
 		private static bool IsReferenceList(Type t)
 		{
-			if (t.IsArray) return t.GetArrayRank() == 1 && IsReferenceType(t.GetElementType());
-			return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) && IsReferenceType(t.GetGenericArguments()[0]);
+			Type et;
+			if (t.IsArray) { if (t.GetArrayRank() != 1) return false; et = t.GetElementType(); }
+			else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) et = t.GetGenericArguments()[0];
+			else return false;
+			return IsReferenceType(et) || IsAssetType(et) || et == typeof(string);
 		}
 	}
 }

@@ -487,7 +487,13 @@ namespace UnityEngine
 		{
 			GameObject go = c.m_GameObject;
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb == null || go.m_IsAsset) return;
+			if (mb == null) return;
+			if (go.m_IsAsset)
+			{
+				// A placeholder prefab's script never wakes; its fields are filled as the prefab would have held them.
+				if (go.IsPlaceholder && go.m_PlaceholderDepth < MaxPlaceholderDepth) CorePlaceholders.Fill(mb);
+				return;
+			}
 			s_Behaviours.Add(mb);
 			if (s_DeferDepth == 0 && go.activeInHierarchy) WakeBehaviour(mb);
 		}

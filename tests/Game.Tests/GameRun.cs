@@ -27,3 +27,15 @@ namespace Game.Tests
 		}
 	}
 }
+
+namespace Game.Tests
+{
+	static class TestServer
+	{
+		// One game-server stand-in for the whole test run, on a free loopback port, as the start starts it.
+		public static readonly string Url = new GameServer.Server().Start();
+
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void Init() => Environment.SetEnvironmentVariable("GAME_SERVER_URL", Url);
+	}
+}

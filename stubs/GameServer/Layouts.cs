@@ -1,0 +1,155 @@
+// Stand-in for the game's server: the layout files GetLayoutXml serves, made here in the forms the client's
+// readers take: XML with a <Version> (home, gacha, guild, emblem, event pages), the server-driven XUI pages
+// (<root name="..."> naming a scene object), and the ".txt" files, which are JSON lists of one of the client's
+// own container classes. No art exists here, so asset paths are left empty.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using LitJson;
+
+namespace GameServer
+{
+	public static class Layouts
+	{
+		/// <summary>The text of a layout file, or null when the server has none by that name.</summary>
+		public static string Get(string name, Call c)
+		{
+			if (name == null) return null;
+			if (name.StartsWith("XUI/") || name.StartsWith("UI/")) return Xui(name);
+			switch (name)
+			{
+				case "HelpMessage.txt": return Json("dataContainer+HelpMessageContainer", o => Fill(o, f => f.Name + "のヘルプです。"));
+				case "TutorialBreakBonus.txt":
+					return Json("TutorialBreakBonusContainer", o =>
+					{
+						Set(o, "Message", "おかえりなさい！ボーナスをどうぞ。");
+						var days = Array.CreateInstance(Type("TutorialBreakBonusContainer+_PresentDays"), 3);
+						for (int i = 0; i < 3; i++)
+						{
+							var d = Activator.CreateInstance(days.GetType().GetElementType());
+							Set(d, "Contents", i == 2 ? Master.ContentsJuel : Master.ContentsMoney);
+							Set(d, "ItemID", 0);
+							Set(d, "Amount", i == 2 ? 10 : 1000);
+							days.SetValue(d, i);
+						}
+						Set(o, "PresentDays", days);
+					});
+				case "NoGuild.txt":
+					return Json("NoGuildContainer", o =>
+					{
+						var pages = Array.CreateInstance(Type("NoGuildContainer+_InfoPages"), 1);
+						var p = Activator.CreateInstance(pages.GetType().GetElementType());
+						Fill(p, f => "");
+						Set(p, "ButtonName", "HowToPlay");
+						Set(p, "LabelName", "ギルドとは");
+						Set(p, "OpenURL", "webview_html/help.php");
+						pages.SetValue(p, 0);
+						Set(o, "InfoPages", pages);
+					});
+				case "Loto/StepUpGacha.txt": return Json("StepUpGachaInfoContainer", o => { Set(o, "KeyID", 4); Set(o, "HelpURL", "webview_html/gacha.php"); });
+				case "Loto/BeginnerSUGacha.txt": return Json("BeginnerSUGachaInfoContainer", o => { Set(o, "KeyID", 0); Set(o, "HelpURL", "webview_html/gacha.php"); });
+				case "Loto/ElementGacha.txt": return Json("ElementGachaContainer", o => { Fill(o, f => ""); Set(o, "BonusInfo", ""); Set(o, "HelpURL", "webview_html/gacha.php"); });
+				case "Raid/RaidBossConfig.txt": return Json("RaidBossConfigContainer", o => Fill(o, f => ""));
+				case "Raid/RaidPrologueConfig.txt":
+					return Json("RaidPrologueContainer", o =>
+					{
+						Fill(o, f => "");
+						Set(o, "LabelEdgeColorR", 0); Set(o, "LabelEdgeColorG", 0); Set(o, "LabelEdgeColorB", 0); Set(o, "LabelEdgeColorA", 255);
+						Set(o, "PeriodLabelFormat", "{0}～{1}");
+					});
+
+				case "Home/TopMenu.xml":
+					return Xml("<HelpIcon><LimitRank>10</LimitRank><FileName></FileName><URL>webview_html/help.php</URL><Pos1 x=\"0\" y=\"0\"/><Pos2 x=\"0\" y=\"0\"/></HelpIcon>");
+				case "LotoMenu.xml": return LotoMenu();
+				case "LotoParcentage.xml":
+					return Xml("<LotoData><disp>1</disp><probability1>70</probability1><probability2>25</probability2><probability3>5</probability3>"
+						+ "<rarity1>1</rarity1><rarity2>2</rarity2><rarity3>3</rarity3><sentence>出現する戦士の確率です。\\n各レアリティの中では等しい確率です。</sentence></LotoData>");
+				case "GuildTop.xml": return Xml("<HowToPlayURL>webview_html/help.php</HowToPlayURL>");
+				case "GuildEmblem.xml": return Xml("<BGData type=\"Normal\"><Object type=\"Local\" id=\"0\"/></BGData><BGData type=\"Event\"><Object type=\"Local\" id=\"1\"/></BGData>");
+				case "GuildEmblemEffectWindow.xml":
+				case "UserEmblemEffectWindow.xml":
+					return Xml(string.Concat(Enumerable.Range(0, 4).Select(i => "<EmblemData type=\"" + i + "\"><Normal str=\"効果" + (i + 1) + "：{0}%\"/><Limit str=\"期間限定効果" + (i + 1) + "：{0}%\"/></EmblemData>")));
+				case "GVGMapData.xml": return Xml("<GVGMapLayout id=\"-1\"><Base x=\"-200\" y=\"0\"/><Base x=\"-70\" y=\"80\"/><Base x=\"70\" y=\"-80\"/><Base x=\"200\" y=\"0\"/></GVGMapLayout>");
+				case "StoryQuest.xml":
+				case "Quest/MiniStoryQuest.xml":
+					return Xml("<QuestData id=\"-1\"><BGUrl></BGUrl><AtlasUrl></AtlasUrl><StageNum>2</StageNum><WebviewInfo page=\"1\">webview_html/event.php</WebviewInfo><WebviewReward page=\"2\">webview_html/event.php</WebviewReward></QuestData>");
+				case "Round1Quest.xml": return Xml("<Round1QuestData id=\"-1\"><Asset obj_name=\"BG\" file_name=\"\" object_type=\"Texture\"/></Round1QuestData>");
+				case "MusouQuest.xml": return Xml("<MusouData id=\"" + Server.MusouId + "\"><WebView obj_name=\"Help\" url=\"webview_html/musou.php\" page=\"1\"/></MusouData>");
+				case "ScratchAnimMenu.xml":
+				case "Loto/LotoMenuFriend.xml":
+				case "Loto/LotoMenuEvent.xml":
+				case "Loto/LotoMenuLimit.xml":
+				case "Loto/LotoMenuArmy.xml":
+					return Xml("");
+			}
+			return null;
+		}
+
+		static string Xml(string body)
+		{
+			return "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<root><Version>0.1</Version>" + body + "</root>";
+		}
+
+		/// <summary>An XUI page with nothing on it; its root names the scene object of the same name.</summary>
+		static string Xui(string name)
+		{
+			string root = name.Substring(name.LastIndexOf('/') + 1).Replace(".xml", "").TrimStart('_');
+			return "<root name=\"" + root + "\"></root>";
+		}
+
+		/// <summary>The gacha menu: one LotoData for each gacha (its type is the gacha's type), the rare gacha first.</summary>
+		static string LotoMenu()
+		{
+			var sb = new StringBuilder();
+			sb.Append("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<root><Version>0.2</Version>");
+			foreach (var g in Master.Gachas)
+			{
+				sb.Append("<LotoData id=\"" + g.gacha_id + "\" type=\"" + g.gacha_type + "\" group=\"0\">");
+				sb.Append("<Tab name=\"" + g.name + "\" onImage=\"\" offImage=\"\" closeImage=\"\" atlas=\"\" deco=\"\" weight=\"" + g.priority + "\"/>");
+				sb.Append("<WebView url=\"webview_html/gacha.php\" page=\"" + g.gacha_id + "\"/>");
+				sb.Append("</LotoData>");
+			}
+			sb.Append("<LotoFirstMenu><GachaID>2</GachaID></LotoFirstMenu></root>");
+			return sb.ToString();
+		}
+
+		// ---- JSON layouts built on the client's own container classes ----
+
+		static System.Type Type(string name)
+		{
+			return typeof(global::dataContainer).Assembly.GetType(name, true);
+		}
+
+		static string Json(string typeName, Action<object> fill)
+		{
+			var o = Activator.CreateInstance(Type(typeName));
+			fill(o);
+			var list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(o.GetType()));
+			list.Add(o);
+			return JsonMapper.ToJson(list);
+		}
+
+		/// <summary>Sets every string field by the given rule, and every array field to an empty array.</summary>
+		static void Fill(object o, Func<FieldInfo, string> text)
+		{
+			foreach (var f in o.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+			{
+				if (f.FieldType == typeof(string)) f.SetValue(o, text(f));
+				else if (f.FieldType.IsArray) f.SetValue(o, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				else if (f.FieldType.IsClass && f.FieldType.GetConstructor(System.Type.EmptyTypes) != null && !f.FieldType.IsGenericType)
+				{
+					var inner = Activator.CreateInstance(f.FieldType);
+					f.SetValue(o, inner);
+				}
+			}
+		}
+
+		static void Set(object o, string field, object value)
+		{
+			o.GetType().GetField(field).SetValue(o, value);
+		}
+	}
+}
