@@ -15,15 +15,24 @@ namespace Game.Tests
 			SceneTable.Register();
 		}
 
-		// Steps frames until the condition holds; false if it never did within maxFrames.
+		// Steps frames until the condition holds; false if it never did within maxFrames. A frame takes at least a
+		// millisecond of real time, so the answers of the server stand-in arrive as on a device.
 		public static bool StepUntil(Func<bool> condition, int maxFrames = 3000)
 		{
 			for (int i = 0; i < maxFrames; i++)
 			{
 				if (condition()) return true;
 				EngineHost.Step();
+				System.Threading.Thread.Sleep(1);
 			}
 			return condition();
+		}
+
+		// The title's state, as TitleRoot keeps it.
+		public static string TitleState()
+		{
+			GameObject root = GameObject.Find("TitleRoot");
+			return root == null ? null : typeof(TitleRoot).GetField("MyState", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(root.GetComponent<TitleRoot>()).ToString();
 		}
 	}
 }
