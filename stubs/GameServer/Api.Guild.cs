@@ -63,10 +63,11 @@ namespace GameServer
 			{
 				var w = c.World;
 				string name = c.Req.Str("clan_name");
-				int plan = c.Req.Int("plan", -1), limit = c.Req.Int("add_limit", -1);
-				bool free = c.Req.Int("is_free") != 0;
-				var list = w.Clans.Values.Where(x => x.Id != c.User.ClanId && (name.Length == 0 || x.Name.Contains(name)) && (plan < 0 || x.Plan == plan)
-					&& (limit < 0 || x.AddLimit == limit) && (!free || x.Members.Count < ClanMemberMax)).Select(w.ClanList).ToList();
+				int plan = c.Req.Int("plan"), limit = c.Req.Int("add_limit");
+				bool random = c.Req.Int("is_free") != 0;     // the client's search mode: 0 by the conditions, 1 at random
+				var list = w.Clans.Values.Where(x => x.Id != c.User.ClanId && x.Members.Count < ClanMemberMax
+					&& (random || ((name.Length == 0 || x.Name.Contains(name)) && (plan <= 0 || x.Plan == plan) && (limit <= 0 || x.AddLimit == limit))))
+					.Select(w.ClanList).ToList();
 				return new Answer { ["clan_list"] = list };
 			});
 

@@ -157,14 +157,14 @@ namespace GameServer
 		/// "$nex" waits for a tap, "$end" ends). The tutorial's scripts run before login, without the character table.</summary>
 		static string Novel(string id, bool loggedIn)
 		{
-			string speaker = loggedIn ? "$tal001" : "";
+			string me = loggedIn ? "$tal000" : "", friend = loggedIn ? "$tal001" : "";
 			switch (id)
 			{
 				case "000000a": return "遠い昔、世界は召喚士たちに守られていた。$nex$nam、あなたも召喚士の一人。$nex戦士を呼び、魔物から村を守ってください。$end";
 				case "000000b": return "見事な戦いでした。$nex次はあなたの名前を教えてください。$end";
 				case "000000c": return "$namさん、よろしくお願いします。$nex旅の準備はできました。$end";
 				case "000000d": return "さあ、冒険の始まりです。$end";
-				default: return speaker + "この先に魔物の気配がある。$nex" + speaker + "みんな、行こう！$end";
+				default: return friend + "この先に魔物の気配がある。$nex" + me + "みんな、行こう！$end";
 			}
 		}
 	}

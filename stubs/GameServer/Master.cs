@@ -394,7 +394,8 @@ namespace GameServer
 
 		public static List<DbResNovelChar> NovelChars()
 		{
-			var list = new List<DbResNovelChar>();
+			// 0 is the player ("$nam" is the client's placeholder for the player's name), then a character for each card
+			var list = new List<DbResNovelChar> { new DbResNovelChar { id = 0, name = "$nam", res_id = 0, cardno = -1, mBodySx = 1, mBodySy = 1, mClipSx = 1, mClipSy = 1 } };
 			int i = 1;
 			foreach (var c in Cards.Where(c => c.evo_lv == 1))
 				list.Add(new DbResNovelChar { id = i++, name = c.card_name, res_id = c.cardno, cardno = c.cardno, mBodyPx = 0, mBodyPy = 0, mBodySx = 1, mBodySy = 1, mClipOx = 0, mClipOy = 0, mClipSx = 1, mClipSy = 1, opt = 0 });

@@ -266,7 +266,7 @@ namespace GameServer
 			u.Npc = npc;
 			u.DispId = 100000000 + u.Id * 7919 % 900000000;
 			// numeric: DoUserChange answers it as a number (account_id is a long there)
-			u.AccountId = accountId ?? (u.Id * 1000000 + random.Next(1000000)).ToString();
+			u.AccountId = accountId ?? (u.Id * 1000000 + RandomNumberGenerator.GetInt32(1000000)).ToString();
 			u.Name = name;
 			u.Registered = Now();
 			u.LastLogin = u.Registered;

@@ -1,12 +1,13 @@
 // Part of the stand-in for Unity's player (the engine is not on this machine). No scene or prefab data exists,
-// so the references a scene or prefab would have filled are blank placeholders: before a game script's Awake,
-// each null field that Unity would serialize ([SerializeField] at any access level, or public and neither
+// so the references a scene or prefab would have filled are blank placeholders: once for each game script, before
+// its Awake (for an object inactive when its scene loads, or made under an inactive one, at once), each null field that Unity would serialize ([SerializeField] at any access level, or public and neither
 // [NonSerialized] nor [HideInInspector]) whose type is GameObject, Transform or a concrete component type gets a
 // new child GameObject named after the field, carrying that component; a field of a game script's type that the
-// object or one of its parents carries gets that one (the script that owns it). A null array or List<> of those
-// types, of an asset type (AudioClip, Sprite, Texture ...) or of strings gets ListLength of them, assets blank,
-// strings empty (the code reads such lists by index: the clips of a sound list, the digits of a counter, the parts
-// of a prefab list, a list of tips). The child is itself a placeholder. The host stops at a depth of a few levels.
+// object or one of its parents carries gets that one (the script that owns it), else one that a root object of the
+// scene carries (the scene's manager of that kind). A null or empty array or List<> of those types or of an asset
+// type (AudioClip, Sprite, Texture ...), and a null one of strings, gets ListLength of them, assets blank, strings
+// empty (the code reads such lists by index: the clips of a sound list, the digits of a counter, the parts of a
+// prefab list, a list of tips). The child is itself a placeholder. The host stops at a depth of a few levels.
 // A placeholder prefab asset's components are filled the same way when they are added (see
 // EngineHost.OnComponentAdded), with children outside the scene.
 using System;
@@ -22,16 +23,33 @@ namespace UnityEngine
 		private const int ListLength = 32;
 
 		private static readonly Dictionary<Type, FieldInfo[]> s_Fields = new Dictionary<Type, FieldInfo[]>();
+		private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<MonoBehaviour, object> s_Filled = new System.Runtime.CompilerServices.ConditionalWeakTable<MonoBehaviour, object>();
+
+		// The scripts of an object that does not wake yet (inactive): filled now, as Unity reads them with the scene.
+		internal static void FillAll(GameObject go)
+		{
+			if (go.m_PlaceholderDepth >= EngineHost.MaxPlaceholderDepth) return;
+			foreach (Component c in go.m_Components.ToArray())
+			{
+				MonoBehaviour mb = c as MonoBehaviour;
+				if (mb != null && !mb.m_Destroyed) Fill(mb);
+			}
+		}
 
 		internal static void Fill(MonoBehaviour mb)
 		{
 			GameObject go = mb.m_GameObject;
 			if ((object)go == null) return;
+			lock (s_Filled)
+			{
+				if (s_Filled.TryGetValue(mb, out _)) return;
+				s_Filled.Add(mb, null);
+			}
 			foreach (FieldInfo f in FieldsOf(mb.GetType()))
 			{
 				Type ft = f.FieldType;
 				object value = f.GetValue(mb);
-				if (value != null) continue;
+				if (value != null && !(value is System.Collections.IList && ((System.Collections.IList)value).Count == 0 && !IsStringList(ft))) continue;
 				if (IsReferenceType(ft))
 				{
 					object filled = Make(go, ft, f.Name);
@@ -40,13 +58,13 @@ namespace UnityEngine
 				else if (ft.IsArray)
 				{
 					Type et = ft.GetElementType();
-					Array array = Array.CreateInstance(et, ListLength);
+					Array array = Array.CreateInstance(et, ListLength);   // an empty one too: what the initializer left, the scene fills
 					for (int i = 0; i < array.Length; i++) array.SetValue(Make(go, et, f.Name + i), i);
 					f.SetValue(mb, array);
 				}
 				else
 				{
-					System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(ft);
+					System.Collections.IList list = (System.Collections.IList)(value ?? Activator.CreateInstance(ft));
 					Type et = ft.GetGenericArguments()[0];
 					for (int i = 0; i < ListLength; i++) list.Add(Make(go, et, f.Name + i));
 					f.SetValue(mb, list);
@@ -55,7 +73,7 @@ namespace UnityEngine
 		}
 
 		// One placeholder for a field (or an entry of a list field) of a component on go: a blank asset, the game
-		// script of that type on go or a parent, or a new child of go (outside the scene when go is) that is, or
+		// script of that type on go, a parent or a root object, or a new child of go (outside the scene when go is) that is, or
 		// carries, what the field's type asks.
 		private static object Make(GameObject go, Type ft, string name)
 		{
@@ -69,6 +87,12 @@ namespace UnityEngine
 					Component owner = t.m_GameObject.FindComponent(ft);
 					if (owner != null) return owner;
 				}
+				foreach (GameObject root in EngineHost.SceneObjects())
+				{
+					if (root.m_Destroyed || root.m_Transform.m_Parent != null) continue;
+					Component manager = root.FindComponent(ft);
+					if (manager != null) return manager;
+				}
 			}
 			GameObject child = new GameObject(name, go.m_IsAsset);
 			child.IsPlaceholder = true;
@@ -76,7 +100,9 @@ namespace UnityEngine
 			child.m_Transform.SetParent(go.m_Transform, false);
 			if (ft == typeof(GameObject)) return child;
 			if (ft == typeof(Transform)) return child.m_Transform;
-			return child.AddComponentCore(ft, true);
+			Component added = child.AddComponentCore(ft, true);
+			if (!go.m_IsAsset && !child.activeInHierarchy) FillAll(child);
+			return added;
 		}
 
 		// The fields of a game script that a placeholder may fill (the library stand-ins in this assembly are left alone).
@@ -118,6 +144,11 @@ namespace UnityEngine
 		private static bool IsAssetType(Type t)
 		{
 			return typeof(Object).IsAssignableFrom(t) && !IsReferenceType(t) && !t.IsAbstract && t != typeof(Object);
+		}
+
+		private static bool IsStringList(Type t)
+		{
+			return t == typeof(string[]) || t == typeof(List<string>);
 		}
 
 		private static bool IsReferenceList(Type t)

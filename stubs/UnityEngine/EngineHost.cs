@@ -62,7 +62,7 @@ namespace UnityEngine
 		private static string s_ResourcesPath;
 		private static string s_PersistentDataPath;
 
-		private const int MaxPlaceholderDepth = 4;
+		internal const int MaxPlaceholderDepth = 4;
 
 		// ---- host API ----
 
@@ -440,6 +440,11 @@ namespace UnityEngine
 			finally
 			{
 				s_DeferDepth--;
+			}
+			// Unity reads the scene's inactive objects too: their scripts' placeholders are made now, the active ones' at Awake.
+			foreach (GameObject go in s_Objects.ToArray())
+			{
+				if (!go.m_Destroyed && !go.activeInHierarchy) CorePlaceholders.FillAll(go);
 			}
 			WakeAll();
 		}
