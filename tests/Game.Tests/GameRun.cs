@@ -28,6 +28,25 @@ namespace Game.Tests
 			return condition();
 		}
 
+		// From the start to the title's touch screen, then a tap on it, as a user starts the game.
+		public static void ToTitleAndTap()
+		{
+			EngineHost.Run(1);
+			if (!StepUntil(() => TitleState() == "INIT_WAIT", 3000)) throw new Exception("the title never waited for a tap");
+			UICamera.Click(GameObject.Find("TitleBG"));
+		}
+
+		// A returning player (an account saved on the device, the in-menu tutorials done) started to My page home.
+		public static void ToMyPageHome(string accountId)
+		{
+			Fresh();
+			PlayerPrefs.SetString("pkey", accountId);
+			PlayerPrefs.SetInt("MyPageTutorial", 0x30);
+			ToTitleAndTap();
+			if (!StepUntil(() => Application.loadedLevelName == "MyPage" && TopMenu.hasInstance != null && dataContainer.UserBase != null, 3000))
+				throw new Exception("My page home was not reached");
+		}
+
 		// The title's state, as TitleRoot keeps it.
 		public static string TitleState()
 		{
