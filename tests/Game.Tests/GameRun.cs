@@ -11,6 +11,8 @@ namespace Game.Tests
 		public static void Fresh()
 		{
 			EngineHost.Reset();
+			// A new start is a new process on a device: FrontmostCamera's one instance is kept in a static weak reference.
+			typeof(FrontmostCamera).GetField("m_Instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, new WeakReference(null));
 			EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
 			SceneTable.Register();
 		}
