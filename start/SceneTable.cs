@@ -33,7 +33,7 @@ namespace Start
 			new[] { "BattleLoad", "BattleLoadAsync:BattleLoadAsync" },
 			new[] { "Battle", "BattleController:BattleController", "BattleManager#BattleManager:Battle.BattleManager_Script,EffectManager_Script,PointItemManager",
 				"BattleManager>mBattleRoot=BattleRoot",
-				"-BattleManager/SkillMenuSelect:SkillMenuSelect", "SkillBack:SkillBack", "SkillFront:SkillBack", "TouchManager:TouchManager" },
+				"-BattleManager/SkillMenuSelect:SkillMenuSelect", "BattleManager/SkillBack:SkillBack", "BattleManager/SkillFront:SkillBack", "TouchManager:TouchManager" },
 			new[] { "BattleEndScene", "BattleEndScene:BattleEndScene" },
 			new[] { "Tutorial_NameEntry", "TutorialNameEntry:TutorialNameEntry" },
 			new[] { "Tutorial_Login", "TutorialLogin:TutorialLogin,ServerConnect" },

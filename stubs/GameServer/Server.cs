@@ -26,7 +26,7 @@ using LitJson.CalreTo;
 
 namespace GameServer
 {
-	public partial class Server
+	public partial class Server : IDisposable
 	{
 		// ---- settings a test may change for its own calls ----
 
@@ -105,6 +105,11 @@ namespace GameServer
 			listener = null;
 			if (l == null) return;
 			try { l.Stop(); l.Close(); } catch (ObjectDisposedException) { }
+		}
+
+		public void Dispose()
+		{
+			Stop();
 		}
 
 		static int FreePort()
