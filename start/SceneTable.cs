@@ -26,8 +26,12 @@ namespace Start
 			new[] { "Maintenance", "MaintenanceRoot:MaintenanceRoot" },
 			new[] { "DataCheck", "DataCheckRoot:DataCheckRoot" },
 			new[] { "Tutorial", "TutorialRoot:TutorialRoot" },
-			new[] { "Tutorial_Agreement", "TutorialAgreement:TutorialAgreement" },
-			new[] { "FirstDownload", "FirstDownloadRoot:FirstDownloadRoot" },
+			new[] { "Tutorial_Agreement", "TutorialAgreement:TutorialAgreement", "TutorialAgreement/MyConsentWindowObject:", "TutorialAgreement/MyConsentWindowObject/ConsentYes:OnEventSendMessage",
+				"ConsentYes>MyReceiver=TutorialAgreement", "TutorialAgreement/MyConsentWindowObject/ConsentNo:OnEventSendMessage", "ConsentNo>MyReceiver=TutorialAgreement",
+				"TutorialAgreement/MyConfirmationCameraObject:", "TutorialAgreement/MyConfirmationCameraObject/MyConfirmationWindowObject:",
+				"TutorialAgreement/MyConfirmationCameraObject/MyConfirmationWindowObject/ConfirmationYes:OnEventSendMessage", "ConfirmationYes>MyReceiver=TutorialAgreement",
+				"TutorialAgreement/MyConfirmationCameraObject/MyConfirmationWindowObject/ConfirmationNo:OnEventSendMessage", "ConfirmationNo>MyReceiver=TutorialAgreement" },
+			new[] { "FirstDownload", "FirstDownloadRoot:FirstDownloadRoot", "LoadingAtlas:AssetBundleLoadAtlas" },
 			new[] { "Prologue", "PrologueRoot:PrologueRoot" },
 			new[] { "Story", "StoryManager:StoryManager", "StoryManager/mListRootObj:", "StoryManager/mListRootObj/mBackLogManager:BackLogManager" },
 			new[] { "BattleLoad", "BattleLoadAsync:BattleLoadAsync" },
@@ -45,16 +49,23 @@ namespace Start
 			new[] { "FullDownload", "FullDownloadRoot:FullDownloadRoot" },
 		};
 
+		// What a prefab held that the code looks up by name: the prefab's name, then its objects, written as in a scene.
+		static readonly string[][] Prefabs =
+		{
+		};
+
 		public static void Register()
 		{
 			for (int i = 0; i < Scenes.Length; i++)
 			{
 				string[] scene = Scenes[i];
-				EngineHost.RegisterScene(i, scene[0], () => Build(scene));
+				EngineHost.RegisterScene(i, scene[0], () => Build(scene, null));
 			}
+			foreach (string[] prefab in Prefabs)
+				EngineHost.RegisterPrefab(prefab[0], root => Build(prefab, root));
 		}
 
-		static void Build(string[] scene)
+		static void Build(string[] scene, GameObject root)
 		{
 			var made = new List<Component>();
 			var objects = new Dictionary<string, GameObject>();
@@ -78,6 +89,7 @@ namespace Start
 				int slash = path.LastIndexOf('/');
 				var go = new GameObject(path.Substring(slash + 1));
 				if (slash >= 0) go.transform.SetParent(objects[path.Substring(0, slash)].transform);
+				else if (root != null) go.transform.SetParent(root.transform);
 				if (tagged.Length > 1) go.tag = tagged[1];
 				if (inactive) go.SetActive(false);
 				objects[path] = go;

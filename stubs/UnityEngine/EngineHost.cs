@@ -217,6 +217,16 @@ namespace UnityEngine
 			}
 		}
 
+		static readonly Dictionary<string, Action<GameObject>> s_Prefabs = new Dictionary<string, Action<GameObject>>();
+		internal static bool s_BuildingPrefab;
+
+		/// <summary>Host: what a prefab of that name holds (its named children), built into each blank prefab asset of that
+		/// name; objects made while build runs belong to the asset.</summary>
+		public static void RegisterPrefab(string name, Action<GameObject> build)
+		{
+			s_Prefabs[name] = build;
+		}
+
 		/// <summary>Host: a blank asset of that type (a GameObject prefab marked as placeholder, the component of
 		/// such a prefab, or a blank instance of another Object type), outside the scene. Used by Resources and
 		/// by the asset bundle stand-in.</summary>
@@ -227,6 +237,12 @@ namespace UnityEngine
 				GameObject go = new GameObject(name, true);
 				go.m_IsAsset = true;
 				go.IsPlaceholder = true;
+				Action<GameObject> build;
+				if (s_Prefabs.TryGetValue(name, out build))
+				{
+					s_BuildingPrefab = true;
+					try { build(go); } finally { s_BuildingPrefab = false; }
+				}
 				return go;
 			}
 			if (typeof(Component).IsAssignableFrom(type))

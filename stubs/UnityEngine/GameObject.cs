@@ -22,9 +22,9 @@ namespace UnityEngine
 		/// <summary>Host: true for a blank object that stands in for prefab or scene data (see the file header).</summary>
 		public bool IsPlaceholder { get; set; }
 
-		public GameObject() : this("New Game Object", false) { }
+		public GameObject() : this("New Game Object", EngineHost.s_BuildingPrefab) { }
 
-		public GameObject(string name) : this(name, false) { }
+		public GameObject(string name) : this(name, EngineHost.s_BuildingPrefab) { }
 
 		internal GameObject(string name, bool asset)
 		{
