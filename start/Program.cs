@@ -1,7 +1,8 @@
 // The start: what Unity's player does for this game and no more. It registers the scene table, then runs the player
 // loop from scene 0 until the program quits, or for GAME_FRAMES frames when that setting is given. Unless the setting
 // GAME_SERVER_URL names a server, it starts the game-server stand-in on this machine for its run. Lines typed on
-// standard input are the touch screen and the keys: "tap <object name or path>", "back" (the Escape key), "quit".
+// standard input are the touch screen and the keys: "tap <object name or path>", "type <input object> <text>", "back" (the
+// Escape key), "quit".
 using System;
 using System.Threading;
 using UnityEngine;
@@ -37,6 +38,17 @@ namespace Start
 							GameObject go = GameObject.Find(target);
 							if (go == null) Debug.Log("tap: no active object " + target);
 							else UICamera.Click(go);
+						});
+						break;
+					case "type":	// "type <object> <text>": the text entered in that object's input field, then submitted
+						string[] entry = (words.Length > 1 ? words[1] : "").Split(' ', 2);
+						EngineHost.Post(() =>
+						{
+							GameObject go = GameObject.Find(entry[0]);
+							UIInput input = go == null ? null : go.GetComponent<UIInput>();
+							if (input == null) { Debug.Log("type: no active input " + entry[0]); return; }
+							input.value = entry.Length > 1 ? entry[1] : "";
+							EventDelegate.Execute(input.onSubmit);
 						});
 						break;
 					case "back": EngineHost.Post(() => Input.PressKey(KeyCode.Escape)); break;

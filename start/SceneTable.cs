@@ -11,7 +11,8 @@ namespace Start
 	{
 		// Each scene: its name, then its objects as "[-]Parent/Name[#Tag]:Component,Component" ("-": made inactive), and its
 		// wiring as "Path>field=Path" (the field of a component on the first object gets the second object, or its component
-		// of the field's type; a path the scene does not make names an object kept from the scene before). Index 0 is StartUp.
+		// of the field's type; a path the scene does not make names an object kept from the scene before; "Path>field=Path.Method":
+		// an event list field gets that method of the second object's script; "Path>field=Path,Path": an array field; "Path>field=3": a number). Index 0 is StartUp.
 		static readonly string[][] Scenes =
 		{
 			new[] { "StartUp", "StartUp:StartUp", "-NCMBManager:", "-NCMBSettings:", "CommonUIRoot:CommonUIRoot",
@@ -19,7 +20,8 @@ namespace Start
 				"CommonUIRoot/FrontmostCamera:FrontmostCamera,Camera", "CommonUIRoot/CommonAudio:CommonAudio,AudioManager",
 				"CommonUIRoot/XUIManager:XUIManager",
 				"CommonUIRoot/XUIManager/XUILocalResources:", "CommonUIRoot/XUIManager/XUILocalResources/font:",
-				"CommonUIRoot/XUIManager/XUILocalResources/animator:", "AssetBundleManager:AssetBundleManager", "NativeGameService:NativeGameService" },
+				"CommonUIRoot/XUIManager/XUILocalResources/animator:", "AssetBundleManager:AssetBundleManager", "NativeGameService:NativeGameService",
+				"NativePluginBilling:NativePluginBilling" },
 			new[] { "Title", "TitleRoot:TitleRoot,ServerConnect", "TitleRoot/TitleBG:OnEventSendMessage", "TitleRoot/TitleBG>MyReceiver=TitleRoot",
 				"TitleRoot/MyButtonsObject:", "TitleRoot/MyButtonsObject/IDConnectButton:OnEventSendMessage",
 				"TitleRoot/MyButtonsObject/IDConnectButton>MyReceiver=TitleRoot" },
@@ -37,21 +39,45 @@ namespace Start
 			new[] { "BattleLoad", "BattleLoadAsync:BattleLoadAsync" },
 			new[] { "Battle", "BattleController:BattleController", "BattleManager#BattleManager:Battle.BattleManager_Script,EffectManager_Script,PointItemManager",
 				"BattleManager>mBattleRoot=BattleRoot",
-				"-BattleManager/SkillMenuSelect:SkillMenuSelect", "BattleManager/SkillBack:SkillBack", "BattleManager/SkillFront:SkillBack", "TouchManager:TouchManager" },
+				"-BattleManager/SkillMenuSelect:SkillMenuSelect", "BattleManager/SkillBack:SkillBack", "BattleManager/SkillFront:SkillBack", "TouchManager:TouchManager",
+				"-BattleManager/mTileMap:TileMap", "BattleManager/Card0:PlayerCard", "BattleManager/Card1:PlayerCard", "BattleManager/Card2:PlayerCard", "BattleManager/Card3:PlayerCard", "BattleManager/Card4:PlayerCard",
+				"Card1>mCardID=1", "Card2>mCardID=2", "Card3>mCardID=3", "Card4>mCardID=4", "BattleManager>mPlayerCard=Card0,Card1,Card2,Card3,Card4" },
 			new[] { "BattleEndScene", "BattleEndScene:BattleEndScene" },
-			new[] { "Tutorial_NameEntry", "TutorialNameEntry:TutorialNameEntry" },
+			new[] { "Tutorial_NameEntry", "TutorialNameEntry:TutorialNameEntry", "TutorialNameEntry/MyNameEntryInput:UIInput", "MyNameEntryInput>onSubmit=TutorialNameEntry.OnChange_Input",
+				"TutorialNameEntry/Random:OnEventSendMessage", "Random>MyReceiver=TutorialNameEntry", "TutorialNameEntry/MyConnectButtonObject_False:",
+				"TutorialNameEntry/MyConnectButtonObject_True:", "TutorialNameEntry/MyConnectButtonObject_True/Enter:OnEventSendMessage", "Enter>MyReceiver=TutorialNameEntry" },
 			new[] { "Tutorial_Login", "TutorialLogin:TutorialLogin,ServerConnect" },
-			new[] { "MyPage", "MenuRoot:MenuRoot", "MainMenu:MainMenu", "MainMenu/CardList:CardList", "MainMenu/CardList/PartyMod:OnClickCallAction",
+			new[] { "MyPage", "MenuRoot:MenuRoot", "MainMenu:MainMenu", "MainMenu/WorldCamera:Camera", "MainMenu/WorldCamera/QuestWorldMap:QuestWorldMap", "MainMenu/CardList:CardList", "MainMenu/CardList/PartyMod:OnClickCallAction",
 				"MainMenu/CardList/Evolution:OnClickCallAction", "MainMenu/CardList/PowerUp:OnClickCallAction", "MainMenu/CardList/Sale:OnClickCallAction",
 				"MainMenu/CardList/SortFrame:OnClickCallAction", "MainMenu/CardList/Summary:OnClickCallAction", "MainMenu/CardList/Summary2:OnClickCallAction",
+				"MainMenu/MyUserList:UserList", "MainMenu/MyUserList/m_Panel:UIPanel,UIScrollView", "-MainMenu/MyUserList/m_Prefab:UserListNode", "MainMenu/MyUserList/m_Prefab/NameValue:UILabel", "MainMenu/MyUserList/m_Prefab/LVValue:UILabel", "MainMenu/MyUserList/m_Prefab/HPValue:UILabel", "MainMenu/MyUserList/m_Prefab/AtkValue:UILabel", "MainMenu/MyUserList/m_Prefab/DefValue:UILabel", "MainMenu/MyUserList/m_Prefab/RankValue:UILabel", "MainMenu/MyUserList/m_Prefab/DayTimeValue:UILabel", "MainMenu/MyUserList/m_Prefab/Release:OnClickCallAction", "MainMenu/MyUserList/m_Prefab/OK:OnClickCallAction", "MainMenu/MyUserList/m_Prefab/NO:OnClickCallAction", "MainMenu/MyUserList/m_Prefab/Cancel:OnClickCallAction",
 				"MenuStatusBar:MenuStatusBar", "MenuFrame:MenuFrame",
-				"BackGroundManager:BackGroundManager" },
+				"BackGroundManager:BackGroundManager", "BackGroundCamera_0:", "UICamera_60:", "UICamera_70:", "PopupRoot:", "MyPageMainMenuPrefab:", "MyPageMainMenuPrefab/Depth_50:", "MyPageMainMenuPrefab/Depth_50/Title:UISprite", "FrontmostScreen_55:", "-FrontmostScreen_55/TopNews:TopNews", "GachaEffectWindow:GachaEffectWindow" },
 			new[] { "FullDownload", "FullDownloadRoot:FullDownloadRoot" },
 		};
 
 		// What a prefab held that the code looks up by name: the prefab's name, then its objects, written as in a scene.
 		static readonly string[][] Prefabs =
 		{
+			new[] { "PresentNode", "ItemTitle:UILabel", "Subject:UILabel", "TimeStamp:UILabel", "LimitValue:UILabel" },
+			new[] { "RuleMenu", "ScrollView:UIScrollView", "ScrollView/TermsOfUse:OnClickCallAction", "ScrollView/SpecificTrade:OnClickCallAction", "ScrollView/PersonalInfomation:OnClickCallAction", "ScrollView/FundSettlement:OnClickCallAction", "ScrollView/CopyRight:OnClickCallAction" },
+			new[] { "ConfirmationQuestMenu", "PartyScroll:UIPanel,UIScrollView", "PartyScroll/PartyCenter:UICenterOnChild", "QuestStartButton:OnClickCallAction", "PartyMenuButton:OnClickCallAction", "SkillViewButton:OnClickCallAction" },
+			new[] { "CardSmall", "NotSelect:UILabel", "Status1Line1Value:UILabel", "Status1Line2:UILabel", "Status1Line2Value:UILabel", "Status1Line3:UILabel", "Status1Line3Value:UILabel", "Status1Line4:UILabel", "Status1Line4Value:UILabel", "Status2Line1Value:UILabel", "Status2Line2Value:UILabel", "Status2Line3Value:UILabel", "Status2Line4Value:UILabel", "BlackCurtain:UISprite", "EmptyFrame:UISprite", "EvoFrame:UISprite", "EvoIcon1:UISprite", "EvoIcon2:UISprite", "EvoIcon3:UISprite", "EvoIcon4:UISprite", "Frame:UISprite", "Job:UISprite", "LeaderIcon:UISprite", "LockIcon:UISprite", "PartnerIcon:UISprite", "PartyIcon:UISprite", "RaidKillerUnit:UISprite", "Reject:UISprite", "ServantIcon:UISprite", "StatusFrame:UISprite", "StoryKillerUnit:UISprite", "SupportIcon:UISprite", "TypeIcon:UISprite", "ZoomButton:UISprite", "Star1:UISprite", "Star2:UISprite", "Star3:UISprite", "Star4:UISprite", "Star5:UISprite", "Star6:UISprite" },
+			new[] { "GuildSoloTopMenu", "MyPageLoadParent:AssetBundleLoadObject", "MakeButton:OnClickCallAction", "SearchButton:OnClickCallAction", "WaitScoutButton:OnClickCallAction", "ScoutClanListButton:OnClickCallAction" },
+			new[] { "GuildTopMenu", "BattleButton:OnClickCallAction", "DailyRanking:OnClickCallAction", "FacilityButton:OnClickCallAction", "HowToPlay:OnClickCallAction", "InvitationButton:OnClickCallAction", "JoinButton:OnClickCallAction", "LeaderIcon:OnClickCallAction", "MemberButton:OnClickCallAction", "ScheduleButton:OnClickCallAction", "SettingButton:OnClickCallAction", "AtkLvValue:UILabel", "DefLevelValue:UILabel", "GuildName:UILabel", "GuildRateValue:UILabel", "MasterValue:UILabel", "MemberValue:UILabel", "PlayerHPValue:UILabel", "SPBonusValue:UILabel", "SerifValue:UILabel", "UnitHPLevelValue:UILabel", "WinLoseValue:UILabel" },
+			new[] { "GuildMemberNode", "CombatPowerValue:UILabel", "DonationValue:UILabel", "GuildPointValue:UILabel", "GuildRankValue:UILabel", "JobValue:UILabel", "LastLoginValue:UILabel", "Name:UILabel", "TotalGuildPointValue:UILabel", "UserRankValue:UILabel", "WorkingDaysValue:UILabel" },
+			new[] { "ScheduleMenu", "BattleButton:OnClickCallAction", "Round1Button:OnClickCallAction", "Round2Button:OnClickCallAction", "Round3Button:OnClickCallAction", "Round1Curtain:OnClickCallAction,UISprite", "Round2Curtain:OnClickCallAction,UISprite", "Round3Curtain:OnClickCallAction,UISprite", "Info:UILabel", "LeftGuildName:UILabel", "RightGuildName:UILabel", "Round1Name:UILabel", "Round1Time:UILabel", "Round2Name:UILabel", "Round2Time:UILabel", "Round3Name:UILabel", "Round3Time:UILabel", "LPoint:AtlasNumber", "RPoint:AtlasNumber", "LFlag:UISprite", "RFlag:UISprite" },
+			new[] { "LotoManager", "MyLotoTopPartsPrefab:LotoMenuTopParts" },
+			new[] { "PanelMissions", "PanelBase:UISprite", "LeftBottomBtn:UISprite,OnClickCallAction", "complete_touch_block:OnClickCallAction", "FadeItems:UIPanel", "FadeItems/RightTopSTR:UISprite", "FadeItems/LeftTopSTR:UISprite", "FadeItems/LeftBottomSTR:UISprite", "FadeItems/LeftTopSecondSTR:UISprite", "FadeItems/LeftBottomSecondSTR:UISprite", "FadeItems/BlockBox:UISprite", "FadeItems/BlockChain:UISprite", "FadeItems/Clear_String:UISprite", "FadeItems/FirstMissionBtn:UISprite,OnClickCallAction", "FadeItems/SecondMissionBtn:UISprite,OnClickCallAction", "FadeItems/Panels:", "FadeItems/Panels/1:", "FadeItems/Panels/1/mission1_1:UISprite,OnClickCallAction", "FadeItems/Panels/1/mission1_2:UISprite,OnClickCallAction", "FadeItems/Panels/1/mission1_3:UISprite,OnClickCallAction", "FadeItems/Panels/1/mission1_4:UISprite,OnClickCallAction", "FadeItems/Panels/1/mission1_5:UISprite,OnClickCallAction", "FadeItems/Panels/1/mission1_6:UISprite,OnClickCallAction", "FadeItems/Panels/1/mission1_7:UISprite,OnClickCallAction", "FadeItems/Panels/1/mission1_8:UISprite,OnClickCallAction", "FadeItems/Panels/1/mission1_9:UISprite,OnClickCallAction", "FadeItems/Panels/2:", "FadeItems/Panels/2/mission2_1:UISprite,OnClickCallAction", "FadeItems/Panels/2/mission2_2:UISprite,OnClickCallAction", "FadeItems/Panels/2/mission2_3:UISprite,OnClickCallAction", "FadeItems/Panels/2/mission2_4:UISprite,OnClickCallAction", "FadeItems/Panels/2/mission2_5:UISprite,OnClickCallAction", "FadeItems/Panels/2/mission2_6:UISprite,OnClickCallAction", "FadeItems/Panels/2/mission2_7:UISprite,OnClickCallAction", "FadeItems/Panels/2/mission2_8:UISprite,OnClickCallAction", "FadeItems/Panels/2/mission2_9:UISprite,OnClickCallAction", "RewardMessageBox:TweenScale", "RewardMessageBox/Background:UISprite", "RewardMessageBox/RewardMessageTitle:UISprite", "RewardMessageBox/Label_L:UILabel", "RewardMessageBox/Label_R:UILabel", "MissionBonusPopup:", "MissionBonusPopup/Layer:", "MissionBonusPopup/Layer/Window:TweenScale", "MissionBonusPopup/Layer/Window/plate_title:UISprite", "MissionBonusPopup/Layer/Window/InFrame:", "MissionBonusPopup/Layer/Window/InFrame/ItemFrameBase:PresentItemFrameBase", "MissionBonusPopup/Layer/Window/InFrame/ItemName:UILabel", "MissionBonusPopup/Layer/Window/Message:UILabel", "MissionBonusPopup/Layer/Window/Button_OK:OnClickCallAction" },
+			new[] { "SelectMusouMissionMenu", "TotalRankValue:AtlasNumber", "RankUnit:UISprite", "DefeatedValue:UILabel", "DefeatedUnit:UILabel", "InfoValue:UILabel", "EventBanner:UISprite", "GuildBanner:OnClickCallAction", "GuildBanner/GuildBannerImage:UISprite", "InfoButton:OnClickCallAction", "RewardListButton:OnClickCallAction", "RankingButton:OnClickCallAction", "pivot:", "pivot/EventPeriod:UISprite", "pivot/EventPeriod/periodStr:UILabel", "pivot/Challenge2_tokkou:", "m_ItemFrame:", "m_ItemFrame/ItemFrame:UISprite", "m_ItemFrame/Image1:UISprite", "m_ItemFrame/Image2:UISprite", "m_ItemFrame/Badge:UISprite" },
+			new[] { "MusouBPButton", "BPIcon0:UISprite", "BPIcon1:UISprite", "BPIcon2:UISprite", "BPIcon3:UISprite", "BPIcon4:UISprite", "BPIcon5:UISprite", "BPInfoFrame:UISprite", "BPInfoFrame/BPLabel:UILabel", "BPFreeRest:UISprite", "NextFreeFrame:UISprite", "NextFreeFrame/NextFreeRestTime:UILabel" },
+			new[] { "MusouNode", "Frame:UISprite", "Frame/BonusIcon:UISprite", "Frame/StageName:UILabel", "Frame/RankingValue:UILabel", "Frame/DefetedValue:UILabel" },
+			new[] { "BattleBg0", "a0:SpriteRenderer", "a1:SpriteRenderer", "a2:SpriteRenderer", "b0:SpriteRenderer", "b1:SpriteRenderer", "b2:SpriteRenderer" },
+			new[] { "SelectMissionMenu", "m_PagePrefab:QuestMissionPage", "m_PagePrefab/QuestName:UILabel", "m_PagePrefab/QuestInfo:UILabel", "m_PagePrefab/Percent:UILabel", "m_PagePrefab/Prise:UILabel", "m_PagePrefab/Quest1Name:UILabel", "m_PagePrefab/Quest1Info:UILabel", "m_PagePrefab/Quest2Name:UILabel", "m_PagePrefab/Quest2Info:UILabel", "m_PagePrefab/Quest3Name:UILabel", "m_PagePrefab/Quest3Info:UILabel", "m_PagePrefab/Quest1:UISprite,OnClickCallAction", "m_PagePrefab/Quest2:UISprite,OnClickCallAction", "m_PagePrefab/Quest3:UISprite,OnClickCallAction", "m_PagePrefab/Easy:UISprite,OnClickCallAction", "m_PagePrefab/Normal:UISprite,OnClickCallAction", "m_PagePrefab/Hard:UISprite,OnClickCallAction", "m_PagePrefab/ModeSwitch:UISprite,OnClickCallAction", "m_PagePrefab/StageNo:UISprite", "m_PagePrefab/Q1L1:UISprite", "m_PagePrefab/Q1L2:UISprite", "m_PagePrefab/Q1L3:UISprite", "m_PagePrefab/Q2L1:UISprite", "m_PagePrefab/Q2L2:UISprite", "m_PagePrefab/Q2L3:UISprite", "m_PagePrefab/Q3L1:UISprite", "m_PagePrefab/Q3L2:UISprite", "m_PagePrefab/Q3L3:UISprite", "m_PagePrefab/EasyLPCost:AtlasNumber", "m_PagePrefab/NormalLPCost:AtlasNumber", "m_PagePrefab/HardLPCost:AtlasNumber" },
+			new[] { "WebViewPopup", "MyPupupWindow:UIWidget", "MyPupupWindow/MyTitleLabel:UILabel", "MyPupupWindow/MyWebViewWidget:UIWidget", "MyPupupWindow/MyTopButton:", "Collider:" },
+			new[] { "RareLotoMenu", "WebViewButton:OnClickCallAction", "Summon1:OnClickCallAction", "Summon10:OnClickCallAction", "LeftArrow:OnClickCallAction", "RightArrow:OnClickCallAction", "ProductList:OnClickCallAction", "ProductListMini:OnClickCallAction" },
+			new[] { "TopMenu", "ExpGauge:UISprite", "HPGauge:UISprite", "APGauge:UISprite", "HPLabel:UILabel", "HPTime:UILabel", "APLabel:UILabel", "UserName:UILabel", "Clan:UILabel", "Rank:AtlasNumber", "Icon_Friend:OnClickCallAction", "Icon_Friend/FriendNumFrame:UISprite", "Icon_Friend/FriendNumFrame/FriendValue:AtlasNumber", "Icon_Present:OnClickCallAction", "Icon_Present/PresentNumFrame:UISprite", "Icon_Present/PresentNumFrame/PresentValue:AtlasNumber", "Icon_Trophy:OnClickCallAction", "Icon_Trophy/TrophyNumFrame:UISprite", "Icon_Trophy/TrophyNumFrame/TrophyValue:AtlasNumber", "Icon_Notice:OnClickCallAction", "Icon_Notice/NoticeNumFrame:UISprite", "Icon_Notice/NoticeNumFrame/NoticeValue:AtlasNumber", "PartyButton:OnClickCallAction", "LotoTimerButton:OnClickCallAction", "LotoTimerButton/LotoTimerValue:UILabel", "EmblemButton:OnClickCallAction" },
+			new[] { "QuestSupporterNode", "NameValue:UILabel", "LVValue:UILabel", "HPTitle:UILabel", "HPValue:UILabel", "AtkTitle:UILabel", "AtkValue:UILabel", "DefTitle:UILabel", "DefValue:UILabel", "RankValue:UILabel", "DayTimeValue:UILabel", "SkillName:UILabel", "Info:UILabel", "Frame:UISprite", "LastLogin:UISprite", "DayTime:UISprite", "KillerUnit:UISprite", "StoryKillerUnit:UISprite", "FriendPoint:UISprite" },
 		};
 
 		public static void Register()
@@ -65,6 +91,14 @@ namespace Start
 				EngineHost.RegisterPrefab(prefab[0], root => Build(prefab, root));
 		}
 
+		// An array field's objects ("Path>field=Path,Path,..."), or their components of the element type.
+		static Array Many(Type type, string[] paths, Dictionary<string, GameObject> objects)
+		{
+			Array a = Array.CreateInstance(type, paths.Length);
+			for (int k = 0; k < paths.Length; k++) a.SetValue(type == typeof(GameObject) ? objects[paths[k]] : (object)objects[paths[k]].GetComponent(type), k);
+			return a;
+		}
+
 		static void Build(string[] scene, GameObject root)
 		{
 			var made = new List<Component>();
@@ -73,12 +107,15 @@ namespace Start
 			{
 				if (scene[i].Contains('>'))
 				{
-					string[] wire = scene[i].Split('>', '=');
+					string[] wire = scene[i].Split('>', '=', '.');
 					GameObject target = objects.TryGetValue(wire[2], out GameObject own) ? own : GameObject.Find(wire[2]);
 					foreach (Component c in objects[wire[0]].GetComponents<Component>())
 					{
 						FieldInfo f = c.GetType().GetField(wire[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-						if (f != null) f.SetValue(c, f.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(f.FieldType));
+						if (f != null && f.FieldType == typeof(List<EventDelegate>)) ((List<EventDelegate>)f.GetValue(c)).Add(new EventDelegate(target.GetComponent<MonoBehaviour>(), wire[3]));
+						else if (f != null && f.FieldType.IsArray) f.SetValue(c, Many(f.FieldType.GetElementType(), scene[i].Substring(scene[i].IndexOf('=') + 1).Split(','), objects));
+						else if (f != null && f.FieldType.IsPrimitive) f.SetValue(c, Convert.ChangeType(wire[2], f.FieldType));
+						else if (f != null) f.SetValue(c, f.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(f.FieldType));
 					}
 					continue;
 				}

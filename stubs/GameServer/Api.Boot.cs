@@ -96,10 +96,11 @@ namespace GameServer
 			Api("GetDownloadUrlList", c => new Answer { ["url_list"] = Master.BundleList() });
 			Api("GetFirstDownloadUrlList", c => new Answer { ["url_list"] = Master.BundleList() });
 
+			// the take-over id: 12 characters, as the title's take-over popup (PopupIdConnect) asks
 			Api("GetUserChangeId", c =>
 			{
 				var u = c.User;
-				if (u.ChangeId == null) u.ChangeId = World.RandomText(10);
+				if (u.ChangeId == null) u.ChangeId = World.RandomText(12);
 				return new Answer { ["change_id"] = u.ChangeId };
 			});
 
@@ -108,7 +109,7 @@ namespace GameServer
 				var u = c.User;
 				string pass = c.Req.Str("pass");
 				if (pass.Length < 4 || pass.Length > 16) return new Answer(1) { ["change_limit"] = "" };
-				if (u.ChangeId == null) u.ChangeId = World.RandomText(10);
+				if (u.ChangeId == null) u.ChangeId = World.RandomText(12);
 				u.ChangePass = pass;
 				u.ChangeLimit = World.Now() + 30 * 86400;
 				return new Answer { ["change_limit"] = World.Date(u.ChangeLimit) };
@@ -274,7 +275,7 @@ namespace GameServer
 			var b = new UserBaseContainer
 			{
 				user_id = u.Id, disp_id = u.DispId, leader_card_id = leader != null ? leader.card_id : 0, support_card_id = support != null ? support.card_id : 0,
-				rank = u.Rank, name = u.Name, profile = u.Profile, clan_id = u.ClanId, clan_name = clan != null ? clan.Name : "",
+				rank = u.Rank, name = u.Name, profile = u.Profile, clan_id = clan != null ? clan.Id : -1, clan_name = clan != null ? clan.Name : "",
 				is_clan_master = clan != null && clan.Master == u.Id ? 1 : 0, ap = 0, max_ap = 0, hp = (float)Math.Floor(u.Lp), max_hp = max,
 				recovery_time = next, comp_recovery_time = u.Lp >= max ? 0 : next + (int)((max - Math.Floor(u.Lp) - 1) * Master.LpRecoverMs),
 				exp = u.Exp, next_exp = Master.UserExp(u.Rank), juel = u.Juel, money = u.Money, orb = 0, medal = u.Medal,

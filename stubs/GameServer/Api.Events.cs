@@ -45,7 +45,7 @@ namespace GameServer
 				return new Answer
 				{
 					["kill_count"] = kills, ["boss_list"] = bosses.Select(b => w.RaidBossView(u, b)).ToList(), ["user_base"] = w.BaseList(u),
-					["get_reward"] = new PresentContainer[0], ["next_reward"] = new[] { reward }, ["quest_cost"] = 1, ["quest_cost_sp"] = 3,
+					["get_reward"] = new[] { new PresentContainer() }, ["next_reward"] = new[] { reward }, ["quest_cost"] = 1, ["quest_cost_sp"] = 3,
 					["quest_time"] = 180, ["quest_time_sp"] = 180, ["enable_help"] = 1, ["raid_info"] = new[] { w.RaidInfo(u) },
 					["total_rank"] = 1 + w.Users.Values.Count(x => x.RaidDamage > u.RaidDamage), ["max_rank"] = w.Users.Count, ["clan_rank"] = 1
 				};
@@ -61,9 +61,11 @@ namespace GameServer
 				w.TickTp(u);
 				if (boss == null || boss.Hp <= 0 || boss.Limit < World.Now()) return new Answer { ["raid_rescode"] = 1, ["user_base"] = w.BaseList(u) };
 				if (boss.Owner != u.Id && !boss.Helpers.Contains(u.Id)) return new Answer { ["raid_rescode"] = 2, ["user_base"] = w.BaseList(u) };
-				if (u.Tp < cost) return new Answer { ["raid_rescode"] = 3, ["user_base"] = w.BaseList(u) };
+				if (Math.Floor(u.Tp) + Math.Floor(u.JuelTp) < cost) return new Answer { ["raid_rescode"] = 3, ["user_base"] = w.BaseList(u) };
 				if (w.DeckCards(u, deck).Count == 0) return new Answer { ["raid_rescode"] = 4, ["user_base"] = w.BaseList(u) };
-				u.Tp -= cost;
+				double fromJuel = Math.Min(Math.Floor(u.JuelTp), cost);
+				u.JuelTp -= fromJuel;
+				u.Tp -= cost - fromJuel;
 				u.RaidBossSeq = boss.Seq;
 				u.RaidBossOwner = boss.Owner;
 				var q = Master.RaidQuest;
@@ -135,10 +137,11 @@ namespace GameServer
 				var u = c.User;
 				var w = c.World;
 				w.TickTp(u);
+				// one jewel buys 10 jewel TP while less than 10 is left (RaidTPManager)
 				if (u.Juel < Master.RestTpJuel) return new Answer(1) { ["raid_info"] = new[] { w.RaidInfo(u) }, ["juel"] = u.Juel };
-				if (u.Tp >= TpMax) return new Answer(2) { ["raid_info"] = new[] { w.RaidInfo(u) }, ["juel"] = u.Juel };
+				if (u.JuelTp >= 10) return new Answer(2) { ["raid_info"] = new[] { w.RaidInfo(u) }, ["juel"] = u.Juel };
 				u.Juel -= Master.RestTpJuel;
-				u.Tp = TpMax;
+				u.JuelTp += 10;
 				return new Answer { ["raid_info"] = new[] { w.RaidInfo(u) }, ["juel"] = u.Juel };
 			});
 
@@ -335,8 +338,8 @@ namespace GameServer
 				raid_id = Server.RaidId, num_boss_self = RaidBosses.Count(b => b.Owner == u.Id && b.Hp > 0), num_boss_help = RaidBosses.Count(b => b.Helpers.Contains(u.Id) && b.Hp > 0),
 				num_boss_help_first = RaidBosses.Count(b => b.Helpers.Contains(u.Id) && b.Hp > 0 && !b.Damage.ContainsKey(u.Id)), killer_card_ids = new int[0], is_active = 1,
 				start_date = Date(now - 86400), end_date = Date(now + 30 * 86400), is_clear_pre_quest = RaidPrologueCleared(u) ? 1 : 0,
-				appeared_boss = RaidBosses.Any(b => b.Owner == u.Id && b.Hp > 0) ? 1 : 0, cost_type = 0,
-				tp = new RaidTpContainer { tp = Math.Floor(u.Tp), juel_tp = 0, recovery_time_one = Server.TpRecoverSec, recovery_time = next, recovery_time_ut = next > 0 ? now + next : 0 }
+				appeared_boss = RaidBosses.Any(b => b.Owner == u.Id && b.Hp > 0) ? 1 : 0, cost_type = 1,
+				tp = new RaidTpContainer { tp = Math.Floor(u.Tp), juel_tp = u.JuelTp, recovery_time_one = Server.TpRecoverSec, recovery_time = next, recovery_time_ut = next > 0 ? now + next : 0 }
 			};
 		}
 

@@ -15,7 +15,7 @@ namespace GameServer
 		{
 			Api("GetGachaListEx", c => new Answer
 			{
-				["gacha_list"] = Master.Gachas, ["gacha_parts"] = new GachaPartsContainer[0], ["friend_point"] = c.User.FriendPoint,
+				["gacha_list"] = Master.Gachas, ["gacha_parts"] = new[] { new GachaPartsContainer { url = "LotoImage/Loto_Bundle_Gacha", data = "", data2 = "", leader_skill_name = "", leader_skill_info = "", unit_skill_name = "", unit_skill_info = "", cv = "", deco_url = "" } }, ["friend_point"] = c.User.FriendPoint,
 				["url_list"] = Master.BundleList(), ["shop_sale_mode"] = 0
 			});
 

@@ -10,7 +10,7 @@ namespace GameServer
 	public partial class Server
 	{
 		public const int ClanRankNeeded = 10;   // the client's message says rank 10
-		public const int ClanMemberMax = 30;
+		public const int ClanMemberMax = 20;   // the client shows "n／20"
 		public const int JobMaster = 1, JobSubMaster = 2, JobMember = 3;
 
 		void RegisterGuild()
@@ -33,7 +33,8 @@ namespace GameServer
 			Api("GetClanBase", c =>
 			{
 				var clan = c.World.FindClan(c.User.ClanId);
-				return new Answer(clan == null ? 1 : 0) { ["clan_base"] = clan == null ? new ClanBaseContainer[0] : new[] { new ClanBaseContainer { clan_id = clan.Id, name = clan.Name, profile = clan.Profile, memo = clan.Memo, plan = clan.Plan, schedule = clan.Schedule, add_limit = clan.AddLimit } } };
+				// no guild: one blank entry (clan 0, no battle days), as the client reads the first entry on every login
+				return new Answer { ["clan_base"] = clan == null ? new[] { new ClanBaseContainer { name = "", profile = "", memo = "" } } : new[] { new ClanBaseContainer { clan_id = clan.Id, name = clan.Name, profile = clan.Profile, memo = clan.Memo, plan = clan.Plan, schedule = clan.Schedule, add_limit = clan.AddLimit } } };
 			});
 
 			Api("GetClanInfo", c =>

@@ -348,8 +348,15 @@ namespace GameServer
 		{
 			long now = World.Now();
 			foreach (var p in u.Presents) p.time_ago = Math.Max(0, now - (p.limit_time - 30 * 86400));
-			// newest first (the client reverses the list to show the nearest limit first)
-			return u.Presents.OrderByDescending(p => p.present_id).ToList();
+			// newest first (the client reverses the list to show the nearest limit first); the client reads limit_time
+			// as the seconds left (the kept present holds the time it runs out)
+			return u.Presents.OrderByDescending(p => p.present_id).Select(p =>
+			{
+				var shown = new PresentContainer();
+				foreach (var f in typeof(PresentContainer).GetFields()) f.SetValue(shown, f.GetValue(p));
+				shown.limit_time = Math.Max(0, p.limit_time - now);
+				return shown;
+			}).ToList();
 		}
 	}
 
@@ -490,31 +497,34 @@ namespace GameServer
 			return Master.Missions.GroupBy(m => m.Group).Where(g => g.All(m => Record(u, m.Record) >= m.Norm)).Select(g => g.Key).ToArray();
 		}
 
+		/// <summary>Every sheet in order (the client shows group 0 as sheet 1, group 1 as sheet 2, locked until sheet 1
+		/// is complete). A mission is 0 open, 1 cleared and not yet shown, 2 shown; a sheet's reward is sent once.</summary>
 		public List<MissionGroupContainer> MissionGroups(User u)
 		{
 			var done = CompletedMissionGroups(u);
-			var groups = Master.Missions.GroupBy(m => m.Group).OrderBy(g => g.Key).ToList();
-			// the group in play: the first one not complete, or the last one when all are
-			var current = groups.FirstOrDefault(g => !done.Contains(g.Key)) ?? groups.Last();
-			var reward = new PresentContainer { contents_type = Master.ContentsJuel, amount = 5 * current.Key };
-			Master.DescribeContents(reward);
-			string key = u.Id + ":";
-			var list = current.Select(m =>
+			var result = new List<MissionGroupContainer>();
+			foreach (var group in Master.Missions.GroupBy(m => m.Group).OrderBy(g => g.Key))
 			{
-				bool cleared = Record(u, m.Record) >= m.Norm;
-				int status = !cleared ? 0 : u.Records.ContainsKey(10000 + m.Id) ? 2 : 1;
-				if (cleared) u.Records[10000 + m.Id] = 1;
-				var r = new PresentContainer { contents_type = Master.ContentsMoney, amount = 1000 };
-				Master.DescribeContents(r);
-				return new MissionContainer { mission_id = m.Id, name = m.Name, status = status, jump_to = m.Jump, rewards = new[] { r } };
-			}).ToArray();
-			bool complete = done.Contains(current.Key);
-			if (complete && !u.Records.ContainsKey(20000 + current.Key))
-			{
-				u.Records[20000 + current.Key] = 1;
-				AddPresent(u, reward.contents_type, 0, reward.amount, "パネルミッション達成報酬", 0);
+				var reward = new PresentContainer { contents_type = Master.ContentsJuel, amount = 5 * group.Key };
+				Master.DescribeContents(reward);
+				var list = group.Select(m =>
+				{
+					bool cleared = Record(u, m.Record) >= m.Norm;
+					int status = !cleared ? 0 : u.Records.ContainsKey(10000 + m.Id) ? 2 : 1;
+					if (cleared) u.Records[10000 + m.Id] = 1;
+					var r = new PresentContainer { contents_type = Master.ContentsMoney, amount = 1000 };
+					Master.DescribeContents(r);
+					return new MissionContainer { mission_id = m.Id, name = m.Name, status = status, jump_to = m.Jump, rewards = new[] { r } };
+				}).ToArray();
+				bool complete = done.Contains(group.Key);
+				if (complete && !u.Records.ContainsKey(20000 + group.Key))
+				{
+					u.Records[20000 + group.Key] = 1;
+					AddPresent(u, reward.contents_type, 0, reward.amount, "パネルミッション達成報酬", 0);
+				}
+				result.Add(new MissionGroupContainer { mission_group_id = group.Key, is_complete = complete ? 1 : 0, comp_rewards = new[] { reward }, mission_list = list });
 			}
-			return new List<MissionGroupContainer> { new MissionGroupContainer { mission_group_id = current.Key, is_complete = complete ? 1 : 0, comp_rewards = new[] { reward }, mission_list = list } };
+			return result;
 		}
 
 		public List<UserTrophyContainer> Trophies(User u)
@@ -561,8 +571,8 @@ namespace GameServer
 			{
 				user_id = t.Id, disp_id = t.DispId, leader_card_id = leader != null ? leader.card_id : 0, leader_card_level = leader != null ? leader.level : 0,
 				leader_card_element_type = leader != null ? leader.elementType : 0, leader_card_rarity = leader != null ? leader.rarity : 0,
-				leader_card_army_type = leader != null ? leader.army_type : 0, name = t.Name, clan_id = t.ClanId, clan_name = clan != null ? clan.Name : "",
-				last_login = Date(t.LastLogin), rank = t.Rank, time_ago = Now() - t.LastLogin, profile = t.Profile, user_emblem_id = t.EmblemId
+				leader_card_army_type = leader != null ? leader.army_type : 0, name = t.Name, clan_id = clan != null ? clan.Id : -1, clan_name = clan != null ? clan.Name : "",
+				last_login = Date(t.LastLogin), rank = t.Rank, time_ago = (Now() - t.LastLogin) * 1000, profile = t.Profile, user_emblem_id = t.EmblemId
 			};
 		}
 
@@ -582,7 +592,7 @@ namespace GameServer
 			row.card_atk = leader != null ? leader.last_atk : 0;
 			row.card_def = leader != null ? leader.last_def : 0;
 			row.card_hp = leader != null ? leader.last_hp : 0;
-			row.time_ago = Now() - t.LastLogin;
+			row.time_ago = (Now() - t.LastLogin) * 1000;   // the client reads milliseconds (SummonUtil.GetLastTime)
 			return row;
 		}
 

@@ -116,7 +116,10 @@ namespace GameServer
 			Api("GetNovel", c =>
 			{
 				string id = c.Req.Str("novel_id");
-				return new Answer { ["loadimglist"] = new int[0], ["loadbgilist"] = new int[0], ["loadbgmlist"] = new int[0], ["noveldata"] = Novel(id, c.Session != null && c.Session.User != null) };
+				string script = Novel(id, c.Session != null && c.Session.User != null);
+				// the characters ("$chr"/"$chn" + id + face) and backgrounds ("$bgi" + id) the script shows, which the client loads first
+				int[] Named(string pattern) => System.Text.RegularExpressions.Regex.Matches(script, pattern).Select(m => int.Parse(m.Groups[1].Value)).Distinct().ToArray();
+				return new Answer { ["loadimglist"] = Named(@"\$ch[rn](\d{3})\d"), ["loadbgilist"] = Named(@"\$bgi(\d{3})"), ["loadbgmlist"] = new int[0], ["noveldata"] = script };
 			});
 
 			Api("GetQuestNovelList", c =>
@@ -154,16 +157,16 @@ namespace GameServer
 		}
 
 		/// <summary>A story script in the client's novel format ('$' + three-letter command + fixed-width argument;
-		/// "$nex" waits for a tap, "$end" ends). The tutorial's scripts run before login, without the character table.</summary>
+		/// "$nex" waits for a tap, "$end" ends). The tutorial's scripts run before login, with the client's own tutorial cast (0 the player, 1 ミンティー).</summary>
 		static string Novel(string id, bool loggedIn)
 		{
 			string me = loggedIn ? "$tal000" : "", friend = loggedIn ? "$tal001" : "";
 			switch (id)
 			{
-				case "000000a": return "遠い昔、世界は召喚士たちに守られていた。$nex$nam、あなたも召喚士の一人。$nex戦士を呼び、魔物から村を守ってください。$end";
-				case "000000b": return "見事な戦いでした。$nex次はあなたの名前を教えてください。$end";
-				case "000000c": return "$namさん、よろしくお願いします。$nex旅の準備はできました。$end";
-				case "000000d": return "さあ、冒険の始まりです。$end";
+				case "000000a": return "$bgi001$chr0010$tal001遠い昔、世界は召喚士たちに守られていた。$nex$nam、あなたも召喚士の一人。$nex戦士を呼び、魔物から村を守ってください。$end";
+				case "000000b": return "$bgi001$chr0010$tal001見事な戦いでした。$nex次はあなたの名前を教えてください。$end";
+				case "000000c": return "$bgi001$chr0010$tal001$namさん、よろしくお願いします。$nex旅の準備はできました。$end";
+				case "000000d": return "$bgi001$chr0010$tal001さあ、冒険の始まりです。$end";
 				default: return friend + "この先に魔物の気配がある。$nex" + me + "みんな、行こう！$end";
 			}
 		}
@@ -175,8 +178,8 @@ namespace GameServer
 		{
 			return new QuestDataContainer
 			{
-				name = q.name, info = q.name + "を進もう。", disp_new = !u.ClearedQuests.Contains(q.id), disp_clear = new[] { u.ClearedQuests.Contains(q.id) },
-				quest = new[] { q }, ext_bundle_url = new string[0]
+				name = q.name, info = q.name + "を進もう。", disp_new = !u.ClearedQuests.Contains(q.id), disp_clear = Master.Ranks(q).Select(r => u.ClearedQuests.Contains(r.id)).ToArray(),
+				quest = Master.Ranks(q), ext_bundle_url = new string[0]
 			};
 		}
 

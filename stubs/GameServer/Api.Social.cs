@@ -40,8 +40,11 @@ namespace GameServer
 			Api("FriendSearch", c =>
 			{
 				var t = c.World.FindByDisp(c.Req.Long("disp_id"));
-				if (t == null || t == c.User) return new Answer(1) { ["profile"] = new UserProfileContainer[0] };
-				return new Answer { ["profile"] = new[] { c.World.ProfileOf(t) } };
+				// no one: one profile with user_id -1, which the client reads as "not found" (it reads profile[0])
+				if (t == null || t == c.User) return new Answer(1) { ["profile"] = new[] { new UserProfileContainer { user_id = -1 } } };
+				int code = FriendRequestCode(c.World, c.User, t);
+				if (code != 4 && code != 6 && code != 8 && code != 10) code = 0;   // the codes the search screen tells apart
+				return new Answer(code) { ["profile"] = new[] { c.World.ProfileOf(t) } };
 			});
 
 			Api("FriendRequest", c =>

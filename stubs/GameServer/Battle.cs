@@ -17,23 +17,22 @@ namespace GameServer
 
 		static string Csv(int[,] cells)
 		{
+			// one line of values: the client compares each value with "0" as it stands, so no line breaks
 			var sb = new StringBuilder();
 			for (int y = 0; y < cells.GetLength(1); y++)
 			{
-				sb.Append('\n');
 				for (int x = 0; x < cells.GetLength(0); x++)
 				{
 					sb.Append(cells[x, y]);
 					if (x < cells.GetLength(0) - 1 || y < cells.GetLength(1) - 1) sb.Append(',');
 				}
 			}
-			sb.Append('\n');
 			return sb.ToString();
 		}
 
 		static string Layer(string name, int[,] cells)
 		{
-			return "\t<layer name=\"" + name + "\" width=\"" + cells.GetLength(0) + "\" height=\"" + cells.GetLength(1) + "\">\n\t\t<data encoding=\"csv\">" + Csv(cells) + "\t\t</data>\n\t</layer>\n";
+			return "\t<layer name=\"" + name + "\" width=\"" + cells.GetLength(0) + "\" height=\"" + cells.GetLength(1) + "\">\n\t\t<data encoding=\"csv\">" + Csv(cells) + "</data>\n\t</layer>\n";
 		}
 
 		static string Head(int w, int h)

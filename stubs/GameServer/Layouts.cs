@@ -75,9 +75,10 @@ namespace GameServer
 				case "GVGMapData.xml": return Xml("<GVGMapLayout id=\"-1\"><Base x=\"-200\" y=\"0\"/><Base x=\"-70\" y=\"80\"/><Base x=\"70\" y=\"-80\"/><Base x=\"200\" y=\"0\"/></GVGMapLayout>");
 				case "StoryQuest.xml":
 				case "Quest/MiniStoryQuest.xml":
-					return Xml("<QuestData id=\"-1\"><BGUrl></BGUrl><AtlasUrl></AtlasUrl><StageNum>2</StageNum><WebviewInfo page=\"1\">webview_html/event.php</WebviewInfo><WebviewReward page=\"2\">webview_html/event.php</WebviewReward></QuestData>");
+					return Xml("<QuestData id=\"-1\"><BGUrl>Event/StoryQuest/Story_bg</BGUrl><AtlasUrl>Event/StoryQuest/Story_UI</AtlasUrl><StageNum>2</StageNum><WebviewInfo page=\"1\">webview_html/event.php</WebviewInfo><WebviewReward page=\"2\">webview_html/event.php</WebviewReward></QuestData>");
 				case "Round1Quest.xml": return Xml("<Round1QuestData id=\"-1\"><Asset obj_name=\"BG\" file_name=\"\" object_type=\"Texture\"/></Round1QuestData>");
-				case "MusouQuest.xml": return Xml("<MusouData id=\"" + Server.MusouId + "\"><WebView obj_name=\"Help\" url=\"webview_html/musou.php\" page=\"1\"/></MusouData>");
+				case "MusouQuest.xml": return Xml("<MusouData id=\"" + Server.MusouId + "\"><AssetBundle obj_name=\"Atlas\" file_name=\"Event/Musou/Musou_UI\" object_type=\"UIAtlas\"/>"
+					+ "<WebView obj_name=\"info\" url=\"webview_html/musou.php\" page=\"1\"/><WebView obj_name=\"reward\" url=\"webview_html/musou.php\" page=\"2\"/><WebView obj_name=\"ranking\" url=\"webview_html/musou.php\" page=\"3\"/></MusouData>");
 				case "ScratchAnimMenu.xml":
 				case "Loto/LotoMenuFriend.xml":
 				case "Loto/LotoMenuEvent.xml":
@@ -100,14 +101,14 @@ namespace GameServer
 			return "<root name=\"" + root + "\"></root>";
 		}
 
-		/// <summary>The gacha menu: one LotoData for each gacha (its type is the gacha's type), the rare gacha first.</summary>
+		/// <summary>The gacha menu: one LotoData for each gacha (its type is the gacha's type; no group, as a tab opened without a gacha id looks for), the rare gacha first.</summary>
 		static string LotoMenu()
 		{
 			var sb = new StringBuilder();
 			sb.Append("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<root><Version>0.2</Version>");
 			foreach (var g in Master.Gachas)
 			{
-				sb.Append("<LotoData id=\"" + g.gacha_id + "\" type=\"" + g.gacha_type + "\" group=\"0\">");
+				sb.Append("<LotoData id=\"" + g.gacha_id + "\" type=\"" + g.gacha_type + "\">");
 				sb.Append("<Tab name=\"" + g.name + "\" onImage=\"\" offImage=\"\" closeImage=\"\" atlas=\"\" deco=\"\" weight=\"" + g.priority + "\"/>");
 				sb.Append("<WebView url=\"webview_html/gacha.php\" page=\"" + g.gacha_id + "\"/>");
 				sb.Append("</LotoData>");

@@ -23,8 +23,8 @@ namespace GameServer
 		public const int ContinueJuel = 5;
 		public const int FriendMaxJuel = 5, FriendMaxStep = 5;
 		public const int BadgeMaxJuel = 5, BadgeMaxStep = 10;
-		public const int RestBpJuel = 5;
-		public const int RestTpJuel = 5;
+		public const int RestBpJuel = 1;
+		public const int RestTpJuel = 1;
 
 		// ---- cards ----
 
@@ -250,7 +250,26 @@ namespace GameServer
 
 		public static DbResQuest Quest(int id)
 		{
-			return Quests.FirstOrDefault(q => q.id == id) ?? EventQuests.FirstOrDefault(q => q.id == id) ?? HeroQuest(id);
+			return Quests.FirstOrDefault(q => q.id == id) ?? EventQuests.FirstOrDefault(q => q.id == id) ?? RankQuest(id) ?? HeroQuest(id);
+		}
+
+		/// <summary>A normal or event quest's three ranks (easy, normal, hard), as the client's mission pages show them:
+		/// the quest itself, then 10000 + id and 20000 + id, dearer and stronger.</summary>
+		public static DbResQuest[] Ranks(DbResQuest q)
+		{
+			if (!Quests.Contains(q) && !EventQuests.Contains(q)) return new[] { q };
+			return new[] { q, RankQuest(10000 + q.id), RankQuest(20000 + q.id) };
+		}
+
+		static DbResQuest RankQuest(int id)
+		{
+			int rank = id / 10000;
+			var q = rank == 1 || rank == 2 ? Quests.Concat(EventQuests).FirstOrDefault(x => x.id == id % 10000) : null;
+			if (q == null) return null;
+			var r = Quest(id, q.area, q.setpos, q.event_id, q.category, q.name, q.cost + 2 * rank, q.exp * (rank + 1), q.novel_prev);
+			r.questrank = rank + 1;
+			r.lv = q.lv + 5 * rank;
+			return r;
 		}
 
 		/// <summary>The hero (card) quests: 9000 + the card's root id.</summary>
@@ -266,7 +285,7 @@ namespace GameServer
 		public static bool QuestOpen(User u, DbResQuest q)
 		{
 			if (q.event_id != 0 || q.hero_id != 0) return true;
-			int i = Quests.IndexOf(q);
+			int i = Quests.FindIndex(x => x.id == q.id % 10000);
 			return i <= 0 || u.ClearedQuests.Contains(Quests[i - 1].id);
 		}
 
@@ -296,7 +315,7 @@ namespace GameServer
 			{
 				gacha_id = id, gacha_type = type, pay_type = payType, name = name, value = value, gacha_status = 1,
 				start_date = World.Date(now - 86400), end_date = World.Date(now + 30 * 86400), info = name + "で戦士を仲間にしよう。",
-				priority = id, bg_path = "", under_banner_path = "", payback_msg = "", gacha_limit = -1, gacha_time_limit = 0,
+				priority = id, bg_path = "LotoImage/BG/tx_g_bg" + id, under_banner_path = "", payback_msg = "", gacha_limit = -1, gacha_time_limit = 0,
 				parts = new GachaPartsContainer[0], present_name_list = new string[0], present_drop_rate = new float[0],
 				start_date_ut = now - 86400, end_date_ut = now + 30 * 86400
 			});
@@ -381,10 +400,10 @@ namespace GameServer
 
 		public static readonly List<Mission> Missions = new List<Mission>
 		{
-			new Mission { Group = 1, Id = 1, Name = "クエストを1回クリアしよう", Record = RecordQuestClear, Norm = 1, Jump = "QuestWorldMenu" },
-			new Mission { Group = 1, Id = 2, Name = "召喚を1回しよう", Record = RecordGacha, Norm = 1, Jump = "LotoMenu" },
-			new Mission { Group = 1, Id = 3, Name = "フレンドを作ろう", Record = RecordFriend, Norm = 1, Jump = "FriendMenu" },
-			new Mission { Group = 2, Id = 4, Name = "クエストを5回クリアしよう", Record = RecordQuestClear, Norm = 5, Jump = "QuestWorldMenu" },
+			new Mission { Group = 1, Id = 1, Name = "クエストを1回クリアしよう", Record = RecordQuestClear, Norm = 1, Jump = "QuestWorldTop" },
+			new Mission { Group = 1, Id = 2, Name = "召喚を1回しよう", Record = RecordGacha, Norm = 1, Jump = "" },
+			new Mission { Group = 1, Id = 3, Name = "フレンドを作ろう", Record = RecordFriend, Norm = 1, Jump = "ProfileTop" },
+			new Mission { Group = 2, Id = 4, Name = "クエストを5回クリアしよう", Record = RecordQuestClear, Norm = 5, Jump = "QuestWorldTop" },
 		};
 
 		public static readonly List<NewsContainer> News = new List<NewsContainer>

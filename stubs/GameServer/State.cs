@@ -94,6 +94,7 @@ namespace GameServer
 		public int MusouKills;
 		public int RaidDamage;
 		public double Tp = 3;
+		public double JuelTp;   // raid TP bought with jewels (RestTp), spent before the TP that recovers with time
 		public long TpTime;
 		public List<int> QuestDrops = new List<int>();
 		public List<int> QuestCardDrops = new List<int>();

@@ -149,7 +149,16 @@ public class UITexture : UIBasicSprite
 	[SerializeField] Texture mTexture;
 	[SerializeField] Rect mRect = new Rect(0f, 0f, 1f, 1f);
 
-	public override Texture mainTexture { get { return mTexture; } set { mTexture = value; mChanged = true; } }
+	// A placeholder prefab's texture widget (an image bundle's asset) shows a blank texture, as the prefab's own.
+	public override Texture mainTexture
+	{
+		get
+		{
+			if (mTexture == null && gameObject != null && gameObject.IsPlaceholder) mTexture = new Texture2D(1, 1);
+			return mTexture;
+		}
+		set { mTexture = value; mChanged = true; }
+	}
 	public Rect uvRect { get { return mRect; } set { mRect = value; mChanged = true; } }
 
 	public override void MakePixelPerfect()

@@ -55,6 +55,11 @@ namespace UnityEngine
 					object filled = Make(go, ft, f.Name);
 					if (filled != null && f.GetValue(mb) == null) f.SetValue(mb, filled);
 				}
+				else if (!Makeable(ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0]))
+				{
+					// a list of a kind no placeholder stands for (an abstract class): empty, as Unity reads an empty one
+					if (value == null) f.SetValue(mb, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+				}
 				else if (ft.IsArray)
 				{
 					Type et = ft.GetElementType();
@@ -80,6 +85,15 @@ namespace UnityEngine
 			if (ft == typeof(string)) return string.Empty;
 			if (IsAssetType(ft)) return EngineHost.MakePlaceholder(ft, name);
 			if (ft != typeof(GameObject) && ft != typeof(Transform) && !GameObject.CanAddForPlaceholder(ft)) return null;
+			// A child named after the field, that the start's prefab table put into the prefab: the one the prefab refers to.
+			foreach (Transform own in go.m_Transform.m_Children)
+			{
+				if (own.m_GameObject.name != name) continue;
+				if (ft == typeof(GameObject)) return own.m_GameObject;
+				if (ft == typeof(Transform)) return own;
+				Component held = own.m_GameObject.FindComponent(ft);
+				if (held != null) return held;
+			}
 			if (typeof(MonoBehaviour).IsAssignableFrom(ft) && ft.Assembly != typeof(MonoBehaviour).Assembly)
 			{
 				for (Transform t = go.m_Transform; t != null; t = t.m_Parent)
@@ -94,6 +108,9 @@ namespace UnityEngine
 					if (manager != null) return manager;
 				}
 			}
+			// An object the prefab holds under the field's name (the start's prefab table) is the one the field points at.
+			GameObject named = Held(go.m_Transform, name);
+			if (named != null) return ft == typeof(GameObject) ? named : ft == typeof(Transform) ? named.m_Transform : (object)(named.FindComponent(ft) ?? named.AddComponentCore(ft, true));
 			GameObject child = new GameObject(name, go.m_IsAsset);
 			child.IsPlaceholder = true;
 			child.m_PlaceholderDepth = go.m_PlaceholderDepth + 1;
@@ -103,6 +120,23 @@ namespace UnityEngine
 			Component added = child.AddComponentCore(ft, true);
 			if (!go.m_IsAsset && !child.activeInHierarchy) FillAll(child);
 			return added;
+		}
+
+		private static GameObject Held(Transform t, string name)
+		{
+			foreach (Transform c in t.m_Children)
+			{
+				if (!c.m_GameObject.IsPlaceholder && c.m_GameObject.name == name) return c.m_GameObject;
+				GameObject deeper = Held(c, name);
+				if (deeper != null) return deeper;
+			}
+			return null;
+		}
+
+		// What Make can stand a placeholder for.
+		private static bool Makeable(Type ft)
+		{
+			return ft == typeof(string) || IsAssetType(ft) || ft == typeof(GameObject) || ft == typeof(Transform) || GameObject.CanAddForPlaceholder(ft);
 		}
 
 		// The fields of a game script that a placeholder may fill (the library stand-ins in this assembly are left alone).

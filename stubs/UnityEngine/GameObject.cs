@@ -162,6 +162,12 @@ namespace UnityEngine
 			{
 				c = AddComponentCore(type, true);
 			}
+			// Asked for an abstract base (a popup loaded as PopupBase): a prefab named after a script of that kind carries that script.
+			else if (c == null && IsPlaceholder && !m_Destroyed && type != null && type.IsAbstract)
+			{
+				Type named = EngineHost.FindTypeByName(name);
+				if (named != null && type.IsAssignableFrom(named) && CanAddForPlaceholder(named)) c = AddComponentCore(named, true);
+			}
 			return c;
 		}
 
@@ -217,11 +223,26 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive)
 		{
 			Component c = FindInChildren(m_Transform, typeof(T), includeInactive);
-			if (c == null && IsPlaceholder && !m_Destroyed && CanAddForPlaceholder(typeof(T)))
+			// a placeholder (this, or the first placeholder under it: a blank prefab put under a made object) carries what is asked
+			GameObject holder = IsPlaceholder ? this : FindPlaceholder(m_Transform, includeInactive);
+			if (c == null && holder != null && !m_Destroyed && CanAddForPlaceholder(typeof(T)))
 			{
-				c = AddComponentCore(typeof(T), true);
+				c = holder.AddComponentCore(typeof(T), true);
 			}
 			return c == null ? default(T) : (T)(object)c;
+		}
+
+		private static GameObject FindPlaceholder(Transform t, bool includeInactive)
+		{
+			for (int i = 0; i < t.m_Children.Count; i++)
+			{
+				GameObject go = t.m_Children[i].m_GameObject;
+				if (!includeInactive && !go.activeInHierarchy) continue;
+				if (go.IsPlaceholder) return go;
+				go = FindPlaceholder(go.m_Transform, includeInactive);
+				if (go != null) return go;
+			}
+			return null;
 		}
 
 		private static Component FindInChildren(Transform t, Type type, bool includeInactive)

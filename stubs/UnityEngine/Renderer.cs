@@ -43,7 +43,19 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
-		public Sprite sprite { get; set; }
+		private Sprite m_Sprite;
+
+		// A placeholder prefab's sprite renderer (an image bundle's asset) shows a blank sprite, as the prefab's own.
+		public Sprite sprite
+		{
+			get
+			{
+				if (m_Sprite == null && gameObject != null && gameObject.IsPlaceholder)
+					m_Sprite = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
+				return m_Sprite;
+			}
+			set { m_Sprite = value; }
+		}
 		public Color color { get; set; } = Color.white;
 		public bool flipX { get; set; }
 		public bool flipY { get; set; }

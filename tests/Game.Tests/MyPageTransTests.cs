@@ -1,0 +1,273 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using LitJson.CalreTo;
+using UnityEngine;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Game.Tests
+{
+	// My page as the program reaches it: the start, the title's tap, login and the data check, then the MyPage scene,
+	// against the game-server stand-in, for a returning player whose in-menu guides are all done.
+	static class MyPageRun
+	{
+		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+		// Frames run at once; the server answers (calls and asset bundles) on its own threads, so each frame gives it a moment.
+		public static bool Until(Func<bool> condition, int maxFrames)
+		{
+			return GameRun.StepUntil(() => { Thread.Sleep(1); return condition(); }, maxFrames);
+		}
+
+		// True once the home menu opened by itself, as MainMenu's first menu.
+		public static bool ToMyPage()
+		{
+			GameRun.Fresh();
+			PlayerPrefs.SetString("pkey", "4242");
+			PlayerPrefs.SetInt("MyPageTutorial", 0x7F);
+			PlayerPrefs.Save();
+			EngineHost.Run(1);
+			Assert.True(Until(() => GameObject.Find("TitleBG") != null, 100), "the title screen never came");
+			Assert.True(Until(() => { UICamera.Click(GameObject.Find("TitleBG")); return Application.loadedLevelName == "MyPage"; }, 3000),
+				"the tap on the title never led to My page");
+			return Until(() => MyPageTransControl.Instance.LastTransCode == "HomeTopMenu" && Settled(), 300);
+		}
+
+		// Back to My page as the program goes back to it (MainMenu.ChangeSceneFade("MyPage")): a new scene, home first.
+		public static bool Reload()
+		{
+			Application.LoadLevel("MyPage");
+			EngineHost.Step();
+			return Until(() => MyPageTransControl.Instance.LastTransCode == "HomeTopMenu" && Settled(), 60);
+		}
+
+		// What MainMenu is doing: its state, and the managers it has and is switching to.
+		public static string State()
+		{
+			MainMenu main = MainMenu.GetInstance();
+			if (main == null) return "no MainMenu";
+			object state = typeof(MainMenu).GetField("MyState", Any).GetValue(main);
+			var now = Field<MenuManagerBase>(typeof(MainMenu), main, "MyNowManager");
+			var next = Field<MenuManagerBase>(typeof(MainMenu), main, "MyNextManager");
+			return "MainMenu " + state + ", now " + (now == null ? "none" : now.GetType().Name) + ", next " + (next == null ? "none" : next.GetType().Name);
+		}
+
+		// MainMenu has finished switching menus (its back key works again).
+		public static bool Settled()
+		{
+			MainMenu main = MainMenu.GetInstance();
+			return main != null && main.isBackAction;
+		}
+
+		static T Field<T>(Type type, object target, string name)
+		{
+			return (T)type.GetField(name, Any).GetValue(target);
+		}
+
+		// The managers MainMenu is opening or has open: the current one, the one it is switching to, the added ones.
+		public static List<MenuManagerBase> Managers(bool includeNext)
+		{
+			MainMenu main = MainMenu.GetInstance();
+			var list = new List<MenuManagerBase>();
+			if (main == null) return list;
+			list.Add(Field<MenuManagerBase>(typeof(MainMenu), main, "MyNowManager"));
+			if (includeNext) list.Add(Field<MenuManagerBase>(typeof(MainMenu), main, "MyNextManager"));
+			list.AddRange(Field<List<MenuManagerBase>>(typeof(MainMenu), main, "MyAddManagerList"));
+			list.RemoveAll(m => m == null);
+			return list;
+		}
+
+		// The menus a manager has begun.
+		public static IEnumerable<MenuBase> Children(MenuManagerBase manager)
+		{
+			return Field<LinkedList<MenuBase>>(typeof(MenuManagerBase), manager, "m_ChildMenuList").Where(m => m != null);
+		}
+
+		public static object Instance(Type singleton)
+		{
+			for (Type t = singleton; t != null; t = t.BaseType)
+			{
+				PropertyInfo p = t.GetProperty("hasInstance", BindingFlags.Public | BindingFlags.Static);
+				if (p != null) return p.GetValue(null);
+			}
+			return null;
+		}
+
+		public static string[] TransCodes()
+		{
+			var dictionary = Field<System.Collections.IDictionary>(typeof(MyPageTransControl), MyPageTransControl.Instance, "MyTransDictionary");
+			return dictionary.Keys.Cast<string>().ToArray();
+		}
+	}
+
+	public class MyPageTransTests
+	{
+		readonly ITestOutputHelper output;
+
+		public MyPageTransTests(ITestOutputHelper output)
+		{
+			this.output = output;
+		}
+
+		// What each trans code opens for a player without a guild: "Manager/Menu"; "Manager/*" is the first menu the
+		// manager picks itself (the gacha tab of the server's default gacha); "Manager/" is the manager alone (the chat
+		// window keeps its tabs inside). The guild's own screens send a player without a guild to the solo screen.
+		static readonly Dictionary<string, string> Opens = new Dictionary<string, string>
+		{
+			["HomeTopMenu"] = "HomeMenuManager/TopMenu", ["PostMenu"] = "HomeMenuManager/HomeMenuPost", ["PresentMenu"] = "HomeMenuManager/HomeMenuPresent",
+			["TrophyMenu"] = "HomeMenuManager/HomeMenuTrophy", ["UserEmblemMenuID"] = "HomeMenuManager/HomeMenuUserEmblem",
+			["LoginBonusMenu"] = "HomeMenuManager/LoginBonusMenu", ["PanelMissionsMenu"] = "HomeMenuManager/HomeMenuPanelMissions",
+			["QuestWorldMenu"] = "QuestMenu/QuestMenuWorld", ["QuestRenewMenu"] = "QuestMenu/QuestMenuWorld", ["QuestAreaMenu"] = "QuestMenu/QuestMenuArea",
+			["QuestMissionMenu"] = "QuestMenu/QuestMenuMission", ["QuestFriendMenu"] = "QuestMenu/QuestMenuFriend", ["QuestGvGFriendMenu"] = "QuestMenu/QuestMenuFriend",
+			["QuestConfirmationMenu"] = "QuestMenu/QuestMenuConfirmation", ["QuestGvGConfirmationMenu"] = "QuestMenu/QuestMenuConfirmation",
+			["StartStoryQuestMenu"] = "QuestMenu/QuestStartStory", ["StartMiniStoryQuestMenu"] = "QuestMenu/QuestStartMiniStory",
+			["StartRound1Menu"] = "QuestMenu/QuestStartRound1", ["EventQuestMenu"] = "QuestMenu/QuestMenuEvent", ["HeroQuestMenu"] = "QuestMenu/QuestMenuSelectHero",
+			["HeroQuestMenuID"] = "QuestMenu/QuestMenuSelectHero", ["DailyQuestMenu"] = "QuestMenu/QuestMenuDailyMission",
+			["DailyQuestMenuID"] = "QuestMenu/QuestMenuDailyMission", ["DropQuestMenu"] = "QuestMenu/QuestMenuDropMission",
+			["DropQuestMenuID"] = "QuestMenu/QuestMenuDropMission", ["StoryQuestMenu"] = "QuestMenu/StoryQuest", ["StoryQuestMenuID"] = "QuestMenu/StoryQuest",
+			["MiniStoryQuestMenu"] = "QuestMenu/MiniStoryQuest", ["RaidPrologueMenu"] = "QuestMenu/RaidPrologue", ["RaidMainMenu"] = "QuestMenu/RaidVersus",
+			["RaidBossPopMenu"] = "QuestMenu/RaidBossPop", ["MusouQuestMenu"] = "QuestMenu/QuestMenuMusouMission", ["Round1Menu"] = "QuestMenu/Round1Quest",
+			["GuildSoloMenu"] = "GuildMenu/GuildMenuSoloTop", ["GuildMakeMenu"] = "GuildMenu/GuildMenuMakeGuild", ["GuildScoutMenu"] = "GuildMenu/GuildMenuScoutClan",
+			["GuildSearchMenu"] = "GuildMenu/GuildMenuSearchGuild", ["GuildSearchResultMenu"] = "GuildMenu/GuildMenuSearchResult",
+			["GuildWaitScoutMenu"] = "GuildMenu/GuildMenuWaitScout",
+			["GuildTopMenu"] = "GuildMenu/GuildMenuSoloTop", ["GuildBattleMenu"] = "GuildMenu/GuildMenuSoloTop", ["GuildScheduleMenu"] = "GuildMenu/GuildMenuSoloTop",
+			["GuildScoutToUserMenu"] = "GuildMenu/GuildMenuSoloTop", ["GuildFacilityMenu"] = "GuildMenu/GuildMenuSoloTop",
+			["MyGuildEmblemMenu"] = "GuildMenu/GuildMenuSoloTop", ["GuildMemberMenu"] = "GuildMenu/GuildMenuSoloTop",
+			["GuildRecruitUserMenu"] = "GuildMenu/GuildMenuSoloTop", ["GuildSettingMenu"] = "GuildMenu/GuildMenuSoloTop",
+			["GuildEmblemMenuID"] = "GuildMenu/GuildMenuGuildEmblem", ["OtherGuildMemberMenuID"] = "GuildMenu/OtherGuildMemberMenu",
+			["PartySummaryMenu"] = "PartyMenu/PartyMenuSummary", ["PartyEvolutionMenuID"] = "PartyMenu/EvolutionMember",
+			["PartyFormationMenu"] = "PartyMenu/PartyMenuSelectParty", ["PartySelectMemberMenu"] = "PartyMenu/PartyMenuSelectPartyMember",
+			["UnitPowerUpMenuID"] = "PartyMenu/PowerUpMenu", ["PartyEvolutionMenu"] = "PartyMenu/SelectEvolutionMember",
+			["PartyPowerUpMenu"] = "PartyMenu/SelectPowerUpMember", ["PartySaleMenu"] = "PartyMenu/SelectSaleManager",
+			["SelectTargetCardMenu"] = "PartyMenu/OtherMenuSelectTargetCard",
+			["LotoMenu"] = "LotoMenu/*", ["LotoMenuID"] = "LotoMenu/LotoMenuRare", ["TradeMenu"] = "LotoMenu/LotoMenuTrade",
+			["LotoProductListMenuID"] = "OtherMenu/LotoMenuProductList", ["LotoAnimMenu"] = "LotoMenu/LotoAnimMenu",
+			["LotoResultListMenu"] = "LotoMenu/LotoMenuResultList", ["LotoUnitStatusParam"] = "LotoMenu/UnitStatusParam",
+			["BeginnerSULotoMenu"] = "LotoMenu/LotoMenuBeginnerSU", ["BeginnerSULotoMenuID"] = "LotoMenu/LotoMenuBeginnerSU",
+			["LimitLotoMenu"] = "LotoMenu/LotoMenuLimit", ["LimitLotoMenuID"] = "LotoMenu/LotoMenuLimit",
+			["FriendLotoMenu"] = "LotoMenu/LotoMenuFriend", ["FriendLotoMenuID"] = "LotoMenu/LotoMenuFriend",
+			["RareLotoMenu"] = "LotoMenu/LotoMenuRare", ["RareLotoMenuID"] = "LotoMenu/LotoMenuRare", ["MedalLotoMenu"] = "LotoMenu/LotoMenuMedal",
+			["EventLotoMenu"] = "LotoMenu/LotoMenuEvent", ["EventLotoMenuID"] = "LotoMenu/LotoMenuEvent",
+			["KillerLotoMenu"] = "LotoMenu/LotoMenuKiller", ["KillerLotoMenuID"] = "LotoMenu/LotoMenuKiller",
+			["ArmyLotoMenu"] = "LotoMenu/LotoMenuArmy", ["ArmyLotoMenuID"] = "LotoMenu/LotoMenuArmy", ["ArmyLotoMenuTrans"] = "LotoMenu/LotoMenuArmy",
+			["ElementLotoMenu"] = "LotoMenu/LotoMenuElement", ["ElementLotoMenuID"] = "LotoMenu/LotoMenuElement",
+			["ScratchLotoMenu"] = "LotoMenu/LotoMenuScratch", ["ScratchLotoMenuID"] = "LotoMenu/LotoMenuScratch", ["LotoScratchAnimMenu"] = "LotoMenu/*",
+			["LotoScratchCardMenu"] = "OtherMenu/ScratchCardMenu", ["StepUpLotoMenu"] = "LotoMenu/LotoMenuStepUp", ["StepUpLotoMenuID"] = "LotoMenu/LotoMenuStepUp",
+			["OtherTopMenu"] = "OtherMenu/OtherMenuTop", ["ItemMenu"] = "OtherMenu/OtherMenuItem", ["ArtifactMenu"] = "OtherMenu/ArtifactMenu",
+			["RuleMenu"] = "OtherMenu/OtherMenuRule", ["CardListMenu"] = "OtherMenu/OtherMenuCardList", ["DownloadMenu"] = "OtherMenu/OtherMenuDownload",
+			["HowToPlayMenu"] = "OtherMenu/OtherMenuHowToPlay", ["MyProfileMenu"] = "OtherMenu/OtherMenuProfile",
+			["BlockListMenu"] = "OtherMenu/OtherMenuProfileBlockList", ["FavListMenu"] = "OtherMenu/OtherMenuProfileFavList",
+			["OtherProfileMenuID"] = "OtherMenu/FriendProfile", ["StoryMenu"] = "OtherMenu/OtherMenuStory", ["StoryViewMenu"] = "OtherMenu/OtherMenuStory",
+			["EventViewMenu"] = "OtherMenu/OtherMenuStory", ["SerialCodeMenu"] = "OtherMenu/OtherMenuSerialCode", ["SettingMenu"] = "OtherMenu/OtherMenuSetting",
+			["FriendMenu"] = "OtherMenu/OtherMenuFriend", ["FriendConsentMenu"] = "OtherMenu/OtherMenuFriendConsent",
+			["FriendIDSearchMenu"] = "OtherMenu/OtherMenuFriendIDSearch", ["FriendListMenu"] = "OtherMenu/OtherMenuFriendList",
+			["FriendRequestMenu"] = "OtherMenu/OtherMenuFriendRequest", ["ShopMenu"] = "OtherMenu/ShopMenu", ["UnitStatusBadge"] = "OtherMenu/UnitStatusBadge",
+			["UnitStatusParam"] = "OtherMenu/UnitStatusParam",
+			["ChatMenu"] = "ChatMenu/", ["GuildChatMenu"] = "ChatMenu/", ["GuildHelpChatMenu"] = "ChatMenu/", ["GuildBattleLogMenu"] = "ChatMenu/",
+			["ChatRoomMenu"] = "ChatMenu/", ["ChatRoomListMenu"] = "ChatMenu/", ["ChatRoomCreateMenu"] = "ChatMenu/",
+			["GvGRankingMyProfile"] = "OtherMenu/OtherMenuProfile", ["GvGRankingOtherProfile"] = "OtherMenu/FriendProfile",
+			["GvGRankingOtherMemberMenuID"] = "GuildMenu/OtherGuildMemberMenu", ["GvGRankingEmblemMenuID"] = "GuildMenu/GuildMenuGuildEmblem",
+		};
+
+		// The argument each code takes, as its callers pass it (ids of this player's own cards, -1 for "no particular one").
+		static object Argument(string code)
+		{
+			long card = dataContainer.UserCardList != null && dataContainer.UserCardList.Length > 0 ? dataContainer.UserCardList[0].user_card_id : 1;
+			long user = dataContainer.UserBase != null ? dataContainer.UserBase.user_id : 1;
+			switch (code)
+			{
+				case "HeroQuestMenuID": case "DailyQuestMenuID": case "DropQuestMenuID": case "StoryQuestMenuID": case "LotoProductListMenuID":
+				case "BeginnerSULotoMenuID": case "LimitLotoMenuID": case "FriendLotoMenuID": case "RareLotoMenuID": case "EventLotoMenuID":
+				case "KillerLotoMenuID": case "ArmyLotoMenuID": case "ElementLotoMenuID": case "ScratchLotoMenuID": case "StepUpLotoMenuID":
+					return -1;
+				case "SelectTargetCardMenu": return 16;
+				case "LotoMenuID": return new MyPageTransControl.LOTO_INFO(0, -1);
+				case "PartyEvolutionMenuID": case "UnitPowerUpMenuID": return card;
+				case "UnitStatusBadge": return dataContainer.UserCardList[0];
+				case "OtherProfileMenuID": case "GuildEmblemMenuID": case "OtherGuildMemberMenuID": return user;
+				case "GvGRankingMyProfile": case "GvGRankingOtherProfile": case "GvGRankingOtherMemberMenuID": case "GvGRankingEmblemMenuID":
+					return new MyPageTransControl.GVG_RANKING_INFO { MyRankId = user };
+			}
+			return null;
+		}
+
+		// Where the code stopped: the first exception the program logged (or threw) while the code ran whose stack goes
+		// through the code's manager or menu, MainMenu's switch or the trans table (screens left from earlier codes log too).
+		static string Where(string log, params string[] names)
+		{
+			string first = null;
+			foreach (string block in Regex.Split(log, @"(?=Error: )"))
+			{
+				Match m = Regex.Match(block, @"^Error: (?<ex>[\w.]+)[^\n]*\n\s+at (?<at>[^\n]*?) in /[^\n]*?(?<file>[\w.]+\.cs):line (?<line>\d+)");
+				if (!m.Success) continue;
+				string where = m.Groups["ex"].Value.Split('.').Last() + " at " + m.Groups["file"].Value + ":" + m.Groups["line"].Value + " (" + m.Groups["at"].Value + ")";
+				if (names.Any(n => n.Length > 0 && block.Contains(" at " + n + ".")) || block.Contains(" at MainMenu.") || block.Contains(" at MyPageTransControl.")) return where;
+				first = first ?? where;
+			}
+			return first == null ? "no error logged" : "no error of its own (first logged: " + first + ")";
+		}
+
+		[Fact]
+		public void EveryTransCodeRoutesToItsMenu()
+		{
+			TextWriter console = Console.Out;
+			var log = new StringWriter();
+			Console.SetOut(log);
+			var routed = new List<string>();
+			var opened = new List<string>();
+			var report = new List<string>();
+			try
+			{
+				bool home = MyPageRun.ToMyPage();
+				report.Add("home opened by itself: " + home + (home ? "" : "  " + Where(log.ToString())));
+				// MainMenu's first menu starts the history; without it the walk starts it as that does.
+				if (!home) MyPageTransControl.Instance.Reset();
+				Assert.Equal(Opens.Keys.OrderBy(k => k), MyPageRun.TransCodes().OrderBy(k => k));
+
+				foreach (string code in MyPageRun.TransCodes())
+				{
+					string[] expected = Opens[code].Split('/');
+					Type managerType = typeof(MainMenu).Assembly.GetType(expected[0]);
+					Type menuType = expected[1].Length > 1 ? typeof(MainMenu).Assembly.GetType(expected[1]) : null;
+					if (code == "Round1Menu") Round1Quest.GetInstance(-1);   // its callers make the screen for an event first
+					log.GetStringBuilder().Clear();
+					string thrown = null;
+					try { MyPageTransControl.Instance.Trans(code, Argument(code)); }
+					catch (Exception e) { thrown = e.ToString(); }
+
+					var manager = (MenuManagerBase)MyPageRun.Instance(managerType);
+					var menu = menuType == null ? null : (MenuBase)MyPageRun.Instance(menuType);
+					// The manager the code opens (MainMenu switches to it, or adds it: the chat window), with the menu handed to it.
+					bool isRouted = thrown == null && manager != null && (expected[1] == "" || MyPageRun.Managers(true).Contains(manager))
+						&& (menu == null || manager.isMenu(menu));
+					if (isRouted) routed.Add(code);
+
+					bool settled = MyPageRun.Until(MyPageRun.Settled, 60);
+					bool isOpen = settled && manager != null && MyPageRun.Managers(false).Contains(manager) && manager.gameObject.activeInHierarchy
+						&& (expected[1] == "" || MyPageRun.Children(manager).Any(c => (menuType == null || menuType.IsInstanceOfType(c)) && c.gameObject.activeInHierarchy));
+					if (isOpen) opened.Add(code);
+					report.Add(code + ": " + (isOpen ? "opened" : (isRouted ? "routed to " : "NOT routed to ") + Opens[code] + ", stops at "
+						+ Where((thrown != null ? "Error: " + thrown + "\n" : "") + log, expected[0], expected[1]) + "; " + MyPageRun.State()));
+					// A switch that never ended leaves MainMenu waiting for good: each code starts from a fresh My page.
+					if (!settled && !MyPageRun.Reload()) MyPageTransControl.Instance.Reset();
+				}
+			}
+			finally
+			{
+				Console.SetOut(console);
+				output.WriteLine(opened.Count + " of " + Opens.Count + " codes opened their menu");
+				foreach (string line in report) output.WriteLine(line);
+			}
+			// Every code reaches its manager and menu class. Whether the menu then opens depends on the prefab content the
+			// engine stand-in gives each screen: the walk prints it for every code, with where the others stop; once
+			// every screen has its content, "opened" is the check (assert opened.Count == Opens.Count).
+			string[] notRouted = Opens.Keys.Except(routed).ToArray();
+			Assert.True(notRouted.Length == 0, "not routed to their menu:\n" + string.Join("\n", report.Where(r => notRouted.Any(c => r.StartsWith(c + ": ")))));
+		}
+	}
+}
