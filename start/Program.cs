@@ -37,7 +37,7 @@ namespace Start
 						{
 							GameObject go = GameObject.Find(target);
 							if (go == null) Debug.Log("tap: no active object " + target);
-							else UICamera.Click(go);
+							else if (UICamera.Press(go)) EngineHost.Post(() => UICamera.Release(go));
 						});
 						break;
 					case "type":	// "type <object> <text>": the text entered in that object's input field, then submitted

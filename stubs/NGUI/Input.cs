@@ -13,15 +13,28 @@ public class UICamera : MonoBehaviour
 	/// <summary>The object that was last pressed.</summary>
 	public static GameObject selectedObject;
 
-	/// <summary>A tap on go: OnPress(true), OnClick(), OnPress(false) sent to its components. An object that is not
-	/// active in the hierarchy cannot be touched and gets nothing.</summary>
+	/// <summary>A tap on go within one frame: Press, then Release. An object that is not active in the hierarchy
+	/// cannot be touched and gets nothing.</summary>
 	public static void Click(GameObject go)
 	{
-		if (go == null || !go.activeInHierarchy) return;
+		if (Press(go)) Release(go);
+	}
+
+	/// <summary>The touch going down on go (a tap's first frame); false where go cannot be touched.</summary>
+	public static bool Press(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return false;
 		selectedObject = go;
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		return true;
+	}
+
+	/// <summary>The touch coming up on go a frame later, as a finger's tap does: OnPress(false), then OnClick().</summary>
+	public static void Release(GameObject go)
+	{
+		if (go == null || !go.activeInHierarchy) return;
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 	}
 }
 

@@ -165,7 +165,7 @@ namespace UnityEngine
 			Time.AdvanceFrame(FrameSeconds());
 
 			Action a;
-			while (s_Posted.TryDequeue(out a))
+			for (int n = s_Posted.Count; n > 0 && s_Posted.TryDequeue(out a); n--)   // what these post runs next frame
 			{
 				try { a(); }
 				catch (Exception e) { LogException(e); }
