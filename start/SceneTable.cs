@@ -37,7 +37,7 @@ namespace Start
 			new[] { "Prologue", "PrologueRoot:PrologueRoot" },
 			new[] { "Story", "StoryManager:StoryManager", "StoryManager/mListRootObj:", "StoryManager/mListRootObj/mBackLogManager:BackLogManager" },
 			new[] { "BattleLoad", "BattleLoadAsync:BattleLoadAsync" },
-			new[] { "Battle", "BattleController:BattleController", "BattleManager#BattleManager:Battle.BattleManager_Script,EffectManager_Script,PointItemManager",
+			new[] { "Battle", "BattleController:BattleController", "BattleManager#BattleManager:Battle.BattleManager_Script,EffectManager_Script,PointItemManager,XMLEditor",
 				"BattleManager>mBattleRoot=BattleRoot",
 				"-BattleManager/SkillMenuSelect:SkillMenuSelect", "BattleManager/SkillBack:SkillBack", "BattleManager/SkillFront:SkillBack", "TouchManager:TouchManager",
 				"-BattleManager/mTileMap:TileMap", "BattleManager/Card0:PlayerCard", "BattleManager/Card1:PlayerCard", "BattleManager/Card2:PlayerCard", "BattleManager/Card3:PlayerCard", "BattleManager/Card4:PlayerCard",
@@ -52,13 +52,22 @@ namespace Start
 				"MainMenu/CardList/SortFrame:OnClickCallAction", "MainMenu/CardList/Summary:OnClickCallAction", "MainMenu/CardList/Summary2:OnClickCallAction",
 				"MainMenu/MyUserList:UserList", "MainMenu/MyUserList/m_Panel:UIPanel,UIScrollView", "-MainMenu/MyUserList/m_Prefab:UserListNode", "MainMenu/MyUserList/m_Prefab/NameValue:UILabel", "MainMenu/MyUserList/m_Prefab/LVValue:UILabel", "MainMenu/MyUserList/m_Prefab/HPValue:UILabel", "MainMenu/MyUserList/m_Prefab/AtkValue:UILabel", "MainMenu/MyUserList/m_Prefab/DefValue:UILabel", "MainMenu/MyUserList/m_Prefab/RankValue:UILabel", "MainMenu/MyUserList/m_Prefab/DayTimeValue:UILabel", "MainMenu/MyUserList/m_Prefab/Release:OnClickCallAction", "MainMenu/MyUserList/m_Prefab/OK:OnClickCallAction", "MainMenu/MyUserList/m_Prefab/NO:OnClickCallAction", "MainMenu/MyUserList/m_Prefab/Cancel:OnClickCallAction",
 				"MenuStatusBar:MenuStatusBar", "MenuFrame:MenuFrame",
-				"BackGroundManager:BackGroundManager", "BackGroundCamera_0:", "UICamera_60:", "UICamera_70:", "PopupRoot:", "MyPageMainMenuPrefab:", "MyPageMainMenuPrefab/Depth_50:", "MyPageMainMenuPrefab/Depth_50/Title:UISprite", "FrontmostScreen_55:", "-FrontmostScreen_55/TopNews:TopNews", "GachaEffectWindow:GachaEffectWindow" },
+				"BackGroundManager:BackGroundManager", "BackGroundCamera_0:", "UICamera_60:", "UICamera_70:", "PopupRoot:", "MyPageMainMenuPrefab:", "MyPageMainMenuPrefab/Depth_50:", "MyPageMainMenuPrefab/Depth_50/Title:UISprite", "FrontmostScreen_55:", "-FrontmostScreen_55/TopNews:TopNews", "GachaEffectWindow:GachaEffectWindow", "GachaEffectWindow/m_Plane:OnClickCallAction", "GachaEffectWindow/m_SkipButton:OnClickCallAction", "GachaEffectWindow>m_Plane=GachaEffectWindow/m_Plane", "GachaEffectWindow>m_SkipButton=GachaEffectWindow/m_SkipButton" },
 			new[] { "FullDownload", "FullDownloadRoot:FullDownloadRoot" },
 		};
 
 		// What a prefab held that the code looks up by name: the prefab's name, then its objects, written as in a scene.
 		static readonly string[][] Prefabs =
 		{
+			new[] { "UserEmblemIcon", "SelectFlame:UISprite", "SetFrame:UISprite" },
+			new[] { "PostMenu", "m_Prefab:HomeMessageNode", "m_Prefab/UnLockIcon:OnClickCallAction", "m_Prefab/LockIcon:OnClickCallAction" },
+			new[] { "UserEmblemMenu", "LeftArrowButton:OnClickCallAction", "RightArrowButton:OnClickCallAction", "EmblemTitle:UILabel", "EmblemText:UILabel", "EmblemHint:UILabel", "NonEmblem1:UISprite", "EffectButton:OnClickCallAction", "NormalButton:OnClickCallAction,ButtonCollider", "NormalButton/NormalImage:UISprite", "NormalButton/NormalNewFrame:UISprite", "NormalButton/NormalNewFrame/NormalValue:AtlasNumber", "EventButton:OnClickCallAction,ButtonCollider", "EventButton/EventImage:UISprite", "EventButton/EventNewFrame:UISprite", "EventButton/EventNewFrame/EventValue:AtlasNumber", "GuildButton:OnClickCallAction,ButtonCollider", "GuildButton/GuildImage:UISprite", "OkButton:OnClickCallAction,ButtonCollider", "OkButton/OkButtonFrame:UISprite", "OkButton/OkImage:UISprite" },
+			new[] { "ShopMenu", "Recovery:OnClickCallAction", "Rule:OnClickCallAction" },
+			new[] { "HeroQuestNode", "Element:UISprite", "LPFrame:UISprite", "Part2:UISprite", "TypeIcon:UISprite", "Star1:UISprite", "Star2:UISprite", "Star3:UISprite", "Star4:UISprite", "Star5:UISprite", "Star6:UISprite" },
+			new[] { "ItemIcon", "ItemFrame:UISprite", "Image:UISprite" },
+			new[] { "GuildBattleNode", "Fort:UISprite", "IDFrame:UISprite", "IDIcon:UISprite", "SoloGuageFrame:UISprite", "SoloLeftGuage:UISprite", "SoloRightGuage:UISprite", "TwinButtonGuage:UISprite", "TwinGuageFrame:UISprite", "TwinTopGuage:UISprite" },
+			new[] { "StoryQuest", "TotalPointValue:UILabel", "TotalPointUnit:UILabel", "NextPoint:UILabel", "Reward:UILabel", "LotoLink:OnClickCallAction", "InfoButton:UISprite,OnClickCallAction", "RewardButton:UISprite,OnClickCallAction", "BonusAnim:OnClickCallAction", "StateFrame:UISprite", "TotalPointTitle:UISprite", "Title:UISprite" },
+			new[] { "StoryQuestNode", "StageNo:UISprite", "ElementIcon:UISprite", "MainFrame:UISprite", "m_QuestNode0:UISprite,OnClickCallAction", "m_QuestNode0/m_QuestNode0Name:UILabel", "m_QuestNode0/m_QuestNode0Info:UILabel", "m_QuestNode0/m_QuestNode0New:UISprite", "m_QuestNode1:UISprite,OnClickCallAction", "m_QuestNode1/m_QuestNode1Name:UILabel", "m_QuestNode1/m_QuestNode1Info:UILabel", "m_QuestNode1/m_QuestNode1New:UISprite", "m_QuestNode2:UISprite,OnClickCallAction", "m_QuestNode2/m_QuestNode2Name:UILabel", "m_QuestNode2/m_QuestNode2Info:UILabel", "m_QuestNode2/m_QuestNode2New:UISprite" },
 			new[] { "PresentNode", "ItemTitle:UILabel", "Subject:UILabel", "TimeStamp:UILabel", "LimitValue:UILabel" },
 			new[] { "RuleMenu", "ScrollView:UIScrollView", "ScrollView/TermsOfUse:OnClickCallAction", "ScrollView/SpecificTrade:OnClickCallAction", "ScrollView/PersonalInfomation:OnClickCallAction", "ScrollView/FundSettlement:OnClickCallAction", "ScrollView/CopyRight:OnClickCallAction" },
 			new[] { "ConfirmationQuestMenu", "PartyScroll:UIPanel,UIScrollView", "PartyScroll/PartyCenter:UICenterOnChild", "QuestStartButton:OnClickCallAction", "PartyMenuButton:OnClickCallAction", "SkillViewButton:OnClickCallAction" },

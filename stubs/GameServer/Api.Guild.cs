@@ -11,7 +11,7 @@ namespace GameServer
 	{
 		public const int ClanRankNeeded = 10;   // the client's message says rank 10
 		public const int ClanMemberMax = 20;   // the client shows "n／20"
-		public const int JobMaster = 1, JobSubMaster = 2, JobMember = 3;
+		public const int JobMaster = 2, JobSubMaster = 1, JobMember = 0;   // as the client reads job_id (MyPageData.ClanJob)
 
 		void RegisterGuild()
 		{
@@ -199,7 +199,7 @@ namespace GameServer
 				var clan = w.FindClan(u.ClanId);
 				var t = w.FindUser(c.Req.Long("target_user_id"));
 				int job = c.Req.Int("job");
-				if (clan == null || u.ClanJob != JobMaster || t == null || t.ClanId != clan.Id || job < JobMaster || job > JobMember) return new Answer(1) { ["member_list"] = clan == null ? new List<ClanMemberContainer>() : w.Members(clan) };
+				if (clan == null || u.ClanJob != JobMaster || t == null || t.ClanId != clan.Id || job < JobMember || job > JobMaster) return new Answer(1) { ["member_list"] = clan == null ? new List<ClanMemberContainer>() : w.Members(clan) };
 				if (job == JobMaster)
 				{
 					u.ClanJob = JobSubMaster;

@@ -148,7 +148,7 @@ namespace GameServer
 					{
 						card_root_id = r, card_no = m.cardno, army_type = m.army_type, elementType = m.elementType, rarity = m.rarity,
 						card_story_id = u.ClearedQuests.Contains(questId) ? 1 : 0, card_story_id_middle = 1, card_story_id_max = 1,
-						require_msg = m.card_name + "を持っている", reward_msg = "ジュエル5個", ex_msg = "", quest_id = questId, cost = 5,
+						require_msg = "", /* owned: open (the client shows a non-empty one as the unmet condition) */ reward_msg = "ジュエル5個", ex_msg = "", quest_id = questId, cost = 5,
 						novel_part1 = new string[0], novel_part2 = new string[0]
 					};
 				}).ToList();

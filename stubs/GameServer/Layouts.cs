@@ -72,7 +72,7 @@ namespace GameServer
 				case "GuildEmblemEffectWindow.xml":
 				case "UserEmblemEffectWindow.xml":
 					return Xml(string.Concat(Enumerable.Range(0, 4).Select(i => "<EmblemData type=\"" + i + "\"><Normal str=\"効果" + (i + 1) + "：{0}%\"/><Limit str=\"期間限定効果" + (i + 1) + "：{0}%\"/></EmblemData>")));
-				case "GVGMapData.xml": return Xml("<GVGMapLayout id=\"-1\"><Base x=\"-200\" y=\"0\"/><Base x=\"-70\" y=\"80\"/><Base x=\"70\" y=\"-80\"/><Base x=\"200\" y=\"0\"/></GVGMapLayout>");
+				case "GVGMapData.xml": return Xml("<GVGMapBG id=\"1\"><AssetBundle path=\"GvG/MapBG/gvg_map_bg1\"/></GVGMapBG><GVGMapLayout id=\"-1\"><Base x=\"-200\" y=\"0\"/><Base x=\"-70\" y=\"80\"/><Base x=\"70\" y=\"-80\"/><Base x=\"200\" y=\"0\"/></GVGMapLayout>");
 				case "StoryQuest.xml":
 				case "Quest/MiniStoryQuest.xml":
 					return Xml("<QuestData id=\"-1\"><BGUrl>Event/StoryQuest/Story_bg</BGUrl><AtlasUrl>Event/StoryQuest/Story_UI</AtlasUrl><StageNum>2</StageNum><WebviewInfo page=\"1\">webview_html/event.php</WebviewInfo><WebviewReward page=\"2\">webview_html/event.php</WebviewReward></QuestData>");

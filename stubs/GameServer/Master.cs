@@ -19,7 +19,7 @@ namespace GameServer
 		public const int FriendMaxBase = 20;
 		public const int BadgeMaxBase = 50;
 		public const long LpRecoverMs = 300000;   // one life point a 5 minutes (the client's own default)
-		public const int RestHpJuel = 5;
+		public const int RestHpJuel = 1;   // RestWindow: "ジュエル1個を消費して"
 		public const int ContinueJuel = 5;
 		public const int FriendMaxJuel = 5, FriendMaxStep = 5;
 		public const int BadgeMaxJuel = 5, BadgeMaxStep = 10;
@@ -65,7 +65,7 @@ namespace GameServer
 			AddCard(1401, 1401, 1, 2, 361, "魔術師", 3, 4, 4, 500, 200, 55, "火球", "魔の探究");
 			AddCard(1402, 1401, 2, 2, 361, "大魔術師", 4, 4, 4, 610, 245, 68, "火球", "魔の探究");
 			AddCard(1501, 1501, 1, 1, 177, "狂戦士", 4, 5, 0, 900, 230, 80, "乱舞", "猛者の咆哮");
-			AddCard(1601, 1601, 1, 1, 416, "見習い飛兵", 0, 6, 1, 480, 105, 55, "急降下", "空の心得");
+			AddCard(1601, 1601, 1, 1, 416, "見習い飛兵", 0, 3, 1, 480, 105, 55, "急降下", "空の心得");
 			foreach (var c in Cards.Where(x => x.evo_lv < x.evo_max))
 			{
 				var after = Cards.First(x => x.root_id == c.root_id && x.evo_lv == c.evo_lv + 1);
@@ -383,7 +383,9 @@ namespace GameServer
 			new Trophy { Id = 1, Name = "クエストを1回クリア", Record = RecordQuestClear, Norm = 1, Contents = ContentsJuel, Amount = 5 },
 			new Trophy { Id = 2, Name = "クエストを10回クリア", Record = RecordQuestClear, Norm = 10, Contents = ContentsJuel, Amount = 10 },
 			new Trophy { Id = 3, Name = "召喚を1回行う", Record = RecordGacha, Norm = 1, Contents = ContentsMoney, Amount = 3000 },
-			new Trophy { Id = 4, Name = "3日ログイン", Record = RecordLogin, Norm = 3, Contents = ContentsItem, ContentsId = ItemGachaTicket, Amount = 1 },
+			// the client draws a trophy's reward icon from its contents type alone: no item or badge rewards here
+			new Trophy { Id = 4, Name = "3日ログイン", Record = RecordLogin, Norm = 3, Contents = ContentsMedal, Amount = 1 },
+			new Trophy { Id = 5, Name = "はじめてのログイン", Record = RecordLogin, Norm = 1, Contents = ContentsMoney, Amount = 1000 },
 		};
 
 		public class Emblem { public int Id; public string Name; public string Hint; public int Record; public int Norm; public bool Event; }

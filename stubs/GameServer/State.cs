@@ -73,7 +73,7 @@ namespace GameServer
 		public Dictionary<int, List<int>> Scratched = new Dictionary<int, List<int>>(); // gacha id → opened positions
 		public int[] Settings = { 1, 1, 1, 1, 1, 1, 1, 0 };           // push flags, UserSettingContainer order
 		public long ClanId;
-		public int ClanJob;                  // 1 master, 2 sub master, 3 member
+		public int ClanJob;                  // 2 master, 1 sub master, 0 member
 		public int ClanPoint;
 		public long ClanJoined;
 		public HashSet<long> ScoutsIn = new HashSet<long>();        // clans that invited me
@@ -330,7 +330,7 @@ namespace GameServer
 			{
 				clan.Members.Add(npc.Id);
 				npc.ClanId = clan.Id;
-				npc.ClanJob = npc.Id == clan.Master ? 1 : 3;
+				npc.ClanJob = npc.Id == clan.Master ? Server.JobMaster : Server.JobMember;
 				npc.ClanJoined = Now() - 86400;
 				npc.ClanPoint = 100 * (int)(npc.Id % 7);
 			}
@@ -537,7 +537,7 @@ namespace GameServer
 		{
 			var c = new Clan { Id = nextClanId++, Name = name, Master = master.Id };
 			Clans[c.Id] = c;
-			Join(c, master, 1);
+			Join(c, master, Server.JobMaster);
 			return c;
 		}
 
@@ -566,7 +566,7 @@ namespace GameServer
 			{
 				c.Master = c.Members[0];
 				var m = FindUser(c.Master);
-				if (m != null) m.ClanJob = 1;
+				if (m != null) m.ClanJob = Server.JobMaster;
 			}
 		}
 

@@ -11,6 +11,8 @@ namespace UnityEngine
 		[ThreadStatic] internal static GameObject s_PendingOwner;
 
 		internal GameObject m_GameObject;
+		// Added by the game's code as it runs (AddComponent outside a scene's or prefab's making): no scene or prefab field refers to it.
+		internal bool m_AddedByCode;
 
 		public Component()
 		{

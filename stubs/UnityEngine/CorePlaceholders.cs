@@ -57,8 +57,15 @@ namespace UnityEngine
 				}
 				else if (!Makeable(ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0]))
 				{
-					// a list of a kind no placeholder stands for (an abstract class): empty, as Unity reads an empty one
-					if (value == null) f.SetValue(mb, ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft));
+					// a list of a kind no placeholder stands for (an abstract class): the children the start's prefab table put
+					// into the prefab under the field's name and index ("m_Menu0", "m_Menu1" ...), else empty, as Unity reads an empty one
+					Type et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments()[0];
+					var held = new List<Component>();
+					for (Component c; (c = HeldEntry(go, f.Name + held.Count, et)) != null; ) held.Add(c);
+					if (value != null && held.Count == 0) continue;
+					System.Collections.IList list = ft.IsArray ? Array.CreateInstance(et, held.Count) : (System.Collections.IList)Activator.CreateInstance(ft);
+					for (int i = 0; i < held.Count; i++) { if (ft.IsArray) list[i] = held[i]; else list.Add(held[i]); }
+					f.SetValue(mb, list);
 				}
 				else if (ft.IsArray)
 				{
@@ -105,7 +112,7 @@ namespace UnityEngine
 				{
 					if (root.m_Destroyed || root.m_Transform.m_Parent != null) continue;
 					Component manager = root.FindComponent(ft);
-					if (manager != null) return manager;
+					if (manager != null && !manager.m_AddedByCode) return manager;
 				}
 			}
 			// An object the prefab holds under the field's name (the start's prefab table) is the one the field points at.
@@ -120,6 +127,13 @@ namespace UnityEngine
 			Component added = child.AddComponentCore(ft, true);
 			if (!go.m_IsAsset && !child.activeInHierarchy) FillAll(child);
 			return added;
+		}
+
+		private static Component HeldEntry(GameObject go, string name, Type type)
+		{
+			foreach (Transform own in go.m_Transform.m_Children)
+				if (own.m_GameObject.name == name) return own.m_GameObject.FindComponent(type);
+			return null;
 		}
 
 		private static GameObject Held(Transform t, string name)

@@ -79,7 +79,9 @@ namespace UnityEngine
 
 		public Component AddComponent(Type componentType)
 		{
-			return AddComponentCore(componentType, true);
+			Component c = AddComponentCore(componentType, true);
+			if (c != null && EngineHost.s_DeferDepth == 0 && !EngineHost.s_BuildingPrefab) c.m_AddedByCode = true;
+			return c;
 		}
 
 		public Component AddComponent(string className)

@@ -128,7 +128,8 @@ public class iTween : MonoBehaviour
 
 	void Update()
 	{
-		if (finished)
+		// A bare component that no tween call set up (one a placeholder object answered GetComponent with) runs nothing.
+		if (finished || args == null)
 		{
 			return;
 		}

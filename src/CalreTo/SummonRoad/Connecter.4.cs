@@ -407,7 +407,9 @@ namespace CalreTo.SummonRoad {
 			RpcoderErrorHandler error,
 			Action throwIfCancelRequested = null,
 			Action<float> reportProgress = null) {
-			foreach (var step in Send("PaymentAndroid", new ConnecterDummyServer.PaymentAndroidRequest { Sku = sku, OrderId = orderId, Purchase = purchase }, PaymentAndroidResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
+			// The body as the original call wrote it (a JSON converter: the receipt, itself JSON, stays a string).
+			var request = new LitJson.JsonData(); request["sku"] = sku; request["order_id"] = orderId; request["purchase"] = purchase;
+			foreach (var step in Send("PaymentAndroid", request, PaymentAndroidResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
 				yield return step;
 			}
 		}

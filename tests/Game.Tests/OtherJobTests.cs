@@ -1,0 +1,267 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using LitJson.CalreTo;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Issue 10, the other jobs: raid, musou, settings and notifications, web pages, news, review prompt, achievements,
+	// XUI layouts and the debug scenes, each run from the start against the game-server stand-in.
+	public class OtherJobTests
+	{
+		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+		static T Field<T>(object target, string name)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, Any | BindingFlags.DeclaredOnly);
+				if (f != null) return (T)f.GetValue(target);
+			}
+			throw new MissingFieldException(target.GetType().Name, name);
+		}
+
+		static object Call(object target, string name, params object[] args)
+		{
+			return target.GetType().GetMethod(name, Any).Invoke(target, args);
+		}
+
+		// Steps frames, giving the server's threads a moment while a request is out.
+		static bool Until(Func<bool> condition, int maxFrames = 1500)
+		{
+			return GameRun.StepUntil(condition, maxFrames);
+		}
+
+		static bool Settled()
+		{
+			MainMenu main = MainMenu.GetInstance();
+			return main != null && main.isBackAction && dataContainer.Cm.isConnectComplete();
+		}
+
+		// A menu opened as its footer/menu button opens it, stepped until MainMenu has switched and the server answered.
+		static void Open(string code, object arg = null)
+		{
+			MyPageTransControl.Instance.Trans(code, arg);
+			EngineHost.Step();
+			Assert.True(Until(Settled), code + " never settled");
+		}
+
+		static PopupMessage TopPopup()
+		{
+			return Global.objectNGUIRoot.GetComponentsInChildren<PopupMessage>().LastOrDefault();
+		}
+
+		static string Text(PopupMessage popup)
+		{
+			return Field<UILabel>(popup, "m_LabelText").text;
+		}
+
+		static void Press(PopupMessage popup, PopupButton.Type type)
+		{
+			UICamera.Click(popup.GetComponentsInChildren<PopupButton>().Single(b => b.type == type).gameObject);
+			EngineHost.Step();
+		}
+
+		[Fact]
+		public void RaidPrologueListsTheServersPrologueQuests()
+		{
+			GameRun.ToMyPageHome("3101");
+			Open("RaidPrologueMenu");
+			RaidPrologue menu = RaidPrologue.hasInstance;
+			Assert.True(Until(() => menu.IsBeginEnd(), 200));
+			// The server's raid and its prologue quests landed where the screen reads them, one node a quest.
+			Assert.Equal(1, dataContainer.CommonRaidInfo.raid_id);
+			Assert.Equal(6, dataContainer.RaidQuestList[0].eventdata.category);
+			Assert.Same(dataContainer.RaidQuestList[0], dataContainer.CurrentEventQuest);
+			var nodes = Field<List<RaidPrologueNode>>(menu, "MyRaidPrologueNodeList");
+			Assert.True(dataContainer.RaidQuestList[0].quest.Length > 0);
+			Assert.Equal(dataContainer.RaidQuestList[0].quest.Length, nodes.Count);
+			// Not cleared yet: no way to the raid bosses.
+			Assert.False(Field<GameObject>(menu, "MyRaidTransObject").activeSelf);
+		}
+
+		[Fact]
+		public void RaidTopShowsTheRaidAndBuysJewelTp()
+		{
+			GameRun.ToMyPageHome("3102");
+			Open("RaidMainMenu");
+			RaidVersus menu = RaidVersus.hasInstance;
+			Assert.True(Until(() => menu.IsBeginEnd(), 200));
+			Assert.Equal(1, dataContainer.CommonRaidInfo.raid_id);
+			Assert.Equal(0.0, dataContainer.CommonRaidInfo.tp.juel_tp);
+			long juel = dataContainer.UserBase.juel;
+
+			// The TP button offers one jewel for 10 jewel TP; yes sends RestTp, and the answer lands in the raid info and the jewels.
+			RaidTPManager tp = Field<RaidTPManager>(menu, "MyRaidTPManager");
+			tp.PressCall_Click("TPButton");
+			EngineHost.Step();
+			PopupMessage ask = TopPopup();
+			Assert.StartsWith("[ff0000]ジュエル1個を消費して", Text(ask));
+			Press(ask, PopupButton.typeYes);
+			Assert.True(Until(() => dataContainer.CommonRaidInfo.tp.juel_tp == 10.0 && dataContainer.Cm.isConnectComplete(), 300));
+			Assert.Equal(juel - 1, dataContainer.UserBase.juel);
+			Assert.Equal("tx_e_tp_on_rainbow", Field<UISprite[]>(tp, "MyTPSprite")[0].spriteName);
+
+			// With 10 jewel TP left the button offers nothing more.
+			int popups = PopupBase.PopupBaseTotal();
+			tp.PressCall_Click("TPButton");
+			EngineHost.Step();
+			Assert.Equal(popups, PopupBase.PopupBaseTotal());
+		}
+
+		[Fact]
+		public void MusouTopListsTheBossesAndRefusesARestoreAtFullBp()
+		{
+			GameRun.ToMyPageHome("3103");
+			Open("MusouQuestMenu");
+			QuestMenuMusouMission menu = QuestMenuMusouMission.hasInstance;
+			Assert.True(menu.gameObject.activeInHierarchy);
+			// The server's musou info and its three bosses, one node each with the boss's stage.
+			Assert.Equal(1, dataContainer.MusouInfo.musou_id);
+			Assert.Equal(dataContainer.MusouInfo.max_bp, dataContainer.MusouInfo.bp);
+			var nodes = Field<List<MusouNode>>(menu, "m_MusouNode");
+			Assert.Equal(3, nodes.Count);
+			Assert.Equal("ステージ1", nodes[0].GetComponentsInChildren<UILabel>().Single(l => l.name == "StageName").text);
+
+			// BP full: the restore is refused on the spot, and no request goes out.
+			Call(menu, "RestWindow");
+			EngineHost.Step();
+			Assert.Equal("[ff0000]BPが全快のため回復できません。", Text(TopPopup()));
+			Assert.True(dataContainer.Cm.isConnectComplete());
+			Press(TopPopup(), PopupButton.typeOk);
+
+			// A boss's node, tapped with BP left, takes the boss to the supporter choice of the quest start.
+			UICamera.Click(nodes[1].gameObject);
+			Assert.True(Until(Settled));
+			Assert.Equal(dataContainer.QuestType.Musou, dataContainer.QuestTypeID);
+			Assert.Equal(2, dataContainer.MusouQuest.musou_type);
+			Assert.Equal("QuestFriendMenu", MyPageTransControl.Instance.LastTransCode);
+		}
+
+		[Fact]
+		public void SettingsTurnANotificationOffOnTheServerAndKeepTheFlagsOnTheDevice()
+		{
+			GameRun.ToMyPageHome("3104");
+			// The login scheduled the three-day reminder through the notification plug-in and kept its id.
+			Assert.True(PlayerPrefs.GetInt("After3D_Noti") > 0);
+			Open("SettingMenu");
+			OtherMenuSetting menu = OtherMenuSetting.hasInstance;
+			Assert.True(menu.gameObject.activeInHierarchy);
+			List<OnClickCallAction> notify = Field<List<OnClickCallAction>>(menu, "m_NotifyClick");
+			List<UISprite> sprites = Field<List<UISprite>>(menu, "m_NotifyButton");
+
+			// A new device has no switches saved: the LP-recovery switch asks the server to turn it on, and every switch
+			// then takes the server's setting (on, but the midnight one), on the device and on the buttons.
+			Assert.False(MyPageData.m_NotifyLPRest);
+			UICamera.Click(notify[2].gameObject);
+			Assert.True(Until(() => MyPageData.m_NotifyLPRest && dataContainer.Cm.isConnectComplete(), 300));
+			Assert.True(MyPageData.m_NotifyNews);
+			Assert.False(MyPageData.m_NotifyMidnight);
+			Assert.Equal(1, PlayerPrefs.GetInt("NotifyNews"));
+			Assert.Equal("tx_c_btn_on1", sprites[5].spriteName);
+
+			// Tapped again it is turned off on the server, and so on the device.
+			UICamera.Click(notify[2].gameObject);
+			Assert.True(Until(() => !MyPageData.m_NotifyLPRest && dataContainer.Cm.isConnectComplete(), 300));
+			Assert.Equal(0, PlayerPrefs.GetInt("NotifyLPRest"));
+			Assert.Equal("tx_c_btn_off1", sprites[5].spriteName);
+			Assert.True(MyPageData.m_NotifyNews);
+
+			// The battle speed stays on the device alone.
+			bool speed = MyPageData.m_BattleSpeed;
+			UICamera.Click(Field<List<OnClickCallAction>>(menu, "m_BattleClick")[1].gameObject);
+			Assert.Equal(!speed, MyPageData.m_BattleSpeed);
+			Assert.Equal(speed ? 0 : 1, PlayerPrefs.GetInt("BattleSpeed"));
+		}
+
+		// The page the web view popup loaded, and the popup.
+		static string LoadedPage(out WebViewPopup popup)
+		{
+			popup = GameObject.Find("WebViewPopup(Clone)").GetComponent<WebViewPopup>();
+			return Field<string>(GameObject.Find("WebViewByGree_Common").GetComponent<WebViewObject>(), "url");
+		}
+
+		[Fact]
+		public void SerialCodeHelpAndRulesOpenTheirWebPagesWithThePlayersMaskedId()
+		{
+			GameRun.ToMyPageHome("3105");
+			// My page kept the player's shown id; each page gets it RC4-masked, and the client version.
+			string dispId = dataContainer.UserBase.disp_id.ToString();
+			Assert.Equal(dispId, PlayerPrefs.GetString("dispID"));
+			byte[] masked = System.Text.Encoding.UTF8.GetBytes(dispId);
+			RC4Util.Cipher(ref masked, "CIPHER_KEY_PLACEHOLDER");
+			string query = "?msk=" + Convert.ToBase64String(masked) + "&nkj=40";
+
+			Open("OtherTopMenu");
+			Open("SerialCodeMenu");
+			Assert.Equal(dataContainer.InfoURL + "webview_html/code.php" + query, LoadedPage(out WebViewPopup popup));
+			// Closing the page leaves the serial code screen as well.
+			popup.PressCall_Click("Button_Close");
+			Assert.True(Until(() => Settled() && OtherMenuTop.hasInstance.gameObject.activeInHierarchy));
+			Assert.Null(GameObject.Find("WebViewByGree_Common"));
+
+			Open("HowToPlayMenu");
+			Assert.Equal(dataContainer.InfoURL + "webview_html/help_top.html" + query, LoadedPage(out popup));
+			popup.PressCall_Click("Button_Close");
+			Assert.True(Until(() => Settled() && OtherMenuTop.hasInstance.gameObject.activeInHierarchy));
+
+			// The rules screen lists the documents; a tap opens one, and the back key closes it before leaving.
+			Open("RuleMenu");
+			OtherMenuRule rules = OtherMenuRule.hasInstance;
+			UICamera.Click(rules.transform.Find("ScrollView/TermsOfUse").gameObject);
+			EngineHost.Step();
+			Assert.Equal(dataContainer.InfoURL + "webview_html/rules.html" + query, LoadedPage(out popup));
+			Assert.True(rules.Prev());
+			EngineHost.Step();
+			Assert.Null(GameObject.Find("WebViewPopup(Clone)"));
+			Assert.True(rules.gameObject.activeInHierarchy);
+		}
+
+		static Dictionary<string, XUI> Layouts()
+		{
+			return Field<Dictionary<string, XUI>>(XUIManager.getInstance(), "mXUIList");
+		}
+
+		[Fact]
+		public void HomeLoadsItsBannerLayoutsFromTheServerIntoXui()
+		{
+			GameRun.ToMyPageHome("3106");
+			// TopMenu asks for the two banner pages; GetLayoutXml's answers are handed to XUIManager, which builds them.
+			Assert.True(Until(() => Layouts().ContainsKey("XUI/mypage_sbanner/MypageSbanner.xml") && Layouts().ContainsKey("XUI/mypage_lbanner/MypageLbanner.xml"), 300));
+		}
+
+		[Fact]
+		public void ApiTestSceneLogsInByItselfAndLoadsItsXuiPage()
+		{
+			GameRun.Fresh();
+			EngineHost.Run(1);
+			Application.LoadLevel("Maintenance");
+			EngineHost.Run(2);
+			// No scene names it: its root class on an object, as the scene would have held it.
+			new GameObject("ApiTestScene").AddComponent<ApiTestScene>();
+			Assert.True(Until(() => Layouts().ContainsKey("XUI/debug/ApiTest.xml"), 600));
+			Assert.Equal("7", dataContainer.AccountID);
+			Assert.NotNull(dataContainer.ExpTbl);
+			Assert.True(PlayerPrefs.GetInt("After3D_Noti") > 0);
+			Assert.Equal("Maintenance", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void DebugEditDataReadsTheServersDebugLists()
+		{
+			GameRun.ToMyPageHome("3107");
+			dataContainer.DebugCardList = null;
+			// No scene names it: its root class on an object in the session, as the debug scene would have held it.
+			var debug = new GameObject("DebugEditData").AddComponent<DebugEditData>();
+			Assert.True(Until(() => dataContainer.DebugCardList != null && dataContainer.Cm.isConnectComplete(), 300));
+			Assert.NotEmpty(dataContainer.DebugCardList);
+			Assert.NotEmpty(dataContainer.DebugUserCardList);
+			Assert.NotEmpty(dataContainer.DebugQuestList);
+			Assert.Equal("STATE_DEBUG_MENU", Field<object>(debug, "m_state").ToString());
+		}
+	}
+}
