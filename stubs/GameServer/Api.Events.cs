@@ -447,16 +447,17 @@ namespace GameServer
 				int status = now < start ? 0 : now < end ? 1 : 2;
 				long mapId = Day(now) * 10 + r;
 				var elements = new List<GvgMapElementContainer>();
-				for (int e = 1; e <= 4; e++)
+				// the client's map: element 1 the left castle (ours), 11 the right castle (theirs), 2..10 the bases "a".."i";
+				// clan -1 is a neutral base (GuildBattleNode, GuildMenuSchedule)
+				for (int e = 1; e <= GvgElements; e++)
 				{
-					long elementId = mapId * 10 + e;
 					long owner;
-					if (!GvgOwners.TryGetValue(elementId, out owner)) owner = e == 1 && mine != null ? mine.Id : e == 4 && enemy != null ? enemy.Id : 0;
+					if (!GvgOwners.TryGetValue(mapId * 100 + e, out owner)) owner = e == 1 && mine != null ? mine.Id : e == GvgElements && enemy != null ? enemy.Id : -1;
 					elements.Add(new GvgMapElementContainer
 					{
-						element_id = elementId, clan_id = owner, maxhp = 1000, hp = 1000, maxdp = 100, dp = 100, owner_user_id = 0, owner_user_name = "",
-						owner_card_id = 0, quest_id = Master.GvgQuest.id, state = 0, shelter = e == 1 || e == 4 ? 1 : 0, event_id = 0,
-						connect = new[] { mapId * 10 + Math.Max(1, e - 1), mapId * 10 + Math.Min(4, e + 1) }, attackStatus = new GvgMapAttackContainer[0]
+						element_id = e, clan_id = owner, maxhp = 1000, hp = 1000, maxdp = 100, dp = 100, owner_user_id = 0, owner_user_name = "",
+						owner_card_id = 0, quest_id = Master.GvgQuest.id, state = 0, shelter = e == 1 || e == GvgElements ? 1 : 0, event_id = 0,
+						connect = new long[] { Math.Max(1, e - 1), Math.Min(GvgElements, e + 1) }, attackStatus = new GvgMapAttackContainer[0]
 					});
 				}
 				int myPoint = mine != null ? elements.Count(x => x.clan_id == mine.Id) * 100 : 0;
@@ -477,9 +478,13 @@ namespace GameServer
 			return list;
 		}
 
+		public const int GvgElements = 11;
+
 		public void GvgTake(User u, long elementId)
 		{
-			if (u.ClanId != 0 && elementId != 0) GvgOwners[elementId] = u.ClanId;
+			// the base of the round running now
+			int round = Enumerable.Range(0, GvgHours.Length).FirstOrDefault(r => Now() >= RoundStart(r) && Now() < RoundStart(r) + GvgMinutes * 60);
+			if (u.ClanId != 0 && elementId != 0) GvgOwners[(Day(Now()) * 10 + round) * 100 + elementId] = u.ClanId;
 		}
 	}
 }

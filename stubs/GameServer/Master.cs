@@ -380,12 +380,12 @@ namespace GameServer
 
 		public static readonly List<Trophy> Trophies = new List<Trophy>
 		{
+			new Trophy { Id = 5, Name = "はじめてのログイン", Record = RecordLogin, Norm = 1, Contents = ContentsMoney, Amount = 1000 },
 			new Trophy { Id = 1, Name = "クエストを1回クリア", Record = RecordQuestClear, Norm = 1, Contents = ContentsJuel, Amount = 5 },
 			new Trophy { Id = 2, Name = "クエストを10回クリア", Record = RecordQuestClear, Norm = 10, Contents = ContentsJuel, Amount = 10 },
 			new Trophy { Id = 3, Name = "召喚を1回行う", Record = RecordGacha, Norm = 1, Contents = ContentsMoney, Amount = 3000 },
 			// the client draws a trophy's reward icon from its contents type alone: no item or badge rewards here
 			new Trophy { Id = 4, Name = "3日ログイン", Record = RecordLogin, Norm = 3, Contents = ContentsMedal, Amount = 1 },
-			new Trophy { Id = 5, Name = "はじめてのログイン", Record = RecordLogin, Norm = 1, Contents = ContentsMoney, Amount = 1000 },
 		};
 
 		public class Emblem { public int Id; public string Name; public string Hint; public int Record; public int Norm; public bool Event; }

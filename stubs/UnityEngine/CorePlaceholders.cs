@@ -118,6 +118,9 @@ namespace UnityEngine
 			// An object the prefab holds under the field's name (the start's prefab table) is the one the field points at.
 			GameObject named = Held(go.m_Transform, name);
 			if (named != null) return ft == typeof(GameObject) ? named : ft == typeof(Transform) ? named.m_Transform : (object)(named.FindComponent(ft) ?? named.AddComponentCore(ft, true));
+			// A script that keeps one instance of itself (X : Base<X>, a singleton) is not made again: a second one would destroy
+			// itself and clear the first one's registration. The field stays empty until the one instance exists.
+			if (IsSelfSingleton(ft)) return null;
 			GameObject child = new GameObject(name, go.m_IsAsset);
 			child.IsPlaceholder = true;
 			child.m_PlaceholderDepth = go.m_PlaceholderDepth + 1;
@@ -127,6 +130,13 @@ namespace UnityEngine
 			Component added = child.AddComponentCore(ft, true);
 			if (!go.m_IsAsset && !child.activeInHierarchy) FillAll(child);
 			return added;
+		}
+
+		private static bool IsSelfSingleton(Type ft)
+		{
+			for (Type t = ft.BaseType; t != null; t = t.BaseType)
+				if (t.IsGenericType && Array.IndexOf(t.GetGenericArguments(), ft) >= 0) return true;
+			return false;
 		}
 
 		private static Component HeldEntry(GameObject go, string name, Type type)

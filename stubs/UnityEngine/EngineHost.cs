@@ -517,6 +517,8 @@ namespace UnityEngine
 			}
 			s_Behaviours.Add(mb);
 			if (s_DeferDepth == 0 && go.activeInHierarchy) WakeBehaviour(mb);
+			// A script a placeholder copy takes on while inactive (asked for by GetComponent) was in the prefab: its fields are there before it wakes.
+			else if (go.IsPlaceholder && !go.activeInHierarchy && go.m_PlaceholderDepth < MaxPlaceholderDepth) CorePlaceholders.Fill(mb);
 		}
 
 		internal static void OnEnabledChanged(Behaviour b)

@@ -1,0 +1,228 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using LitJson.CalreTo;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// My page home and its menus, run from the start as a player runs them, against the game-server stand-in: the home
+	// with its start-up popups (login bonus, panel missions, news), presents, mail, trophies and user emblems.
+	public class HomeJobTests
+	{
+		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+		static T Field<T>(object target, string name)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, Any);
+				if (f != null) return (T)f.GetValue(target);
+			}
+			throw new MissingFieldException(target.GetType().Name, name);
+		}
+
+		static string TopState() { return TopMenu.hasInstance == null ? null : Field<object>(TopMenu.hasInstance, "m_MenuState").ToString(); }
+
+		// MainMenu has finished switching menus (its back key works again).
+		static bool Settled() { return MainMenu.GetInstance() != null && MainMenu.GetInstance().isBackAction; }
+
+		// A tap on the open popup's button of that kind (Yes, OK ...), as the player taps it.
+		static bool TapPopup(PopupButton.Type type)
+		{
+			foreach (PopupButton b in Global.objectNGUIRoot.GetComponentsInChildren<PopupButton>())
+				if (b.type == type) { UICamera.Click(b.gameObject); return true; }
+			return false;
+		}
+
+		// The text of the open message popup, or null.
+		static string PopupText()
+		{
+			PopupMessage p = Global.objectNGUIRoot.GetComponentsInChildren<PopupMessage>().FirstOrDefault();
+			return p == null ? null : Field<UILabel>(p, "m_LabelText").text;
+		}
+
+		static LoginBonusThanksPopup Thanks() { return Global.objectNGUIRoot.GetComponentsInChildren<LoginBonusThanksPopup>().FirstOrDefault(); }
+
+		// From the start to the home menu at rest, through its start-up popups as the player goes through them: the
+		// login bonus (OK on the thanks popup, a tap on the screen), the panel missions (return), the news (a tap).
+		static void ToHomeRun(string accountId)
+		{
+			GameRun.ToMyPageHome(accountId);
+			Assert.True(GameRun.StepUntil(() => Thanks() != null, 600), "no login bonus");
+			Thanks().PressCall_Click("Button_OK");
+			Field<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject").GetComponent<LoginBonusPrefab>().PressCall_Click("EndCollider");
+			Assert.True(GameRun.StepUntil(() => TopState() == "PanelMission" && HomeMenuPanelMissions.hasInstance != null && Settled(), 600), "no panel missions");
+			HomeMenuPanelMissions.hasInstance.m_Return();
+			Assert.True(GameRun.StepUntil(() => TopNews.isActive, 1000), "no news");
+			UICamera.Click(TopNews.mTopNews);
+			Assert.True(GameRun.StepUntil(() => TopState() == "Run" && Settled(), 300), "the home never came to rest");
+		}
+
+		static bool Open(string code, object arg, Func<bool> open)
+		{
+			MyPageTransControl.Instance.Trans(code, arg);
+			return GameRun.StepUntil(() => open() && Settled(), 600);
+		}
+
+		[Fact]
+		public void HomeShowsWhatGetMyPageAnsweredAndComesToRestAfterItsStartUpPopups()
+		{
+			ToHomeRun("2101");
+			TopMenu top = TopMenu.hasInstance;
+			var labels = Field<System.Collections.Generic.Dictionary<string, UILabel>>(top, "m_Labels");
+			var numbers = Field<System.Collections.Generic.Dictionary<string, AtlasNumber>>(top, "m_AtlasNumbers");
+			var sprites = Field<System.Collections.Generic.Dictionary<string, UISprite>>(top, "m_Sprites");
+			Assert.Equal("プレイヤー", dataContainer.Username);
+			Assert.Equal(dataContainer.Username, labels["UserName"].text);
+			Assert.Equal("未所属", labels["Clan"].text);
+			Assert.Equal(dataContainer.UserBase.hp + " / " + dataContainer.UserBase.max_hp, labels["HPLabel"].text);
+			Assert.Equal(dataContainer.UserBase.rank, numbers["Rank"].m_Value);
+			// two welcome presents and the day's login bonus
+			Assert.Equal(3, dataContainer.NumPresent);
+			Assert.True(sprites["PresentNumFrame"].gameObject.activeSelf);
+			Assert.Equal(3, numbers["PresentValue"].m_Value);
+			Assert.IsType<HomeMenuManager>(Field<MenuManagerBase>(MainMenu.GetInstance(), "MyNowManager"));
+		}
+
+		[Fact]
+		public void LoginBonusShowsTheDaysStampAndIsShownOnce()
+		{
+			GameRun.ToMyPageHome("2102");
+			Assert.True(GameRun.StepUntil(() => Thanks() != null, 600));
+			LoginDataContainer login = dataContainer.FirstLoginData;
+			Assert.Equal(1, login.normal_login_stamp_day);
+			Assert.Equal("LOGIN_WAIT", Field<object>(LoginBonusMenu.hasInstance, "MyState").ToString());
+			Assert.Equal(login.normal_login_stamp[0].name, Thanks().MyInitialState.MyItemContainer.name);
+			Assert.Equal("1", Thanks().MyInitialState.MyDay);
+
+			Thanks().PressCall_Click("Button_OK");
+			Field<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject").GetComponent<LoginBonusPrefab>().PressCall_Click("EndCollider");
+			// the home goes on to its next start-up popup, and the bonus is not shown again
+			Assert.True(GameRun.StepUntil(() => TopState() == "PanelMission", 600));
+			Assert.Equal(0, dataContainer.FirstLoginData.is_first_login);
+			Assert.Equal("END_WAIT", Field<object>(LoginBonusMenu.hasInstance, "MyState").ToString());
+			Assert.Null(Thanks());
+		}
+
+		[Fact]
+		public void PresentsAreReceivedOneByOneAndInABatchThatLeavesUnitsBehind()
+		{
+			ToHomeRun("2103");
+			Assert.True(Open("PresentMenu", null, () => HomeMenuPresent.hasInstance != null));
+			HomeMenuPresent menu = HomeMenuPresent.hasInstance;
+			UILabel count = Field<UILabel>(menu, "m_Count");
+			Assert.Equal("  3/200", count.text);
+			GameRun.StepUntil(() => menu.GetComponentsInChildren<PresentNode>().Length == 3, 10);
+			// the nearest limit first: the welcome jewels
+			PresentNode first = menu.GetComponentsInChildren<PresentNode>().First(n => n.transform.localPosition.y == 0);
+			Assert.Equal("はじめてのプレゼント", first.GetComponentsInChildren<UILabel>().First(l => l.name == "Subject").text);
+			int juel = dataContainer.UserBase.juel, money = dataContainer.UserBase.money;
+
+			UICamera.Click(Field<OnClickCallAction>(first, "m_GetButton").gameObject);
+			Assert.True(TapPopup(PopupButton.typeYes));
+			Assert.True(GameRun.StepUntil(() => PopupText() == "[ff0000]プレゼントを受け取りました。", 300));
+			Assert.Equal(juel + 100, dataContainer.UserBase.juel);
+			Assert.True(TapPopup(PopupButton.typeOk));
+			Assert.True(GameRun.StepUntil(() => count.text == "  2/200", 100));
+
+			// a batch with the unit filter off takes the gold of the login bonus and leaves the unit in the box
+			Assert.Equal(0, MyPageData.m_PresentUnitFilter);
+			UICamera.Click(Field<OnClickCallAction>(menu, "m_GetBunchButton").gameObject);
+			Assert.True(TapPopup(PopupButton.typeYes));
+			Assert.True(GameRun.StepUntil(() => PopupText() == "[ff0000]1件受け取りました。", 300));
+			Assert.Equal(money + 1000, dataContainer.UserBase.money);
+			Assert.True(TapPopup(PopupButton.typeOk));
+			Assert.True(GameRun.StepUntil(() => count.text == "  1/200", 100));
+			PresentContainer left = Field<PresentContainer[]>(menu, "MyPresentContainers").Single();
+			Assert.Equal(2, left.contents_type);
+		}
+
+		[Fact]
+		public void MailBoxShowsTheMailsTheServerHolds()
+		{
+			ToHomeRun("2104");
+			Assert.True(Open("PostMenu", null, () => HomeMenuPost.hasInstance != null));
+			Assert.True(GameRun.StepUntil(() => Field<MessageContainer[]>(HomeMenuPost.hasInstance, "MyReceiveMessages") != null, 300));
+			MessageContainer[] mails = Field<MessageContainer[]>(HomeMenuPost.hasInstance, "MyReceiveMessages");
+			MessageContainer welcome = Assert.Single(mails);
+			Assert.Equal("ようこそ！一緒に冒険しましょう。", welcome.message);
+			Assert.Equal(dataContainer.UserBase.user_id, welcome.to_user_id);
+			Assert.Equal(1, welcome.is_new);
+			Assert.True(GameRun.StepUntil(() => HomeMenuPost.hasInstance.GetComponentsInChildren<HomeMessageNode>().Length > 0, 10));
+		}
+
+		[Fact]
+		public void PanelMissionsOpenAtTheFirstVisitWithBothSheetsAndJumpToTheirScreens()
+		{
+			GameRun.ToMyPageHome("2105");
+			Assert.True(GameRun.StepUntil(() => Thanks() != null, 600));
+			Thanks().PressCall_Click("Button_OK");
+			Field<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject").GetComponent<LoginBonusPrefab>().PressCall_Click("EndCollider");
+			Assert.True(GameRun.StepUntil(() => HomeMenuPanelMissions.hasInstance != null && HomeMenuPanelMissions.hasInstance.gameObject.activeSelf && Settled(), 600));
+			HomeMenuPanelMissions missions = HomeMenuPanelMissions.hasInstance;
+			Assert.False(Global.Get_PanelMissionIsFirst());
+			Assert.Equal(2, dataContainer.MissionGroupContainer.Length);
+			Assert.Equal("クエストを1回クリアしよう", dataContainer.MissionGroupContainer[0].mission_list[0].name);
+			Assert.Equal(0, dataContainer.MissionGroupContainer[0].is_complete);
+			// the first sheet is shown, and its first panel jumps to its screen
+			Assert.Equal(1, missions.seat_number);
+			var clicks = Field<System.Collections.Generic.Dictionary<string, OnClickCallAction>>(missions, "m_Clicks");
+			UICamera.Click(clicks["mission1_1"].gameObject);
+			Assert.True(GameRun.StepUntil(() => QuestMenuWorld.hasInstance != null && QuestMenuWorld.hasInstance.gameObject.activeInHierarchy && Settled(), 600));
+			Assert.Equal("QuestWorldMenu", MyPageTransControl.Instance.LastTransCode);
+		}
+
+		[Fact]
+		public void TrophyRewardIsClaimedOnlyWhenReached()
+		{
+			ToHomeRun("2106");
+			Assert.True(Open("TrophyMenu", null, () => HomeMenuTrophy.hasInstance != null));
+			Assert.True(GameRun.StepUntil(() => HomeMenuTrophy.hasInstance.GetComponentsInChildren<TrophyNode>().Length >= 3, 10));
+			UserTrophyContainer reached = dataContainer.TrophyList.Single(t => t.value >= t.norm);
+			UserTrophyContainer notYet = dataContainer.TrophyList.First(t => t.value < t.norm);
+			TrophyNode Node(UserTrophyContainer t) => HomeMenuTrophy.hasInstance.GetComponentsInChildren<TrophyNode>().First(n => Field<UILabel>(n, "MyTitleLabel").text == t.name);
+
+			// a trophy not reached yet has nothing to claim: a tap sends nothing
+			UICamera.Click(Field<OnClickCallAction>(Node(notYet), "m_Click").gameObject);
+			GameRun.StepUntil(() => false, 20);
+			Assert.Null(PopupText());
+
+			UICamera.Click(Field<OnClickCallAction>(Node(reached), "m_Click").gameObject);
+			Assert.True(GameRun.StepUntil(() => PopupText() != null, 300));
+			Assert.StartsWith("[ff0000]" + reached.reward_name, PopupText());
+			Assert.Equal(1, dataContainer.TrophyList.Single(t => t.record_id == reached.record_id).is_get_reward);
+		}
+
+		[Fact]
+		public void UserEmblemIsSetAndTheOneInUseIsNotSentAgain()
+		{
+			ToHomeRun("2107");
+			long me = dataContainer.UserBase.user_id;
+			Assert.True(Open("UserEmblemMenuID", me, () => HomeMenuUserEmblem.hasInstance != null));
+			HomeMenuUserEmblem menu = HomeMenuUserEmblem.hasInstance;
+			var clicks = Field<System.Collections.Generic.Dictionary<string, OnClickCallAction>>(menu, "m_Clicks");
+			UserEmblemIcon Icon(int id) => menu.GetComponentsInChildren<UserEmblemIcon>().First(i => i.m_EmblemNo == id);
+			int inUse = dataContainer.UserBase.user_emblem_id;
+			Assert.Equal("新米召喚士", Field<UserEmblemContainer[]>(menu, "m_NormalList").Single(e => e.user_emblem_id == inUse).name);
+
+			// the title in use: OK says so and sends nothing
+			Assert.True(GameRun.StepUntil(() => menu.GetComponentsInChildren<UserEmblemIcon>().Any(i => i.m_EmblemNo == inUse), 60));
+			UICamera.Click(Field<OnClickCallAction>(Icon(inUse), "m_Click").gameObject);
+			UICamera.Click(clicks["OkButton"].gameObject);
+			Assert.Equal("[ff0000]現在設定中です", PopupText());
+			Assert.True(TapPopup(PopupButton.typeClose));
+			GameRun.StepUntil(() => PopupText() == null, 20);
+
+			// an event title the login gave: the event tab, the title, OK
+			UICamera.Click(clicks["EventButton"].gameObject);
+			Assert.True(GameRun.StepUntil(() => menu.GetComponentsInChildren<UserEmblemIcon>().Any(i => i.m_EmblemNo == 101 && i.gameObject.activeInHierarchy), 60));
+			UICamera.Click(Field<OnClickCallAction>(Icon(101), "m_Click").gameObject);
+			UICamera.Click(clicks["OkButton"].gameObject);
+			Assert.True(GameRun.StepUntil(() => PopupText() != null, 300));
+			Assert.Equal("[ff0000]称号を設定しました", PopupText());
+			Assert.Equal(101, dataContainer.UserBase.user_emblem_id);
+		}
+	}
+}
