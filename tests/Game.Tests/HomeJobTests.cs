@@ -84,6 +84,8 @@ namespace Game.Tests
 			Assert.True(sprites["PresentNumFrame"].gameObject.activeSelf);
 			Assert.Equal(3, numbers["PresentValue"].m_Value);
 			Assert.IsType<HomeMenuManager>(Field<MenuManagerBase>(MainMenu.GetInstance(), "MyNowManager"));
+			// the start-up ends with the player's cards from GetUserCardList
+			Assert.NotEmpty(dataContainer.UserCardList);
 		}
 
 		[Fact]
