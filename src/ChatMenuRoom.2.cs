@@ -1002,7 +1002,7 @@ public abstract class ChatTableView : ChatTableViewBase
 
 						// When the response is full (101 rows) only the first 100 are considered,
 						// so the extra row serves only to detect the gap.
-						int hit = isHit ? cSendCount : chats.Length;
+						int hit = isHit ? chats.Length : cSendCount;
 
 						long id = long.MinValue;
 						ChatContainer data = getData(mIndexDatasHead -1) as ChatContainer;

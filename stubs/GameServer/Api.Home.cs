@@ -268,7 +268,8 @@ namespace GameServer
 				return new Answer(t.Blacklist.Contains(u.Id) && t != u ? 201 : 0)
 				{
 					["profile"] = new[] { c.World.ProfileOf(t) },
-					["clan"] = clan != null ? new[] { c.World.ClanList(clan) } : new ClanListContainer[0],
+					// no guild: one entry of clan -1, as the client reads the first entry (FriendProfile)
+					["clan"] = clan != null ? new[] { c.World.ClanList(clan) } : new[] { new ClanListContainer { clan_id = -1, name = "" } },
 					["is_blocked"] = u.Blacklist.Contains(t.Id) ? 1 : 0, ["is_favorite"] = u.Favorites.Contains(t.Id) ? 1 : 0,
 					["is_friend"] = u.Friends.Contains(t.Id) ? 1 : 0, ["is_friend_requested"] = t.RequestsIn.Contains(u.Id) ? 1 : 0
 				};

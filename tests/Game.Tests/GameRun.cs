@@ -11,8 +11,14 @@ namespace Game.Tests
 		public static void Fresh()
 		{
 			EngineHost.Reset();
-			// A new start is a new process on a device: FrontmostCamera's one instance is kept in a static weak reference.
-			typeof(FrontmostCamera).GetField("m_Instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, new WeakReference(null));
+			// A new start is a new process on a device: FrontmostCamera's one instance is kept in a static weak reference,
+			// the store plug-in keeps its operation queue and flags in statics, and the store's events their handlers.
+			const System.Reflection.BindingFlags statics = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+			typeof(FrontmostCamera).GetField("m_Instance", statics).SetValue(null, new WeakReference(null));
+			((System.Collections.Generic.Queue<Action>)typeof(NativePluginBilling).GetField("_operationQueue", statics).GetValue(null)).Clear();
+			foreach (string flag in new[] { "MyInited", "MyPurchasing" }) typeof(NativePluginBilling).GetField(flag, statics).SetValue(null, false);
+			foreach (var f in typeof(AndroidInAppPurchaseManager).GetFields(statics))
+				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 			EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
 			SceneTable.Register();
 		}

@@ -35,9 +35,10 @@ namespace Game.Tests
 			try
 			{
 				EngineHost.Run(1);
-				Assert.False(GameRun.StepUntil(() => GameRun.TitleState() == "INIT_WAIT", 600));
-				Assert.Equal("INIT", GameRun.TitleState());
-				Assert.Null(dataContainer.UserBase);
+				Assert.True(GameRun.StepUntil(() => GameRun.TitleState() == "INIT", 3000));
+				// the store's update popup is up, and the title never waits for a tap, however long it runs
+				Assert.True(GameRun.StepUntil(() => Global.objectNGUIRoot.GetComponentInChildren<PopupMessage>() != null, 3000));
+				Assert.False(GameRun.StepUntil(() => GameRun.TitleState() != "INIT", 300));
 				Assert.False(GameObject.Find("TitleRoot").GetComponent<ServerConnect>().isCheckClient());
 			}
 			finally { GameServer.Server.ForcedRescode.Clear(); }

@@ -107,7 +107,7 @@ namespace Game.Tests
 		public void TakeOverAtTheTitleRefusesAWrongPassThenMovesTheAccountToTheNewDevice()
 		{
 			// the old device: a take-over id and password issued on My page, as the profile's take-over screens ask the server
-			GameRun.ToMyPageHome("2101");
+			GameRun.ToMyPageHome("7101");
 			string changeId = null;
 			dataContainer.Cm.setTask(dataContainer.Con.GetUserChangeId(res => { dataContainer.Cm.finish(); changeId = res.ChangeId; }, PopupError.GetHandler(), () => { }, null));
 			Assert.True(GameRun.StepUntil(() => changeId != null));
@@ -127,8 +127,8 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(() => GameRun.TitleState() == "INIT_WAIT"));
 			TakeOver(changeId, "pass1234");
 			Assert.Contains("データ引き継ぎが完了しました", ((UILabel)Field(Popups<PopupMessage>().Last(), "m_LabelText")).text);
-			Assert.Equal("2101", dataContainer.AccountID);
-			Assert.Equal("2101", PlayerPrefs.GetString("pkey"));
+			Assert.Equal("7101", dataContainer.AccountID);
+			Assert.Equal("7101", PlayerPrefs.GetString("pkey"));
 			Assert.Equal(3, PlayerPrefs.GetInt("CrossKing"));			// a first start on this device
 		}
 
@@ -139,7 +139,7 @@ namespace Game.Tests
 			try
 			{
 				GameRun.Fresh();
-				PlayerPrefs.SetString("pkey", "2102");
+				PlayerPrefs.SetString("pkey", "7102");
 				EngineHost.Run(1);
 				Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Maintenance" && GameObject.Find("MyMessageLabel") != null));
 				GameRun.StepUntil(() => false, 5);
@@ -152,7 +152,7 @@ namespace Game.Tests
 		[Fact]
 		public void FullDownloadFromTheOtherMenuLoadsEveryFileAndReturnsToMyPage()
 		{
-			GameRun.ToMyPageHome("2103");
+			GameRun.ToMyPageHome("7103");
 			AssetBundleData.BundleHashTbl.Clear();
 			MyPageTransControl.Instance.Trans("DownloadMenu", null);
 			PopupMessage ask = null;

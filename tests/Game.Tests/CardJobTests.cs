@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// The card jobs from My page home, as the player reaches them: the gacha, the jewel shop, items and the card binder,
+	// the party screens, evolution and power-up, badges; against the game-server stand-in.
+	public class CardJobTests
+	{
+		// A returning player on My page home once home has settled: its start-up done and the player's cards fetched.
+		static void Home(string accountId)
+		{
+			// The day's first start shows the login bonus; the player starts again, as after taking it, on a device
+			// that has shown the panel missions before.
+			GameRun.ToMyPageHome(accountId);
+			GameRun.Fresh();
+			PlayerPrefs.SetString("pkey", accountId);
+			PlayerPrefs.SetInt("MyPageTutorial", 0x30);
+			PlayerPrefs.SetInt("PanelMissionIsFirst", 1);
+			GameRun.ToTitleAndTap();
+			Assert.True(MyPageRun.Until(() => dataContainer.UserCardList != null && MyPageRun.Settled(), 2000), "home never settled: " + MyPageRun.State());
+		}
+
+		const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+
+		// The popups open now (PopupBase keeps them), the last opened last.
+		static List<PopupBase> Popups()
+		{
+			return ((List<PopupBase>)typeof(PopupBase).GetField("m_Popups", Any).GetValue(null)).Where(p => p != null).ToList();
+		}
+
+		static PopupMessage Message()
+		{
+			return Popups().OfType<PopupMessage>().LastOrDefault();
+		}
+
+		static string Text(PopupMessage popup)
+		{
+			return ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(popup)).text;
+		}
+
+		// A tap on a popup's button of that kind.
+		static void Tap(PopupButtons popup, PopupButton.Type type)
+		{
+			var buttons = (List<PopupButton>)typeof(PopupButtons).GetField("m_Buttons", Any).GetValue(popup);
+			UICamera.Click(buttons.First(b => b.type == type).gameObject);
+		}
+
+		// A tap on a screen's object of that name.
+		static void Tap(Component screen, string name)
+		{
+			Transform found = screen.GetComponentsInChildren<Transform>(true).First(t => t.name == name);
+			UICamera.Click(found.gameObject);
+		}
+
+		// Opens a screen as its button does and steps until MainMenu has switched to it.
+		static void Open(string code, object arg, Func<bool> open)
+		{
+			MyPageTransControl.Instance.Trans(code, arg);
+			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && open(), 1500), code + " never opened: " + MyPageRun.State());
+		}
+
+		[Fact]
+		public void ARareDrawLandsInThePlayersCards()
+		{
+			Home("4101");
+			Open("LotoMenu", null, () => LotoMenuRare.hasInstance != null && LotoMenuRare.hasInstance.gameObject.activeInHierarchy);
+			Tap(LotoMenuRare.hasInstance, "Summon1");
+			Assert.Contains("レア召喚", Text(Message()));
+			dataContainer.GachaResultList = null;	// no earlier draw's results
+			Tap(Message(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => dataContainer.GachaResultList != null && !dataContainer.IsReloadUserCardList, 1500), "the draw never came back");
+			var drawn = dataContainer.GachaResultList.Single();
+			Assert.Contains(dataContainer.UserCardList, c => c.user_card_id == drawn.user_card_id && c.card_id == drawn.card_id);
+			Assert.Equal(25, dataContainer.UserBase.juel);
+			// the draw's animation shows it
+			Assert.True(MyPageRun.Until(() => LotoAnimMenu.hasInstance != null && LotoAnimMenu.hasInstance.gameObject.activeInHierarchy, 600), "no animation: " + MyPageRun.State());
+		}
+
+		[Fact]
+		public void TooFewJewelsForATenDrawSendNothing()
+		{
+			Home("4102");
+			Open("LotoMenu", null, () => LotoMenuRare.hasInstance != null && LotoMenuRare.hasInstance.gameObject.activeInHierarchy);
+			int cards = dataContainer.UserCardList.Length;
+			var lastDraw = dataContainer.GachaResultList;
+			Tap(LotoMenuRare.hasInstance, "Summon10");
+			Assert.Contains("ジュエルが不足しています", Text(Message()));
+			Tap(Message(), PopupButton.typeNo);
+			MyPageRun.Until(() => false, 30);
+			Assert.Empty(Popups());
+			Assert.Same(lastDraw, dataContainer.GachaResultList);
+			Assert.Equal(50, dataContainer.UserBase.juel);
+			Assert.Equal(cards, dataContainer.UserCardList.Length);
+		}
+
+		[Fact]
+		public void TheShopListsTheStoresJewelsAndAPurchaseIsRefused()
+		{
+			Home("4103");
+			Open("ShopMenu", null, () => ShopMenu.hasInstance != null && ShopMenu.hasInstance.gameObject.activeInHierarchy && Popups().Count > 0);
+			// the server's products landed as the shop's items
+			var items = (List<ShopItemBase>)typeof(ShopMenu).GetField("m_Nodes", Any).GetValue(ShopMenu.hasInstance);
+			Assert.NotEmpty(dataContainer.PaymentItemList);
+			Assert.Equal(dataContainer.PaymentItemList.Length, items.Count);
+			// first visit: the age consent, answered "over 20"
+			Tap((PopupShopCheck)Popups().Single(), PopupButton.typeOver);
+			Assert.True(MyPageRun.Until(() => Popups().Count == 0, 60));
+			Assert.True(MyPageData.m_IsShopJuelCheck);
+			// LP restore with full LP: the shop answers itself and asks the server nothing
+			Tap(ShopMenu.hasInstance, "Recovery");
+			Assert.EndsWith("LPが全快です。", Text(Message()));
+			Tap(Message(), PopupButton.typeOk);
+			Assert.True(MyPageRun.Until(() => Popups().Count == 0, 60));
+
+			// the store on this machine answers unpaid: nothing is bought, the shop can be tapped again
+			int juel = dataContainer.UserBase.juel;
+			UICamera.Click(items[0].gameObject);
+			Assert.True(MyPageRun.Until(() => !(bool)typeof(NativePluginBilling).GetField("MyPurchasing", Any).GetValue(null), 60));
+			Assert.True(Message() == null, Message() == null ? "" : Text(Message()));
+			Assert.Equal(juel, dataContainer.UserBase.juel);
+
+			// a store that takes the payment: the server refuses the receipt, and the shop says so
+			AndroidInAppPurchaseManager.SetPurchaseResultForTest(true);
+			try
+			{
+				UICamera.Click(items[0].gameObject);
+				Assert.True(MyPageRun.Until(() => Message() != null, 300), "the shop said nothing");
+				Assert.EndsWith("不正なレシートと判断しました。", Text(Message()));
+				Assert.Equal(juel, dataContainer.UserBase.juel);
+			}
+			finally { AndroidInAppPurchaseManager.SetPurchaseResultForTest(false); }
+		}
+
+		static bool Active(Component menu)
+		{
+			return menu != null && menu.gameObject.activeInHierarchy;
+		}
+
+		[Fact]
+		public void ItemsAndTheCardBinderShowWhatThePlayerHolds()
+		{
+			Home("4104");
+			Open("ItemMenu", null, () => Active(OtherMenuItem.hasInstance) && MainMenu.GetInstance().isBackAction);
+			// a new player holds one summon ticket (item 1); the item screen lists what the server answered
+			Assert.Contains(dataContainer.UserItemList, i => i.item_id == 1 && i.count == 1);
+			var listed = (LitJson.CalreTo.UserItemContainer[])typeof(OtherMenuItem).GetField("m_LocalUserItemList", Any).GetValue(OtherMenuItem.hasInstance);
+			Assert.Contains(listed, i => i.item_id == 1);
+
+			Open("CardListMenu", null, () => Active(OtherMenuCardList.hasInstance));
+			// the binder holds every card the player has met
+			Assert.All(dataContainer.UserCardList, c => Assert.Contains(dataContainer.ZukanCardList, z => z.card_id == c.card_id));
+		}
+
+		[Fact]
+		public void PartyScreensListThePlayersCards()
+		{
+			Home("4105");
+			Open("PartySummaryMenu", null, () => Active(PartyMenuSummary.hasInstance));
+			CardList list = MainMenu.GetInstance().hasCardList;
+			Assert.Equal(dataContainer.UserCardList.Length, ((int[])typeof(CardList).GetField("m_LocalCardIndex", Any).GetValue(list)).Length);
+			Open("PartySaleMenu", null, () => Active(SelectSaleManager.hasInstance));
+			Assert.Equal(CardList.MODE.SALE, typeof(CardList).GetField("m_Mode", Any).GetValue(list));
+			Open("PartyPowerUpMenu", null, () => Active(SelectPowerUpMember.hasInstance));
+			Open("PartyEvolutionMenu", null, () => Active(SelectEvolutionMember.hasInstance));
+			Open("PartyFormationMenu", dataContainer.QuestActiveDeckID, () => Active(PartyMenuSelectParty.hasInstance));
+		}
+
+		[Fact]
+		public void EvolutionAndPowerUpOpenForTheChosenCard()
+		{
+			Home("4106");
+			long card = dataContainer.UserCardList[0].user_card_id;
+			dataContainer.EvolutionInfo = null;
+			Open("PartyEvolutionMenuID", card, () => Active(EvolutionMember.hasInstance));
+			// the server's evolution info for that card landed where the screen reads it
+			Assert.NotNull(dataContainer.EvolutionInfo);
+			Assert.NotNull(dataContainer.EvolutionAfterCard);
+			Open("UnitPowerUpMenuID", card, () => Active(PowerUpMenu.hasInstance));
+		}
+
+		[Fact]
+		public void BadgesListThePlayersBadges()
+		{
+			Home("4107");
+			Open("ArtifactMenu", null, () => Active(ArtifactMenu.hasInstance));
+			// a new player holds one badge
+			Assert.Single(dataContainer.UserBadgeList);
+			Open("UnitStatusBadge", dataContainer.UserCardList[0], () => Active(UnitStatusBadge.hasInstance));
+		}
+	}
+}

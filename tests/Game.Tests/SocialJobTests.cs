@@ -1,0 +1,403 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using CalreTo.SummonRoad;
+using LitJson.CalreTo;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Friends, favourites, the block list, profiles, guilds, guild battle and chat, each from the start as a
+	// returning player goes: My page home, then the menus the footer and the screens' buttons open, against the
+	// game-server stand-in. The server's own players (アルト, ベル, シオン, ディア: user ids 1001-1004) are
+	// friends with every new player (the first two) and run the one guild a player can join.
+	public class SocialJobTests
+	{
+		const long Alto = 1001, Shion = 1003, Dia = 1004;
+
+		static T F<T>(object o, string name)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
+				if (f != null) return (T)f.GetValue(o);
+			}
+			throw new MissingFieldException(o.GetType().Name, name);
+		}
+
+		// The menu is shown and MainMenu has finished switching to it.
+		static bool Open<T>() where T : MenuBase
+		{
+			T m = MenuBaseSingleton<T>.hasInstance;
+			return m != null && m.gameObject.activeInHierarchy && MainMenu.GetInstance().isBackAction && dataContainer.Cm.isConnectComplete();
+		}
+
+		static bool Trans<T>(string code, object arg = null) where T : MenuBase
+		{
+			MyPageTransControl.Instance.Trans(code, arg);
+			return GameRun.StepUntil(Open<T>, 600);
+		}
+
+		static void Tap(Component c)
+		{
+			UICamera.Click(c.gameObject);
+		}
+
+		static T Popup<T>() where T : Component
+		{
+			return Global.objectNGUIRoot.GetComponentsInChildren<T>().LastOrDefault();
+		}
+
+		static string PopupText()
+		{
+			PopupMessage p = Popup<PopupMessage>();
+			return p == null ? "" : F<UILabel>(p, "m_LabelText").text;
+		}
+
+		// Waits for a message popup that says this (the server's answer has come back), then closes it with the button.
+		static void Answered(string says, PopupButton.Type close)
+		{
+			Assert.True(GameRun.StepUntil(() => PopupText().Contains(says) && dataContainer.Cm.isConnectComplete(), 600), "no popup saying " + says + "; the last says " + PopupText());
+			Press(Popup<PopupMessage>(), close);
+		}
+
+		static void Press(Component popup, PopupButton.Type type)
+		{
+			UICamera.Click(popup.GetComponentsInChildren<PopupButton>().Single(b => b.type == type).gameObject);
+			EngineHost.Step();
+		}
+
+		// A returning player on My page home at rest, through its start-up popups as the player goes through them: the
+		// login bonus (OK, a tap on the screen), the panel missions (return), the news (a tap).
+		static void Home(string accountId)
+		{
+			GameRun.ToMyPageHome(accountId);
+			Assert.True(GameRun.StepUntil(() => Popup<LoginBonusThanksPopup>() != null || Open<HomeMenuPanelMissions>(), 600), "neither the login bonus nor the panel missions came");
+			if (Popup<LoginBonusThanksPopup>() != null)   // the day's first start only
+			{
+				Popup<LoginBonusThanksPopup>().PressCall_Click("Button_OK");
+				F<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject").GetComponent<LoginBonusPrefab>().PressCall_Click("EndCollider");
+			}
+			Assert.True(GameRun.StepUntil(() => HomeMenuPanelMissions.hasInstance != null && Open<HomeMenuPanelMissions>(), 600), "no panel missions");
+			HomeMenuPanelMissions.hasInstance.m_Return();
+			Assert.True(GameRun.StepUntil(() => TopNews.isActive, 1000), "no news");
+			UICamera.Click(TopNews.mTopNews);
+			Assert.True(GameRun.StepUntil(() => Open<TopMenu>() && F<object>(TopMenu.hasInstance, "m_MenuState").ToString() == "Run", 600), "home never settled");
+		}
+
+		// The names the shared user list (friends, requests, favourites, block list) shows on its rows.
+		static string[] ListedNames()
+		{
+			GameRun.StepUntil(() => false, 3);
+			return MainMenu.GetInstance().hasUserList.GetComponentsInChildren<UILabel>().Where(l => l.name == "NameValue").Select(l => l.text).OrderBy(n => n).ToArray();
+		}
+
+		static string ListCount()
+		{
+			return F<UILabel>(MainMenu.GetInstance().hasUserList, "m_UserCount").text;
+		}
+
+		static void OpenProfile(long userId)
+		{
+			Assert.True(Trans<FriendProfile>("OtherProfileMenuID", userId), "the profile never opened");
+		}
+
+		static OnClickCallAction ProfileButton(int index)
+		{
+			return F<List<OnClickCallAction>>(FriendProfile.hasInstance, "m_Click")[index];
+		}
+
+		// An ID typed into the friend search screen and searched, as the player does.
+		static void SearchId(string id)
+		{
+			Assert.True(Trans<OtherMenuFriendIDSearch>("FriendIDSearchMenu"));
+			F<UIInput>(OtherMenuFriendIDSearch.hasInstance, "m_Input").value = id;
+			Tap(F<OnClickCallAction>(OtherMenuFriendIDSearch.hasInstance, "m_SearchButton"));
+		}
+
+		[Fact]
+		public void FriendsAreListedFoundByIdAskedAndDeleted()
+		{
+			Home("5101");
+			Assert.True(Trans<OtherMenuFriend>("FriendMenu"));
+			Tap(F<OnClickCallAction>(OtherMenuFriend.hasInstance, "m_FriendListButton"));
+			Assert.True(GameRun.StepUntil(Open<OtherMenuFriendList>, 600), "the friend list never opened");
+			Assert.Equal(new[] { "アルト", "ベル" }, ListedNames());
+			Assert.Equal("2/" + dataContainer.UserBase.friend_count_max, ListCount());
+
+			// The ID a player reads on someone's profile, searched and asked: the server's players accept at once.
+			OpenProfile(Shion);
+			string id = F<List<UILabel>>(FriendProfile.hasInstance, "m_Label")[3].text;
+			Assert.Equal(dataContainer.Profile.disp_id.ToString(), id);
+			SearchId(id);
+			Assert.True(GameRun.StepUntil(() => Popup<FriendRequestWindow>() != null && dataContainer.Cm.isConnectComplete(), 600), "no request window");
+			Assert.Equal("シオン", F<UILabel>(Popup<FriendRequestWindow>(), "m_NameText").text);
+			Tap(F<List<OnClickCallAction>>(Popup<FriendRequestWindow>(), "m_Button")[0]);
+			Answered("フレンド申請を送りました。", PopupButton.typeOk);
+			Assert.True(Trans<OtherMenuFriendList>("FriendListMenu"));
+			Assert.Equal(new[] { "アルト", "シオン", "ベル" }, ListedNames());
+
+			// A friend let go from the row's button.
+			UserListNode row = MainMenu.GetInstance().hasUserList.GetComponentsInChildren<UserListNode>().Single(n => F<UserListContainer>(n, "m_UserInfo").user_id == Shion);
+			Tap(F<Dictionary<string, OnClickCallAction>>(row, "m_Clicks")["Release"]);
+			Press(Popup<PopupMessage>(), PopupButton.typeYes);
+			GameRun.StepUntil(() => dataContainer.Cm.isConnectComplete() && PopupText().Contains("解除"), 600);
+			Press(Popup<PopupMessage>(), Popup<PopupMessage>().GetComponentsInChildren<PopupButton>().First().type);
+			Assert.True(GameRun.StepUntil(() => ListedNames().Length == 2, 600), "the list still shows " + string.Join(",", ListedNames()));
+			Assert.Equal(new[] { "アルト", "ベル" }, ListedNames());
+		}
+
+		[Fact]
+		public void AFriendRequestIsConsentedToByTheOtherPlayer()
+		{
+			Home("5102");
+			long first = dataContainer.UserBase.user_id;
+			string firstName = dataContainer.UserBase.name;
+
+			// Another player asks from the first one's profile.
+			Home("5103");
+			OpenProfile(first);
+			Tap(ProfileButton(2));
+			Press(Popup<PopupMessage>(), PopupButton.typeYes);
+			Answered("フレンド申請を送りました。", PopupButton.typeClose);
+			Assert.Equal(1, dataContainer.IsFriendRequested);
+			Assert.True(Trans<OtherMenuFriendRequest>("FriendRequestMenu"));
+			Assert.Equal(new[] { firstName }, ListedNames());
+
+			// The first player sees the request among those waiting and accepts it.
+			Home("5102");
+			Assert.True(Trans<OtherMenuFriendConsent>("FriendConsentMenu"));
+			Assert.Equal("1/30", ListCount());
+			UserListNode row = MainMenu.GetInstance().hasUserList.GetComponentsInChildren<UserListNode>().Single();
+			Tap(F<Dictionary<string, OnClickCallAction>>(row, "m_Clicks")["OK"]);
+			Press(Popup<PopupMessage>(), PopupButton.typeYes);
+			Answered("のフレンド申請を承認しました。", PopupButton.typeClose);
+			Assert.True(Trans<OtherMenuFriendList>("FriendListMenu"));
+			Assert.Equal(3, ListedNames().Length);
+			Assert.Equal("3/" + dataContainer.UserBase.friend_count_max, ListCount());
+		}
+
+		[Fact]
+		public void AnIdNobodyHasFindsNoOne()
+		{
+			Home("5104");
+			SearchId("99999999");
+			Answered("該当のユーザーが見つかりませんでした。", PopupButton.typeOk);
+			Assert.Null(Popup<FriendRequestWindow>());
+			Assert.Equal(-1, dataContainer.Profile.user_id);
+		}
+
+		[Fact]
+		public void FavouritesAndTheBlockListKeepWhomThePlayerAdds()
+		{
+			Home("5105");
+			OpenProfile(Dia);
+			Tap(ProfileButton(4));
+			Press(Popup<PopupMessage>(), PopupButton.typeYes);
+			Answered("をお気に入り登録しました。", PopupButton.typeClose);
+			Assert.True(Trans<OtherMenuProfileFavList>("FavListMenu"));
+			Assert.Equal(new[] { "ディア" }, ListedNames());
+			Assert.Equal("1/100", ListCount());
+
+			// Released from the list's row.
+			Tap(F<Dictionary<string, OnClickCallAction>>(MainMenu.GetInstance().hasUserList.GetComponentInChildren<UserListNode>(), "m_Clicks")["Release"]);
+			Press(Popup<PopupMessage>(), PopupButton.typeYes);
+			Answered("のお気に入り登録を解除しました。", PopupButton.typeClose);
+			Assert.True(GameRun.StepUntil(() => ListCount() == "0/100", 300));
+
+			OpenProfile(Dia);
+			Tap(ProfileButton(5));
+			Press(Popup<PopupMessage>(), PopupButton.typeYes);
+			Answered("をブロック登録しました。", PopupButton.typeClose);
+			Assert.True(Trans<OtherMenuProfileBlockList>("BlockListMenu"));
+			Assert.Equal(new[] { "ディア" }, ListedNames());
+		}
+
+		[Fact]
+		public void AFriendCannotBeBlocked()
+		{
+			Home("5106");
+			OpenProfile(Alto);
+			Tap(ProfileButton(5));
+			Press(Popup<PopupMessage>(), PopupButton.typeYes);
+			Assert.True(GameRun.StepUntil(() => PopupText().Contains("フレンドのためブロックできません。"), 600), PopupText());
+			Assert.Equal(0, dataContainer.IsBlocked);
+		}
+
+		[Fact]
+		public void TheProfileShowsThePlayerAndTakesANewNameAndComment()
+		{
+			Home("5107");
+			Assert.True(Trans<OtherMenuProfile>("MyProfileMenu"));
+			List<UILabel> labels = F<List<UILabel>>(OtherMenuProfile.hasInstance, "m_Labels");
+			Assert.Equal(dataContainer.UserBase.name, labels[0].text);
+			Assert.Equal(dataContainer.UserBase.disp_id.ToString(), labels[3].text);
+
+			Tap(F<List<OnClickCallAction>>(OtherMenuProfile.hasInstance, "m_Clicks")[0]);
+			PopupNameChange input = Popup<PopupNameChange>();
+			input.text = "ソラ";
+			input.onChange();
+			Press(input, PopupButton.typeDecide);
+			Press(Popup<PopupMessage>(), PopupButton.typeYes);
+			Answered("に変更しました。", PopupButton.typeOk);
+			Assert.Equal("ソラ", labels[0].text);
+			Assert.Equal("ソラ", dataContainer.UserBase.name);
+
+			Tap(F<OnClickCallAction>(OtherMenuProfile.hasInstance, "m_ClickHitokotoEdit"));
+			Assert.True(GameRun.StepUntil(() => Popup<PopupInput>() != null, 30));
+			PopupInput comment = Popup<PopupInput>();
+			comment.text = "よろしく";
+			comment.onChange();
+			Press(comment, PopupButton.typeDecide);
+			Assert.True(GameRun.StepUntil(() => Popup<PopupInputReadonly>() != null, 30));
+			Press(Popup<PopupInputReadonly>(), PopupButton.typeYes);
+			Answered("一言コメントを更新しました。", PopupButton.typeOk);
+			Assert.Equal("よろしく", F<UILabel>(OtherMenuProfile.hasInstance, "m_LabelHitokoto").text);
+
+			// What the server now holds, as another screen reads it.
+			OpenProfile(dataContainer.UserBase.user_id);
+			Assert.Equal("ソラ", dataContainer.Profile.name);
+			Assert.Equal("よろしく", dataContainer.Profile.profile);
+		}
+
+		// A player without a guild finds the server's guild at random and joins it; the guild top shows it from home on.
+		static void JoinTheGuild()
+		{
+			MyPageTransControl.Instance.Trans("GuildTopMenu");
+			Assert.True(GameRun.StepUntil(Open<GuildMenuSoloTop>, 600), "a player without a guild is not on the solo screen");
+			Assert.True(Trans<GuildMenuSearchGuild>("GuildSearchMenu"));
+			Tap(F<List<OnClickCallAction>>(GuildMenuSearchGuild.hasInstance, "m_ClickActions")[7]);
+			Assert.True(GameRun.StepUntil(Open<GuildMenuSearchResult>, 600));
+			GuildNode node = GuildMenuSearchResult.hasInstance.GetComponentsInChildren<GuildNode>().Single();
+			Assert.Equal("はじまりの騎士団", F<List<UILabel>>(node, "m_Labels")[0].text);
+			Tap(F<OnClickCallAction>(node, "m_Button"));
+			Press(Popup<PopupMessage>(), PopupButton.typeYes);
+			Answered("に加入申請しました。", PopupButton.typeClose);
+			// Home reads the player's state again (GetMyPage), as the player goes back to it.
+			Assert.True(Trans<TopMenu>("HomeTopMenu"));
+			Assert.NotEqual(-1, dataContainer.UserBase.clan_id);
+			// A finished round's result may greet a new member at home.
+			while (Popup<PopupMessage>() != null) Press(Popup<PopupMessage>(), Popup<PopupMessage>().GetComponentsInChildren<PopupButton>().First().type);
+			Assert.True(Trans<GuildMenuTop>("GuildTopMenu"));
+		}
+
+		static string GuildLabel(MenuBase menu, string name)
+		{
+			return F<Dictionary<string, UILabel>>(menu, "m_Labels")[name].text;
+		}
+
+		[Fact]
+		public void APlayerJoinsAGuildAndSeesItsMembers()
+		{
+			Home("5201");
+			JoinTheGuild();
+			Assert.Equal("はじまりの騎士団", GuildLabel(GuildMenuTop.hasInstance, "GuildName"));
+			Assert.Equal("アルト", GuildLabel(GuildMenuTop.hasInstance, "MasterValue"));
+			Assert.Equal("はじまりの騎士団", dataContainer.UserBase.clan_name);
+
+			Assert.True(Trans<GuildMenuMember>("GuildMemberMenu"));
+			GameRun.StepUntil(() => false, 3);
+			var rows = GuildMenuMember.hasInstance.GetComponentsInChildren<GuildMemberNode>().Select(n => F<Dictionary<string, UILabel>>(n, "m_Labels")).ToList();
+			Assert.Contains(rows, r => r["Name"].text == dataContainer.UserBase.name && r["JobValue"].text == "メンバー");
+			Assert.Contains(rows, r => r["Name"].text == "アルト" && r["JobValue"].text == "マスター");
+			Assert.Equal(rows.Count + "／20", GuildLabel(GuildMenuTop.hasInstance, "MemberValue"));
+		}
+
+		[Fact]
+		public void TooLowARankCannotMakeAGuild()
+		{
+			Home("5202");
+			MyPageTransControl.Instance.Trans("GuildMakeMenu");
+			Assert.True(GameRun.StepUntil(Open<GuildMenuMakeGuild>, 600));
+			F<UIInput>(GuildMenuMakeGuild.hasInstance, "m_inputGuildName").value = "テスト団";
+			Tap(F<List<OnClickCallAction>>(GuildMenuMakeGuild.hasInstance, "m_ClickActions")[7]);
+			Answered("ランク10に達していないため、\nギルドを作成する事ができません。", PopupButton.typeOk);
+			Assert.Equal(-1, dataContainer.UserBase.clan_id);
+			Assert.True(GuildMenuMakeGuild.hasInstance.gameObject.activeInHierarchy);
+		}
+
+		[Fact]
+		public void GuildBattleShowsTodaysMapAndSchedule()
+		{
+			Home("5203");
+			JoinTheGuild();
+			Assert.True(Trans<GuildMenuBattle>("GuildBattleMenu"));
+			List<GuildBattleNode> nodes = F<List<GuildBattleNode>>(GuildMenuBattle.hasInstance, "m_Nodes");
+			Assert.Equal(3 * 11, nodes.Count);
+			GetGvgTopExResponse top = F<GetGvgTopExResponse>(GuildMenuBattle.hasInstance, "m_GvgTop");
+			Assert.Equal(dataContainer.UserBase.clan_id, top.GvgMapList[0].element_list[0].clan_id);
+
+			Assert.True(Trans<GuildMenuSchedule>("GuildScheduleMenu"));
+			var labels = F<Dictionary<string, UILabel>>(GuildMenuSchedule.hasInstance, "m_Labels");
+			GvgTodayScheduleListContainer first = F<GvgTodayScheduleListContainer>(F<Array>(GuildMenuSchedule.hasInstance, "m_MapDatas").GetValue(0), "m_GvgSchedule");
+			Assert.Equal(first.start_date + "～" + first.end_date, labels["Round1Time"].text);
+		}
+
+		// The chat window's room screens: ChatMenu keeps its tabs as children.
+		static T Tab<T>() where T : Component
+		{
+			return ChatMenu.hasInstance.GetComponentInChildren<T>(true);
+		}
+
+		static bool Shown<T>() where T : Component
+		{
+			return ChatMenu.hasInstance != null && Tab<T>().gameObject.activeInHierarchy && MainMenu.GetInstance().isBackAction && dataContainer.Cm.isConnectComplete();
+		}
+
+		// The chat window from the footer (its first opening shows the guild tab), its room list tab, then the list's
+		// button that makes a room.
+		static void ToRoomCreate()
+		{
+			MyPageTransControl.Instance.Trans("ChatMenu");
+			Assert.True(GameRun.StepUntil(Shown<ChatMenuGuild>, 600), "the chat window never opened");
+			Tap(F<List<OnClickCallAction>>(ChatMenu.hasInstance, "m_Clicks")[4]);
+			Assert.True(GameRun.StepUntil(Shown<ChatMenuRoomList>, 600), "the room list never opened");
+			Tap(F<OnClickCallAction>(Tab<ChatMenuRoomList>(), "m_ClickRoomCreate"));
+			Assert.True(GameRun.StepUntil(Shown<ChatMenuRoomCreate>, 600), "the room-making tab never opened");
+		}
+
+		[Fact]
+		public void AChatRoomIsMadeAndTakesALine()
+		{
+			Home("5301");
+			ToRoomCreate();
+			ChatMenuRoomCreate create = Tab<ChatMenuRoomCreate>();
+			List<UIInput> inputs = F<List<UIInput>>(create, "m_Labels");
+			inputs[0].value = "てすと部屋";
+			inputs[1].value = "よろしく";
+			Tap(F<List<OnClickCallAction>>(create, "m_Clicks")[1]);
+			Press(Popup<ChatRoomCreateConfirm>(), PopupButton.typeYes);
+			Assert.True(GameRun.StepUntil(() => Tab<ChatMenuRoom>().gameObject.activeInHierarchy && dataContainer.Cm.isConnectComplete() && MainMenu.GetInstance().isBackAction, 600), "the new room never opened");
+			Assert.Equal("てすと部屋", F<UILabel>(Tab<ChatMenuRoom>(), "m_labelRoomName").text);
+			Assert.True(dataContainer.ChatRoomId > 0);
+
+			// A line typed and sent.
+			ChatMenuRoom room = Tab<ChatMenuRoom>();
+			F<UIInput>(room, "m_inputChat").value = "はじめまして";
+			Tap(F<OnClickCallAction>(room, "m_buttonSendChat"));
+			Press(Popup<PopupInputReadonly>(), PopupButton.typeYes);
+			// The answer clears the input and brings the room's newest lines into the screen's table.
+			Assert.True(GameRun.StepUntil(() => F<UIInput>(room, "m_inputChat").value == "" && dataContainer.Cm.isConnectComplete(), 600), "the line was never sent");
+			Assert.True(Popup<PopupMessage>() == null, "popup: " + PopupText());
+			ChatContainer line = F<object[]>(room, "mDatas").OfType<ChatContainer>().Single();
+			Assert.Equal("はじめまして", line.message);
+			Assert.Equal(dataContainer.UserBase.name, line.name);
+		}
+
+		[Fact]
+		public void ABlankRoomNameMakesNoRoom()
+		{
+			Home("5302");
+			ToRoomCreate();
+			ChatMenuRoomCreate create = Tab<ChatMenuRoomCreate>();
+			F<List<UIInput>>(create, "m_Labels")[0].value = "   ";
+			Tap(F<List<OnClickCallAction>>(create, "m_Clicks")[1]);
+			GameRun.StepUntil(() => false, 5);
+			Assert.Null(Popup<ChatRoomCreateConfirm>());
+			Assert.Equal(0, PopupBase.PopupBaseTotal());
+			Assert.True(create.gameObject.activeInHierarchy);
+		}
+	}
+}
