@@ -23,6 +23,35 @@ namespace Start
 			return 0;
 		}
 
+		// The screen, written out: the texts on it, then what can be tapped (a name that stands more than once gets "#n").
+		static void Look()
+		{
+			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
+				if (!string.IsNullOrEmpty(label.text)) Debug.Log("text " + label.name + ": " + label.text.Replace("\n", " "));
+			var seen = new System.Collections.Generic.Dictionary<string, int>();
+			foreach (Transform t in Tappable()) { seen[t.name] = seen.TryGetValue(t.name, out int n) ? n + 1 : 1; Debug.Log("tap " + t.name + (seen[t.name] > 1 ? "#" + seen[t.name] : "")); }
+		}
+
+		const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+
+		static System.Collections.Generic.IEnumerable<Transform> Tappable()
+		{
+			var done = new System.Collections.Generic.HashSet<GameObject>();
+			foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+				if (done.Add(mb.gameObject) && System.Linq.Enumerable.Any(mb.gameObject.GetComponents<MonoBehaviour>(), c => c.GetType().GetMethod("OnClick", Any, null, Type.EmptyTypes, null) != null || c.GetType().GetMethod("OnPress", Any, null, new[] { typeof(bool) }, null) != null))
+					yield return mb.transform;
+		}
+
+		// An object by name or path; "name#n" is the n-th tappable object of that name, as "look" numbers them.
+		static GameObject Find(string target)
+		{
+			string[] numbered = target.Split('#');
+			if (numbered.Length < 2) return GameObject.Find(target);
+			int n = int.Parse(numbered[1]);
+			foreach (Transform t in Tappable()) if (t.name == numbered[0] && --n == 0) return t.gameObject;
+			return null;
+		}
+
 		static void ReadInput()
 		{
 			string line;
@@ -35,7 +64,7 @@ namespace Start
 						string target = words.Length > 1 ? words[1] : "";
 						EngineHost.Post(() =>
 						{
-							GameObject go = GameObject.Find(target);
+							GameObject go = Find(target);
 							if (go == null) Debug.Log("tap: no active object " + target);
 							else if (UICamera.Press(go)) EngineHost.Post(() => UICamera.Release(go));
 						});
@@ -44,13 +73,14 @@ namespace Start
 						string[] entry = (words.Length > 1 ? words[1] : "").Split(' ', 2);
 						EngineHost.Post(() =>
 						{
-							GameObject go = GameObject.Find(entry[0]);
+							GameObject go = Find(entry[0]);
 							UIInput input = go == null ? null : go.GetComponent<UIInput>();
 							if (input == null) { Debug.Log("type: no active input " + entry[0]); return; }
 							input.value = entry.Length > 1 ? entry[1] : "";
 							EventDelegate.Execute(input.onSubmit);
 						});
 						break;
+					case "look": EngineHost.Post(Look); break;
 					case "back": EngineHost.Post(() => Input.PressKey(KeyCode.Escape)); break;
 					case "quit": EngineHost.Post(Application.Quit); break;
 				}

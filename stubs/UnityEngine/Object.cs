@@ -99,6 +99,17 @@ namespace UnityEngine
 			EngineHost.DestroyNow(obj);
 		}
 
+		/// <summary>Every loaded, active component of that type (the start lists what is on the screen with it).</summary>
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			var found = new System.Collections.Generic.List<Object>();
+			foreach (GameObject go in EngineHost.SceneObjects())
+				if (!go.m_Destroyed && go.activeInHierarchy)
+					foreach (Component c in go.GetComponents<Component>())
+						if (type.IsInstanceOfType(c)) found.Add(c);
+			return found.ToArray();
+		}
+
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject;
