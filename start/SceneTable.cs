@@ -35,12 +35,14 @@ namespace Start
 				"TutorialAgreement/MyConfirmationCameraObject/MyConfirmationWindowObject/ConfirmationNo:OnEventSendMessage", "ConfirmationNo>MyReceiver=TutorialAgreement" },
 			new[] { "FirstDownload", "FirstDownloadRoot:FirstDownloadRoot", "LoadingAtlas:AssetBundleLoadAtlas" },
 			new[] { "Prologue", "PrologueRoot:PrologueRoot" },
-			new[] { "Story", "StoryManager:StoryManager", "StoryManager/mListRootObj:", "StoryManager/mListRootObj/mBackLogManager:BackLogManager" },
+			new[] { "Story", "StoryManager:StoryManager", "StoryManager/mListRootObj:", "StoryManager/mListRootObj/mBackLogManager:BackLogManager", "StoryManager/StoryTapButton:StoryTapButton" },
 			new[] { "BattleLoad", "BattleLoadAsync:BattleLoadAsync" },
 			new[] { "Battle", "BattleController:BattleController", "BattleManager#BattleManager:Battle.BattleManager_Script,EffectManager_Script,PointItemManager,XMLEditor",
 				"BattleManager>mBattleRoot=BattleRoot",
 				"-BattleManager/SkillMenuSelect:SkillMenuSelect", "BattleManager/SkillBack:SkillBack", "BattleManager/SkillFront:SkillBack", "TouchManager:TouchManager",
-				"-BattleManager/mTileMap:TileMap", "BattleManager/Card0:PlayerCard", "BattleManager/Card1:PlayerCard", "BattleManager/Card2:PlayerCard", "BattleManager/Card3:PlayerCard", "BattleManager/Card4:PlayerCard",
+				"-BattleManager/mTileMap:TileMap", "BattleManager/Card0:PlayerCard,BoxCollider", "BattleManager/Card1:PlayerCard,BoxCollider", "BattleManager/Card2:PlayerCard,BoxCollider", "BattleManager/Card3:PlayerCard,BoxCollider", "BattleManager/Card4:PlayerCard,BoxCollider",
+				"BattleManager/mUiCameraObj:Camera", "-BattleManager/mContinueSelectObj:ContinueMenu", "BattleManager/mContinueSelectObj/BtnYes:ContinueSelect,BoxCollider", "BattleManager/mContinueSelectObj/BtnNo:ContinueSelect,BoxCollider", "mContinueSelectObj>mBtnYes=BtnYes", "mContinueSelectObj>mBtnNo=BtnNo",
+				"BattleManager/mContinueSelectObj/mDropSelect0:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect1:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect2:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect3:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect4:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect5:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect6:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect7:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect8:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect9:BattleDropSelect", "mContinueSelectObj>mDropSelect=mDropSelect0,mDropSelect1,mDropSelect2,mDropSelect3,mDropSelect4,mDropSelect5,mDropSelect6,mDropSelect7,mDropSelect8,mDropSelect9",
 				"Card1>mCardID=1", "Card2>mCardID=2", "Card3>mCardID=3", "Card4>mCardID=4", "BattleManager>mPlayerCard=Card0,Card1,Card2,Card3,Card4" },
 			new[] { "BattleEndScene", "BattleEndScene:BattleEndScene" },
 			new[] { "Tutorial_NameEntry", "TutorialNameEntry:TutorialNameEntry", "TutorialNameEntry/MyNameEntryInput:UIInput", "MyNameEntryInput>onSubmit=TutorialNameEntry.OnChange_Input",
@@ -59,6 +61,12 @@ namespace Start
 		// What a prefab held that the code looks up by name: the prefab's name, then its objects, written as in a scene.
 		static readonly string[][] Prefabs =
 		{
+			new[] { "FriendLotoMenu", "HighSummon1:OnClickCallAction", "HighSummon10:OnClickCallAction", "LowSummon1:OnClickCallAction", "LowSummon10:OnClickCallAction" },
+			new[] { "EventLotoMenu", "Summon1:OnClickCallAction", "Summon10:OnClickCallAction", "LeftArrow:OnClickCallAction", "RightArrow:OnClickCallAction", "ProductList:OnClickCallAction", "ProductListMini:OnClickCallAction", "WebViewButton:OnClickCallAction" },
+			new[] { "KillerLotoMenu", "Summon1:OnClickCallAction", "Summon10:OnClickCallAction", "LeftArrow:OnClickCallAction", "RightArrow:OnClickCallAction", "ProductList:OnClickCallAction", "ProductListMini:OnClickCallAction", "WebViewButton:OnClickCallAction" },
+			new[] { "ScratchLotoMenu", "InfoButton:OnClickCallAction,UISprite", "ProductListButton:OnClickCallAction,UISprite", "ScratchCardButton:OnClickCallAction,UISprite", "SummonButton:OnClickCallAction,UISprite", "CharaBanner:UISprite", "RightBanner:UISprite", "ScratchCardUnderBanner:UISprite", "ScratchTitle:UISprite" },
+			new[] { "LimitLotoMenu", "ProductList:OnClickCallAction", "ProductListMini:OnClickCallAction", "WebViewButton:OnClickCallAction", "Rest1Value:UILabel", "Rest10Value:UILabel", "TimerValue1:UILabel", "TimerValue2:UILabel", "LeftBanner:UISprite", "Summon1:UISprite", "Summon10:UISprite", "Timer1:UISprite", "Timer2:UISprite" },
+			new[] { "LotoMenuArmy", "BonusRateButton:OnClickCallAction", "ProductList:OnClickCallAction,BoxCollider", "ProductListMini:OnClickCallAction,BoxCollider", "Summon1:OnClickCallAction,BoxCollider", "Summon10:OnClickCallAction,BoxCollider", "WebViewButton:OnClickCallAction,BoxCollider", "TabArcher:OnClickCallAction", "TabBerserker:OnClickCallAction", "TabFencer:OnClickCallAction", "TabLancer:OnClickCallAction", "TabSorcerer:OnClickCallAction", "TabTrooper:OnClickCallAction", "ArmyTitle:UISprite", "TabArcherImage:UISprite", "TabBerserkerImage:UISprite", "TabFencerImage:UISprite", "TabLancerImage:UISprite", "TabSorcererImage:UISprite", "TabTrooperImage:UISprite" },
 			new[] { "PopupInput", "m_InputText:UIInput", "m_InputText/Label:UILabel", "m_InputText>label=Label" },
 			new[] { "BadgeNode", "Frame:OnClickCallAction,UISprite,ButtonCollider", "CardFrame:UISprite", "Shadow:UISprite", "KeyIcon:OnClickCallAction,UISprite", "KeyMessage:UISprite", "BadgeName:UILabel", "BadgeInfo:UILabel", "BadgePower:UILabel", "BadgeRarity:UILabel", "ShadowMessage:UILabel" },
 			new[] { "ChatManager", "m_ChatWindow:ChatWindow", "m_Menu0:ChatMenuGuild", "m_Menu1:ChatMenuGuildHelp", "m_Menu2:ChatMenuBattleLog", "m_Menu3:ChatMenuRoom", "m_Menu4:ChatMenuRoomList", "m_Menu5:ChatMenuRoomCreate", "m_Menu3>m_ChatMenuRoomList=m_Menu4", "m_Menu4>m_Room=m_Menu3", "m_Menu4>m_MenuRoomCreate=m_Menu5", "m_Menu5>m_RoomList=m_Menu4", "m_Menu5>m_Room=m_Menu3" },
@@ -95,8 +103,31 @@ namespace Start
 			new[] { "QuestSupporterNode", "NameValue:UILabel", "LVValue:UILabel", "HPTitle:UILabel", "HPValue:UILabel", "AtkTitle:UILabel", "AtkValue:UILabel", "DefTitle:UILabel", "DefValue:UILabel", "RankValue:UILabel", "DayTimeValue:UILabel", "SkillName:UILabel", "Info:UILabel", "Frame:UISprite", "LastLogin:UISprite", "DayTime:UISprite", "KillerUnit:UISprite", "StoryKillerUnit:UISprite", "FriendPoint:UISprite" },
 		};
 
+		// What the battle's animation clips hold besides their curves (the clips are art that is not here): each entry its
+		// Base Layer states, then "loop" for a looping clip, and its events as "normalizedTime:Function". A unit's attack
+		// hits on its event A; every clip says its end (OnAnimeEnd), which a looping one says each cycle; a skill's attack
+		// moves the target, hits and shows its finish (SkillProductionManager waits for them in that order).
+		static readonly string[][] Clips =
+		{
+			new[] { "Wait_R,Wait_L,Wait_RU,Wait_LU,SkillWait_R,SkillWait_L,SkillWait_RU,SkillWait_LU,General_Wait,Boss_Wait", "loop", "1:OnAnimeEnd" },
+			new[] { "Walk_R,Walk_L,Walk_RU,Walk_LU,General_Walk,Boss_Walk", "loop", "1:OnAnimeEnd" },
+			new[] { "Atk_R,Atk_L,Atk_RU,Atk_LU,BossSkillAtkA,BossSkillAtkB,BossSkillAtkC,Boss_Atk1,Boss_Atk2,Boss_Skill0,Boss_Skill1,Boss_Skill2,Boss_Skill3,Boss_Skill4,Boss_Skill5", "0.5:OnEventA", "1:OnAnimeEnd" },
+			new[] { "Damage1_R,Damage1_L,Damage1_RU,Damage1_LU,Damage2_R,Damage2_L,Damage2_RU,Damage2_LU,Boss_Damage,Boss_Charge", "1:OnAnimeEnd" },
+			new[] { "General_Damage,General_Down,General_AniUp,General_Heal,General_Summon,General_Win", "1:OnAnimeEnd" },
+			new[] { "SkillAtk_R,SkillAtk_L,SkillAtk_RU,SkillAtk_LU", "0.2:OnEventEnemyTrans", "0.4:OnEventDamage", "0.5:OnEventA", "0.5:OnEventHitEffect", "0.6:OnEventHit", "0.9:OnEventFinish", "1:OnAnimeEnd" },
+		};
+
 		public static void Register()
 		{
+			Animator.ClearClips();
+			foreach (string[] clip in Clips)
+				foreach (string state in clip[0].Split(','))
+					for (int k = 1; k < clip.Length; k++)
+					{
+						if (clip[k] == "loop") { Animator.SetClip(state, true); continue; }
+						string[] ev = clip[k].Split(':');
+						Animator.AddClipEvent(state, float.Parse(ev[0], System.Globalization.CultureInfo.InvariantCulture), ev[1]);
+					}
 			for (int i = 0; i < Scenes.Length; i++)
 			{
 				string[] scene = Scenes[i];

@@ -167,7 +167,7 @@ namespace GameServer
 				case "000000b": return "$bgi001$chr0010$tal001見事な戦いでした。$nex次はあなたの名前を教えてください。$end";
 				case "000000c": return "$bgi001$chr0010$tal001$namさん、よろしくお願いします。$nex旅の準備はできました。$end";
 				case "000000d": return "$bgi001$chr0010$tal001さあ、冒険の始まりです。$end";
-				default: return friend + "この先に魔物の気配がある。$nex" + me + "みんな、行こう！$end";
+				default: return "$bgi001$chr0010" + friend + "この先に魔物の気配がある。$nex" + me + "みんな、行こう！$end";   // the client loads the cast and background first (StoryManager.LoadData)
 			}
 		}
 	}

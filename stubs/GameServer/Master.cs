@@ -307,6 +307,15 @@ namespace GameServer
 			Gacha(6, GachaRare + 1, 1, "レア10連召喚", 250, rare, now);
 			Gacha(3, GachaTicket, 3, "チケット召喚", 1, new[] { 1002, 1102, 1202, 1301, 1401 }, now);
 			Gacha(4, GachaStepUp + 1, 1, "ステップアップ召喚", 150, new[] { 1301, 1302, 1401, 1402, 1501 }, now);
+			// One gacha of each other kind the gacha menu has a tab for (event, killer, scratch, limited, army, element, beginner step-up, medal).
+			Gacha(7, 5, 1, "イベント召喚", 25, rare, now);
+			Gacha(8, 11, 1, "キラー召喚", 25, rare, now);
+			Gacha(9, 13, 1, "スクラッチ召喚", 25, rare, now);
+			Gacha(10, 20, 1, "限定召喚", 25, rare, now);
+			Gacha(11, 24, 1, "アーミー召喚", 25, rare, now);
+			Gacha(12, 28, 1, "属性召喚", 25, rare, now);
+			Gacha(13, 32, 1, "初心者ステップアップ召喚", 25, rare, now);
+			Gacha(14, 101, 4, "メダル召喚", 1, rare, now);
 		}
 
 		static void Gacha(int id, int type, int payType, string name, int value, int[] lineup, long now)

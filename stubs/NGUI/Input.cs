@@ -1,7 +1,7 @@
 // Stand-in for NGUI's input side: UICamera (which turns touches into OnPress/OnClick messages), UIInput and
 // UIButtonScale (NGUI, a commercial UI library, is not on this machine). Written from the game's callers. There is no
 // touch screen: the host calls UICamera.Click(go) for a tap typed on standard input, and the click reaches go's
-// components as NGUI would deliver a tap on it.
+// components as NGUI would deliver a tap on it; from Press to Release a finger is held on Input at go's screen position.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -25,13 +25,37 @@ public class UICamera : MonoBehaviour
 	{
 		if (go == null || !go.activeInHierarchy) return false;
 		selectedObject = go;
+		lastTouchPosition = ScreenPosition(go);
+		// The finger is on the screen where the object is, for the tap's frames: code that reads Input sees it there.
+		if (sFingers.ContainsKey(go)) Input.ReleaseTouch(sFingers[go]);
+		sFingers[go] = Input.PressTouch(lastTouchPosition);
 		go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		return true;
+	}
+
+	static readonly Dictionary<GameObject, int> sFingers = new Dictionary<GameObject, int>();
+
+	/// <summary>Where go is on the screen: its position seen through the camera drawn last (the highest depth), as the UI's
+	/// camera is.</summary>
+	static Vector2 ScreenPosition(GameObject go)
+	{
+		Camera cam = null;
+		foreach (Object o in Object.FindObjectsOfType(typeof(Camera)))
+			if (o is Camera c && c.enabled && c.gameObject.activeInHierarchy && (cam == null || c.depth > cam.depth)) cam = c;
+		if (cam == null) return new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
+		Vector3 p = cam.WorldToScreenPoint(go.transform.position);
+		return new Vector2(p.x, p.y);
 	}
 
 	/// <summary>The touch coming up on go a frame later, as a finger's tap does: OnPress(false), then OnClick().</summary>
 	public static void Release(GameObject go)
 	{
+		int finger;
+		if (go != null && sFingers.TryGetValue(go, out finger))
+		{
+			sFingers.Remove(go);
+			Input.ReleaseTouch(finger);
+		}
 		if (go == null || !go.activeInHierarchy) return;
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);

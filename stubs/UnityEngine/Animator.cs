@@ -1,6 +1,9 @@
 // Stand-in for Unity's UnityEngine.Animator and AnimatorStateInfo (the engine is not on this machine): no clip data
 // exists, so every state lasts one second. The current state's normalizedTime advances with Time.time (times speed,
 // while the animator is enabled) and reaches 1 about a second after Play, so callers that poll for the end get there.
+// What a state's clip holds besides its curves, the host gives through SetClip / AddClipEvent: whether it loops, and
+// its animation events; each frame after Update (EngineHost calls UpdateAll) every animator whose state's
+// normalizedTime passed an event's time sends the event's function to its GameObject, as Unity does for a clip's events.
 // Parameters (triggers, bools, ints, floats) are only kept.
 using System.Collections.Generic;
 using System.Text;
@@ -41,6 +44,107 @@ namespace UnityEngine
 		private float m_Speed = 1f;
 		private readonly Dictionary<int, object> m_Params = new Dictionary<int, object>();
 		private readonly HashSet<int> m_Triggers = new HashSet<int>();
+		private float m_EventFrom = -1f;
+
+		// ---- host side: what the clips of the states hold ----
+
+		private sealed class ClipEvent
+		{
+			public float Time;
+			public string Function;
+			public object Parameter;
+		}
+
+		private sealed class Clip
+		{
+			public bool Loop;
+			public readonly List<ClipEvent> Events = new List<ClipEvent>();
+		}
+
+		private static readonly Dictionary<int, Clip> s_Clips = new Dictionary<int, Clip>();
+		private static readonly List<Animator> s_Animators = new List<Animator>();
+
+		public Animator()
+		{
+			lock (s_Animators) s_Animators.Add(this);
+		}
+
+		private static Clip ClipOf(string stateName)
+		{
+			int hash = StringToHash(stateName.Contains(".") ? stateName : BaseLayer + stateName);
+			Clip c;
+			lock (s_Clips)
+			{
+				if (!s_Clips.TryGetValue(hash, out c)) s_Clips[hash] = c = new Clip();
+			}
+			return c;
+		}
+
+		// The state's clip loops (its normalizedTime runs on past 1; its events come again each cycle).
+		public static void SetClip(string stateName, bool loop)
+		{
+			ClipOf(stateName).Loop = loop;
+		}
+
+		// An animation event on the state's clip: at normalizedTime, functionName(parameter) is sent to the animator's GameObject.
+		public static void AddClipEvent(string stateName, float normalizedTime, string functionName, object parameter = null)
+		{
+			ClipEvent e = new ClipEvent();
+			e.Time = normalizedTime;
+			e.Function = functionName;
+			e.Parameter = parameter;
+			ClipOf(stateName).Events.Add(e);
+		}
+
+		public static void ClearClips()
+		{
+			lock (s_Clips) s_Clips.Clear();
+		}
+
+		// The animation update of a frame: each live animator sends the events its state passed since the last frame.
+		public static void UpdateAll()
+		{
+			Animator[] all;
+			lock (s_Animators)
+			{
+				s_Animators.RemoveAll(a => a == null);
+				all = s_Animators.ToArray();
+			}
+			foreach (Animator a in all)
+			{
+				if (a != null && a.gameObject != null) a.RaiseEvents();
+			}
+		}
+
+		private void RaiseEvents()
+		{
+			Advance();
+			Clip clip;
+			lock (s_Clips)
+			{
+				if (!s_Clips.TryGetValue(m_FullPath, out clip)) { m_EventFrom = m_Normalized; return; }
+			}
+			float from = m_EventFrom, to = m_Normalized;
+			m_EventFrom = to;
+			if (to <= from || !enabled || !gameObject.activeInHierarchy) return;
+			int state = m_FullPath;
+			var due = new List<KeyValuePair<float, ClipEvent>>();
+			int first = clip.Loop ? (int)System.Math.Floor(from) : 0, last = clip.Loop ? (int)System.Math.Floor(to) : 0;
+			for (int cycle = first; cycle <= last; cycle++)
+			{
+				foreach (ClipEvent e in clip.Events)
+				{
+					float at = cycle + e.Time;
+					if (at > from && at <= to) due.Add(new KeyValuePair<float, ClipEvent>(at, e));
+				}
+			}
+			due.Sort((x, y) => x.Key.CompareTo(y.Key));
+			foreach (KeyValuePair<float, ClipEvent> d in due)
+			{
+				if (m_FullPath != state || gameObject == null) break;   // a receiver played another state
+				EngineHost.SendMessage(gameObject, d.Value.Function, d.Value.Parameter, d.Value.Parameter != null, SendMessageOptions.DontRequireReceiver);
+			}
+		}
 
 		public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
@@ -86,6 +190,7 @@ namespace UnityEngine
 			m_Short = shortHash;
 			if (!float.IsNegativeInfinity(normalizedTime)) m_Normalized = normalizedTime;
 			else if (!same) m_Normalized = 0f;
+			if (!same || !float.IsNegativeInfinity(normalizedTime)) m_EventFrom = m_Normalized - 1e-6f;
 		}
 
 		private void Enter(string stateName, float normalizedTime)
@@ -118,7 +223,8 @@ namespace UnityEngine
 			info.m_Short = m_Short;
 			info.m_NormalizedTime = m_Normalized;
 			info.m_Length = StateLength;
-			info.m_Loop = false;
+			Clip clip;
+			lock (s_Clips) info.m_Loop = s_Clips.TryGetValue(m_FullPath, out clip) && clip.Loop;
 			return info;
 		}
 

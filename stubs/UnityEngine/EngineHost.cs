@@ -1,8 +1,8 @@
 // Stand-in for Unity's player (the engine is not on this machine): the host that the start and the tests drive.
 // It keeps the scene table, the objects of the scene and the player loop: each frame runs the posted actions, a
-// pending scene switch, Start, FixedUpdate, Update, Invoke and coroutines, LateUpdate, the end-of-frame
-// coroutines and the pending Destroy calls. Messages are found by reflection; an exception in one is logged and
-// the loop goes on, as in Unity. While a scene's builder runs, Awake / OnEnable wait until it returns.
+// pending scene switch, Start, FixedUpdate, Update, Invoke and coroutines, the animators' clip events, LateUpdate,
+// the end-of-frame coroutines and the pending Destroy calls. Messages are found by reflection; an exception in one
+// is logged and the loop goes on, as in Unity. While a scene's builder runs, Awake / OnEnable wait until it returns.
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -189,6 +189,9 @@ namespace UnityEngine
 			{
 				if (c.IsDue(false)) c.Tick();
 			}
+
+			try { Animator.UpdateAll(); }   // the animation update: clips' events
+			catch (Exception e) { LogException(e); }
 
 			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
 			{

@@ -154,8 +154,14 @@ namespace UnityEngine
 			{
 				request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
 			}
+			System.Threading.Interlocked.Increment(ref s_InFlight);
 			Task.Run(() => Run(request));
 		}
+
+		static int s_InFlight;
+
+		/// <summary>Host: requests sent and not answered yet (the tests' frame stepper lets them land before it steps on).</summary>
+		public static int InFlight { get { return System.Threading.Volatile.Read(ref s_InFlight); } }
 
 		private async Task Run(HttpRequestMessage request)
 		{
@@ -199,6 +205,10 @@ namespace UnityEngine
 				Exception inner = e;
 				while (inner.InnerException != null) inner = inner.InnerException;
 				Fail(inner.Message);
+			}
+			finally
+			{
+				System.Threading.Interlocked.Decrement(ref s_InFlight);
 			}
 		}
 

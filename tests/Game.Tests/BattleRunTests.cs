@@ -53,6 +53,89 @@ namespace Game.Tests
 			Input.Tap(new Vector2(320f, 568f));
 			Assert.True(GameRun.StepUntil(() => bm.GetGameStartFlag(), 10), "the tap did not start the battle");
 			Assert.Equal(eRESULT_TYPE.eNO_RESULT, bm.GetQuestResultType());
+
+			// The first card tapped summons its unit (PlayerCard.OnPress: the finger on the card's collider) for its cost.
+			Tap(bm.mPlayerCard[0].gameObject);
+			Assert.True(bm.IsSummonUnit(0), "the tap on the card did not summon");
+			// The animation events land the hits: the enemies reach the general and wear it down (GeneralUnit.CalcHpDamage).
+			Assert.True(Frames(() => bm.GetGeneralUnit(0).GetHp() < 1000, 3000), "no hit ever landed");
+		}
+
+		// The general falls: the continue prompt; its "no" sends GameOver and the battle ends to My page through BattleEndScene.
+		[Fact]
+		public void AFallenGeneralOffersAContinueAndGivingUpEndsTheBattleToMyPage()
+		{
+			var bm = ToBattle("8102");
+			Assert.True(Frames(() => bm.GetContinueObj().activeInHierarchy, 6000), "the general never fell");
+			Assert.True(bm.GetGeneralUnit(0).GetHp() <= 0);
+			Assert.True(bm.GetContinueFlag());
+			Tap(GameObject.Find("BtnNo"));
+			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "BattleEndScene", 300), "giving up did not end the battle");
+			Assert.Equal(eRESULT_TYPE.eFAILURE, bm.GetQuestResultType());
+			Assert.Equal("MyPage", BattleData.NextSceneName);
+			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "MyPage", 1500), "BattleEndScene did not return to My page");
+		}
+
+		// "Yes" on the prompt sends ContinueQuest: the answer's jewels land in the user data and the battle goes on, the general whole.
+		[Fact]
+		public void ContinuingRestoresTheGeneralAndTheBattleGoesOn()
+		{
+			var bm = ToBattle("8103");
+			Assert.True(Frames(() => bm.GetContinueObj().activeInHierarchy, 6000), "the general never fell");
+			int juel = dataContainer.UserBase.juel;
+			Tap(GameObject.Find("BtnYes"));
+			Assert.True(GameRun.StepUntil(() => !bm.GetContinueObj().activeInHierarchy, 300), "the continue was not taken");
+			Assert.Equal(1000, bm.GetGeneralUnit(0).GetHp());
+			Assert.False(bm.GetContinueFlag());
+			Assert.Equal(eRESULT_TYPE.eNO_RESULT, bm.GetQuestResultType());
+			Assert.True(dataContainer.UserBase.juel < juel, "the continue's price was not taken");
+			Assert.Equal("Battle", Application.loadedLevelName);
+		}
+
+		// A battle started from the confirmation and begun with the first tap; the party's first unit summoned.
+		static Battle.BattleManager_Script ToBattle(string account)
+		{
+			GameRun.ToMyPageHome(account);
+			dataContainer.QuestList = null;
+			dataContainer.SupportUserList = null;
+			GameRun.StepUntil(() => dataContainer.UserCardList != null && MainMenu.GetInstance().isBackAction, 300);
+			if (dataContainer.UserCardList == null) MyPageConnectAPI.UserCardList.Request(null);
+			Assert.True(GameRun.StepUntil(() => dataContainer.UserCardList != null && MainMenu.GetInstance().isBackAction, 1000), "no card list");
+			MyPageTransControl.Instance.Trans("QuestWorldMenu");
+			Assert.True(GameRun.StepUntil(() => dataContainer.QuestList != null && MyPageTransControl.Instance.LastTransCode == "QuestWorldMenu" && MainMenu.GetInstance().isBackAction, 1500), "quest world");
+			dataContainer.QuestTypeID = dataContainer.QuestType.Normal;
+			dataContainer.QuestMapSelectId = dataContainer.QuestAreaSelectId = dataContainer.QuestDataSelectId = dataContainer.QuestRankSelectId = 0;
+			MyPageTransControl.Instance.Trans("QuestFriendMenu");
+			Assert.True(GameRun.StepUntil(() => dataContainer.SupportUserList != null && MyPageTransControl.Instance.LastTransCode == "QuestFriendMenu" && MainMenu.GetInstance().isBackAction, 1500), "supporters");
+			dataContainer.SupportUser = dataContainer.SupportUserList[0];
+			MyPageTransControl.Instance.Trans("QuestConfirmationMenu");
+			Assert.True(GameRun.StepUntil(() => MyPageTransControl.Instance.LastTransCode == "QuestConfirmationMenu" && MainMenu.GetInstance().isBackAction, 1500), "confirmation");
+			QuestMenuConfirmation.GetInstance().QuestStart();
+			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Story", 1500), "the start did not leave My page");
+			Application.LoadLevel("BattleLoad");
+			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Battle", 2000), "BattleLoad never reached the battle");
+			var bm = GameObject.Find("BattleManager").GetComponent<Battle.BattleManager_Script>();
+			Assert.True(GameRun.StepUntil(() => bm.IsGameStartInitEnd(), 1500), "the battle never got ready");
+			Input.Tap(new Vector2(320f, 568f));
+			Assert.True(GameRun.StepUntil(() => bm.GetGameStartFlag(), 10), "the tap did not start the battle");
+			Tap(bm.mPlayerCard[0].gameObject);
+			return bm;
+		}
+
+		// A finger's tap on an object: down on one frame, up on the next.
+		static void Tap(GameObject go)
+		{
+			Assert.True(UICamera.Press(go));
+			EngineHost.Step();
+			UICamera.Release(go);
+			EngineHost.Step();
+		}
+
+		// Battle frames run as fast as they go (no server call is waited for in them).
+		static bool Frames(Func<bool> condition, int maxFrames)
+		{
+			for (int i = 0; i < maxFrames && !condition(); i++) EngineHost.Step();
+			return condition();
 		}
 	}
 }

@@ -12,19 +12,25 @@ namespace Game.Tests
 		{
 			EngineHost.Reset();
 			// A new start is a new process on a device: FrontmostCamera's one instance is kept in a static weak reference,
-			// the store plug-in keeps its operation queue and flags in statics, and the store's events their handlers.
+			// the store plug-in keeps its operation queue and flags in statics, the store's events their handlers, and
+			// dataContainer the connection.
 			const System.Reflection.BindingFlags statics = System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
 			typeof(FrontmostCamera).GetField("m_Instance", statics).SetValue(null, new WeakReference(null));
 			((System.Collections.Generic.Queue<Action>)typeof(NativePluginBilling).GetField("_operationQueue", statics).GetValue(null)).Clear();
 			foreach (string flag in new[] { "MyInited", "MyPurchasing" }) typeof(NativePluginBilling).GetField(flag, statics).SetValue(null, false);
 			foreach (var f in typeof(AndroidInAppPurchaseManager).GetFields(statics))
 				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+			// No connection yet: an earlier start's pending calls stay with it.
+			dataContainer.Cm = null;
+			dataContainer.Con = null;
+			dataContainer.Connecting = false;
 			EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
 			SceneTable.Register();
 		}
 
 		// Steps frames until the condition holds; false if it never did within maxFrames. A frame takes at least a
-		// millisecond of real time, so the answers of the server stand-in arrive as on a device.
+		// millisecond of real time, and waits up to 200 ms for requests in flight, so the server stand-in's answers
+		// arrive within a few frames as on a device, however busy this machine is.
 		public static bool StepUntil(Func<bool> condition, int maxFrames = 3000)
 		{
 			for (int i = 0; i < maxFrames; i++)
@@ -32,6 +38,7 @@ namespace Game.Tests
 				if (condition()) return true;
 				EngineHost.Step();
 				System.Threading.Thread.Sleep(1);
+				for (int wait = 0; wait < 200 && WWW.InFlight > 0; wait++) System.Threading.Thread.Sleep(1);
 			}
 			return condition();
 		}

@@ -24,18 +24,19 @@ namespace Game.Tests
 			return GameRun.StepUntil(() => { Thread.Sleep(1); return condition(); }, maxFrames);
 		}
 
-		// True once the home menu opened by itself, as MainMenu's first menu.
+		// True once the home menu opened by itself, as MainMenu's first menu, and sent the player on to the day's login bonus.
 		public static bool ToMyPage()
 		{
 			GameRun.Fresh();
 			PlayerPrefs.SetString("pkey", "4242");
 			PlayerPrefs.SetInt("MyPageTutorial", 0x7F);
+			PlayerPrefs.SetInt("PanelMissionIsFirst", 1);
 			PlayerPrefs.Save();
 			EngineHost.Run(1);
 			Assert.True(Until(() => GameObject.Find("TitleBG") != null, 100), "the title screen never came");
 			Assert.True(Until(() => { UICamera.Click(GameObject.Find("TitleBG")); return Application.loadedLevelName == "MyPage"; }, 3000),
 				"the tap on the title never led to My page");
-			return Until(() => MyPageTransControl.Instance.LastTransCode == "HomeTopMenu" && Settled(), 300);
+			return Until(() => MyPageTransControl.Instance.LastTransCode == "LoginBonusMenu" && Quiet(), 600);
 		}
 
 		// Back to My page as the program goes back to it (MainMenu.ChangeSceneFade("MyPage")): a new scene, home first.
@@ -43,7 +44,7 @@ namespace Game.Tests
 		{
 			Application.LoadLevel("MyPage");
 			EngineHost.Step();
-			return Until(() => MyPageTransControl.Instance.LastTransCode == "HomeTopMenu" && Settled(), 60);
+			return Until(() => MyPageTransControl.Instance.LastTransCode == "HomeTopMenu" && Quiet(), 200);
 		}
 
 		// What MainMenu is doing: its state, and the managers it has and is switching to.
@@ -68,6 +69,16 @@ namespace Game.Tests
 		{
 			return (T)type.GetField(name, Any).GetValue(target);
 		}
+
+		// Settled, and the screen's server calls have come back (no call pending, the wait icon off) for a few frames in a row.
+		public static bool Quiet()
+		{
+			if (!Settled() || dataContainer.Cm == null || !dataContainer.Cm.isConnectComplete() || WaitIcon.IsMoving()) quiet = 0;
+			else quiet++;
+			return quiet > 3;
+		}
+
+		static int quiet;
 
 		// The managers MainMenu is opening or has open: the current one, the one it is switching to, the added ones.
 		public static List<MenuManagerBase> Managers(bool includeNext)
@@ -174,6 +185,18 @@ namespace Game.Tests
 			["GvGRankingOtherMemberMenuID"] = "GuildMenu/OtherGuildMemberMenu", ["GvGRankingEmblemMenuID"] = "GuildMenu/GuildMenuGuildEmblem",
 		};
 
+		// The codes whose menu is still stopped on the way (the walk prints where): prefab content the menus look up by
+		// name, layouts and data the server stand-in doesn't give yet, and slips at QuestMenuDailyMission.End,
+		// PartyMenuSelectParty.Terminate, Round1Quest.Initialize, LotoMenuScratch.GetShopItemList, LotoMenuResultList.Initialize.
+		static readonly string[] NotYetOpen =
+		{
+			"QuestRenewMenu", "StartStoryQuestMenu", "StartMiniStoryQuestMenu", "StartRound1Menu", "DropQuestMenu", "MiniStoryQuestMenu", "Round1Menu",
+			"GuildEmblemMenuID", "GvGRankingEmblemMenuID", "PartySelectMemberMenu", "TradeMenu", "LotoAnimMenu", "LotoResultListMenu", "LotoUnitStatusParam",
+			"LimitLotoMenu", "LimitLotoMenuID", "FriendLotoMenu", "FriendLotoMenuID", "MedalLotoMenu", "EventLotoMenu", "EventLotoMenuID",
+			"KillerLotoMenu", "KillerLotoMenuID", "ArmyLotoMenu", "ArmyLotoMenuID", "ArmyLotoMenuTrans", "ScratchLotoMenu", "ScratchLotoMenuID",
+			"LotoScratchAnimMenu", "LotoScratchCardMenu", "UnitStatusParam",
+		};
+
 		// The argument each code takes, as its callers pass it (ids of this player's own cards, -1 for "no particular one").
 		static object Argument(string code)
 		{
@@ -203,7 +226,7 @@ namespace Game.Tests
 			string first = null;
 			foreach (string block in Regex.Split(log, @"(?=Error: )"))
 			{
-				Match m = Regex.Match(block, @"^Error: (?<ex>[\w.]+)[^\n]*\n\s+at (?<at>[^\n]*?) in /[^\n]*?(?<file>[\w.]+\.cs):line (?<line>\d+)");
+				Match m = Regex.Match(block, @"^Error: (?<ex>[\w.`]+)[^\n]*\n(?:\s+at [^\n]*\n)*?\s+at (?<at>[^\n]*?) in /[^\n]*?(?<file>[\w.]+\.cs):line (?<line>\d+)");
 				if (!m.Success) continue;
 				string where = m.Groups["ex"].Value.Split('.').Last() + " at " + m.Groups["file"].Value + ":" + m.Groups["line"].Value + " (" + m.Groups["at"].Value + ")";
 				if (names.Any(n => n.Length > 0 && block.Contains(" at " + n + ".")) || block.Contains(" at MainMenu.") || block.Contains(" at MyPageTransControl.")) return where;
@@ -224,7 +247,7 @@ namespace Game.Tests
 			try
 			{
 				bool home = MyPageRun.ToMyPage();
-				report.Add("home opened by itself: " + home + (home ? "" : "  " + Where(log.ToString())));
+				report.Add("home opened by itself: " + home + (home ? "" : "  " + Where(log.ToString()) + "; last " + MyPageTransControl.Instance.LastTransCode + "; " + MyPageRun.State()));
 				// MainMenu's first menu starts the history; without it the walk starts it as that does.
 				if (!home) MyPageTransControl.Instance.Reset();
 				Assert.Equal(Opens.Keys.OrderBy(k => k), MyPageRun.TransCodes().OrderBy(k => k));
@@ -235,6 +258,8 @@ namespace Game.Tests
 					Type managerType = typeof(MainMenu).Assembly.GetType(expected[0]);
 					Type menuType = expected[1].Length > 1 ? typeof(MainMenu).Assembly.GetType(expected[1]) : null;
 					if (code == "Round1Menu") Round1Quest.GetInstance(-1);   // its callers make the screen for an event first
+					// The quest's start screens follow the friend list, where a tap on a supporter picks them.
+					if (code.StartsWith("Start") || code.EndsWith("ConfirmationMenu")) dataContainer.SupportUser = dataContainer.SupportUserList[0];
 					log.GetStringBuilder().Clear();
 					string thrown = null;
 					try { MyPageTransControl.Instance.Trans(code, Argument(code)); }
@@ -248,6 +273,7 @@ namespace Game.Tests
 					if (isRouted) routed.Add(code);
 
 					bool settled = MyPageRun.Until(MyPageRun.Settled, 60);
+					if (settled) MyPageRun.Until(MyPageRun.Quiet, 120);
 					bool isOpen = settled && manager != null && MyPageRun.Managers(false).Contains(manager) && manager.gameObject.activeInHierarchy
 						&& (expected[1] == "" || MyPageRun.Children(manager).Any(c => (menuType == null || menuType.IsInstanceOfType(c)) && c.gameObject.activeInHierarchy));
 					if (isOpen) opened.Add(code);
@@ -263,11 +289,11 @@ namespace Game.Tests
 				output.WriteLine(opened.Count + " of " + Opens.Count + " codes opened their menu");
 				foreach (string line in report) output.WriteLine(line);
 			}
-			// Every code reaches its manager and menu class. Whether the menu then opens depends on the prefab content the
-			// engine stand-in gives each screen: the walk prints it for every code, with where the others stop; once
-			// every screen has its content, "opened" is the check (assert opened.Count == Opens.Count).
+			// Every code reaches its manager and menu class, and every code but the ones still stopped on the way opens it.
 			string[] notRouted = Opens.Keys.Except(routed).ToArray();
 			Assert.True(notRouted.Length == 0, "not routed to their menu:\n" + string.Join("\n", report.Where(r => notRouted.Any(c => r.StartsWith(c + ": ")))));
+			string[] notOpened = Opens.Keys.Except(opened).Except(NotYetOpen).ToArray();
+			Assert.True(notOpened.Length == 0, "routed but not opened:\n" + string.Join("\n", report.Where(r => notOpened.Any(c => r.StartsWith(c + ": ")))));
 		}
 	}
 }

@@ -1,0 +1,333 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using LitJson.CalreTo;
+using Start;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// Issue 9: the scenes and the systems under them (tutorial steps, asset bundles, XUI layouts, popups, schedules).
+	public class SystemsTests
+	{
+		// The program started, then moved to a scene that does nothing by itself (the title would go on to the server).
+		static void StartInQuietScene()
+		{
+			GameRun.Fresh();
+			EngineHost.Run(5);
+			Application.LoadLevel("Maintenance");
+			EngineHost.Run(2);
+			Assert.Equal("Maintenance", Application.loadedLevelName);
+		}
+
+		// What the engine wrote as logged exceptions while the action ran.
+		static List<string> Exceptions(Action action)
+		{
+			var log = new StringWriter();
+			TextWriter old = Console.Out;
+			Console.SetOut(log);
+			try { action(); }
+			finally { Console.SetOut(old); }
+			// An exception is logged with its stack: keep its first line and where it was thrown.
+			string[] lines = log.ToString().Split('\n');
+			return Enumerable.Range(0, lines.Length).Where(i => lines[i].StartsWith("Error: System."))
+				.Select(i => lines[i].Trim() + (i + 1 < lines.Length ? " " + lines[i + 1].Trim() : "")).ToList();
+		}
+
+		static bool Ran(MonoBehaviour mb, string flag)
+		{
+			return (bool)typeof(MonoBehaviour).GetField(flag, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(mb);
+		}
+
+		[Fact]
+		public void EachSceneOfTheTableOpensFromTheStartAndRunsItsRoots()
+		{
+			var scenes = (string[][])typeof(SceneTable).GetField("Scenes", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+			var failures = new List<string>();
+			dataContainer.Cm = null;
+			GameRun.Fresh();
+			// StartUp, then the title until it has checked for maintenance with the server and set up the connection.
+			failures.AddRange(Exceptions(() => { EngineHost.Run(5); Assert.True(GameRun.StepUntil(() => dataContainer.Cm != null, 400)); }).Select(e => "StartUp/Title: " + e));
+			foreach (string[] scene in scenes.Skip(1).Where(sc => sc[0] != "Battle"))
+			{
+				var found = new List<string>();
+				failures.AddRange(Exceptions(() =>
+				{
+					// The story and the battle open as the tutorial opens them; the battle's end scene after a battle.
+					if (scene[0] == "Story") Global.Save_TutorialPhase(Global.TUTORIAL_STATE.STORY1);
+					if (scene[0] == "BattleLoad") Global.Save_TutorialPhase(Global.TUTORIAL_STATE.BATTLE);
+					if (scene[0] == "BattleEndScene") BattleData.NextSceneName = "MyPage";
+					Application.LoadLevel(scene[0]);
+					EngineHost.Step();
+					if (Application.loadedLevelName != scene[0]) found.Add("did not open");
+					Check(scene, found);
+					if (scene[0] == "BattleLoad")
+					{
+						if (!GameRun.StepUntil(() => Application.loadedLevelName == "Battle", 600)) found.Add("did not open the battle");
+						else Check(scenes.First(sc => sc[0] == "Battle"), found);
+					}
+					EngineHost.Run(30);
+					Global.Delete_TutorialPhase();
+				}).Concat(found).Select(e => Application.loadedLevelName + ": " + e));
+			}
+			Assert.True(failures.Count == 0, string.Join("\n", failures.Distinct()));
+		}
+
+		// The frame that opens a scene builds its objects, wakes and starts the classes the table puts on them (those
+		// that the game's own code turns off in that frame excepted).
+		static void Check(string[] scene, List<string> found)
+		{
+			foreach (string entry in scene.Skip(1).Where(e => !e.Contains('>') && !e.StartsWith("-")))
+			{
+				string[] parts = entry.Split(':');
+				string[] path = parts[0].Split('#')[0].Split('/', 2);
+				GameObject root = GameObject.Find(path[0]);
+				Transform t = root == null ? null : path.Length > 1 ? root.transform.Find(path[1]) : root.transform;
+				if (t == null || !t.gameObject.activeInHierarchy) continue;
+				foreach (string typeName in parts[1].Split(',', StringSplitOptions.RemoveEmptyEntries))
+				{
+					MonoBehaviour mb = t.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().FullName == typeName || c.GetType().Name == typeName);
+					if (mb == null) { if (Type.GetType(typeName + ", Game") != null) found.Add(t.name + ": no " + typeName); continue; }
+					if (!Ran(mb, "m_Awoken")) found.Add(t.name + ": " + typeName + " did not wake");
+					else if (mb.enabled && !Ran(mb, "m_Started")) found.Add(t.name + ": " + typeName + " did not start");
+				}
+			}
+		}
+
+		[Fact]
+		public void TutorialRootStepsThePhaseAndOpensEachScene()
+		{
+			StartInQuietScene();
+			dataContainer.Connecting = true;
+			dataContainer.Cm = new ConnectManager();
+			Global.firstDataCheck = true;
+			try
+			{
+				// No phase saved yet: the tutorial starts at INIT and goes to the agreement.
+				Global.Delete_TutorialPhase();
+				Application.LoadLevel("Tutorial");
+				Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Tutorial_Agreement", 20));
+				Assert.Equal((int)Global.TUTORIAL_STATE.AGREEMENT, PlayerPrefs.GetInt("TutorialPhase"));
+
+				// Each scene saves its *_END phase and goes back to Tutorial, which steps on to the next part.
+				var steps = new (Global.TUTORIAL_STATE end, Global.TUTORIAL_STATE next, string scene)[]
+				{
+					(Global.TUTORIAL_STATE.AGREEMENT_END, Global.TUTORIAL_STATE.FIRST_DL, "FirstDownload"),
+					(Global.TUTORIAL_STATE.FIRST_DL_END, Global.TUTORIAL_STATE.PROLOGUE, "Prologue"),
+					(Global.TUTORIAL_STATE.PROLOGUE_END, Global.TUTORIAL_STATE.STORY1, "Story"),
+					(Global.TUTORIAL_STATE.STORY1_END, Global.TUTORIAL_STATE.BATTLE, "BattleLoad"),
+					(Global.TUTORIAL_STATE.BATTLE_END, Global.TUTORIAL_STATE.STORY2, "Story"),
+					(Global.TUTORIAL_STATE.STORY2_END, Global.TUTORIAL_STATE.NAME_ENTRY, "Tutorial_NameEntry"),
+					(Global.TUTORIAL_STATE.NAME_ENTRY_END, Global.TUTORIAL_STATE.STORY3, "Story"),
+					(Global.TUTORIAL_STATE.STORY3_END, Global.TUTORIAL_STATE.END, "Tutorial_Login"),
+				};
+				foreach (var step in steps)
+				{
+					Global.Save_TutorialPhase(step.end);
+					Application.LoadLevel("Tutorial");
+					Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == step.scene, 20), step.end + " did not open " + step.scene);
+					Assert.Equal((int)step.next, PlayerPrefs.GetInt("TutorialPhase"));
+					Assert.Equal(step.next, Global.Get_TutorialPhase());
+				}
+				// The end of the tutorial marks the mission panel's first showing.
+				Assert.True(Global.Get_PanelMissionTutorialIsFirst());
+			}
+			finally
+			{
+				dataContainer.Connecting = false;
+				Global.firstDataCheck = false;
+			}
+		}
+
+		[Fact]
+		public void AssetBundleManagerBuildsTheUrlSharesABundleAndFinishesTheLoad()
+		{
+			StartInQuietScene();
+			AssetBundleManager manager = Global.assetBundleManager;
+			AssetBundleData.BundleHashTbl.Clear();
+			AssetBundleData.CheckAndUpdateBundleHashTbl(new[] { new UrlContainer { url = "unit/u0001", crc = "305419896" } });
+
+			// A path of the hash table gets the extension and its crc; another path the extension only.
+			int known = manager.Load("unit/u0001");
+			int again = manager.Load("unit/u0001");
+			int other = manager.Load("bg/bg01");
+			Assert.Equal(dataContainer.serverUrl + "unit/u0001.unity3d?crc=305419896", manager.Get(known).m_Path);
+			Assert.Equal(dataContainer.serverUrl + "bg/bg01.unity3d", manager.Get(other).m_Path);
+			Assert.True(known < again && again < other);
+			Assert.Same(manager.Get(known), manager.Get(again));
+
+			// A loader of the game finishes through the engine: done, no error, its number let go.
+			var loader = new GameObject("loader").AddComponent<AssetBundleLoadBase>();
+			loader.Load("bg/bg02");
+			Assert.True(GameRun.StepUntil(() => loader.isLoadDone, 30));
+			Assert.False(loader.isError);
+			Assert.Null(loader.hasAssetBundleObjects);
+
+			manager.Unload(known);
+			Assert.Null(manager.Get(known));
+			Assert.NotNull(manager.Get(again));
+			AssetBundleData.BundleHashTbl.Clear();
+		}
+
+		[Fact]
+		public void AssetBundleRetryListRunsOnceAndIsDroppedOnASceneChange()
+		{
+			StartInQuietScene();
+			AssetBundleManager manager = Global.assetBundleManager;
+			var loader = new GameObject("loader").AddComponent<AssetBundleLoadBase>();
+			loader.Load("bg/bg03");
+			Assert.True(GameRun.StepUntil(() => loader.isLoadDone, 30));
+			int runs = 0;
+
+			// Retry loads each queued loader again and runs the action once; the list is then empty.
+			manager.AddRetryList(loader);
+			manager.Retry(() => runs++);
+			Assert.Equal(1, runs);
+			Assert.False(loader.isLoadDone);
+			Assert.NotNull(loader.hasAssetBundleObjects);
+			manager.Retry(() => runs++);
+			Assert.Equal(1, runs);
+
+			// A retry queued in one scene is dropped once another scene is loaded.
+			manager.AddRetryList(loader);
+			Application.LoadLevel("Title");
+			EngineHost.Run(2);
+			Assert.Equal("Title", Application.loadedLevelName);
+			manager.Retry(() => runs++);
+			Assert.Equal(1, runs);
+		}
+
+		[Fact]
+		public void XuiLayoutXmlBuildsItsObjectsConstantsConditionsAndHandlers()
+		{
+			StartInQuietScene();
+			new GameObject("XuiAnchor");
+			Global.Save_TutorialName("Alice");
+			Global.Save_TutorialPhase(Global.TUTORIAL_STATE.STORY1);
+			string xml =
+				"<root name=\"XuiAnchor\">" +
+				"<set id=\"title\" group=\"menu\">Hello</set>" +
+				"<div name=\"panel\" x=\"10\" y=\"50%\" depth=\"3\">" +
+				"<label name=\"caption\" font_size=\"20\" pivot=\"Left\"><text>Caption</text></label>" +
+				"<if comp=\"Global.Get_TutorialName() = Alice\"><div name=\"named\"/></if>" +
+				"<if comp=\"Global.Get_TutorialPhase() ] 5\"><div name=\"later\"/></if>" +
+				"<if comp=\"Global.Get_TutorialName() = Alice and Global.Get_TutorialPhase() [ 3\"><div name=\"both\"/></if>" +
+				"<if comp=\"Global.Get_TutorialName() = Bob or Global.Get_TutorialPhase() = 7\"><div name=\"either\"/></if>" +
+				"</div>" +
+				"<init method=\"Global.Save_TutorialBreak()\"/>" +
+				"</root>";
+			XUIManager xui = XUIManager.getInstance();
+			xui.setXml("menu", xml);
+			xui.updateMain();
+
+			GameObject panel = GameObject.Find("panel");
+			Assert.NotNull(panel);
+			Assert.Equal("XuiAnchor", panel.transform.parent.name);
+			Assert.Equal(new Vector3(10, Screen.height * 0.5f, 0), panel.transform.localPosition);
+			Assert.Equal(3, panel.GetComponent<UIPanel>().depth);
+			UILabel caption = GameObject.Find("caption").GetComponent<UILabel>();
+			Assert.Equal("Caption", caption.text);
+			Assert.Equal(20, caption.fontSize);
+			Assert.Equal(UIWidget.Pivot.Left, caption.pivot);
+			Assert.Equal("Hello", xui.getConst().get("menu", "title"));
+			Assert.NotNull(GameObject.Find("named"));
+			Assert.NotNull(GameObject.Find("later"));
+			Assert.Null(GameObject.Find("both"));
+			Assert.NotNull(GameObject.Find("either"));
+			Assert.Equal("panel", GameObject.Find("either").transform.parent.name);
+			Assert.True(Global.Get_TutorialBreak());
+
+			// A second pass finds every element done: nothing is built twice.
+			Global.Delete_TutorialBreak();
+			xui.updateMain();
+			Assert.Single(panel.GetComponents<UIPanel>());
+			Assert.False(Global.Get_TutorialBreak());
+			xui.destroy("menu");
+		}
+
+		[Fact]
+		public void CheckTodayScheduleReadsTheJapaneseWeekdayOfTheClanSchedule()
+		{
+			try
+			{
+				// Three bits a weekday from Monday; the day is Japan's (UTC+9), counted from today.
+				for (int day = 0; day < 7; day++)
+				{
+					DayOfWeek jst = DateTime.UtcNow.AddHours(9 + 24 * day).DayOfWeek;
+					int bit = 1 << (3 * (((int)jst + 6) % 7) + 1);
+					dataContainer.ClanBase = new ClanBaseContainer { schedule = bit };
+					Assert.True(Global.CheckTodaySchedule(day), "day " + day);
+					Assert.False(Global.CheckTodaySchedule((day + 1) % 7), "day " + ((day + 1) % 7));
+					Assert.False(Global.CheckTodaySchedule(day + 6), "day " + (day + 6));
+				}
+				dataContainer.ClanBase = new ClanBaseContainer { schedule = 0 };
+				Assert.False(Global.CheckTodaySchedule(0));
+			}
+			finally
+			{
+				dataContainer.ClanBase = null;
+			}
+		}
+
+		static PopupMessage TopPopup()
+		{
+			return Global.objectNGUIRoot.GetComponentsInChildren<PopupMessage>().LastOrDefault();
+		}
+
+		static void Press(PopupMessage popup, PopupButton.Type type)
+		{
+			PopupButton button = popup.GetComponentsInChildren<PopupButton>().Single(b => b.type == type);
+			UICamera.Click(button.gameObject);
+			EngineHost.Run(2);
+		}
+
+		[Fact]
+		public void PopupErrorHandlersRetryOrSendThePlayerBackToTitle()
+		{
+			StartInQuietScene();
+			int retries = 0;
+			RpcoderErrorHandler withRetry = PopupError.GetHandler(() => retries++);
+
+			// Yes runs the request again and stays.
+			withRetry("error", "message", "Title", null);
+			EngineHost.Run(2);
+			Press(TopPopup(), PopupButton.typeYes);
+			Assert.Equal(1, retries);
+			Assert.Equal(0, PopupBase.PopupBaseTotal());
+			Assert.Equal("Maintenance", Application.loadedLevelName);
+
+			// No asks once more, then OK drops the pending requests and loads the title.
+			dataContainer.Cm = new ConnectManager();
+			dataContainer.Cm.setTask(Enumerable.Empty<object>().GetEnumerator());
+			withRetry("error", "message", "Title", null);
+			EngineHost.Run(2);
+			Press(TopPopup(), PopupButton.typeNo);
+			Assert.Equal("Maintenance", Application.loadedLevelName);
+			Press(TopPopup(), PopupButton.typeOk);
+			Assert.Equal(1, retries);
+			Assert.True(dataContainer.Cm.isConnectComplete());
+			Assert.Equal("Title", Application.loadedLevelName);
+
+			// The handler without retry: OK, then OK again, goes to the title as well.
+			Application.LoadLevel("Maintenance");
+			EngineHost.Run(2);
+			PopupError.GetHandler()("error", "message", "Title", null);
+			EngineHost.Run(2);
+			Press(TopPopup(), PopupButton.typeOk);
+			Assert.Equal("Maintenance", Application.loadedLevelName);
+			Press(TopPopup(), PopupButton.typeOk);
+			Assert.Equal("Title", Application.loadedLevelName);
+
+			// Open without retry has one OK that goes straight to the title.
+			Application.LoadLevel("Maintenance");
+			EngineHost.Run(2);
+			PopupError.Open();
+			EngineHost.Run(2);
+			Press(TopPopup(), PopupButton.typeOk);
+			Assert.Equal("Title", Application.loadedLevelName);
+		}
+	}
+}
