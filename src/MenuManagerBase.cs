@@ -239,9 +239,9 @@ public abstract class MenuManagerBase : MonoBehaviour
 			{
 				m_OpenMenuNode.Value.gameObject.SetActive( true );
 				m_OpenMenuNode.Value.Begin();
-				// A renewed menu that is already a child gets added here again, so it can appear
-				// twice in the list.
-				m_ChildMenuList.AddLast( m_OpenMenuNode.Value );
+				// A renewed menu that is already a child stays in the list once (it is ended once).
+				if( m_ChildMenuList.Contains( m_OpenMenuNode.Value ) == false )
+					m_ChildMenuList.AddLast( m_OpenMenuNode.Value );
 			}
 		}
 	}

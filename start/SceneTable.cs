@@ -12,7 +12,7 @@ namespace Start
 		// Each scene: its name, then its objects as "[-]Parent/Name[#Tag]:Component,Component" ("-": made inactive), and its
 		// wiring as "Path>field=Path" (the field of a component on the first object gets the second object, or its component
 		// of the field's type; a path the scene does not make names an object kept from the scene before; "Path>field=Path.Method":
-		// an event list field gets that method of the second object's script; "Path>field=Path,Path": an array field; "Path>field=3": a number). Index 0 is StartUp.
+		// an event list field gets that method of the second object's script; "Path>field=Path,Path": an array field; "Path>field=3": a number or a text, or an array field's length, its entries empty; a prefab's own name is its root). Index 0 is StartUp.
 		static readonly string[][] Scenes =
 		{
 			new[] { "StartUp", "StartUp:StartUp", "-NCMBManager:", "-NCMBSettings:", "CommonUIRoot:CommonUIRoot",
@@ -41,7 +41,7 @@ namespace Start
 				"BattleManager>mBattleRoot=BattleRoot",
 				"-BattleManager/SkillMenuSelect:SkillMenuSelect", "BattleManager/SkillBack:SkillBack", "BattleManager/SkillFront:SkillBack", "TouchManager:TouchManager",
 				"-BattleManager/mTileMap:TileMap", "BattleManager/Card0:PlayerCard,BoxCollider", "BattleManager/Card1:PlayerCard,BoxCollider", "BattleManager/Card2:PlayerCard,BoxCollider", "BattleManager/Card3:PlayerCard,BoxCollider", "BattleManager/Card4:PlayerCard,BoxCollider",
-				"BattleManager/mUiCameraObj:Camera", "-BattleManager/mContinueSelectObj:ContinueMenu", "BattleManager/mContinueSelectObj/BtnYes:ContinueSelect,BoxCollider", "BattleManager/mContinueSelectObj/BtnNo:ContinueSelect,BoxCollider", "mContinueSelectObj>mBtnYes=BtnYes", "mContinueSelectObj>mBtnNo=BtnNo",
+				"BattleManager/mUiCameraObj:Camera", "-BattleManager/mUnitLevelUpObj:UnitLevelUp", "-BattleManager/mResultMenuObj:ResultMenu", "BattleManager/mAudioManager:AudioManager", "BattleManager/mSkillAudioManager:AudioManager", "BattleManager/mAtkSeAudioManager:AudioManager", "BattleManager>mAudioManager=mAudioManager", "BattleManager>mSkillAudioManager=mSkillAudioManager", "BattleManager>mAtkSeAudioManager=mAtkSeAudioManager", "mAudioManager>mSeClip=39", "mSkillAudioManager>mSeClip=39", "mAtkSeAudioManager>mSeClip=39", "-BattleManager/mContinueSelectObj:ContinueMenu", "BattleManager/mContinueSelectObj/BtnYes:ContinueSelect,BoxCollider", "BattleManager/mContinueSelectObj/BtnNo:ContinueSelect,BoxCollider", "mContinueSelectObj>mBtnYes=BtnYes", "mContinueSelectObj>mBtnNo=BtnNo",
 				"BattleManager/mContinueSelectObj/mDropSelect0:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect1:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect2:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect3:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect4:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect5:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect6:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect7:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect8:BattleDropSelect", "BattleManager/mContinueSelectObj/mDropSelect9:BattleDropSelect", "mContinueSelectObj>mDropSelect=mDropSelect0,mDropSelect1,mDropSelect2,mDropSelect3,mDropSelect4,mDropSelect5,mDropSelect6,mDropSelect7,mDropSelect8,mDropSelect9",
 				"Card1>mCardID=1", "Card2>mCardID=2", "Card3>mCardID=3", "Card4>mCardID=4", "BattleManager>mPlayerCard=Card0,Card1,Card2,Card3,Card4" },
 			new[] { "BattleEndScene", "BattleEndScene:BattleEndScene" },
@@ -61,11 +61,33 @@ namespace Start
 		// What a prefab held that the code looks up by name: the prefab's name, then its objects, written as in a scene.
 		static readonly string[][] Prefabs =
 		{
-			new[] { "FriendLotoMenu", "HighSummon1:OnClickCallAction", "HighSummon10:OnClickCallAction", "LowSummon1:OnClickCallAction", "LowSummon10:OnClickCallAction" },
-			new[] { "EventLotoMenu", "Summon1:OnClickCallAction", "Summon10:OnClickCallAction", "LeftArrow:OnClickCallAction", "RightArrow:OnClickCallAction", "ProductList:OnClickCallAction", "ProductListMini:OnClickCallAction", "WebViewButton:OnClickCallAction" },
+			new[] { "Round1Quest", "ArrowLeft:OnClickCallAction", "ArrowRight:OnClickCallAction", "DetailButton:OnClickCallAction", "RewardButton:OnClickCallAction", "StartButton:OnClickCallAction" },
+			new[] { "GuildEmblemIcon", "SelectFlame:UISprite", "SetFrame:UISprite" },
+			new[] { "BadgePowerUpWindow", "m_PrefabEffect:BadgeAnimManager,Animator", "BadgePowerUpWindow>m_PrefabEffect=m_PrefabEffect", "PlusButton:OnLongPress", "MinusButton:OnLongPress" },
+			new[] { "QuestStartRound1", "SkillViewButton:OnClickCallAction", "StartButton:OnClickCallAction", "StartButton/StartButtonImage:UISprite" },
+			new[] { "Story_btnStartLv1", "Story_btnStartLv1:OnClickCallAction", "LabelLPLv1:UILabel" },
+			new[] { "Story_btnStartLv2", "Story_btnStartLv2:OnClickCallAction", "LabelLPLv2:UILabel" },
+			new[] { "Story_btnStartLv3", "Story_btnStartLv3:OnClickCallAction", "LabelLPLv3:UILabel" },
+			new[] { "MedalNode", "MainFrame:UISprite", "MedalValue:UILabel", "Summon1:OnClickCallAction,UISprite", "Summon10:OnClickCallAction,UISprite" },
+			new[] { "SelectPartyMenu", "m_Panel:UIPanel,UIScrollView", "m_Panel/m_Center:UICenterOnChild", "SelectPartyMenu>m_Panel=m_Panel", "SelectPartyMenu>m_Center=m_Panel/m_Center" },
+			new[] { "QuestStartStory", "PartyScroll:UIPanel,UIScrollView", "PartyScroll/PartyCenter:UICenterOnChild", "ScrollButton:ScrollButton", "LeftArrow:OnClickCallAction", "RightArrow:OnClickCallAction", "PartyMenuButton:OnClickCallAction", "SkillViewButton:OnClickCallAction" },
+			new[] { "QuestStartMiniStory", "PartyScroll:UIPanel,UIScrollView", "PartyScroll/PartyCenter:UICenterOnChild", "ScrollButton:ScrollButton", "LeftArrow:OnClickCallAction", "RightArrow:OnClickCallAction", "PartyMenuButton:OnClickCallAction", "SkillViewButton:OnClickCallAction", "MiniStory_btnStart:OnClickCallAction" },
+			new[] { "MiniStoryQuest", "InfoButton:OnClickCallAction,UISprite", "LotoLink:OnClickCallAction", "ArrowLeft:OnClickCallAction", "ArrowRight:OnClickCallAction" },
+			new[] { "GuildEmblemMenu", "LeftArrowButton:OnClickCallAction", "RightArrowButton:OnClickCallAction", "EmblemTitle:UILabel", "EmblemText:UILabel", "EmblemHint:UILabel", "NonEmblem1:UISprite", "EffectButton:OnClickCallAction", "NormalButton:OnClickCallAction,ButtonCollider", "NormalButton/NormalImage:UISprite", "NormalButton/NormalValue:AtlasNumber", "EventButton:OnClickCallAction,ButtonCollider", "EventButton/EventImage:UISprite", "EventButton/EventValue:AtlasNumber", "UserButton:OnClickCallAction", "OkButton:OnClickCallAction,ButtonCollider", "OkButton/OkButtonFrame:UISprite", "OkButton/OkImage:UISprite" },
+			new[] { "UnitParamMenu", "LeftArrow:OnClickCallAction,ButtonCollider", "RightArrow:OnClickCallAction,ButtonCollider", "BadgeSlotButton:OnClickCallAction,ButtonCollider,UISprite", "HeroQuestButton:OnClickCallAction,ButtonCollider", "PowerUpButton:OnClickCallAction,ButtonCollider", "ServantButton:OnClickCallAction,ButtonCollider", "SupportButton:OnClickCallAction,ButtonCollider", "VoiceButton:OnClickCallAction,ButtonCollider", "LockButton:OnClickCallAction,UISprite", "ZoomButton:OnClickCallAction", "AspValue:UILabel", "AtkValue:UILabel", "CostValue:UILabel", "CriValue:UILabel", "DefValue:UILabel", "EXAspValue:UILabel", "EXAtkValue:UILabel", "EXCriValue:UILabel", "EXDefValue:UILabel", "EXHPValue:UILabel", "EXSPBonusValue:UILabel", "EvoValue:UILabel", "HPValue:UILabel", "Illustrator:UILabel", "LeaderSkillInfo:UILabel", "LeaderSkillName:UILabel", "NameLabel:UILabel", "NextLevel:UILabel", "NickName:UILabel", "SPBonusValue:UILabel", "UnitSkillInfo:UILabel", "UnitSkillName:UILabel", "VoiceActor:UILabel", "ArmyIcon:UISprite", "Attribute:UISprite", "Badge1:UISprite", "Badge2:UISprite", "Badge3:UISprite", "Badge4:UISprite", "Badge5:UISprite", "BadgeFrame1:UISprite", "BadgeFrame2:UISprite", "BadgeFrame3:UISprite", "BadgeFrame4:UISprite", "BadgeFrame5:UISprite", "ExpGauge:UISprite", "ExpGaugeFrame:UISprite", "IllustFrame:UISprite", "Lv:UISprite", "NotClearHeroQuestIcon:UISprite", "Rare1:UISprite", "Rare2:UISprite", "Rare3:UISprite", "Rare4:UISprite", "Rare5:UISprite", "Rare6:UISprite" },
+			new[] { "ScratchCardMenu", "BlockCollider:OnClickCallAction", "ItemListButton:OnClickCallAction,UISprite", "ResetCardButton:OnClickCallAction,UISprite", "Banner:UISprite", "ScratchCard:UISprite", "Title:UISprite" },
+			new[] { "TradeMedalNode", "TicketNum:UILabel", "ChangeNum:UILabel", "Detail:UILabel", "ButtonImage:UISprite" },
+			new[] { "TradeItemNode", "TradeItemNode:UISprite", "LimitFrame:UISprite", "LimitImage:UISprite", "Image:UISprite", "decide:UISprite", "Info:UILabel", "Nsme:UILabel", "Ticket:UILabel", "LimitTime:UILabel" },
+			new[] { "ScratchCardNode", "SheetImage:UISprite", "ItemImage:UISprite" },
+			new[] { "LoginBonusThanksPopup", "MyPupupWindow:", "MyPupupWindow/Button_OK:BoxCollider,OnEventSendMessage", "Button_OK>MyReceiver=LoginBonusThanksPopup" },
+			new[] { "MyLoginBonusPrefab", "MyEndCollider:BoxCollider,OnEventSendMessage", "MyEndCollider>MyReceiver=MyLoginBonusPrefab", "MyEndCollider>MyMessage=EndCollider" },
+			new[] { "MyComeBackBonusPrefab", "MyDayItem0:PresentItemFrameBase_v2", "MyDayItem1:PresentItemFrameBase_v2", "MyDayItem2:PresentItemFrameBase_v2", "MyDayItem3:PresentItemFrameBase_v2", "MyDayItem4:PresentItemFrameBase_v2", "MyDayItem5:PresentItemFrameBase_v2", "MyDayItem6:PresentItemFrameBase_v2", "animeDayGet0:Animator", "animeDayGet1:Animator", "animeDayGet2:Animator", "animeDayGet3:Animator", "animeDayGet4:Animator", "animeDayGet5:Animator", "animeDayGet6:Animator", "MyEndCollider:BoxCollider,OnEventSendMessage", "MyComeBackBonusPrefab:ComeBackPrefab", "MyComeBackBonusPrefab>MyDayItem=MyDayItem0,MyDayItem1,MyDayItem2,MyDayItem3,MyDayItem4,MyDayItem5,MyDayItem6", "MyComeBackBonusPrefab>animeDayGet=animeDayGet0,animeDayGet1,animeDayGet2,animeDayGet3,animeDayGet4,animeDayGet5,animeDayGet6", "MyEndCollider>MyReceiver=MyComeBackBonusPrefab", "MyEndCollider>MyMessage=End" },
+			new[] { "MyCampaignBonusPrefab", "End:BoxCollider,OnEventSendMessage", "End>MyReceiver=MyCampaignBonusPrefab" },
+			new[] { "FriendLotoMenu", "HighSummon1:OnClickCallAction,UISprite", "HighSummon10:OnClickCallAction,UISprite", "LowSummon1:OnClickCallAction,UISprite", "LowSummon10:OnClickCallAction,UISprite" },
+			new[] { "EventLotoMenu", "GachaAdPanel:UIPanel", "Summon1:OnClickCallAction,UISprite", "Summon10:OnClickCallAction,UISprite", "LeftArrow:OnClickCallAction", "RightArrow:OnClickCallAction", "ProductList:OnClickCallAction", "ProductListMini:OnClickCallAction", "WebViewButton:OnClickCallAction" },
 			new[] { "KillerLotoMenu", "Summon1:OnClickCallAction", "Summon10:OnClickCallAction", "LeftArrow:OnClickCallAction", "RightArrow:OnClickCallAction", "ProductList:OnClickCallAction", "ProductListMini:OnClickCallAction", "WebViewButton:OnClickCallAction" },
 			new[] { "ScratchLotoMenu", "InfoButton:OnClickCallAction,UISprite", "ProductListButton:OnClickCallAction,UISprite", "ScratchCardButton:OnClickCallAction,UISprite", "SummonButton:OnClickCallAction,UISprite", "CharaBanner:UISprite", "RightBanner:UISprite", "ScratchCardUnderBanner:UISprite", "ScratchTitle:UISprite" },
-			new[] { "LimitLotoMenu", "ProductList:OnClickCallAction", "ProductListMini:OnClickCallAction", "WebViewButton:OnClickCallAction", "Rest1Value:UILabel", "Rest10Value:UILabel", "TimerValue1:UILabel", "TimerValue2:UILabel", "LeftBanner:UISprite", "Summon1:UISprite", "Summon10:UISprite", "Timer1:UISprite", "Timer2:UISprite" },
+			new[] { "LimitLotoMenu", "ProductList:OnClickCallAction", "ProductListMini:OnClickCallAction", "WebViewButton:OnClickCallAction", "Rest1Value:UILabel", "Rest10Value:UILabel", "TimerValue1:UILabel", "TimerValue2:UILabel", "LeftBanner:UISprite", "Summon1:UISprite,OnClickCallAction", "Summon10:UISprite,OnClickCallAction", "Timer1:UISprite", "Timer2:UISprite" },
 			new[] { "LotoMenuArmy", "BonusRateButton:OnClickCallAction", "ProductList:OnClickCallAction,BoxCollider", "ProductListMini:OnClickCallAction,BoxCollider", "Summon1:OnClickCallAction,BoxCollider", "Summon10:OnClickCallAction,BoxCollider", "WebViewButton:OnClickCallAction,BoxCollider", "TabArcher:OnClickCallAction", "TabBerserker:OnClickCallAction", "TabFencer:OnClickCallAction", "TabLancer:OnClickCallAction", "TabSorcerer:OnClickCallAction", "TabTrooper:OnClickCallAction", "ArmyTitle:UISprite", "TabArcherImage:UISprite", "TabBerserkerImage:UISprite", "TabFencerImage:UISprite", "TabLancerImage:UISprite", "TabSorcererImage:UISprite", "TabTrooperImage:UISprite" },
 			new[] { "PopupInput", "m_InputText:UIInput", "m_InputText/Label:UILabel", "m_InputText>label=Label" },
 			new[] { "BadgeNode", "Frame:OnClickCallAction,UISprite,ButtonCollider", "CardFrame:UISprite", "Shadow:UISprite", "KeyIcon:OnClickCallAction,UISprite", "KeyMessage:UISprite", "BadgeName:UILabel", "BadgeInfo:UILabel", "BadgePower:UILabel", "BadgeRarity:UILabel", "ShadowMessage:UILabel" },
@@ -149,6 +171,7 @@ namespace Start
 		{
 			var made = new List<Component>();
 			var objects = new Dictionary<string, GameObject>();
+			if (root != null) objects[scene[0]] = root;	// a prefab's own name names its root (a wiring's target)
 			for (int i = 1; i < scene.Length; i++)
 			{
 				if (scene[i].Contains('>'))
@@ -159,8 +182,9 @@ namespace Start
 					{
 						FieldInfo f = c.GetType().GetField(wire[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 						if (f != null && f.FieldType == typeof(List<EventDelegate>)) ((List<EventDelegate>)f.GetValue(c)).Add(new EventDelegate(target.GetComponent<MonoBehaviour>(), wire[3]));
+						else if (f != null && f.FieldType.IsArray && int.TryParse(wire[2], out int length)) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), length));
 						else if (f != null && f.FieldType.IsArray) f.SetValue(c, Many(f.FieldType.GetElementType(), scene[i].Substring(scene[i].IndexOf('=') + 1).Split(','), objects));
-						else if (f != null && f.FieldType.IsPrimitive) f.SetValue(c, Convert.ChangeType(wire[2], f.FieldType));
+						else if (f != null && (f.FieldType.IsPrimitive || f.FieldType == typeof(string))) f.SetValue(c, Convert.ChangeType(wire[2], f.FieldType));
 						else if (f != null) f.SetValue(c, f.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(f.FieldType));
 					}
 					continue;
@@ -170,9 +194,9 @@ namespace Start
 				string[] tagged = parts[0].TrimStart('-').Split('#');
 				string path = tagged[0];
 				int slash = path.LastIndexOf('/');
-				var go = new GameObject(path.Substring(slash + 1));
+				var go = root != null && path == scene[0] ? root : new GameObject(path.Substring(slash + 1));	// the prefab's own name: its root
 				if (slash >= 0) go.transform.SetParent(objects[path.Substring(0, slash)].transform);
-				else if (root != null) go.transform.SetParent(root.transform);
+				else if (root != null && go != root) go.transform.SetParent(root.transform);
 				if (tagged.Length > 1) go.tag = tagged[1];
 				if (inactive) go.SetActive(false);
 				objects[path] = go;

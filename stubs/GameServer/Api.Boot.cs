@@ -176,12 +176,18 @@ namespace GameServer
 				if (u.LastLoginDay != day)
 				{
 					u.LoginDays = u.LastLoginDay == day - 1 ? u.LoginDays + 1 : 1;
+					// back after two weeks or more away: the comeback bonus, one stamp a day for the next seven days of login
+					u.ComebackDay = u.LastLoginDay >= 0 && day - u.LastLoginDay >= 14 ? 1 : u.ComebackDay > 0 && u.ComebackDay < 7 ? u.ComebackDay + 1 : 0;
+					if (u.ComebackDay > 0) { var cb = ComebackStamp()[u.ComebackDay - 1]; w.AddPresent(u, cb.contents_type, Math.Max(cb.item_id, cb.card_id), cb.amount, "カムバックボーナス " + u.ComebackDay + "日目", 0); }
 					u.Records[Master.RecordLogin] = w.Record(u, Master.RecordLogin) + 1;
 					u.LastLoginDay = day;
 					var stamp = LoginStamp(u.LoginDays);
 					var today = stamp[(u.LoginDays - 1) % stamp.Length];
 					w.AddPresent(u, today.contents_type, Math.Max(today.item_id, today.card_id), today.amount, "ログインボーナス " + u.LoginDays + "日目", 0);
 					first = LoginData(u, true);
+					if (u.ComebackDay > 0) { first.cb_login_stamp = ComebackStamp(); first.cb_login_stamp_day = u.ComebackDay; first.cb_login_msg1 = "本日のボーナス：{0}"; first.cb_login_msg2 = "明日のボーナス：{0}"; first.cb_login_msg3 = "7日目のボーナス：{0}"; }
+					string at = World.Date(now);
+					first.limited_campaign = w.Campaigns.Where(k => string.CompareOrdinal(k.start_date, at) <= 0 && string.CompareOrdinal(at, k.end_date) <= 0).ToArray();
 				}
 				else
 				{
@@ -198,6 +204,15 @@ namespace GameServer
 				["chat_room_id"] = -1L, ["chat_room_type"] = 0, ["chat_room_name"] = "",
 				["user_setting"] = new[] { Setting(u) }
 			};
+		}
+
+		static LoginStampContainer[] ComebackStamp()
+		{
+			var list = new LoginStampContainer[7];
+			for (int i = 0; i < 7; i++)
+				list[i] = i == 6 ? new LoginStampContainer { day = 7, contents_type = Master.ContentsJuel, name = "ジュエル", amount = 50 }
+					: new LoginStampContainer { day = i + 1, contents_type = Master.ContentsMoney, name = "ゴールド", amount = 5000 };
+			return list;
 		}
 
 		static LoginStampContainer[] LoginStamp(int days)

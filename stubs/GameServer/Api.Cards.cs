@@ -235,10 +235,10 @@ namespace GameServer
 				bool equip = c.Req.Bool("equipflg");
 				int rescode = 0;
 				if (badge == null) rescode = 1;
-				else if (!equip && badge.user_card_id != 0 && (card == null || badge.user_card_id == card.user_card_id))
+				else if (!equip && badge.user_card_id != -1 && (card == null || badge.user_card_id == card.user_card_id))
 				{
 					var from = w.Card(u, badge.user_card_id);
-					badge.user_card_id = 0;
+					badge.user_card_id = -1;
 					badge.position = -1;
 					if (from != null) w.DressCard(u, from);
 				}
@@ -246,7 +246,7 @@ namespace GameServer
 				else
 				{
 					var from = w.Card(u, badge.user_card_id);
-					foreach (var other in u.Badges.Where(b => b.user_card_id == card.user_card_id && b.position == pos)) { other.user_card_id = 0; other.position = -1; }
+					foreach (var other in u.Badges.Where(b => b.user_card_id == card.user_card_id && b.position == pos)) { other.user_card_id = -1; other.position = -1; }
 					badge.user_card_id = card.user_card_id;
 					badge.position = pos;
 					if (from != null) w.DressCard(u, from);
@@ -262,7 +262,7 @@ namespace GameServer
 				var card = w.Card(u, c.Req.Long("user_card_id"));
 				var ids = c.Req.Longs("user_badge_ids");
 				if (card == null) return new Answer(1) { ["user_card_list"] = u.Cards, ["user_badge_list"] = u.Badges };
-				foreach (var b in u.Badges.Where(b => b.user_card_id == card.user_card_id)) { b.user_card_id = 0; b.position = -1; }
+				foreach (var b in u.Badges.Where(b => b.user_card_id == card.user_card_id)) { b.user_card_id = -1; b.position = -1; }
 				for (int pos = 0; pos < ids.Count && pos < 5; pos++)
 				{
 					var b = u.Badges.FirstOrDefault(x => x.user_badge_id == ids[pos]);

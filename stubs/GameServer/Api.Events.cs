@@ -261,10 +261,10 @@ namespace GameServer
 
 			Api("GetEventRoundOneTop", c => new Answer
 			{
-				["event_quest_list"] = c.World.EventList(c.User, EventRound1), ["support_user_list"] = c.World.Supporters(c.User), ["sp_card_list"] = new UserDetailCardContainer[0]
+				["event_quest_list"] = c.World.EventList(c.User, EventRound1), ["support_user_list"] = c.World.Supporters(c.User), ["sp_card_list"] = c.User.Cards.Take(5).ToArray()	// the event's lent deck (the client renumbers them)
 			});
 
-			Api("GetSpCardList", c => new Answer { ["sp_card_list"] = new UserDetailCardContainer[0] });
+			Api("GetSpCardList", c => new Answer { ["sp_card_list"] = c.User.Cards.Take(5).ToArray() });
 			Api("GetSpSupporterList", c => new Answer { ["support_user_list"] = c.World.Supporters(c.User) });
 		}
 	}

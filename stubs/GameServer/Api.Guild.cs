@@ -387,16 +387,29 @@ namespace GameServer
 				var users = w.Users.Values.Where(x => x.ClanId != 0).OrderByDescending(x => x.GvgPoint).ThenBy(x => x.Id).ToList();
 				var rows = users.Select((x, i) => { var r = w.ListRow<GvgMonthRankingContainer>(x); r.ranking = i + 1; r.point = x.GvgPoint.ToString(); return r; }).ToList();
 				int mine = users.IndexOf(u);
+				// the list the window shows (ranking_list_clan): the players (tab 0) or the guilds by their members' points, each with its place and points
+				var clans = w.Clans.Values.Select(k => new { k, p = w.Users.Values.Where(x => x.ClanId == k.Id).Sum(x => x.GvgPoint) }).OrderByDescending(e => e.p).ThenBy(e => e.k.Id).ToList();
+				bool byUser = c.Req.Int("tab", 0) == 0;
+				var shown = byUser
+					? users.Select((x, i) => { var r = w.ListRow<GvgMonthRankingClanContainer>(x); r.ranking = i + 1; r.point = x.GvgPoint.ToString(); r.clan_id = x.ClanId; r.clan_name = w.Clans.TryGetValue(x.ClanId, out Clan k) ? k.Name : ""; return r; }).ToList()
+					: clans.Select((e, i) => new GvgMonthRankingClanContainer { clan_id = e.k.Id, clan_name = e.k.Name, name = e.k.Name, ranking = i + 1, point = e.p.ToString() }).ToList();
+				if (!byUser) mine = clans.FindIndex(e => e.k.Id == u.ClanId);
 				return new Answer
 				{
-					["ranking_self"] = new[] { new GvgMonthRankingSelfContainer { ranking = mine < 0 ? 0 : mine + 1, point = u.GvgPoint.ToString() } },
+					["ranking_self"] = new[] { new GvgMonthRankingSelfContainer { ranking = mine < 0 ? 0 : mine + 1, point = byUser || mine < 0 ? u.GvgPoint.ToString() : clans[mine].p.ToString() } },
 					["ranking_list_user"] = rows,
-					["ranking_list_clan"] = w.Clans.Values.Select(x => new GvgMonthRankingClanContainer { clan_id = x.Id, clan_name = x.Name }).ToList(),
+					["ranking_list_clan"] = shown,
 					["year"] = year, ["monh"] = month, ["next_year"] = next.Year, ["next_monh"] = next.Month, ["prev_year"] = prev.Year, ["prev_monh"] = prev.Month
 				};
 			});
 
-			Api("GetGvgRankingHistory", c => new Answer { ["history"] = new[] { new GvgMonthRankingHistoryContainer { type = 0, ranking = 1, point = c.User.GvgPoint.ToString() } } });
+			// the player's record this month: the place in the month's ranking (-1 outside it: not in a guild) and the points
+			Api("GetGvgRankingHistory", c =>
+			{
+				var u = c.User;
+				int mine = c.World.Users.Values.Where(x => x.ClanId != 0).OrderByDescending(x => x.GvgPoint).ThenBy(x => x.Id).ToList().IndexOf(u);
+				return new Answer { ["history"] = new[] { new GvgMonthRankingHistoryContainer { type = 0, ranking = mine < 0 ? -1 : mine + 1, point = u.GvgPoint.ToString() } } };
+			});
 		}
 
 		/// <summary>A guild setting only its master or sub master may change.</summary>

@@ -255,7 +255,15 @@ namespace GameServer
 				return new Answer { ["user_setting"] = new[] { Setting(u) } };
 			});
 
-			Api("SendFlag", c => new Answer { ["msg"] = "" });
+			// the review prompt (flag 2) is offered until the player has gone to review (flag 1)
+			Api("SendFlag", c =>
+			{
+				var u = c.User;
+				int type = c.Req.Int("flag_type|user_flag_type");
+				if (type == 2 && u.Flags.ContainsKey(1)) return new Answer(1) { ["msg"] = "" };
+				u.Flags[type] = c.Req.Int("flag|user_flag");
+				return new Answer { ["msg"] = type == 1 ? "レビューありがとうございます！" : "いつも遊んでいただきありがとうございます。\nよろしければレビューをお願いします。" };
+			});
 
 			// ---- profile ----
 

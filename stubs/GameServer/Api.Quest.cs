@@ -25,7 +25,7 @@ namespace GameServer
 					["questlist"] = w.QuestMaps(u), ["exquestlist"] = new QuestMapContainer[0],
 					["guerrillalist"] = new EventQuestContainer[0], ["dailylist"] = w.EventList(u, EventDaily), ["storylist"] = w.EventList(u, EventStory),
 					["droplist"] = w.EventList(u, EventDrop), ["raidlist"] = w.EventList(u, EventRaidPrologue), ["musoulist"] = new EventQuestContainer[0],
-					["splist"] = new EventQuestContainer[0], ["splist2"] = w.EventList(u, EventStory),
+					["splist"] = w.EventList(u, EventRound1), ["splist2"] = w.EventList(u, EventStory),
 					["url_list"] = Master.BundleList(), ["raid_info"] = new[] { w.RaidInfo(u) }, ["user_base"] = w.BaseList(u)
 				};
 			});

@@ -53,6 +53,8 @@ namespace GameServer
 					attr[x, y] = AttrGid;
 			// a closed path, in gid order: top left, top right, bottom right, bottom left
 			point[1, 1] = PointGid; point[W - 2, 1] = PointGid + 1; point[W - 2, H - 2] = PointGid + 2; point[1, H - 2] = PointGid + 3;
+			// its peaks (gids from 50 on in the "Point" tileset): the corners a unit that meets the path's outline walks round
+			point[0, 0] = PointGid + 50; point[W - 1, 0] = PointGid + 51; point[W - 1, H - 1] = PointGid + 52; point[0, H - 1] = PointGid + 53;
 			for (int y = 1; y < H - 1; y++)
 				for (int x = 0; x < 3; x++)
 					touch[x, y] = TouchGid;
@@ -141,7 +143,8 @@ namespace GameServer
 			var list = new List<EnemyContainer>();
 			for (int i = 0; i < 3; i++)
 			{
-				int hp = 300 + 60 * lv + 200 * i, atk = 60 + 12 * lv + 20 * i, def = 40 + 8 * lv + 15 * i;
+				// a first quest (lv 4) is won by a new player's party; they grow with the square of the level
+				int hp = 10 * lv * lv + 40 * i, atk = 2 * lv * lv + 5 * i, def = lv * lv + 5 * i;
 				list.Add(new EnemyContainer
 				{
 					drop_sp = 10, drop_money = 20 + 5 * lv, drop_orb = 0, level = lv, id = i + 1, cardno = EnemyImages[i], name = EnemyNames[i], disp_name = "",
@@ -158,13 +161,13 @@ namespace GameServer
 
 		public static List<BossContainer> Bosses(int lv, int seed, int hpScale = 1)
 		{
-			int hp = (1500 + 300 * lv) * hpScale;
+			int hp = 50 * lv * lv * hpScale, atk = 5 * lv * lv;
 			return new List<BossContainer>
 			{
 				new BossContainer
 				{
 					drop_sp = 0, drop_money = 100 + 20 * lv, drop_orb = 0, level = lv, add_level = 0, id = 1, cardno = 0, name = "グリフォン",
-					army_type = 7, enemy_kind = 3, critical = 0, base_hp = hp, base_attack = 150 + 25 * lv, base_defense = 100 + 15 * lv,
+					army_type = 7, enemy_kind = 3, critical = 0, base_hp = hp, base_attack = atk, base_defense = 3 * lv * lv,
 					growth_hp = 10, growth_attack = 10, growth_defense = 10, player_attack = 0, anger_attack = 100 + 10 * lv, anger_hp = 70,
 					anger_probability = 0, anger_wid = 300f, anger_hei = 100f, move_time = 3f, wait_time = 5f, push_power = 15f, anger_push_power = 20f,
 					elementType = seed % 5, elementRed = 100, elementBlue = 100, elementGreen = 100, elementYellow = 100, elementPurple = 100,

@@ -76,13 +76,19 @@ namespace GameServer
 				case "StoryQuest.xml":
 				case "Quest/MiniStoryQuest.xml":
 					return Xml("<QuestData id=\"-1\"><BGUrl>Event/StoryQuest/Story_bg</BGUrl><AtlasUrl>Event/StoryQuest/Story_UI</AtlasUrl><StageNum>2</StageNum><WebviewInfo page=\"1\">webview_html/event.php</WebviewInfo><WebviewReward page=\"2\">webview_html/event.php</WebviewReward></QuestData>");
-				case "Round1Quest.xml": return Xml("<Round1QuestData id=\"-1\"><Asset obj_name=\"BG\" file_name=\"\" object_type=\"Texture\"/></Round1QuestData>");
+				case "Round1Quest.xml": return Xml("<Round1QuestData id=\"-1\"><Asset obj_name=\"Atlas\" file_name=\"Event/Round1/Round1_UI\" object_type=\"UIAtlas\"/>"
+					+ "<Asset obj_name=\"BG\" file_name=\"Event/Round1/Round1_bg\" object_type=\"GameObject\"/></Round1QuestData>");
 				case "MusouQuest.xml": return Xml("<MusouData id=\"" + Server.MusouId + "\"><AssetBundle obj_name=\"Atlas\" file_name=\"Event/Musou/Musou_UI\" object_type=\"UIAtlas\"/>"
 					+ "<WebView obj_name=\"info\" url=\"webview_html/musou.php\" page=\"1\"/><WebView obj_name=\"reward\" url=\"webview_html/musou.php\" page=\"2\"/><WebView obj_name=\"ranking\" url=\"webview_html/musou.php\" page=\"3\"/></MusouData>");
+				case "Loto/LotoMenuEvent.xml":
+					return Xml("<Layout gacha_id=\"-1\"><Sprite game_object=\"Summon1\" atlas=\"LotoImage/Loto_Bundle_Common\" sprite_name=\"tx_g_gacya_btn_event01\"/>"
+						+ "<Sprite game_object=\"Summon10\" atlas=\"LotoImage/Loto_Bundle_Common\" sprite_name=\"tx_g_gacya_btn_event02\"/>"
+						+ "<Atlas game_object=\"GachaAdPage\" atlas=\"LotoImage/Loto_Bundle_Gacha\"/></Layout>");
+				case "Loto/LotoMenuLimit.xml":
+					return Xml("<Layout gacha_id=\"-1\"><Sprite game_object=\"Summon1\" atlas=\"LotoImage/Loto_Bundle_Common\" sprite_name=\"tx_g_gacya_btn_limit01\"/>"
+						+ "<Sprite game_object=\"Summon10\" atlas=\"LotoImage/Loto_Bundle_Common\" sprite_name=\"tx_g_gacya_btn_limit02\"/></Layout>");
 				case "ScratchAnimMenu.xml":
 				case "Loto/LotoMenuFriend.xml":
-				case "Loto/LotoMenuEvent.xml":
-				case "Loto/LotoMenuLimit.xml":
 				case "Loto/LotoMenuArmy.xml":
 					return Xml("");
 			}

@@ -137,6 +137,7 @@ namespace GameServer
 		public const int ItemBadgeStone = 2;
 		public const int ItemAwakeFirst = 16;      // 16..20: awakening items for rarity 1..5 (the client's numbering)
 		public const int ItemEvoStone = 31;         // 31..35: evolution stones by element
+		public const int ItemMedal = 101;           // the medal gacha's medal (the client reads the gacha type 101 as its item id)
 
 		public static readonly List<UserItemContainer> Items = new List<UserItemContainer>
 		{
@@ -147,6 +148,7 @@ namespace GameServer
 			new UserItemContainer { item_id = 18, item_name = "覚醒の書SR", item_type = 3, item_text = "SRの戦士を覚醒させる。", get_id = 0, rarity = 3, elementType = 5, shop_flag = 1, use_flag = 1, priority = 3 },
 			new UserItemContainer { item_id = 19, item_name = "覚醒の書SSR", item_type = 3, item_text = "SSRの戦士を覚醒させる。", get_id = 0, rarity = 4, elementType = 5, shop_flag = 0, use_flag = 1, priority = 3 },
 			new UserItemContainer { item_id = 20, item_name = "覚醒の書LR", item_type = 3, item_text = "LRの戦士を覚醒させる。", get_id = 0, rarity = 5, elementType = 5, shop_flag = 0, use_flag = 1, priority = 3 },
+			new UserItemContainer { item_id = 101, item_name = "召喚メダル", item_type = 1, item_text = "メダル召喚を1回行える。", get_id = 0, rarity = 2, elementType = 5, shop_flag = 0, use_flag = 0, priority = 1 },
 			new UserItemContainer { item_id = 31, item_name = "赤の進化石", item_type = 4, item_text = "赤の戦士の進化に使う。", get_id = 0, rarity = 1, elementType = 0, shop_flag = 1, use_flag = 0, priority = 4 },
 			new UserItemContainer { item_id = 32, item_name = "青の進化石", item_type = 4, item_text = "青の戦士の進化に使う。", get_id = 0, rarity = 1, elementType = 1, shop_flag = 1, use_flag = 0, priority = 4 },
 			new UserItemContainer { item_id = 33, item_name = "緑の進化石", item_type = 4, item_text = "緑の戦士の進化に使う。", get_id = 0, rarity = 1, elementType = 2, shop_flag = 1, use_flag = 0, priority = 4 },
@@ -213,11 +215,13 @@ namespace GameServer
 			Events.Add(EventData(2, 3, "物語の章"));
 			Events.Add(EventData(3, 5, "宝探し"));
 			Events.Add(EventData(4, 6, "レイド前哨戦"));
+			Events.Add(EventData(5, 101, "ラウンドワン"));	// Round1 (its own deck of lent cards)
 			EventQuests.Add(Quest(5001, 0, 1, 1, 1, "曜日の試練", 5, 60, "0.0"));
 			EventQuests.Add(Quest(6001, 0, 1, 2, 3, "物語の章 第一話", 5, 60, "1006001"));
 			EventQuests.Add(Quest(6002, 0, 2, 2, 3, "物語の章 第二話", 5, 80, "0.0"));
 			EventQuests.Add(Quest(7001, 0, 1, 3, 5, "宝探し", 5, 60, "0.0"));
 			EventQuests.Add(Quest(8001, 0, 1, 4, 6, "レイド前哨戦", 5, 60, "0.0"));
+			EventQuests.Add(Quest(9101, 0, 1, 5, 101, "ラウンドワン 第一戦", 5, 60, "0.0"));
 		}
 
 		// the battles of the events: guild battle (category 2), raid boss (7), musou (9)
@@ -310,12 +314,16 @@ namespace GameServer
 			// One gacha of each other kind the gacha menu has a tab for (event, killer, scratch, limited, army, element, beginner step-up, medal).
 			Gacha(7, 5, 1, "イベント召喚", 25, rare, now);
 			Gacha(8, 11, 1, "キラー召喚", 25, rare, now);
-			Gacha(9, 13, 1, "スクラッチ召喚", 25, rare, now);
+			Gacha(9, 14, 1, "スクラッチ召喚", 250, rare, now);	// the scratch tab's gacha is its ten draw (type 14)
 			Gacha(10, 20, 1, "限定召喚", 25, rare, now);
 			Gacha(11, 24, 1, "アーミー召喚", 25, rare, now);
 			Gacha(12, 28, 1, "属性召喚", 25, rare, now);
 			Gacha(13, 32, 1, "初心者ステップアップ召喚", 25, rare, now);
 			Gacha(14, 101, 4, "メダル召喚", 1, rare, now);
+			// The event and killer tabs draw once or ten times, each a gacha of its own.
+			Gacha(15, 6, 1, "イベント10連召喚", 250, rare, now);
+			Gacha(16, 12, 1, "キラー10連召喚", 250, rare, now);
+			Gacha(17, 21, 1, "限定10連召喚", 250, rare, now);	// the limited tab's ten draw (the beginner pair 20/21)
 		}
 
 		static void Gacha(int id, int type, int payType, string name, int value, int[] lineup, long now)

@@ -31,6 +31,8 @@ namespace GameServer
 		public long LastLogin;
 		public int LoginDays;
 		public long LastLoginDay = -1;
+		public Dictionary<int, int> Flags = new Dictionary<int, int>();	// the flags the client sends (SendFlag): 2 the review prompt shown, 1 the player went to review
+		public int ComebackDay;	// the day of the comeback bonus (1-7) of a player back after a long absence, 0 none
 		public int DeviceType;
 		public string DeviceInfo = "";
 
@@ -160,6 +162,7 @@ namespace GameServer
 		public readonly Dictionary<string, Session> Sessions = new Dictionary<string, Session>();
 		public readonly Dictionary<long, User> Users = new Dictionary<long, User>();
 		public readonly Dictionary<string, User> Accounts = new Dictionary<string, User>();
+		public readonly List<LimitedCampaignContainer> Campaigns = new List<LimitedCampaignContainer>();	// limited campaigns, shown at a day's first login while running
 		public readonly Dictionary<long, Clan> Clans = new Dictionary<long, Clan>();
 		public readonly List<ChatLine> Chat = new List<ChatLine>();
 		public readonly Dictionary<long, ChatRoom> Rooms = new Dictionary<long, ChatRoom>();
@@ -288,6 +291,7 @@ namespace GameServer
 			u.IconCardId = u.Cards[0].card_id;
 			u.Items[Master.ItemGachaTicket] = 1;
 			u.Items[Master.ItemBadgeStone] = 5;
+			u.Items[Master.ItemMedal] = 1;
 			u.Badges.Add(NewBadge(u, Master.Badges[0]));
 			AddPresent(u, Master.ContentsJuel, 0, 100, "はじめてのプレゼント", 0);
 			AddPresent(u, Master.ContentsCard, Master.StarterGift, 1, "はじめてのプレゼント", 0);
@@ -407,7 +411,7 @@ namespace GameServer
 			u.Cards.RemoveAll(c => set.Contains(c.user_card_id));
 			foreach (var b in u.Badges.Where(b => set.Contains(b.user_card_id)))
 			{
-				b.user_card_id = 0;
+				b.user_card_id = -1;
 				b.position = -1;
 			}
 		}
@@ -423,7 +427,7 @@ namespace GameServer
 		{
 			return new UserBadgeContainer
 			{
-				badge_id = m.badge_id, user_badge_id = nextBadgeId++, user_card_id = 0, badge_name = m.badge_name,
+				badge_id = m.badge_id, user_badge_id = nextBadgeId++, user_card_id = -1, badge_name = m.badge_name,
 				badge_text = m.badge_text, power = m.power, rarity = m.rarity, position = -1, protect = 0, cost = m.cost
 			};
 		}

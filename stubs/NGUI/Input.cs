@@ -51,7 +51,8 @@ public class UICamera : MonoBehaviour
 	public static void Release(GameObject go)
 	{
 		int finger;
-		if (go != null && sFingers.TryGetValue(go, out finger))
+		// the finger comes up even where the object went away under it (a tap whose press changed the scene)
+		if ((object)go != null && sFingers.TryGetValue(go, out finger))
 		{
 			sFingers.Remove(go);
 			Input.ReleaseTouch(finger);

@@ -101,6 +101,10 @@ namespace UnityEngine
 				Component held = own.m_GameObject.FindComponent(ft);
 				if (held != null) return held;
 			}
+			// A prefab the field refers to that the start's prefab table holds under the field's name: a prefab asset of its own.
+			if (ft == typeof(GameObject) && EngineHost.s_Prefabs.ContainsKey(name)) return EngineHost.MakePlaceholder(ft, name);
+			// A field named for a prefab of its script (m_XPrefab of type X) that the table holds under the script's name: that prefab asset.
+			if (name.EndsWith(ft.Name + "Prefab") && EngineHost.s_Prefabs.ContainsKey(ft.Name)) return EngineHost.MakePlaceholder(ft, ft.Name);
 			if (typeof(MonoBehaviour).IsAssignableFrom(ft) && ft.Assembly != typeof(MonoBehaviour).Assembly)
 			{
 				for (Transform t = go.m_Transform; t != null; t = t.m_Parent)

@@ -220,7 +220,7 @@ namespace UnityEngine
 			}
 		}
 
-		static readonly Dictionary<string, Action<GameObject>> s_Prefabs = new Dictionary<string, Action<GameObject>>();
+		internal static readonly Dictionary<string, Action<GameObject>> s_Prefabs = new Dictionary<string, Action<GameObject>>();
 		internal static bool s_BuildingPrefab;
 
 		/// <summary>Host: what a prefab of that name holds (its named children), built into each blank prefab asset of that

@@ -15,6 +15,8 @@ namespace Game.Tests
 			// what a new process holds: no quest list, no supporters fetched yet
 			dataContainer.QuestList = null;
 			dataContainer.SupportUserList = null;
+			// what a new process holds: no battle left unfinished, no story re-watch under way (earlier tests stop in them)
+			BattleData.StoryStartFlag = BattleData.StoryEndFlag = BattleData.StoryOnlyFlag = false;
 			GameRun.StepUntil(() => dataContainer.UserCardList != null && MainMenu.GetInstance().isBackAction, 300);
 			// Home's start-up fetches the card list (TopMenu.InitUserCardList); until home finishes its start-up here, the same request.
 			if (dataContainer.UserCardList == null) MyPageConnectAPI.UserCardList.Request(null);
@@ -37,7 +39,7 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Story", 1500), "the start did not leave My page");
 			Assert.Contains("<layer name=\"Boss\"", dataContainer.MapXml);
 			Assert.Contains("EnemyWave0", dataContainer.FormationXml);
-			Application.LoadLevel("BattleLoad");
+			TapThroughTheStory();
 			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Battle", 2000), "BattleLoad never reached the battle");
 
 			var bm = GameObject.Find("BattleManager").GetComponent<Battle.BattleManager_Script>();
@@ -65,7 +67,7 @@ namespace Game.Tests
 		[Fact]
 		public void AFallenGeneralOffersAContinueAndGivingUpEndsTheBattleToMyPage()
 		{
-			var bm = ToBattle("8102");
+			var bm = ToBattle("8102", 2);
 			Assert.True(Frames(() => bm.GetContinueObj().activeInHierarchy, 6000), "the general never fell");
 			Assert.True(bm.GetGeneralUnit(0).GetHp() <= 0);
 			Assert.True(bm.GetContinueFlag());
@@ -80,7 +82,7 @@ namespace Game.Tests
 		[Fact]
 		public void ContinuingRestoresTheGeneralAndTheBattleGoesOn()
 		{
-			var bm = ToBattle("8103");
+			var bm = ToBattle("8103", 2);
 			Assert.True(Frames(() => bm.GetContinueObj().activeInHierarchy, 6000), "the general never fell");
 			int juel = dataContainer.UserBase.juel;
 			Tap(GameObject.Find("BtnYes"));
@@ -92,19 +94,60 @@ namespace Game.Tests
 			Assert.Equal("Battle", Application.loadedLevelName);
 		}
 
-		// A battle started from the confirmation and begun with the first tap; the party's first unit summoned.
-		static Battle.BattleManager_Script ToBattle(string account)
+		// The first quest won with the party summoned: the clear's tap sends ClearQuest, the result screen shows what the server
+		// answered (exp, money), the user data takes it, and the result's taps end the battle to My page through BattleEndScene.
+		[Fact]
+		public void WinningTheFirstQuestSendsTheClearShowsItsRewardsAndReturnsToMyPage()
+		{
+			var bm = ToBattle("8201");
+			int money = dataContainer.UserBase.money;
+			int exp = dataContainer.UserBase.exp;
+			int getMoney = dataContainer.GetMoney;
+			for (int f = 0; f < 8000 && bm.GetQuestResultType() == eRESULT_TYPE.eNO_RESULT; f++)
+			{
+				// each card whose unit is not on the field is tapped again, as a player sends the party in
+				if (f % 100 == 0) for (int k = 0; k < bm.mPlayerCard.Length; k++) if (!bm.IsSummonUnit(k)) Tap(bm.mPlayerCard[k].gameObject);
+				EngineHost.Step();
+			}
+			Assert.True(bm.GetQuestResultType() == eRESULT_TYPE.eSUCCESS, "not won: boss " + bm.GetBossUnit(0).GetHp() + " general " + bm.GetGeneralUnit(0).GetHp() + " " + bm.GetQuestResultType() + " cards " + string.Join(",", Array.ConvertAll(bm.mPlayerCard, c => bm.IsSummonUnit(c.mCardID))) + " " + Application.loadedLevelName);
+			Assert.True(bm.GetGeneralUnit(0).GetHp() > 0);
+			// taps on the clear, then on the result screen, until the battle ends
+			var result = bm.GetResultObj().GetComponent<ResultMenu>();
+			string shownMoney = null, shownItem = null;
+			for (int i = 0; i < 600 && Application.loadedLevelName == "Battle"; i++)
+			{
+				Input.Tap(new Vector2(320f, 568f));
+				GameRun.StepUntil(() => Application.loadedLevelName != "Battle", 5);
+				if (Application.loadedLevelName == "Battle" && result.mGetYuniLabel[2].text.Length > 0) shownMoney = result.mGetYuniLabel[2].text;
+				if (Application.loadedLevelName == "Battle" && result.mResGetItem[0].GetName() != null) shownItem = result.mResGetItem[0].GetName();
+			}
+			// the server's answer: the money and exp in the user data, the money and the drop on the result screen
+			Assert.Equal(money + getMoney, dataContainer.UserBase.money);
+			Assert.True(dataContainer.UserBase.exp > exp, "the clear's exp did not land");
+			Assert.Equal("+" + getMoney, shownMoney);
+			Assert.Equal(dataContainer.QuestItemList[0].item_name, shownItem);
+			Assert.Equal("BattleEndScene", Application.loadedLevelName);
+			Assert.Equal("MyPage", BattleData.NextSceneName);
+			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "MyPage", 1500), "BattleEndScene did not return to My page");
+		}
+
+		// A battle started from the confirmation (the first quest at the rank given: 0 easy, 2 hard) and begun with the first
+		// tap; the party's first unit summoned.
+		static Battle.BattleManager_Script ToBattle(string account, int rank = 0)
 		{
 			GameRun.ToMyPageHome(account);
 			dataContainer.QuestList = null;
 			dataContainer.SupportUserList = null;
+			// what a new process holds: no battle left unfinished, no story re-watch under way (earlier tests stop in them)
+			BattleData.StoryStartFlag = BattleData.StoryEndFlag = BattleData.StoryOnlyFlag = false;
 			GameRun.StepUntil(() => dataContainer.UserCardList != null && MainMenu.GetInstance().isBackAction, 300);
 			if (dataContainer.UserCardList == null) MyPageConnectAPI.UserCardList.Request(null);
 			Assert.True(GameRun.StepUntil(() => dataContainer.UserCardList != null && MainMenu.GetInstance().isBackAction, 1000), "no card list");
 			MyPageTransControl.Instance.Trans("QuestWorldMenu");
 			Assert.True(GameRun.StepUntil(() => dataContainer.QuestList != null && MyPageTransControl.Instance.LastTransCode == "QuestWorldMenu" && MainMenu.GetInstance().isBackAction, 1500), "quest world");
 			dataContainer.QuestTypeID = dataContainer.QuestType.Normal;
-			dataContainer.QuestMapSelectId = dataContainer.QuestAreaSelectId = dataContainer.QuestDataSelectId = dataContainer.QuestRankSelectId = 0;
+			dataContainer.QuestMapSelectId = dataContainer.QuestAreaSelectId = dataContainer.QuestDataSelectId = 0;
+			dataContainer.QuestRankSelectId = rank;
 			MyPageTransControl.Instance.Trans("QuestFriendMenu");
 			Assert.True(GameRun.StepUntil(() => dataContainer.SupportUserList != null && MyPageTransControl.Instance.LastTransCode == "QuestFriendMenu" && MainMenu.GetInstance().isBackAction, 1500), "supporters");
 			dataContainer.SupportUser = dataContainer.SupportUserList[0];
@@ -112,7 +155,9 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(() => MyPageTransControl.Instance.LastTransCode == "QuestConfirmationMenu" && MainMenu.GetInstance().isBackAction, 1500), "confirmation");
 			QuestMenuConfirmation.GetInstance().QuestStart();
 			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Story", 1500), "the start did not leave My page");
-			Application.LoadLevel("BattleLoad");
+			dataContainer.QuestRankSelectId = 0;   // the mission page's default, which other tests' pages start from
+			// a first play shows the quest's story: taps on it turn its pages until its end loads BattleLoad
+			TapThroughTheStory();
 			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Battle", 2000), "BattleLoad never reached the battle");
 			var bm = GameObject.Find("BattleManager").GetComponent<Battle.BattleManager_Script>();
 			Assert.True(GameRun.StepUntil(() => bm.IsGameStartInitEnd(), 1500), "the battle never got ready");
@@ -121,6 +166,19 @@ namespace Game.Tests
 			Tap(bm.mPlayerCard[0].gameObject);
 			return bm;
 		}
+
+		// The story's pages tapped through (StoryTapButton) until its end leaves the Story scene.
+		static void TapThroughTheStory()
+		{
+			Assert.True(GameRun.StepUntil(() => BattleData.StoryStartFlag, 1500), "the story never loaded");   // GetNovel's answer
+			for (int i = 0; i < 400 && Application.loadedLevelName == "Story"; i++)
+			{
+				GameObject button = GameObject.Find("StoryTapButton");
+				if (button != null) Tap(button);
+				GameRun.StepUntil(() => false, 3);
+			}
+		}
+
 
 		// A finger's tap on an object: down on one frame, up on the next.
 		static void Tap(GameObject go)

@@ -20,7 +20,9 @@ namespace Game.Tests
 			foreach (string flag in new[] { "MyInited", "MyPurchasing" }) typeof(NativePluginBilling).GetField(flag, statics).SetValue(null, false);
 			foreach (var f in typeof(AndroidInAppPurchaseManager).GetFields(statics))
 				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
-			// No connection yet: an earlier start's pending calls stay with it.
+			// No connection yet: an earlier start's pending calls stay with it; no quest rank picked yet.
+			dataContainer.QuestRankSelectId = 0;
+			dataContainer.EventQuestRankSelectId = 0;
 			dataContainer.Cm = null;
 			dataContainer.Con = null;
 			dataContainer.Connecting = false;

@@ -126,14 +126,15 @@ namespace Game.Tests
 		}
 
 		// What each trans code opens for a player without a guild: "Manager/Menu"; "Manager/*" is the first menu the
-		// manager picks itself (the gacha tab of the server's default gacha); "Manager/" is the manager alone (the chat
+		// manager picks itself (the gacha tab of the server's default gacha, the quest screen the renewed quest list leads
+		// to); "Manager/" is the manager alone (the chat
 		// window keeps its tabs inside). The guild's own screens send a player without a guild to the solo screen.
 		static readonly Dictionary<string, string> Opens = new Dictionary<string, string>
 		{
 			["HomeTopMenu"] = "HomeMenuManager/TopMenu", ["PostMenu"] = "HomeMenuManager/HomeMenuPost", ["PresentMenu"] = "HomeMenuManager/HomeMenuPresent",
 			["TrophyMenu"] = "HomeMenuManager/HomeMenuTrophy", ["UserEmblemMenuID"] = "HomeMenuManager/HomeMenuUserEmblem",
 			["LoginBonusMenu"] = "HomeMenuManager/LoginBonusMenu", ["PanelMissionsMenu"] = "HomeMenuManager/HomeMenuPanelMissions",
-			["QuestWorldMenu"] = "QuestMenu/QuestMenuWorld", ["QuestRenewMenu"] = "QuestMenu/QuestMenuWorld", ["QuestAreaMenu"] = "QuestMenu/QuestMenuArea",
+			["QuestWorldMenu"] = "QuestMenu/QuestMenuWorld", ["QuestRenewMenu"] = "QuestMenu/*", ["QuestAreaMenu"] = "QuestMenu/QuestMenuArea",
 			["QuestMissionMenu"] = "QuestMenu/QuestMenuMission", ["QuestFriendMenu"] = "QuestMenu/QuestMenuFriend", ["QuestGvGFriendMenu"] = "QuestMenu/QuestMenuFriend",
 			["QuestConfirmationMenu"] = "QuestMenu/QuestMenuConfirmation", ["QuestGvGConfirmationMenu"] = "QuestMenu/QuestMenuConfirmation",
 			["StartStoryQuestMenu"] = "QuestMenu/QuestStartStory", ["StartMiniStoryQuestMenu"] = "QuestMenu/QuestStartMiniStory",
@@ -186,22 +187,42 @@ namespace Game.Tests
 		};
 
 		// The codes whose menu is still stopped on the way (the walk prints where): prefab content the menus look up by
-		// name, layouts and data the server stand-in doesn't give yet, and slips at QuestMenuDailyMission.End,
-		// PartyMenuSelectParty.Terminate, Round1Quest.Initialize, LotoMenuScratch.GetShopItemList, LotoMenuResultList.Initialize.
+		// name, layouts and data the server stand-in doesn't give yet (the scratch card's panels without a place on the card,
+		// which ScratchCardMenu.Begin indexes its slots with), and slips at LotoMenuResultList.Initialize.
 		static readonly string[] NotYetOpen =
 		{
-			"QuestRenewMenu", "StartStoryQuestMenu", "StartMiniStoryQuestMenu", "StartRound1Menu", "DropQuestMenu", "MiniStoryQuestMenu", "Round1Menu",
-			"GuildEmblemMenuID", "GvGRankingEmblemMenuID", "PartySelectMemberMenu", "TradeMenu", "LotoAnimMenu", "LotoResultListMenu", "LotoUnitStatusParam",
-			"LimitLotoMenu", "LimitLotoMenuID", "FriendLotoMenu", "FriendLotoMenuID", "MedalLotoMenu", "EventLotoMenu", "EventLotoMenuID",
-			"KillerLotoMenu", "KillerLotoMenuID", "ArmyLotoMenu", "ArmyLotoMenuID", "ArmyLotoMenuTrans", "ScratchLotoMenu", "ScratchLotoMenuID",
-			"LotoScratchAnimMenu", "LotoScratchCardMenu", "UnitStatusParam",
+			"LotoAnimMenu", "FriendLotoMenu", "FriendLotoMenuID", "LotoResultListMenu", "LotoUnitStatusParam",
+			"ArmyLotoMenu", "ArmyLotoMenuID", "ArmyLotoMenuTrans",
+			"LotoScratchAnimMenu", "LotoScratchCardMenu",
 		};
+
+		// What the guild's own codes open for a member of a guild.
+		static readonly Dictionary<string, string> InGuild = new Dictionary<string, string>
+		{
+			["GuildTopMenu"] = "GuildMenuTop", ["GuildBattleMenu"] = "GuildMenuBattle", ["GuildScheduleMenu"] = "GuildMenuSchedule",
+			["GuildScoutToUserMenu"] = "GuildMenuClanScoutToUser", ["GuildFacilityMenu"] = "GuildMenuFacility", ["MyGuildEmblemMenu"] = "GuildMenuGuildEmblem",
+			["GuildMemberMenu"] = "GuildMenuMember", ["GuildRecruitUserMenu"] = "GuildMenuRecruitUser", ["GuildSettingMenu"] = "GuildMenuSetting",
+		};
+
+		const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+
+		// Waits for the message popup that says this (its server answer has come back), then taps its button.
+		static bool Press(string says, PopupButton.Type type)
+		{
+			Func<PopupMessage> popup = () => Global.objectNGUIRoot.GetComponentsInChildren<PopupMessage>().LastOrDefault(p => p.GetComponentsInChildren<UILabel>().Any(l => l.text.Contains(says)));
+			if (!MyPageRun.Until(() => popup() != null && dataContainer.Cm.isConnectComplete(), 600)) return false;
+			UICamera.Click(popup().GetComponentsInChildren<PopupButton>().Single(b => b.type == type).gameObject);
+			EngineHost.Step();
+			return true;
+		}
 
 		// The argument each code takes, as its callers pass it (ids of this player's own cards, -1 for "no particular one").
 		static object Argument(string code)
 		{
 			long card = dataContainer.UserCardList != null && dataContainer.UserCardList.Length > 0 ? dataContainer.UserCardList[0].user_card_id : 1;
 			long user = dataContainer.UserBase != null ? dataContainer.UserBase.user_id : 1;
+			// A guild the guild search listed (the emblem screens are opened from a guild's row).
+			long clan = dataContainer.ClanRecruitList != null && dataContainer.ClanRecruitList.Length > 0 ? dataContainer.ClanRecruitList[0].clan_id : 1;
 			switch (code)
 			{
 				case "HeroQuestMenuID": case "DailyQuestMenuID": case "DropQuestMenuID": case "StoryQuestMenuID": case "LotoProductListMenuID":
@@ -212,8 +233,12 @@ namespace Game.Tests
 				case "LotoMenuID": return new MyPageTransControl.LOTO_INFO(0, -1);
 				case "PartyEvolutionMenuID": case "UnitPowerUpMenuID": return card;
 				case "UnitStatusBadge": return dataContainer.UserCardList[0];
-				case "OtherProfileMenuID": case "GuildEmblemMenuID": case "OtherGuildMemberMenuID": return user;
-				case "GvGRankingMyProfile": case "GvGRankingOtherProfile": case "GvGRankingOtherMemberMenuID": case "GvGRankingEmblemMenuID":
+				case "UnitStatusParam": case "LotoUnitStatusParam":
+					return new MyPageTransControl.UNIT_STATUS_INFO(MyPageTransControl.UNIT_STATUS_INFO.TYPE_VIEW, card, () => MyPageTransControl.Instance.Back());
+				case "OtherProfileMenuID": case "OtherGuildMemberMenuID": return user;
+				case "GuildEmblemMenuID": return clan;
+				case "GvGRankingEmblemMenuID": return new MyPageTransControl.GVG_RANKING_INFO { MyRankId = clan };
+				case "GvGRankingMyProfile": case "GvGRankingOtherProfile": case "GvGRankingOtherMemberMenuID":
 					return new MyPageTransControl.GVG_RANKING_INFO { MyRankId = user };
 			}
 			return null;
@@ -244,6 +269,8 @@ namespace Game.Tests
 			var routed = new List<string>();
 			var opened = new List<string>();
 			var report = new List<string>();
+			var guildOpened = new List<string>();
+			bool joined = false;
 			try
 			{
 				bool home = MyPageRun.ToMyPage();
@@ -252,7 +279,8 @@ namespace Game.Tests
 				if (!home) MyPageTransControl.Instance.Reset();
 				Assert.Equal(Opens.Keys.OrderBy(k => k), MyPageRun.TransCodes().OrderBy(k => k));
 
-				foreach (string code in MyPageRun.TransCodes())
+				// Round1's start screen follows its event screen, which fetched the event and its lent deck.
+				foreach (string code in MyPageRun.TransCodes().OrderBy(c => c == "StartRound1Menu"))
 				{
 					string[] expected = Opens[code].Split('/');
 					Type managerType = typeof(MainMenu).Assembly.GetType(expected[0]);
@@ -260,6 +288,9 @@ namespace Game.Tests
 					if (code == "Round1Menu") Round1Quest.GetInstance(-1);   // its callers make the screen for an event first
 					// The quest's start screens follow the friend list, where a tap on a supporter picks them.
 					if (code.StartsWith("Start") || code.EndsWith("ConfirmationMenu")) dataContainer.SupportUser = dataContainer.SupportUserList[0];
+					// A tap on a story (mini story) event's node picks the event first.
+					if (code == "StartStoryQuestMenu") dataContainer.CurrentEventQuest = dataContainer.Storylist[0];
+					if (code == "StartMiniStoryQuestMenu") dataContainer.CurrentEventQuest = dataContainer.MiniStoryQuest[0];
 					log.GetStringBuilder().Clear();
 					string thrown = null;
 					try { MyPageTransControl.Instance.Trans(code, Argument(code)); }
@@ -277,9 +308,48 @@ namespace Game.Tests
 					bool isOpen = settled && manager != null && MyPageRun.Managers(false).Contains(manager) && manager.gameObject.activeInHierarchy
 						&& (expected[1] == "" || MyPageRun.Children(manager).Any(c => (menuType == null || menuType.IsInstanceOfType(c)) && c.gameObject.activeInHierarchy));
 					if (isOpen) opened.Add(code);
+					// A manager that picks its menu as it opens (LotoMenu's first tab) shows the route only once open.
+					if (isOpen && !isRouted) routed.Add(code);
 					report.Add(code + ": " + (isOpen ? "opened" : (isRouted ? "routed to " : "NOT routed to ") + Opens[code] + ", stops at "
 						+ Where((thrown != null ? "Error: " + thrown + "\n" : "") + log, expected[0], expected[1]) + "; " + MyPageRun.State()));
 					// A switch that never ended leaves MainMenu waiting for good: each code starts from a fresh My page.
+					if (!settled && !MyPageRun.Reload()) MyPageTransControl.Instance.Reset();
+				}
+
+				// Then a player in a guild: he joins the server's guild from the search screen's row (the popup's yes, then
+				// the done popup's close), goes to the guild's top, and the guild's own screens open.
+				log.GetStringBuilder().Clear();
+				MyPageTransControl.Instance.Trans("GuildSearchResultMenu");
+				MyPageRun.Until(MyPageRun.Quiet, 300);
+				var search = (GuildMenuSearchResult)MyPageRun.Instance(typeof(GuildMenuSearchResult));
+				GuildNode row = search == null ? null : ((List<GuildNode>)typeof(GuildMenuSearchResult).GetField("m_Nodes", Any).GetValue(search)).FirstOrDefault(n => n.gameObject.activeInHierarchy);
+				string steps = row == null ? "no guild listed" : "a guild listed";
+				if (row != null)
+				{
+					UICamera.Click(((OnClickCallAction)typeof(GuildNode).GetField("m_Button", Any).GetValue(row)).gameObject);
+					// The server's guild takes an application (its master is the server's own player) and lets him in at once.
+					steps += Press("しますか", PopupButton.typeYes) && Press("しました", PopupButton.typeClose) ? ", joined" : ", no join popup";
+				}
+				// Back on My page (its home reads the player's state again), the footer's guild button takes him to the guild's top.
+				MyPageRun.Reload();
+				MyPageTransControl.Instance.Trans("GuildTopMenu");
+				joined = MyPageRun.Until(() => MyPageRun.Quiet() && GuildMenuTop.hasInstance != null && GuildMenuTop.hasInstance.gameObject.activeInHierarchy, 600);
+				report.Add("joined the server's guild: " + joined + (joined ? "" : "  " + steps + "; " + Where(log.ToString(), "GuildMenuSearchResult", "PopupGuildJoin") + "; " + MyPageRun.State()));
+				foreach (var guild in InGuild)
+				{
+					Type menuType = typeof(MainMenu).Assembly.GetType(guild.Value);
+					log.GetStringBuilder().Clear();
+					string thrown = null;
+					try { MyPageTransControl.Instance.Trans(guild.Key, Argument(guild.Key)); }
+					catch (Exception e) { thrown = e.ToString(); }
+					bool settled = MyPageRun.Until(MyPageRun.Settled, 60);
+					if (settled) MyPageRun.Until(MyPageRun.Quiet, 120);
+					var manager = GuildMenu.hasInstance;
+					bool isOpen = joined && settled && manager != null && MyPageRun.Managers(false).Contains(manager)
+						&& MyPageRun.Children(manager).Any(c => menuType.IsInstanceOfType(c) && c.gameObject.activeInHierarchy);
+					if (isOpen) guildOpened.Add(guild.Key);
+					report.Add("in a guild, " + guild.Key + ": " + (isOpen ? "opened" : "not open, stops at "
+						+ Where((thrown != null ? "Error: " + thrown + "\n" : "") + log, "GuildMenu", guild.Value) + "; " + MyPageRun.State()));
 					if (!settled && !MyPageRun.Reload()) MyPageTransControl.Instance.Reset();
 				}
 			}
@@ -294,6 +364,9 @@ namespace Game.Tests
 			Assert.True(notRouted.Length == 0, "not routed to their menu:\n" + string.Join("\n", report.Where(r => notRouted.Any(c => r.StartsWith(c + ": ")))));
 			string[] notOpened = Opens.Keys.Except(opened).Except(NotYetOpen).ToArray();
 			Assert.True(notOpened.Length == 0, "routed but not opened:\n" + string.Join("\n", report.Where(r => notOpened.Any(c => r.StartsWith(c + ": ")))));
+			Assert.True(joined, string.Join("\n", report.Where(r => r.StartsWith("joined"))));
+			string[] guildNotOpened = InGuild.Keys.Except(guildOpened).ToArray();
+			Assert.True(guildNotOpened.Length == 0, "not opened in a guild:\n" + string.Join("\n", report.Where(r => r.StartsWith("in a guild, "))));
 		}
 	}
 }

@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	// What the player does with cards from My page: a deck saved, a card powered up, cards sold;
+	// against the game-server stand-in.
+	public class CardActionTests
+	{
+		const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+
+		// A returning player on My page home once home has settled (as CardJobTests starts).
+		// before: what changes on the server first (then the player starts again and the client loads it).
+		static void Home(string accountId, Action before = null)
+		{
+			GameRun.ToMyPageHome(accountId);
+			Restart(accountId);
+			if (before == null) return;
+			before();
+			Restart(accountId);
+		}
+
+		static void Restart(string accountId)
+		{
+			GameRun.Fresh();
+			PlayerPrefs.SetString("pkey", accountId);
+			PlayerPrefs.SetInt("MyPageTutorial", 0x30);
+			PlayerPrefs.SetInt("PanelMissionIsFirst", 1);
+			GameRun.ToTitleAndTap();
+			Assert.True(MyPageRun.Until(() => dataContainer.UserCardList != null && MyPageRun.Settled(), 2000), "home never settled: " + MyPageRun.State());
+		}
+
+		static void Open(string code, object arg, Func<bool> open)
+		{
+			MyPageTransControl.Instance.Trans(code, arg);
+			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && open(), 1500), code + " never opened: " + MyPageRun.State());
+		}
+
+		// What the game's debug screen (DebugEditData) sends: a change to the player's data on the server.
+		static void Edit(int type, object value1, object value2)
+		{
+			bool done = false;
+			dataContainer.Cm.setTask(dataContainer.Con.EditDebugData(type, value1.ToString(), value2.ToString(), "0", r => { dataContainer.Cm.finish(); done = true; }));
+			Assert.True(MyPageRun.Until(() => done, 300), "the debug edit never came back");
+		}
+
+		static LitJson.CalreTo.UserDetailCardContainer Card(long id)
+		{
+			return dataContainer.UserCardList.Single(c => c.user_card_id == id);
+		}
+
+		static bool Active(Component menu)
+		{
+			return menu != null && menu.gameObject.activeInHierarchy;
+		}
+
+		static List<PopupBase> Popups()
+		{
+			return ((List<PopupBase>)typeof(PopupBase).GetField("m_Popups", Any).GetValue(null)).Where(p => p != null).ToList();
+		}
+
+		static void Tap(PopupButtons popup, PopupButton.Type type)
+		{
+			var buttons = (List<PopupButton>)typeof(PopupButtons).GetField("m_Buttons", Any).GetValue(popup);
+			UICamera.Click(buttons.First(b => b.type == type).gameObject);
+		}
+
+		// The place in the card list's shown order of the first card that matches.
+		static int Listed(Func<LitJson.CalreTo.UserDetailCardContainer, bool> match)
+		{
+			var order = (int[])typeof(CardList).GetField("m_LocalCardIndex", Any).GetValue(MainMenu.GetInstance().hasCardList);
+			return Array.FindIndex(order, i => match(dataContainer.UserCardList[i]));
+		}
+
+		[Fact]
+		public void APickedCardIsSavedInTheDeck()
+		{
+			Home("4201");
+			Open("PartyFormationMenu", dataContainer.QuestActiveDeckID, () => Active(PartyMenuSelectParty.hasInstance));
+			// the second place of deck 1, empty for a new player, as its node's tap sends
+			Open("PartySelectMemberMenu", new MyPageTransControl.PARTY_SELECT_INFO(1, 1), () => Active(PartyMenuSelectPartyMember.hasInstance));
+			long leader = dataContainer.GetUserDeckCard(1, 0).user_card_id;
+			int at = Listed(c => c.user_card_id != leader);
+			long picked = dataContainer.UserCardList[((int[])typeof(CardList).GetField("m_LocalCardIndex", Any).GetValue(MainMenu.GetInstance().hasCardList))[at]].user_card_id;
+			MainMenu.GetInstance().hasCardList.ClickTragetCard(at);
+			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Active(PartyMenuSelectParty.hasInstance), 1500), "the deck never came back: " + MyPageRun.State());
+			Assert.Contains(dataContainer.UserDeckList, d => d.deck_id == 1 && d.pos == 1 && d.user_card_id == picked);
+			Assert.Equal(picked, dataContainer.GetUserDeckCard(1, 1).user_card_id);
+		}
+
+		[Fact]
+		public void APowerUpBuysALevelWithMoney()
+		{
+			Home("4202");
+			var card = dataContainer.UserCardList[0];
+			long id = card.user_card_id;
+			int level = card.level, exp = card.exp, money = dataContainer.UserBase.money;
+			Open("UnitPowerUpMenuID", id, () => Active(PowerUpMenu.hasInstance));
+			PowerUpMenu.hasInstance.GoLevelUp();
+			Assert.True(MyPageRun.Until(() => dataContainer.getUserCardContainer(id).level == level + 1 && MyPageRun.Settled(), 600), "the power-up never came back: " + MyPageRun.State());
+			Assert.Equal(money - (GameServer.Master.CardExp(level) - exp), dataContainer.UserBase.money);
+			Assert.Equal(GameServer.Master.CardExp(level), dataContainer.getUserCardContainer(id).exp);
+		}
+
+		[Fact]
+		public void TooLittleMoneyBuysNoLevel()
+		{
+			// the debug screen leaves the player 10 money; the next level costs 50
+			Home("4209", () => Edit(20, 10, 0));
+			var card = dataContainer.UserCardList[0];
+			long id = card.user_card_id;
+			int level = card.level;
+			Assert.Equal(10, dataContainer.UserBase.money);
+			Open("UnitPowerUpMenuID", id, () => Active(PowerUpMenu.hasInstance));
+			PowerUpMenu.hasInstance.plusOne();
+			PowerUpMenu.hasInstance.GoLevelUp();
+			Assert.True(MyPageRun.Until(() => Popups().OfType<PopupMessage>().Any(), 600), "nothing said: " + MyPageRun.State());
+			Assert.EndsWith("Error Code 2：強化に失敗しました。", ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(Popups().OfType<PopupMessage>().Single())).text);
+			Assert.Equal(level, Card(id).level);
+			Assert.Equal(10, dataContainer.UserBase.money);
+		}
+
+		[Fact]
+		public void ASoldCardIsGoneAndPaid()
+		{
+			Home("4205");
+			// the card list's sale button, from the party's list
+			Open("PartySummaryMenu", null, () => Active(PartyMenuSummary.hasInstance));
+			Open("PartySaleMenu", null, () => Active(SelectSaleManager.hasInstance));
+			var inDeck = new HashSet<long>(dataContainer.UserDeckList.Select(d => d.user_card_id));
+			int at = Listed(c => !inDeck.Contains(c.user_card_id));
+			long sold = dataContainer.UserCardList[((int[])typeof(CardList).GetField("m_LocalCardIndex", Any).GetValue(MainMenu.GetInstance().hasCardList))[at]].user_card_id;
+			int cards = dataContainer.UserCardList.Length, money = dataContainer.UserBase.money;
+			MainMenu.GetInstance().hasCardList.ClickTragetCard(at);
+			UICamera.Click(MainMenu.GetInstance().hasCardList.transform.Find("SaleConfine").gameObject);
+			Tap((PopupMessage)Popups().Last(), PopupButton.typeYes);
+			// the sale's end is shown first; closing it sends the sale
+			Assert.True(MyPageRun.Until(() => Popups().Count == 2, 300), "no sale's end: " + Popups().Count);
+			Assert.EndsWith("ユニを獲得しました。", ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(Popups().Last())).text);
+			Tap((PopupMessage)Popups().Last(), PopupButton.typeClose);
+			Assert.True(MyPageRun.Until(() => dataContainer.UserCardList.Length < cards && MyPageRun.Settled(), 600), "the sale never came back: " + MyPageRun.State());
+			Assert.DoesNotContain(dataContainer.UserCardList, c => c.user_card_id == sold);
+			Assert.True(dataContainer.UserBase.money > money);
+		}
+
+		[Fact]
+		public void AnEvolvedCardReplacesTheOldOne()
+		{
+			long id = 0;
+			// an apprentice swordsman at its top level, and the stone it takes (the debug screen's level and item)
+			Home("4203", () =>
+			{
+				id = dataContainer.UserCardList.First(c => c.card_id == 1001).user_card_id;
+				Edit(10, id, GameServer.Master.CardExp(19));
+				Edit(5, 31, 1);
+			});
+			int money = dataContainer.UserBase.money, cards = dataContainer.UserCardList.Length;
+			Assert.Equal(20, Card(id).level);
+			Open("PartyEvolutionMenuID", id, () => Active(EvolutionMember.hasInstance) && dataContainer.EvolutionInfo != null);
+			UICamera.Click(((Component)typeof(EvolutionMember).GetField("m_EvoButton", Any).GetValue(EvolutionMember.hasInstance)).gameObject);
+			Tap((PopupMessage)Popups().Last(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => Card(id).card_id != 1001, 600), "the evolution never came back: " + MyPageRun.State());
+			Assert.Equal(1002, Card(id).card_id);
+			Assert.Equal(1, Card(id).level);
+			Assert.Equal(cards, dataContainer.UserCardList.Length);
+			Assert.Equal(money - 1000, dataContainer.UserBase.money);
+			Assert.DoesNotContain(dataContainer.UserItemList, i => i.item_id == 31 && i.count > 0);
+		}
+
+		[Fact]
+		public void AnAwakeningItemRaisesTheCardsAwakening()
+		{
+			// an awakening item for rarity-1 cards, from the debug screen
+			Home("4204", () => Edit(5, 16, 1));
+			long id = dataContainer.UserCardList.First(c => c.rarity == 1).user_card_id;
+			int awake = Card(id).awake;
+			// the item screen's use button for item 16
+			Open("SelectTargetCardMenu", 16, () => Active(OtherMenuSelectTargetCard.hasInstance));
+			MainMenu.GetInstance().hasCardList.ClickTragetCard(Listed(c => c.user_card_id == id));
+			var window = Popups().OfType<UnitArousalWindows>().SingleOrDefault();
+			Assert.NotNull(window);
+			window.PressCall_Click("YesButton");
+			Assert.True(MyPageRun.Until(() => Card(id).awake == awake + 1, 600), "the awakening never came back: " + MyPageRun.State());
+			Assert.DoesNotContain(dataContainer.UserItemList, i => i.item_id == 16 && i.count > 0);
+			// the item is used up: the screen says so
+			Assert.True(MyPageRun.Until(() => Popups().OfType<PopupMessage>().Any(p => ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(p)).text.EndsWith("を使い切りました。")), 60));
+		}
+
+		[Fact]
+		public void ASoldBadgeIsGoneAndPaid()
+		{
+			Home("4206");
+			Open("ArtifactMenu", null, () => Active(ArtifactMenu.hasInstance));
+			var badge = dataContainer.UserBadgeList.Single();
+			int money = dataContainer.UserBase.money;
+			Tap(ArtifactMenu.hasInstance, "SaleButton");
+			// a tap on the badge in the sale list reserves it
+			((ArtifactList)typeof(ArtifactMenu).GetField("m_ArtifactList", Any).GetValue(ArtifactMenu.hasInstance)).SetSaleReserve(badge.user_badge_id);
+			Tap(ArtifactMenu.hasInstance, "DoneButton");
+			Tap((PopupMessage)Popups().Last(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => dataContainer.UserBadgeList.Length == 0, 600), "the sale never came back: " + MyPageRun.State());
+			Assert.Equal(money + 100 * (badge.rarity + 1), dataContainer.UserBase.money);
+			Assert.EndsWith("ユニと交換しました。", ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(Popups().Last())).text);
+		}
+
+		[Fact]
+		public void ABadgeIsEquippedAndTakenOff()
+		{
+			Home("4207");
+			Open("ArtifactMenu", null, () => Active(ArtifactMenu.hasInstance));
+			var card = dataContainer.UserCardList[0];
+			long badge = dataContainer.UserBadgeList.Single().user_badge_id;
+			Assert.Equal(-1, dataContainer.UserBadgeList.Single().user_card_id);	// a new player's badge is on no unit
+			// the unit's badge screen: the badge tapped in the list fills the first slot, then the confirm button
+			Open("UnitStatusBadge", card, () => Active(UnitStatusBadge.hasInstance));
+			Assert.True(MyPageRun.Until(() => UnitStatusBadge.hasInstance.GetComponentsInChildren<BadgeNodeSmall>(false).Length > 0, 60));
+			var node = UnitStatusBadge.hasInstance.GetComponentsInChildren<BadgeNodeSmall>(false).Single();
+			UICamera.Click(((Component)typeof(BadgeNodeSmall).GetField("m_Click", Any).GetValue(node)).gameObject);
+			UICamera.Click(((Component)typeof(UnitStatusBadge).GetField("m_Confine", Any).GetValue(UnitStatusBadge.hasInstance)).gameObject);
+			Assert.True(MyPageRun.Until(() => dataContainer.UserBadgeList.Single().user_card_id == card.user_card_id, 600), "the badge was never equipped: " + MyPageRun.State());
+			Assert.Equal(badge, dataContainer.GetEquipUserBadgeID(dataContainer.getUserCardContainer(card.user_card_id), 0));
+
+			// the badge screen's take-off mode: a tap on the badge, then yes
+			Open("ArtifactMenu", null, () => Active(ArtifactMenu.hasInstance));
+			Tap(ArtifactMenu.hasInstance, "EjectButton");
+			Tap(ArtifactMenu.hasInstance.GetComponentsInChildren<BadgeNode>(false).Single(), "Frame");
+			Tap((PopupMessage)Popups().Last(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => dataContainer.UserBadgeList.Single().user_card_id == -1, 600), "the badge was never taken off: " + MyPageRun.State());
+			Assert.Equal(-1, dataContainer.GetEquipUserBadgeID(dataContainer.getUserCardContainer(card.user_card_id), 0));
+			Assert.EndsWith("をユニットから外しました。", ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(Popups().Last())).text);
+		}
+
+		[Fact]
+		public void ABadgePowerUpSpendsStones()
+		{
+			Home("4208");
+			Open("ArtifactMenu", null, () => Active(ArtifactMenu.hasInstance));
+			var badge = dataContainer.UserBadgeList.Single();
+			Tap(ArtifactMenu.hasInstance, "PowerUpButton");
+			Tap(ArtifactMenu.hasInstance.GetComponentsInChildren<BadgeNode>(false).Single(), "Frame");
+			Assert.True(MyPageRun.Until(() => Popups().OfType<BadgePowerUpWindow>().Any(w => w.gameObject.activeInHierarchy), 300), "no power-up window");
+			var window = Popups().OfType<BadgePowerUpWindow>().Single();
+			var clicks = (List<OnClickCallAction>)typeof(BadgePowerUpWindow).GetField("m_Click", Any).GetValue(window);
+			int stones = dataContainer.BadgeCompositionItem.count;
+			UICamera.Click(clicks[1].gameObject);	// one stone more
+			UICamera.Click(clicks[0].gameObject);	// power up
+			Assert.True(MyPageRun.Until(() => dataContainer.BadgeCompositionItem.count == stones - 1, 600), "the power-up never came back: " + MyPageRun.State());
+			Assert.Equal(Math.Round(badge.power + 0.1, 1), Math.Round(dataContainer.UserBadgeList.Single().power, 1));
+			Assert.Contains(dataContainer.UserItemList, i => i.item_id == dataContainer.BadgeCompositionItem.item_id && i.count == stones - 1);
+		}
+
+		static void Tap(Component screen, string name)
+		{
+			UICamera.Click(screen.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject);
+		}
+	}
+}
