@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.CardJobTests;
 
 namespace Game.Tests
 {
@@ -10,7 +11,6 @@ namespace Game.Tests
 	// against the game-server stand-in.
 	public class CardActionTests
 	{
-		const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
 
 		// A returning player on My page home once home has settled (as CardJobTests starts).
 		// before: what changes on the server first (then the player starts again and the client loads it).
@@ -33,12 +33,6 @@ namespace Game.Tests
 			Assert.True(MyPageRun.Until(() => dataContainer.UserCardList != null && MyPageRun.Settled(), 2000), "home never settled: " + MyPageRun.State());
 		}
 
-		static void Open(string code, object arg, Func<bool> open)
-		{
-			MyPageTransControl.Instance.Trans(code, arg);
-			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && open(), 1500), code + " never opened: " + MyPageRun.State());
-		}
-
 		// What the game's debug screen (DebugEditData) sends: a change to the player's data on the server.
 		static void Edit(int type, object value1, object value2)
 		{
@@ -55,17 +49,6 @@ namespace Game.Tests
 		static bool Active(Component menu)
 		{
 			return menu != null && menu.gameObject.activeInHierarchy;
-		}
-
-		static List<PopupBase> Popups()
-		{
-			return ((List<PopupBase>)typeof(PopupBase).GetField("m_Popups", Any).GetValue(null)).Where(p => p != null).ToList();
-		}
-
-		static void Tap(PopupButtons popup, PopupButton.Type type)
-		{
-			var buttons = (List<PopupButton>)typeof(PopupButtons).GetField("m_Buttons", Any).GetValue(popup);
-			UICamera.Click(buttons.First(b => b.type == type).gameObject);
 		}
 
 		// The place in the card list's shown order of the first card that matches.
@@ -250,11 +233,6 @@ namespace Game.Tests
 			Assert.True(MyPageRun.Until(() => dataContainer.BadgeCompositionItem.count == stones - 1, 600), "the power-up never came back: " + MyPageRun.State());
 			Assert.Equal(Math.Round(badge.power + 0.1, 1), Math.Round(dataContainer.UserBadgeList.Single().power, 1));
 			Assert.Contains(dataContainer.UserItemList, i => i.item_id == dataContainer.BadgeCompositionItem.item_id && i.count == stones - 1);
-		}
-
-		static void Tap(Component screen, string name)
-		{
-			UICamera.Click(screen.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject);
 		}
 	}
 }

@@ -11,53 +11,53 @@ namespace Game.Tests
 	public class CardJobTests
 	{
 		// A returning player on My page home once home has settled: its start-up done and the player's cards fetched.
-		static void Home(string accountId)
+		internal static void Home(string accountId, int tutorialBits = 0x30)
 		{
 			// The day's first start shows the login bonus; the player starts again, as after taking it, on a device
 			// that has shown the panel missions before.
 			GameRun.ToMyPageHome(accountId);
 			GameRun.Fresh();
 			PlayerPrefs.SetString("pkey", accountId);
-			PlayerPrefs.SetInt("MyPageTutorial", 0x30);
+			PlayerPrefs.SetInt("MyPageTutorial", tutorialBits);
 			PlayerPrefs.SetInt("PanelMissionIsFirst", 1);
 			GameRun.ToTitleAndTap();
 			Assert.True(MyPageRun.Until(() => dataContainer.UserCardList != null && MyPageRun.Settled(), 2000), "home never settled: " + MyPageRun.State());
 		}
 
-		const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+		internal const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
 
 		// The popups open now (PopupBase keeps them), the last opened last.
-		static List<PopupBase> Popups()
+		internal static List<PopupBase> Popups()
 		{
 			return ((List<PopupBase>)typeof(PopupBase).GetField("m_Popups", Any).GetValue(null)).Where(p => p != null).ToList();
 		}
 
-		static PopupMessage Message()
+		internal static PopupMessage Message()
 		{
 			return Popups().OfType<PopupMessage>().LastOrDefault();
 		}
 
-		static string Text(PopupMessage popup)
+		internal static string Text(PopupMessage popup)
 		{
 			return ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(popup)).text;
 		}
 
 		// A tap on a popup's button of that kind.
-		static void Tap(PopupButtons popup, PopupButton.Type type)
+		internal static void Tap(PopupButtons popup, PopupButton.Type type)
 		{
 			var buttons = (List<PopupButton>)typeof(PopupButtons).GetField("m_Buttons", Any).GetValue(popup);
 			UICamera.Click(buttons.First(b => b.type == type).gameObject);
 		}
 
 		// A tap on a screen's object of that name.
-		static void Tap(Component screen, string name)
+		internal static void Tap(Component screen, string name)
 		{
 			Transform found = screen.GetComponentsInChildren<Transform>(true).First(t => t.name == name);
 			UICamera.Click(found.gameObject);
 		}
 
 		// Opens a screen as its button does and steps until MainMenu has switched to it.
-		static void Open(string code, object arg, Func<bool> open)
+		internal static void Open(string code, object arg, Func<bool> open)
 		{
 			MyPageTransControl.Instance.Trans(code, arg);
 			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && open(), 1500), code + " never opened: " + MyPageRun.State());

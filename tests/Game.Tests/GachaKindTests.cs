@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.CardJobTests;
 
 namespace Game.Tests
 {
@@ -11,52 +12,8 @@ namespace Game.Tests
 	// game-server stand-in.
 	public class GachaKindTests
 	{
-		// A returning player on My page home once home has settled (as CardJobTests: the day's login bonus taken).
-		static void Home(string accountId)
-		{
-			GameRun.ToMyPageHome(accountId);
-			GameRun.Fresh();
-			PlayerPrefs.SetString("pkey", accountId);
-			PlayerPrefs.SetInt("MyPageTutorial", 0x34);	// the gacha top seen: a tab of the player's choice opens
-			PlayerPrefs.SetInt("PanelMissionIsFirst", 1);
-			GameRun.ToTitleAndTap();
-			Assert.True(MyPageRun.Until(() => dataContainer.UserCardList != null && MyPageRun.Settled(), 2000), "home never settled: " + MyPageRun.State());
-		}
-
-		const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-
-		static List<PopupBase> Popups()
-		{
-			return ((List<PopupBase>)typeof(PopupBase).GetField("m_Popups", Any).GetValue(null)).Where(p => p != null).ToList();
-		}
-
-		static PopupMessage Message()
-		{
-			return Popups().OfType<PopupMessage>().LastOrDefault();
-		}
-
-		static string Text(PopupMessage popup)
-		{
-			return ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(popup)).text;
-		}
-
-		static void Tap(PopupButtons popup, PopupButton.Type type)
-		{
-			var buttons = (List<PopupButton>)typeof(PopupButtons).GetField("m_Buttons", Any).GetValue(popup);
-			UICamera.Click(buttons.First(b => b.type == type).gameObject);
-		}
-
-		static void Tap(Component screen, string name)
-		{
-			Transform found = screen.GetComponentsInChildren<Transform>(true).First(t => t.name == name);
-			UICamera.Click(found.gameObject);
-		}
-
-		static void Open(string code, object arg, Func<bool> open)
-		{
-			MyPageTransControl.Instance.Trans(code, arg);
-			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && open(), 1500), code + " never opened: " + MyPageRun.State());
-		}
+		// A returning player on My page home once home has settled, the gacha top seen: a tab of the player's choice opens.
+		static void Home(string accountId) { CardJobTests.Home(accountId, 0x34); }
 
 		static bool Shown(Component menu)
 		{
