@@ -32,11 +32,14 @@ namespace GameServer
 			{
 				var u = c.User;
 				var draw = Draw(c, c.Req.Int("gacha_id"), c.Req.Int("amount"));
+				// the scratch tab draws through RunGacha: its answer carries the card and the panel the draw lets him scratch
+				var g = Master.Gacha(c.Req.Int("gacha_id"));
+				var s = g != null && g.gacha_type == 14 ? Scratch(u, g.gacha_id) : new ScratchGachaContainer { scratch_pannel_list = new ScratchPannelContainer[0], scratched_pannel = new ScratchPannelContainer[0] };
 				var answer = new Answer(draw.Item1)
 				{
 					["gacha_card_list"] = draw.Item2, ["user_base"] = c.World.BaseList(u), ["friend_point"] = u.FriendPoint, ["gacha_limit"] = -1,
-					["scratch_pannel_list"] = new ScratchPannelContainer[0], ["scratched_pannel"] = new ScratchPannelContainer[0],
-					["scratch_comp_item"] = new ScratchPannelContainer[0], ["scratch_comp_message"] = "", ["next_scratch_num"] = 0,
+					["scratch_pannel_list"] = s.scratch_pannel_list, ["scratched_pannel"] = s.scratched_pannel,
+					["scratch_comp_item"] = new ScratchPannelContainer[0], ["scratch_comp_message"] = "", ["next_scratch_num"] = s.next_scratch_num,
 					["present_list"] = new PresentContainer[0]
 				};
 				return answer;
@@ -98,7 +101,7 @@ namespace GameServer
 				List<int> opened;
 				if (!u.Scratched.TryGetValue(id, out opened)) u.Scratched[id] = opened = new List<int>();
 				int pos = c.Req.Int("pos");
-				if (pos < 0 || pos >= 9 || opened.Contains(pos)) return new Answer(1);
+				if (pos < 0 || pos >= 12 || opened.Contains(pos)) return new Answer(1);
 				opened.Add(pos);
 				return new Answer();
 			});
@@ -196,11 +199,15 @@ namespace GameServer
 			List<int> opened;
 			u.Scratched.TryGetValue(gachaId, out opened);
 			opened = opened ?? new List<int>();
-			var panels = Enumerable.Range(0, 9).Select(i => new ScratchPannelContainer { scratch_pannel_id = i + 1, scratched_pos = opened.Contains(i) ? i : -1, item_name = i % 3 == 0 ? "ジュエル" : "ゴールド" }).ToArray();
+			// The card has 12 places (0..11, as the client's card menus and PlayScratch index them); the n-th scratch wins panel n+1.
+			// scratch_pannel_list: the panels scratched so far, each at its place; scratched_pannel: the panel the next scratch wins.
+			Func<int, int, ScratchPannelContainer> panel = (n, pos) => new ScratchPannelContainer { scratch_pannel_id = n + 1, scratched_pos = pos, item_name = n % 3 == 0 ? "ジュエル" : "ゴールド" };
+			var panels = opened.Select((pos, n) => panel(n, pos)).ToArray();
+			var next = opened.Count < 12 ? new[] { panel(opened.Count, -1) } : new ScratchPannelContainer[0];
 			return new ScratchGachaContainer
 			{
-				scratch_pannel_list = panels, scratched_pannel = panels.Where(p => p.scratched_pos >= 0).ToArray(), scratch_comp_item = new ScratchPannelContainer[0],
-				scratch_comp_message = "", next_scratch_num = Math.Max(0, 9 - opened.Count) > 0 ? 1 : 0
+				scratch_pannel_list = panels, scratched_pannel = next, scratch_comp_item = new ScratchPannelContainer[0],
+				scratch_comp_message = "", next_scratch_num = next.Length
 			};
 		}
 

@@ -87,8 +87,12 @@ namespace GameServer
 				case "Loto/LotoMenuLimit.xml":
 					return Xml("<Layout gacha_id=\"-1\"><Sprite game_object=\"Summon1\" atlas=\"LotoImage/Loto_Bundle_Common\" sprite_name=\"tx_g_gacya_btn_limit01\"/>"
 						+ "<Sprite game_object=\"Summon10\" atlas=\"LotoImage/Loto_Bundle_Common\" sprite_name=\"tx_g_gacya_btn_limit02\"/></Layout>");
-				case "ScratchAnimMenu.xml":
 				case "Loto/LotoMenuFriend.xml":
+					return Xml("<Layout gacha_id=\"-1\"><Sprite game_object=\"LowSummon1\" atlas=\"LotoImage/Loto_Bundle_Common\" sprite_name=\"tx_g_gacya_btn_01\"/>"
+						+ "<Sprite game_object=\"LowSummon10\" atlas=\"LotoImage/Loto_Bundle_Common\" sprite_name=\"tx_g_gacya_btn_02\"/>"
+						+ "<Sprite game_object=\"HighSummon1\" atlas=\"LotoImage/Loto_Bundle_Common\" sprite_name=\"tx_g_gacya_btn_chance01\"/>"
+						+ "<Sprite game_object=\"HighSummon10\" atlas=\"LotoImage/Loto_Bundle_Common\" sprite_name=\"tx_g_gacya_btn_chance02\"/></Layout>");
+				case "ScratchAnimMenu.xml":
 				case "Loto/LotoMenuArmy.xml":
 					return Xml("");
 			}

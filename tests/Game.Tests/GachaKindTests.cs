@@ -67,10 +67,43 @@ namespace Game.Tests
 		{
 			Home("4306");
 			Open("ScratchLotoMenu", null, () => Shown(LotoMenuScratch.hasInstance));
-			// a new player's card: nine panels, none scratched yet, a scratch to come
-			Assert.Equal(9, dataContainer.ScratchPannelList.Count);
-			Assert.All(dataContainer.ScratchPannelList, p => Assert.Equal(-1, p.scratched_pos));
+			// a new player's card: no panel scratched yet (the list holds the scratched panels, each at its place), a scratch to come
+			Assert.Empty(dataContainer.ScratchPannelList);
 			Assert.Equal(1, dataContainer.ScratchNum);
+			// a scratch at place 10 of the card's twelve (as PlayScratch sends it), then the tab again: the card shows the panel there
+			bool scratched = false;
+			dataContainer.Cm.setTask(dataContainer.Con.SetScratchedPos(9, 1, 10, r => { scratched = true; dataContainer.Cm.finish(); }));
+			Assert.True(MyPageRun.Until(() => scratched, 600), "the scratch never came back");
+			Open("HomeTopMenu", null, () => true);
+			Open("ScratchLotoMenu", null, () => Shown(LotoMenuScratch.hasInstance) && dataContainer.ScratchPannelList != null);
+			Assert.Equal(10, dataContainer.ScratchPannelList.Single().scratched_pos);
+			Open("LotoScratchCardMenu", null, () => Shown(ScratchCardMenu.hasInstance));
+			var nodes = (List<ScratchCardNode>)typeof(ScratchCardMenu).GetField("m_ScratchNode", Any).GetValue(ScratchCardMenu.hasInstance);
+			Assert.Equal(1L, typeof(ScratchCardNode).GetField("m_ItemId", Any).GetValue(nodes[10]));
+		}
+			// The friend tab: paid in friend points (the player has 200, one draw's worth); ten draws ask for more, the server
+		// refuses, and the screen says so with nothing drawn; the one draw spends them and its card lands.
+		[Fact]
+		public void AFriendDrawSpendsFriendPointsAndTooFewPointsDrawNothing()
+		{
+			Home("4309");
+			Open("FriendLotoMenu", null, () => Shown(LotoMenuFriend.hasInstance));
+			dataContainer.GachaResultList = null;
+			Tap(LotoMenuFriend.hasInstance, "LowSummon10");
+			Assert.Contains("2000FP", Text(Message()));
+			Tap(Message(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => Message() != null && Text(Message()).Contains("フレンドポイントが足りません"), 600), "no refusal: " + MyPageRun.State());
+			Assert.Null(dataContainer.GachaResultList);
+			Assert.Equal(200, LotoMenu.GetInstance().m_FriendPoint);
+			Tap(Message(), PopupButton.typeOk);
+			Assert.True(MyPageRun.Until(() => Popups().Count == 0, 300), "the refusal never closed");
+			Tap(LotoMenuFriend.hasInstance, "LowSummon1");
+			Assert.Contains("200FP", Text(Message()));
+			Tap(Message(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => dataContainer.GachaResultList != null && !dataContainer.IsReloadUserCardList, 1500), "the draw never came back: " + MyPageRun.State());
+			var drawn = dataContainer.GachaResultList.Single();
+			Assert.Contains(dataContainer.UserCardList, c => c.user_card_id == drawn.user_card_id && c.card_id == drawn.card_id);
+			Assert.Equal(0, LotoMenu.GetInstance().m_FriendPoint);
 		}
 			// The lineup: a gacha's product list shows the cards the server says it draws from.
 		[Fact]

@@ -187,13 +187,11 @@ namespace Game.Tests
 		};
 
 		// The codes whose menu is still stopped on the way (the walk prints where): prefab content the menus look up by
-		// name, layouts and data the server stand-in doesn't give yet (the scratch card's panels without a place on the card,
-		// which ScratchCardMenu.Begin indexes its slots with), and slips at LotoMenuResultList.Initialize.
+		// name, layouts and data the server stand-in doesn't give yet, and slips at LotoMenuResultList.Initialize.
 		static readonly string[] NotYetOpen =
 		{
-			"LotoAnimMenu", "FriendLotoMenu", "FriendLotoMenuID", "LotoResultListMenu", "LotoUnitStatusParam",
+			"LotoAnimMenu", "LotoResultListMenu", "LotoUnitStatusParam",
 			"ArmyLotoMenu", "ArmyLotoMenuID", "ArmyLotoMenuTrans",
-			"LotoScratchAnimMenu", "LotoScratchCardMenu",
 		};
 
 		// What the guild's own codes open for a member of a guild.
@@ -296,14 +294,21 @@ namespace Game.Tests
 					try { MyPageTransControl.Instance.Trans(code, Argument(code)); }
 					catch (Exception e) { thrown = e.ToString(); }
 
-					var manager = (MenuManagerBase)MyPageRun.Instance(managerType);
-					var menu = menuType == null ? null : (MenuBase)MyPageRun.Instance(menuType);
-					// The manager the code opens (MainMenu switches to it, or adds it: the chat window), with the menu handed to it.
-					bool isRouted = thrown == null && manager != null && (expected[1] == "" || MyPageRun.Managers(true).Contains(manager))
-						&& (menu == null || manager.isMenu(menu));
+					// The manager the code opens (MainMenu switches to it, or adds it: the chat window), with the menu handed to it:
+					// at once, or once MainMenu has taken the step the code starts (a manager's tab switches a frame later).
+					MenuManagerBase manager = null;
+					Func<bool> routes = () =>
+					{
+						manager = (MenuManagerBase)MyPageRun.Instance(managerType);
+						var menu = menuType == null ? null : (MenuBase)MyPageRun.Instance(menuType);
+						return thrown == null && manager != null && (expected[1] == "" || MyPageRun.Managers(true).Contains(manager))
+							&& (menu == null || manager.isMenu(menu));
+					};
+					bool isRouted = routes();
+					bool settled = MyPageRun.Until(MyPageRun.Settled, 60);
+					isRouted = routes() || isRouted;
 					if (isRouted) routed.Add(code);
 
-					bool settled = MyPageRun.Until(MyPageRun.Settled, 60);
 					if (settled) MyPageRun.Until(MyPageRun.Quiet, 120);
 					bool isOpen = settled && manager != null && MyPageRun.Managers(false).Contains(manager) && manager.gameObject.activeInHierarchy
 						&& (expected[1] == "" || MyPageRun.Children(manager).Any(c => (menuType == null || menuType.IsInstanceOfType(c)) && c.gameObject.activeInHierarchy));
