@@ -52,6 +52,30 @@ namespace Start
 			return null;
 		}
 
+		// A finger on the object in the next frame, lifted in the frame after.
+		public static void Tap(string target)
+		{
+			EngineHost.Post(() =>
+			{
+				GameObject go = Find(target);
+				if (go == null) Debug.Log("tap: no active object " + target);
+				else if (UICamera.Press(go)) EngineHost.Post(() => UICamera.Release(go));
+			});
+		}
+
+		// The text entered in that object's input field, then submitted, in the next frame.
+		public static void Enter(string target, string text)
+		{
+			EngineHost.Post(() =>
+			{
+				GameObject go = Find(target);
+				UIInput input = go == null ? null : go.GetComponent<UIInput>();
+				if (input == null) { Debug.Log("type: no active input " + target); return; }
+				input.value = text;
+				EventDelegate.Execute(input.onSubmit);
+			});
+		}
+
 		static void ReadInput()
 		{
 			string line;
@@ -60,25 +84,10 @@ namespace Start
 				string[] words = line.Trim().Split(' ', 2);
 				switch (words[0])
 				{
-					case "tap":
-						string target = words.Length > 1 ? words[1] : "";
-						EngineHost.Post(() =>
-						{
-							GameObject go = Find(target);
-							if (go == null) Debug.Log("tap: no active object " + target);
-							else if (UICamera.Press(go)) EngineHost.Post(() => UICamera.Release(go));
-						});
-						break;
-					case "type":	// "type <object> <text>": the text entered in that object's input field, then submitted
+					case "tap": Tap(words.Length > 1 ? words[1] : ""); break;
+					case "type":
 						string[] entry = (words.Length > 1 ? words[1] : "").Split(' ', 2);
-						EngineHost.Post(() =>
-						{
-							GameObject go = Find(entry[0]);
-							UIInput input = go == null ? null : go.GetComponent<UIInput>();
-							if (input == null) { Debug.Log("type: no active input " + entry[0]); return; }
-							input.value = entry.Length > 1 ? entry[1] : "";
-							EventDelegate.Execute(input.onSubmit);
-						});
+						Enter(entry[0], entry.Length > 1 ? entry[1] : "");
 						break;
 					case "look": EngineHost.Post(Look); break;
 					case "back": EngineHost.Post(() => Input.PressKey(KeyCode.Escape)); break;

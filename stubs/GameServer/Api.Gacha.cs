@@ -1,5 +1,5 @@
 // Stand-in for the game's server: gachas of every kind (the draw is the server's), step-up and scratch
-// gachas, the item shop and medal shop, and the store products (a purchase is refused: nothing is bought here).
+// gachas, the ticket trade (its item and medal goods), and the store products (a purchase is refused: nothing is bought here).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -50,16 +50,19 @@ namespace GameServer
 				var u = c.User;
 				int id = c.Req.Int("gacha_id");
 				var draw = Draw(c, id, c.Req.Int("amount"));
-				if (draw.Item1 == 0 && Master.Gacha(id).gacha_type == Master.GachaStepUp + 1)
+				var g = Master.Gacha(id);
+				bool stepUp = g != null && (g.gacha_type / 2 == Master.GachaStepUp / 2 || g.gacha_type / 2 == 16);	// step-up 26/27, beginner step-up 32/33
+				int key = stepUp ? StepKey(g) : id;
+				if (draw.Item1 == 0 && stepUp)
 				{
 					int step;
-					u.StepUp.TryGetValue(id, out step);
-					u.StepUp[id] = (step + 1) % 5;
+					u.StepUp.TryGetValue(key, out step);
+					u.StepUp[key] = (step + 1) % 5;
 				}
 				return new Answer(draw.Item1)
 				{
 					["gacha_card_list"] = draw.Item2, ["user_base"] = c.World.BaseList(u), ["friend_point"] = u.FriendPoint, ["gacha_limit"] = -1,
-					["present_list"] = new PresentContainer[0], ["scratch_info"] = new[] { Scratch(u, id) }, ["stepup_info"] = new[] { StepUpInfo(u, id) }
+					["present_list"] = new PresentContainer[0], ["scratch_info"] = new[] { Scratch(u, id) }, ["stepup_info"] = new[] { StepUpInfo(u, key) }
 				};
 			});
 
@@ -112,7 +115,7 @@ namespace GameServer
 				return new Answer();
 			});
 
-			// ---- shops ----
+			// ---- shops: the ticket trade (its items and medal goods are paid in tickets, the player's medals; what is traded goes to the present box) ----
 
 			Api("GetShopItemList", c => new Answer { ["shop_item_list"] = Master.ShopItems, ["shop_medal_list"] = MedalShop(c.User), ["shop_sale_mode"] = 0 });
 
@@ -127,8 +130,8 @@ namespace GameServer
 				int rescode = 0;
 				if (item != null)
 				{
-					if (u.Money < item.price * amount) rescode = 1;
-					else { u.Money -= item.price * amount; w.AddItem(u, item.item_id, amount); }
+					if (u.Medal < item.price * amount) rescode = 1;
+					else { u.Medal -= item.price * amount; w.AddPresent(u, Master.ContentsItem, item.item_id, amount, "チケット交換", 0); }
 				}
 				else if (medal != null)
 				{
@@ -136,7 +139,7 @@ namespace GameServer
 					u.Shopped.TryGetValue(shopId, out bought);
 					if (bought + amount > medal.buy_limit) rescode = 201;
 					else if (u.Medal < medal.price * amount) rescode = 1;
-					else { u.Medal -= medal.price * amount; u.Shopped[shopId] = bought + amount; w.AddItem(u, medal.item_id, amount); }
+					else { u.Medal -= medal.price * amount; u.Shopped[shopId] = bought + amount; w.AddPresent(u, Master.ContentsItem, medal.item_id, amount, "チケット交換", 0); }
 				}
 				else rescode = 4;
 				return new Answer(rescode)
@@ -187,11 +190,18 @@ namespace GameServer
 			return Tuple.Create(0, list);
 		}
 
+		/// <summary>A step-up pair's steps are kept under its first gacha (the one its screen asks GetStepUp for).</summary>
+		static int StepKey(GachaListContainer g)
+		{
+			int kind = g.gacha_type / 2;
+			return Master.Gachas.Where(x => x.gacha_type / 2 == kind).OrderBy(x => x.gacha_type).First().gacha_id;
+		}
+
 		static StepUpGachaContainer StepUpInfo(User u, int gachaId)
 		{
 			int step;
 			u.StepUp.TryGetValue(gachaId, out step);
-			return new StepUpGachaContainer { meter_max = new[] { 1, 2, 3, 4, 5 }, meter_value = step, stage = 1, step = step + 1 };
+			return new StepUpGachaContainer { meter_max = new[] { 1, 2, 3, 4, 5 }, meter_value = step, stage = 0, step = step + 1 };	// stage 0: the first (LotoStepUpPrefab)
 		}
 
 		static ScratchGachaContainer Scratch(User u, int gachaId)

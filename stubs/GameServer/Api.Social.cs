@@ -23,7 +23,7 @@ namespace GameServer
 			{
 				var u = c.User;
 				if (u.Juel < Master.FriendMaxJuel) return new Answer(1001) { ["user_base"] = c.World.BaseList(u) };
-				if (u.FriendMaxEx >= 10 * Master.FriendMaxStep) return new Answer(1101) { ["user_base"] = c.World.BaseList(u) };
+				if (u.FriendMaxEx >= Master.FriendMaxExMax) return new Answer(1101) { ["user_base"] = c.World.BaseList(u) };
 				u.Juel -= Master.FriendMaxJuel;
 				u.FriendMaxEx += Master.FriendMaxStep;
 				return new Answer { ["user_base"] = c.World.BaseList(u) };

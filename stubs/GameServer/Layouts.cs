@@ -49,9 +49,20 @@ namespace GameServer
 						pages.SetValue(p, 0);
 						Set(o, "InfoPages", pages);
 					});
-				case "Loto/StepUpGacha.txt": return Json("StepUpGachaInfoContainer", o => { Set(o, "KeyID", 4); Set(o, "HelpURL", "webview_html/gacha.php"); });
-				case "Loto/BeginnerSUGacha.txt": return Json("BeginnerSUGachaInfoContainer", o => { Set(o, "KeyID", 0); Set(o, "HelpURL", "webview_html/gacha.php"); });
-				case "Loto/ElementGacha.txt": return Json("ElementGachaContainer", o => { Fill(o, f => ""); Set(o, "BonusInfo", ""); Set(o, "HelpURL", "webview_html/gacha.php"); });
+				case "Loto/StepUpGacha.txt": return Json("StepUpGachaInfoContainer", o => { Set(o, "KeyID", Master.Gachas.First(g => g.gacha_type == Master.GachaStepUp).gacha_id); Set(o, "HelpURL", "webview_html/gacha.php"); });
+				case "Loto/BeginnerSUGacha.txt": return Json("BeginnerSUGachaInfoContainer", o => { Set(o, "KeyID", Master.Gachas.First(g => g.gacha_type == 32).gacha_id); Set(o, "HelpURL", "webview_html/gacha.php"); });
+				case "Loto/ElementGacha.txt":
+					// the element tab's pair (28/29) for each of the five elements, keyed by its single draw; a unit of each element shown
+					return Json("ElementGachaContainer", o =>
+					{
+						Fill(o, f => ""); Set(o, "BonusInfo", ""); Set(o, "HelpURL", "webview_html/gacha.php");
+						int one = Master.Gachas.First(g => g.gacha_type == 28).gacha_id, ten = Master.Gachas.First(g => g.gacha_type == 29).gacha_id;
+						Set(o, "KeyID", one);
+						var units = o.GetType().GetField("UnitIDs").GetValue(o);
+						var ids = o.GetType().GetField("GachaIDs").GetValue(o);
+						string[] colors = { "Red", "Blue", "Green", "Yellow", "Purple" };
+						for (int i = 0; i < colors.Length; i++) { Set(units, colors[i], new[] { 1002, 1102, 1202, 1302, 1402 }[i]); Set(ids, colors[i] + "1", one); Set(ids, colors[i] + "10", ten); }
+					});
 				case "Raid/RaidBossConfig.txt": return Json("RaidBossConfigContainer", o => Fill(o, f => ""));
 				case "Raid/RaidPrologueConfig.txt":
 					return Json("RaidPrologueContainer", o =>
@@ -93,8 +104,13 @@ namespace GameServer
 						+ "<Sprite game_object=\"HighSummon1\" atlas=\"LotoImage/Loto_Bundle_Common\" sprite_name=\"tx_g_gacya_btn_chance01\"/>"
 						+ "<Sprite game_object=\"HighSummon10\" atlas=\"LotoImage/Loto_Bundle_Common\" sprite_name=\"tx_g_gacya_btn_chance02\"/></Layout>");
 				case "ScratchAnimMenu.xml":
-				case "Loto/LotoMenuArmy.xml":
 					return Xml("");
+				// The army tab: its art, and a tab for each class at its slot (the slots in the order of the class tabs; type: the class
+				// number), each drawing from the army pair and showing a card (one card picture has a texture in the start's table).
+				case "Loto/LotoMenuArmy.xml":
+					return Xml("<LotoData id=\"11\"><BG>LotoImage/Army/Loto_class_bg</BG><Atlas>LotoImage/Army/Loto_class_UI</Atlas><BonusRate>おまけ：強化石 100%</BonusRate>"
+						+ string.Concat(new[] { 0, 4, 1, 5, 3, 2 }.Select((type, i) => "<ArmyTab index=\"" + i + "\" type=\"" + type + "\" gacha1_id=\"11\" gacha10_id=\"24\" card_no=\"1501\"/>"))
+						+ "</LotoData>");
 			}
 			return null;
 		}
@@ -108,6 +124,16 @@ namespace GameServer
 		static string Xui(string name)
 		{
 			string root = name.Substring(name.LastIndexOf('/') + 1).Replace(".xml", "").TrimStart('_');
+			// the news page: a row for each news (a tap reads it: TopNews.ReadNews), marked new while the player hasn't read it;
+			// the count page asks TopNews which are unread and puts their number on the home's notice icon
+			if (root == "TopNews")
+				return "<root name=\"TopNews\"><div name=\"top_news_list\">" + string.Concat(Master.News.Select(n => "<label name=\"top_news_" + n.news_id + "\"><text>お知らせ " + n.news_id
+					+ "</text><click action=\"TopNews.ReadNews(" + n.news_id + ")\"/><if comp=\"TopNews.isReadNews(" + n.news_id + ") = 0\"><label name=\"top_news_new\"><text>NEW</text></label></if></label>")) + "</div></root>";
+			if (root == "TopBanner")	// the news's banner: a link to the scratch gacha (MainMenu.ChangeMenu's "Move19" and its id)
+				return "<root name=\"TopNews\"><div name=\"top_banner\"><label name=\"top_banner_scratch\"><text>スクラッチ召喚開催中</text><click action=\"TopNews.jumpTo(Move19"
+					+ Master.Gachas.First(g => g.gacha_type == 14).gacha_id + ")\"/></label></div></root>";
+			if (root == "TopNewsCount")
+				return "<root name=\"Icon_Notice\">" + string.Concat(Master.News.Select(n => "<init method=\"TopNews.isReadNews(" + n.news_id + ")\"/>")) + "<complete method=\"TopNews.updateNumNew()\"/></root>";
 			return "<root name=\"" + root + "\"></root>";
 		}
 
@@ -121,6 +147,9 @@ namespace GameServer
 				sb.Append("<LotoData id=\"" + g.gacha_id + "\" type=\"" + g.gacha_type + "\">");
 				sb.Append("<Tab name=\"" + g.name + "\" onImage=\"\" offImage=\"\" closeImage=\"\" atlas=\"\" deco=\"\" weight=\"" + g.priority + "\"/>");
 				sb.Append("<WebView url=\"webview_html/gacha.php\" page=\"" + g.gacha_id + "\"/>");
+				// the step-up, element and beginner step-up tabs: each a screen of its own, a bundle's prefab
+				string screen = g.gacha_type == 26 || g.gacha_type == 27 ? "StepUp/LotoStepUpPrefab" : g.gacha_type == 28 || g.gacha_type == 29 ? "Element/LotoElementPrefab" : g.gacha_type == 32 || g.gacha_type == 33 ? "BeginnerSU/LotoBeginnerSUPrefab" : null;
+				if (screen != null) sb.Append("<Prefab path=\"LotoImage/" + screen + "\"/>");
 				sb.Append("</LotoData>");
 			}
 			sb.Append("<LotoFirstMenu><GachaID>2</GachaID></LotoFirstMenu></root>");

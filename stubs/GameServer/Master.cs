@@ -21,7 +21,7 @@ namespace GameServer
 		public const long LpRecoverMs = 300000;   // one life point a 5 minutes (the client's own default)
 		public const int RestHpJuel = 1;   // RestWindow: "ジュエル1個を消費して"
 		public const int ContinueJuel = 5;
-		public const int FriendMaxJuel = 5, FriendMaxStep = 5;
+		public const int FriendMaxJuel = 1, FriendMaxStep = 5, FriendMaxExMax = 150;   // OtherMenuFriendList: 1 jewel for 5 slots, up to 150
 		public const int BadgeMaxJuel = 5, BadgeMaxStep = 10;
 		public const int RestBpJuel = 1;
 		public const int RestTpJuel = 1;
@@ -324,6 +324,10 @@ namespace GameServer
 			Gacha(15, 6, 1, "イベント10連召喚", 250, rare, now);
 			Gacha(16, 12, 1, "キラー10連召喚", 250, rare, now);
 			Gacha(17, 21, 1, "限定10連召喚", 250, rare, now);	// the limited tab's ten draw (the beginner pair 20/21)
+			Gacha(24, 25, 1, "アーミー10連召喚", 250, rare, now);	// the army tab's ten draw (its pair 24/25; every class draws from this pair)
+			Gacha(40, 29, 1, "属性10連召喚", 250, rare, now);	// the element tab's ten draw (its pair 28/29: every element's)
+			Gacha(41, 33, 1, "初心者ステップアップ10連召喚", 50, rare, now);	// the beginner step-up's ten draw (its pair 32/33), a beginner's price
+			Gacha(42, GachaStepUp, 1, "ステップアップ単発召喚", 50, Lineups[4], now);	// the step-up's single draw (its pair 26/27: the steps are the pair's)
 		}
 
 		static void Gacha(int id, int type, int payType, string name, int value, int[] lineup, long now)

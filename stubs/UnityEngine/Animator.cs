@@ -45,6 +45,7 @@ namespace UnityEngine
 		private readonly Dictionary<int, object> m_Params = new Dictionary<int, object>();
 		private readonly HashSet<int> m_Triggers = new HashSet<int>();
 		private float m_EventFrom = -1f;
+		private bool m_WasActive;
 
 		// ---- host side: what the clips of the states hold ----
 
@@ -118,6 +119,10 @@ namespace UnityEngine
 
 		private void RaiseEvents()
 		{
+			// An animator whose object was deactivated goes back to its default state, as Unity's does.
+			bool active = gameObject.activeInHierarchy;
+			if (m_WasActive && !active) { m_FullPath = StringToHash(BaseLayer + "Default"); m_Short = StringToHash("Default"); m_Normalized = 0f; m_EventFrom = -1f; }
+			m_WasActive = active;
 			Advance();
 			Clip clip;
 			lock (s_Clips)

@@ -128,9 +128,11 @@ public class iTween : MonoBehaviour
 
 	void Update()
 	{
-		// A bare component that no tween call set up (one a placeholder object answered GetComponent with) runs nothing.
+		// A bare component that no tween call set up (one a placeholder object answered GetComponent with) runs nothing, and
+		// reads as not running (callers wait for a tween's enabled to go off, as a finished one's does).
 		if (finished || args == null)
 		{
+			if (args == null) enabled = false;
 			return;
 		}
 		float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;

@@ -103,12 +103,19 @@ namespace Game.Tests
 			int money = dataContainer.UserBase.money;
 			int exp = dataContainer.UserBase.exp;
 			int getMoney = dataContainer.GetMoney;
-			for (int f = 0; f < 8000 && bm.GetQuestResultType() == eRESULT_TYPE.eNO_RESULT; f++)
+			var console = Console.Out; var log = new System.IO.StringWriter(); Console.SetOut(log);
+			try
 			{
-				// each card whose unit is not on the field is tapped again, as a player sends the party in
-				if (f % 100 == 0) for (int k = 0; k < bm.mPlayerCard.Length; k++) if (!bm.IsSummonUnit(k)) Tap(bm.mPlayerCard[k].gameObject);
-				EngineHost.Step();
+				for (int f = 0; f < 8000 && bm.GetQuestResultType() == eRESULT_TYPE.eNO_RESULT; f++)
+				{
+					// each card whose unit is not on the field is tapped again, as a player sends the party in
+					if (f % 100 == 0) for (int k = 0; k < bm.mPlayerCard.Length; k++) if (!bm.IsSummonUnit(k)) Tap(bm.mPlayerCard[k].gameObject);
+					EngineHost.Step();
+				}
 			}
+			finally { Console.SetOut(console); }
+			// the units' heals (PlayerUnit.RecoveryCheck) show their numbers: the damage list's heal digits (UnitDamage.mSpriteImage 30-39)
+			Assert.DoesNotContain("at UnitDamage.SetDamage", log.ToString());
 			Assert.True(bm.GetQuestResultType() == eRESULT_TYPE.eSUCCESS, "not won: boss " + bm.GetBossUnit(0).GetHp() + " general " + bm.GetGeneralUnit(0).GetHp() + " " + bm.GetQuestResultType() + " cards " + string.Join(",", Array.ConvertAll(bm.mPlayerCard, c => bm.IsSummonUnit(c.mCardID))) + " " + Application.loadedLevelName);
 			Assert.True(bm.GetGeneralUnit(0).GetHp() > 0);
 			// taps on the clear, then on the result screen, until the battle ends

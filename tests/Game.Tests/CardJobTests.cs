@@ -76,8 +76,71 @@ namespace Game.Tests
 			var drawn = dataContainer.GachaResultList.Single();
 			Assert.Contains(dataContainer.UserCardList, c => c.user_card_id == drawn.user_card_id && c.card_id == drawn.card_id);
 			Assert.Equal(25, dataContainer.UserBase.juel);
-			// the draw's animation shows it
+			// the draw's animation shows it: the jewel pulled, the card's effect, then a tap opens the drawn card's status
 			Assert.True(MyPageRun.Until(() => LotoAnimMenu.hasInstance != null && LotoAnimMenu.hasInstance.gameObject.activeInHierarchy, 600), "no animation: " + MyPageRun.State());
+			PullTheJewel();
+			Assert.True(MyPageRun.Until(() => GachaEffectWindow.IsOpen(), 600), "no card effect: " + MyPageRun.State());
+			Assert.True(MyPageRun.Until(() => { UICamera.Click(GameObject.Find("GachaEffectWindow/m_Plane")); return Active(UnitStatusParam.hasInstance); }, 600), "no status: " + MyPageRun.State());
+			var shown = (LitJson.CalreTo.UserDetailCardContainer)typeof(UnitStatusParam).GetField("m_CardData", Any).GetValue(UnitStatusParam.hasInstance);
+			Assert.Equal(drawn.user_card_id, shown.user_card_id);
+		}
+
+		// The draw's animation: once the jewel waits, the player pulls it down (a finger down, dragged half the screen, let go).
+		static void PullTheJewel()
+		{
+			var scenes = (GachaSceneManager)typeof(LotoAnimMenu).GetField("m_GachaSceneManager", Any).GetValue(LotoAnimMenu.hasInstance);
+			Func<object> scene = () => typeof(GachaSceneManager).GetField("m_GachaScene", Any).GetValue(scenes);
+			Assert.True(MyPageRun.Until(() => typeof(GachaScene).GetField("subTask", Any).GetValue(scene()).ToString() == "WaitJewel", 300), "the jewel never waited");
+			int finger = Input.PressTouch(new Vector2(320, 900));
+			MyPageRun.Until(() => false, 3);
+			Input.MoveTouch(finger, new Vector2(320, 900 - Screen.height / 2));
+			MyPageRun.Until(() => false, 3);
+			Input.ReleaseTouch(finger);
+		}
+
+		// A ten draw from the rare tab (the debug screen's edit gives the player its 250 jewels): the jewel pulled, each card's
+		// magic circle and effect, tapped through, lead to the result list, whose rows show the cards the server drew; a tap on
+		// the first row's icon opens that card's status.
+		[Fact]
+		public void ATenDrawsAnimationLeadsToTheResultListAndACardsStatus()
+		{
+			GameRun.ToMyPageHome("4150");
+			bool edited = false;
+			dataContainer.Cm.setTask(dataContainer.Con.EditDebugData(22, "250", "0", "0", r => { dataContainer.Cm.finish(); edited = true; }));
+			Assert.True(MyPageRun.Until(() => edited, 300), "the debug edit never came back");
+			Home("4150");
+			Open("LotoMenu", null, () => LotoMenuRare.hasInstance != null && LotoMenuRare.hasInstance.gameObject.activeInHierarchy);
+			Tap(LotoMenuRare.hasInstance, "Summon10");
+			Assert.Contains("レア10連召喚", Text(Message()));
+			dataContainer.GachaResultList = null;
+			Tap(Message(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => dataContainer.GachaResultList != null && !dataContainer.IsReloadUserCardList, 1500), "the draw never came back");
+			var drawn = dataContainer.GachaResultList.ToArray();
+			Assert.Equal(10, drawn.Length);
+			Assert.All(drawn, d => Assert.Contains(dataContainer.UserCardList, c => c.user_card_id == d.user_card_id && c.card_id == d.card_id));
+			Assert.True(MyPageRun.Until(() => Active(LotoAnimMenu.hasInstance), 600), "no animation: " + MyPageRun.State());
+
+			PullTheJewel();
+			int frame = 0;
+			Assert.True(MyPageRun.Until(() =>
+			{
+				if (GachaEffectWindow.IsOpen() && ++frame % 10 == 0) UICamera.Click(GameObject.Find("GachaEffectWindow/m_Plane"));
+				return MyPageRun.Settled() && Active(LotoMenuResultList.hasInstance);
+			}, 3000), "no result list: " + MyPageRun.State());
+			Assert.False(Active(LotoAnimMenu.hasInstance));
+			Assert.Equal(0, dataContainer.UserBase.juel);
+			// the rows shown (five at a time) are the drawn cards, the rarest first (then by card)
+			var rows = ((List<LotoResultNode>)typeof(LotoMenuResultList).GetField("m_Nodes", Any).GetValue(LotoMenuResultList.hasInstance)).Where(n => n.gameObject.activeSelf).ToList();
+			Func<LotoResultNode, string> name = n => ((List<UILabel>)typeof(LotoResultNode).GetField("m_Labels", Any).GetValue(n))[1].text;
+			Assert.Equal(drawn.OrderByDescending(d => d.rarity).ThenBy(d => d.card_id).Take(5).Select(d => d.card_name), rows.Select(name));
+
+			var icon = (FaceIcon)typeof(LotoResultNode).GetField("m_FaceIcon", Any).GetValue(rows[0]);
+			UICamera.Click(((OnClickCallAction)typeof(FaceIcon).GetField("m_Click", Any).GetValue(icon)).gameObject);
+			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Active(UnitStatusParam.hasInstance), 600), "no status: " + MyPageRun.State());
+			Assert.Equal("LotoUnitStatusParam", MyPageTransControl.Instance.LastTransCode);
+			var shown = (LitJson.CalreTo.UserDetailCardContainer)typeof(UnitStatusParam).GetField("m_CardData", Any).GetValue(UnitStatusParam.hasInstance);
+			Assert.Equal(dataContainer.GachaResultList[0].user_card_id, shown.user_card_id);
+			Assert.Equal(name(rows[0]), shown.card_name);
 		}
 
 		[Fact]

@@ -20,17 +20,19 @@ namespace Game.Tests
 			return menu != null && menu.gameObject.activeInHierarchy;
 		}
 
-		// The event and killer tabs: each its own menu, its own pair of gachas (one draw, ten draws), paid in jewels.
+		// The event, killer and army tabs: each its own menu, its own pair of gachas (one draw, ten draws), paid in jewels (the army
+		// tab's pair and its classes come from its layout).
 		[Theory]
-		[InlineData("EventLotoMenu", "4303")]
-		[InlineData("KillerLotoMenu", "4304")]
-		public void ATabsDrawComesFromItsOwnGacha(string code, string account)
+		[InlineData("EventLotoMenu", "4303", "イベント召喚")]
+		[InlineData("KillerLotoMenu", "4304", "キラー召喚")]
+		[InlineData("ArmyLotoMenu", "4310", "アーミー召喚")]
+		public void ATabsDrawComesFromItsOwnGacha(string code, string account, string kind)
 		{
 			Home(account);
-			Func<MenuBase> menu = code == "EventLotoMenu" ? () => LotoMenuEvent.hasInstance : (Func<MenuBase>)(() => LotoMenuKiller.hasInstance);
+			Func<MenuBase> menu = code == "EventLotoMenu" ? () => LotoMenuEvent.hasInstance
+				: code == "KillerLotoMenu" ? () => LotoMenuKiller.hasInstance : (Func<MenuBase>)(() => LotoMenuArmy.hasInstance);
 			Open(code, null, () => Shown(menu()));
 			Tap(menu(), "Summon1");
-			string kind = code == "EventLotoMenu" ? "イベント召喚" : "キラー召喚";
 			Assert.Contains(kind, Text(Message()));
 			dataContainer.GachaResultList = null;
 			Tap(Message(), PopupButton.typeYes);
@@ -39,6 +41,35 @@ namespace Game.Tests
 			Assert.Contains(dataContainer.UserCardList, c => c.user_card_id == drawn.user_card_id && c.card_id == drawn.card_id);
 			Assert.Equal(25, dataContainer.UserBase.juel);
 			Assert.True(MyPageRun.Until(() => Shown(LotoAnimMenu.hasInstance), 600), "no animation: " + MyPageRun.State());
+		}
+
+		// The army tab: a class's tab shows that class (its title, its card) once the frame has faded over; the ten draw with too
+		// few jewels (50 of 250) asks to buy more instead, sends nothing, and its yes takes him to the shop.
+		[Fact]
+		public void AnArmyClassTabShowsItsClassAndTooFewJewelsOfferTheShop()
+		{
+			Home("4311");
+			Open("ArmyLotoMenu", null, () => Shown(LotoMenuArmy.hasInstance));
+			var army = LotoMenuArmy.hasInstance;
+			var sprites = army.GetComponentsInChildren<UISprite>(true);
+			Func<string> title = () => sprites.Single(s => s.name == "ArmyTitle").spriteName;
+			var units = (UITexture[])typeof(LotoMenuArmy).GetField("m_UnitTextures", Any).GetValue(army);
+			Assert.Equal("tx_g_class_title_fencer", title());
+			Assert.Equal(new[] { true, false, false, false, false, false }, units.Select(u => u.gameObject.activeSelf).ToArray());
+			Tap(army, "TabLancer");
+			var summon10 = army.GetComponentsInChildren<BoxCollider>(true).Single(c => c.name == "Summon10");
+			Assert.False(summon10.enabled);
+			Assert.True(MyPageRun.Until(() => summon10.enabled, 300), "the class never faded in");
+			Assert.Equal("tx_g_class_title_lancer", title());
+			Assert.Equal("tx_g_class_btn_lancer_on", sprites.Single(s => s.name == "TabLancerImage").spriteName);
+			Assert.Equal(new[] { false, false, true, false, false, false }, units.Select(u => u.gameObject.activeSelf).ToArray());
+			var lastDraw = dataContainer.GachaResultList;
+			Tap(army, "Summon10");
+			Assert.Contains("ジュエルが不足しています", Text(Message()));
+			Tap(Message(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Shown(ShopMenu.hasInstance), 600), "no shop: " + MyPageRun.State());
+			Assert.Same(lastDraw, dataContainer.GachaResultList);
+			Assert.Equal(50, dataContainer.UserBase.juel);
 		}
 			// The medal gacha: paid in medals (an item) through RunItemGacha; the medals left come back in the item list.
 		[Fact]

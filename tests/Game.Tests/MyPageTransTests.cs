@@ -187,11 +187,9 @@ namespace Game.Tests
 		};
 
 		// The codes whose menu is still stopped on the way (the walk prints where): prefab content the menus look up by
-		// name, layouts and data the server stand-in doesn't give yet, and slips at LotoMenuResultList.Initialize.
+		// name, layouts and data the server stand-in doesn't give yet.
 		static readonly string[] NotYetOpen =
 		{
-			"LotoAnimMenu", "LotoResultListMenu", "LotoUnitStatusParam",
-			"ArmyLotoMenu", "ArmyLotoMenuID", "ArmyLotoMenuTrans",
 		};
 
 		// What the guild's own codes open for a member of a guild.
@@ -231,8 +229,16 @@ namespace Game.Tests
 				case "LotoMenuID": return new MyPageTransControl.LOTO_INFO(0, -1);
 				case "PartyEvolutionMenuID": case "UnitPowerUpMenuID": return card;
 				case "UnitStatusBadge": return dataContainer.UserCardList[0];
-				case "UnitStatusParam": case "LotoUnitStatusParam":
+				case "UnitStatusParam":
 					return new MyPageTransControl.UNIT_STATUS_INFO(MyPageTransControl.UNIT_STATUS_INFO.TYPE_VIEW, card, () => MyPageTransControl.Instance.Back());
+				// The draw's screens, as the rare gacha and the result list open them for the cards drawn.
+				case "LotoAnimMenu":
+					return new MyPageTransControl.LOTO_ANIM_INFO(() => MyPageTransControl.Instance.Back(), LotoMenuResultList.ResultType.Rare,
+						LotoAnimMenu.LOTO_STONE.Rare, dataContainer.GetRarest(dataContainer.GachaResultList));
+				case "LotoResultListMenu": return new MyPageTransControl.LOTO_RESULTLIST_INFO(LotoMenuResultList.ResultType.Rare, null);
+				case "LotoUnitStatusParam":
+					return new MyPageTransControl.UNIT_STATUS_INFO((int)MyPageTransControl.UNIT_STATUS_ORIGIN.BEFORE_TRANS_MULT, dataContainer.GachaResultList[0].user_card_id,
+						() => MyPageTransControl.Instance.Back());
 				case "OtherProfileMenuID": case "OtherGuildMemberMenuID": return user;
 				case "GuildEmblemMenuID": return clan;
 				case "GvGRankingEmblemMenuID": return new MyPageTransControl.GVG_RANKING_INFO { MyRankId = clan };
@@ -241,6 +247,27 @@ namespace Game.Tests
 			}
 			return null;
 		}
+
+		// One rare draw (gacha 2, one card) from the gacha top, as its rare tab's button sends it, the answer stored where the
+		// draw's screens read it (they open inside the gacha's manager, which a fresh open would give its first tab), then the
+		// player's data and cards fetched again as the tab does.
+		void Draw()
+		{
+			if (drawn) return;
+			MyPageTransControl.Instance.Trans("LotoMenu");
+			Assert.True(MyPageRun.Until(() => MyPageRun.Quiet() && LotoMenuRare.hasInstance != null && LotoMenuRare.hasInstance.gameObject.activeInHierarchy, 600), "no gacha top: " + MyPageRun.State());
+			MyPageConnectAPI.RunGacha.Request(2, 1, new Action<CalreTo.SummonRoad.RunGachaResponse>(res =>
+			{
+				dataContainer.GachaResultList = res.GachaCardList.ToArray();
+				dataContainer.GachaNewJuel = res.UserBase[0].juel;
+				dataContainer.GachaNewMoney = res.UserBase[0].money;
+				// the player's cards are fetched again, the drawn ones with them, before the animation
+				LotoMenu.GetInstance().GetMyPage(() => drawn = true);
+			}));
+			Assert.True(MyPageRun.Until(() => drawn, 600), "the draw never came back");
+		}
+
+		bool drawn;
 
 		// Where the code stopped: the first exception the program logged (or threw) while the code ran whose stack goes
 		// through the code's manager or menu, MainMenu's switch or the trans table (screens left from earlier codes log too).
@@ -289,6 +316,8 @@ namespace Game.Tests
 					// A tap on a story (mini story) event's node picks the event first.
 					if (code == "StartStoryQuestMenu") dataContainer.CurrentEventQuest = dataContainer.Storylist[0];
 					if (code == "StartMiniStoryQuestMenu") dataContainer.CurrentEventQuest = dataContainer.MiniStoryQuest[0];
+					// The draw's animation, result list and drawn card's status follow a draw: the rare gacha's, through its API.
+					if (code.StartsWith("LotoAnim") || code.StartsWith("LotoResult") || code == "LotoUnitStatusParam") Draw();
 					log.GetStringBuilder().Clear();
 					string thrown = null;
 					try { MyPageTransControl.Instance.Trans(code, Argument(code)); }

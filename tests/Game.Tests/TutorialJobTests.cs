@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using CalreTo.SummonRoad;
+using Start;
 using UnityEngine;
 using Xunit;
 
@@ -62,7 +63,7 @@ namespace Game.Tests
 				UICamera.Click(GameObject.Find("Enter"));
 				NameEntryConfirmationPopup confirm = null;
 				Assert.True(GameRun.StepUntil(() => (confirm = Find<NameEntryConfirmationPopup>("MyNameEntryConfirmationPopupPrefab(Clone)")) != null));
-				confirm.PressCall_Click("Button_Yes");
+				Program.Tap("Button_Yes");
 
 				Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "MyPage"));
 				Assert.Equal("アリス", Global.Get_TutorialName());
@@ -91,7 +92,7 @@ namespace Game.Tests
 				UICamera.Click(GameObject.Find("Enter"));
 				NameEntryConfirmationPopup confirm = null;
 				Assert.True(GameRun.StepUntil(() => (confirm = Find<NameEntryConfirmationPopup>("MyNameEntryConfirmationPopupPrefab(Clone)")) != null));
-				confirm.PressCall_Click("Button_Yes");
+				Program.Tap("Button_Yes");
 				PopupMessage refused = null;
 				Assert.True(GameRun.StepUntil(() => (refused = Popups<PopupMessage>().LastOrDefault()) != null));
 				Assert.EndsWith("不正なワードが含まれております。", ((UILabel)Field(refused, "m_LabelText")).text);
@@ -189,9 +190,9 @@ namespace Game.Tests
 		{
 			UICamera.Click(GameObject.Find("IDConnectButton"));
 			PopupIdConnect popup = Popups<PopupIdConnect>().Last();
-			popup.id = id;
-			popup.pass = pass;
-			popup.onChange();
+			Program.Enter("m_InputId", id);
+			Program.Enter("m_InputPass", pass);
+			EngineHost.Step();
 			UICamera.Click(popup.GetComponentsInChildren<PopupButton>().Single(b => b.type.Equals(PopupButton.typeTake)).gameObject);
 			PopupMessage ask = Popups<PopupMessage>().Last();
 			UICamera.Click(ask.GetComponentsInChildren<PopupButton>().Single(b => b.type.Equals(PopupButton.typeYes)).gameObject);
