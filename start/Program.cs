@@ -1,8 +1,9 @@
 // The start: what Unity's player does for this game and no more. It registers the scene table, then runs the player
 // loop from scene 0 until the program quits, or for GAME_FRAMES frames when that setting is given. Unless the setting
 // GAME_SERVER_URL names a server, it starts the game-server stand-in on this machine for its run. Lines typed on
-// standard input are the touch screen and the keys: "tap <object name or path>", "type <input object> <text>", "back" (the
-// Escape key), "quit".
+// standard input are the touch screen and the keys: "tap <object name or path>", "type <input object> <text>", "drag <x> <y>
+// <x2> <y2>" (a finger put down at x,y on the screen, moved to x2,y2 in the next frame, lifted in the one after), "look"
+// (the texts on the screen and what can be tapped), "back" (the Escape key), "quit".
 using System;
 using System.Threading;
 using UnityEngine;
@@ -76,6 +77,16 @@ namespace Start
 			});
 		}
 
+		// A finger put down at from in the next frame, moved to to in the frame after, lifted in the one after that.
+		public static void Drag(Vector2 from, Vector2 to)
+		{
+			EngineHost.Post(() =>
+			{
+				int finger = Input.PressTouch(from);
+				EngineHost.Post(() => { Input.MoveTouch(finger, to); EngineHost.Post(() => Input.ReleaseTouch(finger)); });
+			});
+		}
+
 		static void ReadInput()
 		{
 			string line;
@@ -88,6 +99,11 @@ namespace Start
 					case "type":
 						string[] entry = (words.Length > 1 ? words[1] : "").Split(' ', 2);
 						Enter(entry[0], entry.Length > 1 ? entry[1] : "");
+						break;
+					case "drag":
+						float[] at = Array.ConvertAll((words.Length > 1 ? words[1] : "").Split(' ', StringSplitOptions.RemoveEmptyEntries), w => float.TryParse(w, out float f) ? f : float.NaN);
+						if (at.Length == 4 && !Array.Exists(at, float.IsNaN)) Drag(new Vector2(at[0], at[1]), new Vector2(at[2], at[3]));
+						else Debug.Log("drag: <x> <y> <x2> <y2>");
 						break;
 					case "look": EngineHost.Post(Look); break;
 					case "back": EngineHost.Post(() => Input.PressKey(KeyCode.Escape)); break;

@@ -51,12 +51,16 @@ namespace UnityEngine
 			}
 		}
 
-		public bool orthographic { get; set; }
-		public float orthographicSize { get; set; } = 5f;
+		// Settings a scene file holds, kept in fields of these names so that the start's scene table can set them.
+		private bool m_Orthographic;
+		private float m_OrthographicSize = 5f, m_NearClipPlane = 0.3f, m_Depth;
+
+		public bool orthographic { get { return m_Orthographic; } set { m_Orthographic = value; } }
+		public float orthographicSize { get { return m_OrthographicSize; } set { m_OrthographicSize = value; } }
 		public float fieldOfView { get; set; } = 60f;
-		public float nearClipPlane { get; set; } = 0.3f;
+		public float nearClipPlane { get { return m_NearClipPlane; } set { m_NearClipPlane = value; } }
 		public float farClipPlane { get; set; } = 1000f;
-		public float depth { get; set; }
+		public float depth { get { return m_Depth; } set { m_Depth = value; } }
 		public int cullingMask { get; set; } = -1;
 		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);

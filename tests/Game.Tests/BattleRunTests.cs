@@ -115,7 +115,7 @@ namespace Game.Tests
 			}
 			finally { Console.SetOut(console); }
 			// the units' heals (PlayerUnit.RecoveryCheck) show their numbers: the damage list's heal digits (UnitDamage.mSpriteImage 30-39)
-			Assert.DoesNotContain("at UnitDamage.SetDamage", log.ToString());
+			Assert.DoesNotContain("at UnitDamage.", log.ToString());
 			Assert.True(bm.GetQuestResultType() == eRESULT_TYPE.eSUCCESS, "not won: boss " + bm.GetBossUnit(0).GetHp() + " general " + bm.GetGeneralUnit(0).GetHp() + " " + bm.GetQuestResultType() + " cards " + string.Join(",", Array.ConvertAll(bm.mPlayerCard, c => bm.IsSummonUnit(c.mCardID))) + " " + Application.loadedLevelName);
 			Assert.True(bm.GetGeneralUnit(0).GetHp() > 0);
 			// taps on the clear, then on the result screen, until the battle ends

@@ -85,17 +85,13 @@ namespace Game.Tests
 			Assert.Equal(drawn.user_card_id, shown.user_card_id);
 		}
 
-		// The draw's animation: once the jewel waits, the player pulls it down (a finger down, dragged half the screen, let go).
+		// The draw's animation: once the jewel waits, the player pulls it down as typed ("drag": a finger down, dragged half the screen, let go).
 		static void PullTheJewel()
 		{
 			var scenes = (GachaSceneManager)typeof(LotoAnimMenu).GetField("m_GachaSceneManager", Any).GetValue(LotoAnimMenu.hasInstance);
 			Func<object> scene = () => typeof(GachaSceneManager).GetField("m_GachaScene", Any).GetValue(scenes);
 			Assert.True(MyPageRun.Until(() => typeof(GachaScene).GetField("subTask", Any).GetValue(scene()).ToString() == "WaitJewel", 300), "the jewel never waited");
-			int finger = Input.PressTouch(new Vector2(320, 900));
-			MyPageRun.Until(() => false, 3);
-			Input.MoveTouch(finger, new Vector2(320, 900 - Screen.height / 2));
-			MyPageRun.Until(() => false, 3);
-			Input.ReleaseTouch(finger);
+			Start.Program.Drag(new Vector2(320, 900), new Vector2(320, 900 - Screen.height / 2));
 		}
 
 		// A ten draw from the rare tab (the debug screen's edit gives the player its 250 jewels): the jewel pulled, each card's

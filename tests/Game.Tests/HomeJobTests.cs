@@ -226,5 +226,22 @@ namespace Game.Tests
 			Assert.Equal("[ff0000]称号を設定しました", PopupText());
 			Assert.Equal(101, dataContainer.UserBase.user_emblem_id);
 		}
+
+		// The footer, tapped as the player types it ("tap Footer/QuestButton" ...): each button opens its manager's first
+		// screen ("Manager/Menu"; the chat is its manager alone), the home button leads back home.
+		[Fact]
+		public void TheFooterButtonsOpenEachManager()
+		{
+			CardJobTests.Home("2150");
+			foreach (string[] shown in new[] { new[] { "QuestButton", "QuestMenu/QuestMenuWorld" }, new[] { "GuildButton", "GuildMenu/GuildMenuSoloTop" },
+				new[] { "PartyButton", "PartyMenu/PartyMenuSummary" }, new[] { "LotoButton", "LotoMenu/LotoMenuRare" }, new[] { "MenuButton", "OtherMenu/OtherMenuTop" },
+				new[] { "ChatButton", "ChatMenu/" }, new[] { "HomeButton", "HomeMenuManager/TopMenu" } })
+			{
+				Start.Program.Tap("Footer/" + shown[0]);
+				string[] where = shown[1].Split('/');
+				Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && MyPageRun.Managers(false).Any(m => m.GetType().Name == where[0] && m.gameObject.activeInHierarchy
+					&& (where[1] == "" || MyPageRun.Children(m).Any(c => c.GetType().Name == where[1] && c.gameObject.activeInHierarchy))), 1500), shown[0] + ": " + MyPageRun.State());
+			}
+		}
 	}
 }

@@ -16,7 +16,7 @@ namespace Game.Tests
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 
 		[Fact]
-		public void NewPlayerAgreesDownloadsWatchesPrologueAndStoryThenReachesTheTutorialBattle()
+		public void NewPlayerAgreesDownloadsWatchesPrologueAndStoryPlaysTheTutorialBattleAndReachesNameEntry()
 		{
 			GameRun.Fresh();
 			GameRun.ToTitleAndTap();
@@ -34,21 +34,54 @@ namespace Game.Tests
 
 			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Story"));
 			Assert.Equal(Global.TUTORIAL_STATE.STORY1, Global.Get_TutorialPhase());
-			var pages = new List<string>();
-			Assert.True(GameRun.StepUntil(() =>
-			{
-				StoryManager story = Find<StoryManager>("StoryManager");
-				if (story != null && (bool)Field(story, "mNextFlag"))		// a page is shown whole: the user taps on
-				{
-					pages.Add(story.mNameLabel.text + ":" + story.mStoryTextTop.text);
-					story.TapNext();
-				}
-				return Application.loadedLevelName == "BattleLoad" || Application.loadedLevelName == "Battle";
-			}));
+			List<string> pages = TapThroughTheStory("BattleLoad");
 			Assert.Equal(2, pages.Count);
 			Assert.StartsWith("ミンティー:遠い昔", pages[0]);				// the script GetNovel sent for the first tutorial story, its speaker
 			Assert.Equal(Global.TUTORIAL_STATE.BATTLE, Global.Get_TutorialPhase());
-			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Battle", 600));
+
+			// The tutorial battle, played as its lesson asks, every touch typed: the four card buttons, two drags, the level-up
+			// and re-summon buttons, the skill and its "yes".
+			BattleTutorialMix mix = null;
+			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Battle" && (mix = (BattleTutorialMix)UnityEngine.Object.FindObjectsOfType(typeof(BattleTutorialMix)).FirstOrDefault()) != null && (bool)Field(mix, "mMapInitFlag")));
+			var said = new List<string>();
+			var pagesSeen = new List<string>();
+			bool allSummoned = false;
+			int frame = 0;
+			var console = Console.Out; var log = new System.IO.StringWriter(); Console.SetOut(log);
+			try { Assert.True(GameRun.StepUntil(() =>
+			{
+				if (Application.loadedLevelName != "Battle") return true;
+				object state = Field(mix, "mState");
+				string page = state.ToString().Replace("eSTATE_", "");
+				if (pagesSeen.LastOrDefault() != page) pagesSeen.Add(page);
+				if (page == "PAGE4") allSummoned = Enumerable.Range(0, 5).All(mix.mBattleManager.IsSummonUnit);
+				UILabel label = (int)state < mix.mMsgLabel.Length ? mix.mMsgLabel[(int)state] : null;
+				if (label != null && label.gameObject.activeInHierarchy && !string.IsNullOrEmpty(label.text) && said.LastOrDefault() != label.text) said.Add(label.text);
+				if (++frame % 5 != 0) return false;								// a user reads, then touches
+				if (GameObject.Find("SkillMenuSelect") != null) Program.Tap("mBtnYes");
+				else if ((bool)Field(mix, "mWaitFlag")) return false;				// the battle plays on until the next page
+				else if (page == "PAGE3") Program.Tap(mix.mP3Button.First(b => b.gameObject.activeInHierarchy).name);
+				else if (page == "PAGE9") Program.Drag(OnScreen(mix, mix.mBoxTapS), OnScreen(mix, mix.mBoxTapE));
+				else if (page == "PAGE13") Program.Drag(OnScreen(mix, mix.mBoxTap13S), OnScreen(mix, mix.mBoxTap13E));
+				else if (page == "PAGE_ADD5") Program.Tap("mPAdd5Button");
+				else if (page == "PAGE_ADD7") Program.Tap("mPAdd7Button");
+				else if (page == "PAGE18") Program.Tap("mP18Button");
+				else Program.Tap("BattleManager");								// the next message, or the end
+				return false;
+			}, 4000)); }
+			finally { Console.SetOut(console); }
+			Assert.DoesNotContain("at UnitDamage.", log.ToString());			// the level-up effect (page ADD5) is not the data list's damage numbers
+			Assert.Contains(said, t => t.Contains("残りの英雄も召喚"));
+			Assert.True(allSummoned);										// the four card buttons summoned heroes 1 to 4
+			string[] lesson = { "PAGE3", "PAGE4", "PAGE9", "PAGE10", "PAGE_ADD4", "PAGE6", "PAGE11", "PAGE_ADD5", "PAGE13", "PAGE15", "PAGE16", "PAGE_ADD7", "PAGE17", "PAGE18", "PAGE_END" };
+			Assert.Equal(lesson, pagesSeen.Where(lesson.Contains).Distinct());
+			Assert.Equal(0, mix.mBattleManager.GetEnemyScoreManager().GetScore());	// every enemy and the boss down
+
+			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Story"));
+			Assert.Equal(Global.TUTORIAL_STATE.STORY2, Global.Get_TutorialPhase());
+			Assert.NotEmpty(TapThroughTheStory("Tutorial_NameEntry"));
+			Assert.True(GameRun.StepUntil(() => GameObject.Find("MyConnectButtonObject_False") != null));
+			Assert.Equal(Global.TUTORIAL_STATE.NAME_ENTRY, Global.Get_TutorialPhase());
 		}
 
 		[Fact]
@@ -199,6 +232,30 @@ namespace Game.Tests
 			PopupMessage done = null;
 			Assert.True(GameRun.StepUntil(() => (done = Popups<PopupMessage>().LastOrDefault(p => p != ask && ((UILabel)Field(p, "m_LabelTitle")).text == "完了")) != null));
 			return ((UILabel)Field(done, "m_LabelTitle")).text;
+		}
+
+		// Where an object of the tutorial battle's panel is on the screen: seen through the battle's UI camera.
+		static Vector2 OnScreen(BattleTutorialMix mix, Component c)
+		{
+			Vector3 p = mix.mUiCamera.WorldToScreenPoint(c.transform.position);
+			return new Vector2(p.x, p.y);
+		}
+
+		// A story's pages, each tapped on once it is shown whole, until the scene after it loads; the pages' speakers and texts.
+		static List<string> TapThroughTheStory(string next)
+		{
+			var pages = new List<string>();
+			Assert.True(GameRun.StepUntil(() =>
+			{
+				StoryManager story = Find<StoryManager>("StoryManager");
+				if (story != null && (bool)Field(story, "mNextFlag") && pages.LastOrDefault() != story.mNameLabel.text + ":" + story.mStoryTextTop.text)
+				{
+					pages.Add(story.mNameLabel.text + ":" + story.mStoryTextTop.text);
+					Program.Tap("StoryTapButton");
+				}
+				return Application.loadedLevelName == next;
+			}));
+			return pages;
 		}
 
 		static T Find<T>(string name) where T : Component
