@@ -24,13 +24,13 @@ namespace Start
 			return 0;
 		}
 
-		// The screen, written out: the texts on it, then what can be tapped (a name that stands more than once gets "#n").
+		// The screen, written out: the texts on it, then what can be touched and where (a name that stands more than once gets "#n").
 		static void Look()
 		{
 			foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
 				if (!string.IsNullOrEmpty(label.text)) Debug.Log("text " + label.name + ": " + label.text.Replace("\n", " "));
 			var seen = new System.Collections.Generic.Dictionary<string, int>();
-			foreach (Transform t in Tappable()) { seen[t.name] = seen.TryGetValue(t.name, out int n) ? n + 1 : 1; Debug.Log("tap " + t.name + (seen[t.name] > 1 ? "#" + seen[t.name] : "")); }
+			foreach (Transform t in Tappable()) { seen[t.name] = seen.TryGetValue(t.name, out int n) ? n + 1 : 1; Vector2 at = UICamera.ScreenPosition(t.gameObject); Debug.Log("tap " + t.name + (seen[t.name] > 1 ? "#" + seen[t.name] : "") + " at " + (int)at.x + " " + (int)at.y); }
 		}
 
 		const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
@@ -39,8 +39,11 @@ namespace Start
 		{
 			var done = new System.Collections.Generic.HashSet<GameObject>();
 			foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
-				if (done.Add(mb.gameObject) && System.Linq.Enumerable.Any(mb.gameObject.GetComponents<MonoBehaviour>(), c => c.GetType().GetMethod("OnClick", Any, null, Type.EmptyTypes, null) != null || c.GetType().GetMethod("OnPress", Any, null, new[] { typeof(bool) }, null) != null))
-					yield return mb.transform;
+				if (!done.Contains(mb.gameObject) && System.Linq.Enumerable.Any(mb.gameObject.GetComponents<MonoBehaviour>(), c => c.GetType().GetMethod("OnClick", Any, null, Type.EmptyTypes, null) != null || c.GetType().GetMethod("OnPress", Any, null, new[] { typeof(bool) }, null) != null))
+					{ done.Add(mb.gameObject); yield return mb.transform; }
+			// then what a touch's raycast hits (a drag's start and end)
+			foreach (Collider c in UnityEngine.Object.FindObjectsOfType(typeof(Collider)))
+				if (done.Add(c.gameObject)) yield return c.transform;
 		}
 
 		// An object by name or path; "name#n" is the n-th tappable object of that name, as "look" numbers them.

@@ -36,8 +36,8 @@ public class UICamera : MonoBehaviour
 	static readonly Dictionary<GameObject, int> sFingers = new Dictionary<GameObject, int>();
 
 	/// <summary>Where go is on the screen: its position seen through the camera drawn last (the highest depth), as the UI's
-	/// camera is.</summary>
-	static Vector2 ScreenPosition(GameObject go)
+	/// camera is. (Also the host's, for what its "look" writes out.)</summary>
+	public static Vector2 ScreenPosition(GameObject go)
 	{
 		Camera cam = null;
 		foreach (Object o in Object.FindObjectsOfType(typeof(Camera)))
