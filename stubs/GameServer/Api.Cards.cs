@@ -294,7 +294,7 @@ namespace GameServer
 				if (sold.Count == 0 || sold.Any(b => b.protect != 0)) return new Answer(1) { ["user_badge_list"] = u.Badges, ["money"] = u.Money };
 				foreach (var b in sold)
 				{
-					u.Money += 100 * (b.rarity + 1);
+					u.Money += b.cost;	// the price the sale screen shows and totals (ArtifactList)
 					u.Badges.Remove(b);
 				}
 				foreach (var x in u.Cards) c.World.DressCard(u, x);

@@ -457,7 +457,7 @@ namespace GameServer
 					{
 						element_id = e, clan_id = owner, maxhp = 1000, hp = 1000, maxdp = 100, dp = 100, owner_user_id = 0, owner_user_name = "",
 						owner_card_id = 0, quest_id = Master.GvgQuest.id, state = 0, shelter = e == 1 || e == GvgElements ? 1 : 0, event_id = 0,
-						connect = new long[] { Math.Max(1, e - 1), Math.Min(GvgElements, e + 1) }, attackStatus = new GvgMapAttackContainer[0]
+						connect = new long[] { e - 1, e + 1 }.Where(x => x >= 1 && x <= GvgElements).ToArray(), attackStatus = new GvgMapAttackContainer[0]
 					});
 				}
 				int myPoint = mine != null ? elements.Count(x => x.clan_id == mine.Id) * 100 : 0;

@@ -15,7 +15,7 @@ namespace GameServer
 		{
 			Api("GetGachaListEx", c => new Answer
 			{
-				["gacha_list"] = Master.Gachas, ["gacha_parts"] = new[] { new GachaPartsContainer { url = "LotoImage/Loto_Bundle_Gacha", data = "", data2 = "", leader_skill_name = "", leader_skill_info = "", unit_skill_name = "", unit_skill_info = "", cv = "", deco_url = "" } }, ["friend_point"] = c.User.FriendPoint,
+				["gacha_list"] = Master.Gachas.Select(g => g.gacha_limit < 0 ? g : Limited(g, Left(c.User, g))).ToList(), ["gacha_parts"] = new[] { new GachaPartsContainer { url = "LotoImage/Loto_Bundle_Gacha", data = "", data2 = "", leader_skill_name = "", leader_skill_info = "", unit_skill_name = "", unit_skill_info = "", cv = "", deco_url = "" } }, ["friend_point"] = c.User.FriendPoint,
 				["url_list"] = Master.BundleList(), ["shop_sale_mode"] = 0
 			});
 
@@ -37,7 +37,7 @@ namespace GameServer
 				var s = g != null && g.gacha_type == 14 ? Scratch(u, g.gacha_id) : new ScratchGachaContainer { scratch_pannel_list = new ScratchPannelContainer[0], scratched_pannel = new ScratchPannelContainer[0] };
 				var answer = new Answer(draw.Item1)
 				{
-					["gacha_card_list"] = draw.Item2, ["user_base"] = c.World.BaseList(u), ["friend_point"] = u.FriendPoint, ["gacha_limit"] = -1,
+					["gacha_card_list"] = draw.Item2, ["user_base"] = c.World.BaseList(u), ["friend_point"] = u.FriendPoint, ["gacha_limit"] = g == null ? -1 : Left(u, g),
 					["scratch_pannel_list"] = s.scratch_pannel_list, ["scratched_pannel"] = s.scratched_pannel,
 					["scratch_comp_item"] = new ScratchPannelContainer[0], ["scratch_comp_message"] = "", ["next_scratch_num"] = s.next_scratch_num,
 					["present_list"] = new PresentContainer[0]
@@ -165,8 +165,8 @@ namespace GameServer
 			var w = c.World;
 			var list = new List<UserDetailCardContainer>();
 			var g = Master.Gacha(gachaId);
-			if (g == null || g.gacha_status != 1) return Tuple.Create(4, list);
 			int runs = Math.Max(1, amount);
+			if (g == null || g.gacha_status != 1 || g.gacha_limit >= 0 && Left(u, g) < runs) return Tuple.Create(4, list);
 			int count = Master.DrawCount(g) * runs;
 			int price = g.value * runs;
 			switch (g.pay_type)
@@ -187,7 +187,24 @@ namespace GameServer
 			var lineup = Master.Lineups[gachaId];
 			for (int i = 0; i < count; i++) list.Add(w.GiveCard(u, lineup[w.Rand(lineup.Length)]));
 			w.Count(u, Master.RecordGacha, count);
+			if (g.gacha_limit >= 0) u.Drawn[gachaId] = g.gacha_limit - Left(u, g) + runs;
 			return Tuple.Create(0, list);
+		}
+
+		/// <summary>The draws a player has left of a limited gacha (-1: no limit).</summary>
+		static int Left(User u, GachaListContainer g)
+		{
+			int drawn;
+			u.Drawn.TryGetValue(g.gacha_id, out drawn);
+			return g.gacha_limit < 0 ? -1 : g.gacha_limit - drawn;
+		}
+
+		/// <summary>A limited gacha as one player sees it: the draws he has left.</summary>
+		static GachaListContainer Limited(GachaListContainer g, int left)
+		{
+			var own = LitJson.JsonMapper.ToObject<GachaListContainer>(LitJson.JsonMapper.ToJson(g));
+			own.gacha_limit = left;
+			return own;
 		}
 
 		/// <summary>A step-up pair's steps are kept under its first gacha (the one its screen asks GetStepUp for).</summary>

@@ -20,7 +20,7 @@ namespace GameServer
 		public const int BadgeMaxBase = 50;
 		public const long LpRecoverMs = 300000;   // one life point a 5 minutes (the client's own default)
 		public const int RestHpJuel = 1;   // RestWindow: "ジュエル1個を消費して"
-		public const int ContinueJuel = 5;
+		public const int ContinueJuel = 1;   // ContinueMenu: "ジュエル１個[-]...消費してコンティニュー"
 		public const int FriendMaxJuel = 1, FriendMaxStep = 5, FriendMaxExMax = 150;   // OtherMenuFriendList: 1 jewel for 5 slots, up to 150
 		public const int BadgeMaxJuel = 5, BadgeMaxStep = 10;
 		public const int RestBpJuel = 1;
@@ -47,7 +47,7 @@ namespace GameServer
 				skill_name = skill, skill_summary = skill + "で敵を攻撃する。", leader_skill_name = leaderSkill,
 				leader_skill_summary = "味方の攻撃力を少し上げる。", rarity_name = RarityNames[rarity], sell_price = 100 * (rarity + 1) * evoLv,
 				cost = 3 + rarity * 2, sp = 3, max_level = MaxLevels[rarity] + 5 * (evoLv - 1), awake_max = 5, g_state = 0, g_message = "",
-				max_hp = (int)(hp * 1.5), max_attack = (int)(atk * 1.5), max_defense = (int)(def * 1.5), is_awake = 0
+				max_hp = (int)(hp * 1.5), max_attack = (int)(atk * 1.5), max_defense = (int)(def * 1.5), is_awake = 1	// every card takes its awakening item (UseAwakeItem), up to awake_max
 			};
 			Cards.Add(c);
 		}
@@ -328,6 +328,7 @@ namespace GameServer
 			Gacha(40, 29, 1, "属性10連召喚", 250, rare, now);	// the element tab's ten draw (its pair 28/29: every element's)
 			Gacha(41, 33, 1, "初心者ステップアップ10連召喚", 50, rare, now);	// the beginner step-up's ten draw (its pair 32/33), a beginner's price
 			Gacha(42, GachaStepUp, 1, "ステップアップ単発召喚", 50, Lineups[4], now);	// the step-up's single draw (its pair 26/27: the steps are the pair's)
+			foreach (var g in Gachas.Where(x => x.gacha_type >= 20 && x.gacha_type <= 23)) { g.gacha_limit = 1; g.gacha_time_limit = 3 * 86400; }	// the limited pair: one draw of each a player, for three days
 		}
 
 		static void Gacha(int id, int type, int payType, string name, int value, int[] lineup, long now)

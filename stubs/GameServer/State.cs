@@ -71,6 +71,7 @@ namespace GameServer
 		public HashSet<int> SeenEmblems = new HashSet<int>();
 		public Dictionary<int, int> Records = new Dictionary<int, int>(); // trophy records: id → value
 		public Dictionary<int, int> Shopped = new Dictionary<int, int>();  // shop id → bought
+		public Dictionary<int, int> Drawn = new Dictionary<int, int>();    // limited gacha id → draws made
 		public Dictionary<int, int> StepUp = new Dictionary<int, int>();   // gacha id → step done
 		public Dictionary<int, List<int>> Scratched = new Dictionary<int, List<int>>(); // gacha id → opened positions
 		public int[] Settings = { 1, 1, 1, 1, 1, 1, 1, 0 };           // push flags, UserSettingContainer order

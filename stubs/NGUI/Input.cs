@@ -20,10 +20,13 @@ public class UICamera : MonoBehaviour
 		if (Press(go)) Release(go);
 	}
 
-	/// <summary>The touch going down on go (a tap's first frame); false where go cannot be touched.</summary>
+	/// <summary>The touch going down on go (a tap's first frame); false where go cannot be touched (inactive, or its
+	/// collider switched off: a touch's raycast passes through it).</summary>
 	public static bool Press(GameObject go)
 	{
 		if (go == null || !go.activeInHierarchy) return false;
+		Collider hit = go.FindComponent(typeof(Collider)) as Collider;
+		if (hit != null && !hit.enabled) return false;
 		selectedObject = go;
 		lastTouchPosition = ScreenPosition(go);
 		// The finger is on the screen where the object is, for the tap's frames: code that reads Input sees it there.

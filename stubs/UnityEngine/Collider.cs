@@ -21,7 +21,8 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 center { get; set; }
-		public Vector3 size { get; set; } = Vector3.one;
+		Vector3 m_Size = Vector3.one;	// a scene's or prefab's box (the start's table may give it)
+		public Vector3 size { get { return m_Size; } set { m_Size = value; } }
 
 		internal override bool Hit(Ray ray, ref RaycastHit hitInfo, float maxDistance)
 		{

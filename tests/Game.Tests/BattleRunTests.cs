@@ -33,7 +33,7 @@ namespace Game.Tests
 			dataContainer.SupportUser = dataContainer.SupportUserList[0];
 			MyPageTransControl.Instance.Trans("QuestConfirmationMenu");
 			Assert.True(GameRun.StepUntil(() => MyPageTransControl.Instance.LastTransCode == "QuestConfirmationMenu" && MainMenu.GetInstance().isBackAction, 1500), "confirmation");
-			QuestMenuConfirmation.GetInstance().QuestStart();
+			Start.Program.Tap("QuestStartButton");   // the confirmation's start button, as typed
 
 			// A first play of the quest shows its story first; the story's end loads BattleLoad (StoryManager.Update).
 			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Story", 1500), "the start did not leave My page");
@@ -160,7 +160,7 @@ namespace Game.Tests
 			dataContainer.SupportUser = dataContainer.SupportUserList[0];
 			MyPageTransControl.Instance.Trans("QuestConfirmationMenu");
 			Assert.True(GameRun.StepUntil(() => MyPageTransControl.Instance.LastTransCode == "QuestConfirmationMenu" && MainMenu.GetInstance().isBackAction, 1500), "confirmation");
-			QuestMenuConfirmation.GetInstance().QuestStart();
+			Start.Program.Tap("QuestStartButton");   // the confirmation's start button, as typed
 			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Story", 1500), "the start did not leave My page");
 			dataContainer.QuestRankSelectId = 0;   // the mission page's default, which other tests' pages start from
 			// a first play shows the quest's story: taps on it turn its pages until its end loads BattleLoad

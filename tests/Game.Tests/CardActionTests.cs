@@ -51,11 +51,12 @@ namespace Game.Tests
 			return menu != null && menu.gameObject.activeInHierarchy;
 		}
 
-		// The place in the card list's shown order of the first card that matches.
-		static int Listed(Func<LitJson.CalreTo.UserDetailCardContainer, bool> match)
+		// A tap on the card list's icon that shows that card (the list makes its icons over the next frames).
+		static void TapCard(long id)
 		{
-			var order = (int[])typeof(CardList).GetField("m_LocalCardIndex", Any).GetValue(MainMenu.GetInstance().hasCardList);
-			return Array.FindIndex(order, i => match(dataContainer.UserCardList[i]));
+			Func<CardSmall> icon = () => MainMenu.GetInstance().hasCardList.GetComponentsInChildren<CardSmall>(false).FirstOrDefault(c => (long)typeof(CardSmall).GetField("UnitStatsuID", Any).GetValue(c) == id);
+			Assert.True(MyPageRun.Until(() => icon() != null, 60), "no icon shows card " + id);
+			UICamera.Click(icon().gameObject);
 		}
 
 		[Fact]
@@ -66,9 +67,8 @@ namespace Game.Tests
 			// the second place of deck 1, empty for a new player, as its node's tap sends
 			Open("PartySelectMemberMenu", new MyPageTransControl.PARTY_SELECT_INFO(1, 1), () => Active(PartyMenuSelectPartyMember.hasInstance));
 			long leader = dataContainer.GetUserDeckCard(1, 0).user_card_id;
-			int at = Listed(c => c.user_card_id != leader);
-			long picked = dataContainer.UserCardList[((int[])typeof(CardList).GetField("m_LocalCardIndex", Any).GetValue(MainMenu.GetInstance().hasCardList))[at]].user_card_id;
-			MainMenu.GetInstance().hasCardList.ClickTragetCard(at);
+			long picked = dataContainer.UserCardList.First(c => c.user_card_id != leader).user_card_id;
+			TapCard(picked);
 			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Active(PartyMenuSelectParty.hasInstance), 1500), "the deck never came back: " + MyPageRun.State());
 			Assert.Contains(dataContainer.UserDeckList, d => d.deck_id == 1 && d.pos == 1 && d.user_card_id == picked);
 			Assert.Equal(picked, dataContainer.GetUserDeckCard(1, 1).user_card_id);
@@ -82,7 +82,7 @@ namespace Game.Tests
 			long id = card.user_card_id;
 			int level = card.level, exp = card.exp, money = dataContainer.UserBase.money;
 			Open("UnitPowerUpMenuID", id, () => Active(PowerUpMenu.hasInstance));
-			PowerUpMenu.hasInstance.GoLevelUp();
+			Tap(PowerUpMenu.hasInstance, "m_Actions2");	// the power-up button (m_Actions: +, -, power up)
 			Assert.True(MyPageRun.Until(() => dataContainer.getUserCardContainer(id).level == level + 1 && MyPageRun.Settled(), 600), "the power-up never came back: " + MyPageRun.State());
 			Assert.Equal(money - (GameServer.Master.CardExp(level) - exp), dataContainer.UserBase.money);
 			Assert.Equal(GameServer.Master.CardExp(level), dataContainer.getUserCardContainer(id).exp);
@@ -98,8 +98,8 @@ namespace Game.Tests
 			int level = card.level;
 			Assert.Equal(10, dataContainer.UserBase.money);
 			Open("UnitPowerUpMenuID", id, () => Active(PowerUpMenu.hasInstance));
-			PowerUpMenu.hasInstance.plusOne();
-			PowerUpMenu.hasInstance.GoLevelUp();
+			Tap(PowerUpMenu.hasInstance, "m_Actions0");
+			Tap(PowerUpMenu.hasInstance, "m_Actions2");
 			Assert.True(MyPageRun.Until(() => Popups().OfType<PopupMessage>().Any(), 600), "nothing said: " + MyPageRun.State());
 			Assert.EndsWith("Error Code 2：強化に失敗しました。", ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(Popups().OfType<PopupMessage>().Single())).text);
 			Assert.Equal(level, Card(id).level);
@@ -114,10 +114,9 @@ namespace Game.Tests
 			Open("PartySummaryMenu", null, () => Active(PartyMenuSummary.hasInstance));
 			Open("PartySaleMenu", null, () => Active(SelectSaleManager.hasInstance));
 			var inDeck = new HashSet<long>(dataContainer.UserDeckList.Select(d => d.user_card_id));
-			int at = Listed(c => !inDeck.Contains(c.user_card_id));
-			long sold = dataContainer.UserCardList[((int[])typeof(CardList).GetField("m_LocalCardIndex", Any).GetValue(MainMenu.GetInstance().hasCardList))[at]].user_card_id;
+			long sold = dataContainer.UserCardList.First(c => !inDeck.Contains(c.user_card_id)).user_card_id;
 			int cards = dataContainer.UserCardList.Length, money = dataContainer.UserBase.money;
-			MainMenu.GetInstance().hasCardList.ClickTragetCard(at);
+			TapCard(sold);
 			UICamera.Click(MainMenu.GetInstance().hasCardList.transform.Find("SaleConfine").gameObject);
 			Tap((PopupMessage)Popups().Last(), PopupButton.typeYes);
 			// the sale's end is shown first; closing it sends the sale
@@ -162,10 +161,10 @@ namespace Game.Tests
 			int awake = Card(id).awake;
 			// the item screen's use button for item 16
 			Open("SelectTargetCardMenu", 16, () => Active(OtherMenuSelectTargetCard.hasInstance));
-			MainMenu.GetInstance().hasCardList.ClickTragetCard(Listed(c => c.user_card_id == id));
+			TapCard(id);
 			var window = Popups().OfType<UnitArousalWindows>().SingleOrDefault();
 			Assert.NotNull(window);
-			window.PressCall_Click("YesButton");
+			Tap(window, "YesButton");
 			Assert.True(MyPageRun.Until(() => Card(id).awake == awake + 1, 600), "the awakening never came back: " + MyPageRun.State());
 			Assert.DoesNotContain(dataContainer.UserItemList, i => i.item_id == 16 && i.count > 0);
 			// the item is used up: the screen says so
@@ -181,11 +180,11 @@ namespace Game.Tests
 			int money = dataContainer.UserBase.money;
 			Tap(ArtifactMenu.hasInstance, "SaleButton");
 			// a tap on the badge in the sale list reserves it
-			((ArtifactList)typeof(ArtifactMenu).GetField("m_ArtifactList", Any).GetValue(ArtifactMenu.hasInstance)).SetSaleReserve(badge.user_badge_id);
+			Tap(ArtifactMenu.hasInstance.GetComponentsInChildren<BadgeNode>(false).Single(), "Frame");
 			Tap(ArtifactMenu.hasInstance, "DoneButton");
 			Tap((PopupMessage)Popups().Last(), PopupButton.typeYes);
 			Assert.True(MyPageRun.Until(() => dataContainer.UserBadgeList.Length == 0, 600), "the sale never came back: " + MyPageRun.State());
-			Assert.Equal(money + 100 * (badge.rarity + 1), dataContainer.UserBase.money);
+			Assert.Equal(money + badge.cost, dataContainer.UserBase.money);
 			Assert.EndsWith("ユニと交換しました。", ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(Popups().Last())).text);
 		}
 

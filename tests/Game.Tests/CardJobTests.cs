@@ -85,6 +85,22 @@ namespace Game.Tests
 			Assert.Equal(drawn.user_card_id, shown.user_card_id);
 		}
 
+		// A player who has not seen the gacha top's guide gets it there: each tap on the guide turns its page, the last one ends
+		// it and marks it seen (MyPageTutorialData), and the top opens without it from then on.
+		[Fact]
+		public void TheGachaTopsGuideIsTappedThroughOnce()
+		{
+			Home("4170");
+			Open("LotoMenu", null, () => MyPageTutorialManager.IsTutorial());
+			for (int page = 0; page < 20 && MyPageTutorialManager.IsTutorial(); page++) { Start.Program.Tap("m_Prefab3(Clone)"); MyPageRun.Until(() => false, 20); }
+			Assert.False(MyPageTutorialManager.IsTutorial());
+			Assert.True(MyPageTutorialData.Get(MyPageTutorialData.TutorialType.GachaTop));
+			Open("HomeTopMenu", null, () => true);
+			Open("LotoMenu", null, () => LotoMenuRare.hasInstance != null);
+			MyPageRun.Until(() => false, 50);
+			Assert.False(MyPageTutorialManager.IsTutorial());
+		}
+
 		// The draw's animation: once the jewel waits, the player pulls it down as typed ("drag": a finger down, dragged half the screen, let go).
 		static void PullTheJewel()
 		{

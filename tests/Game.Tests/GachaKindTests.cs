@@ -20,18 +20,20 @@ namespace Game.Tests
 			return menu != null && menu.gameObject.activeInHierarchy;
 		}
 
-		// The event, killer and army tabs: each its own menu, its own pair of gachas (one draw, ten draws), paid in jewels (the army
-		// tab's pair and its classes come from its layout).
+		// The event, killer and army tabs, tapped on the gacha top (a tab its kind and group, "-1" where the layout gives none): each its
+		// own menu, its own pair of gachas (one draw, ten draws), paid in jewels (the army tab's pair and its classes come from its layout).
 		[Theory]
-		[InlineData("EventLotoMenu", "4303", "イベント召喚")]
-		[InlineData("KillerLotoMenu", "4304", "キラー召喚")]
-		[InlineData("ArmyLotoMenu", "4310", "アーミー召喚")]
-		public void ATabsDrawComesFromItsOwnGacha(string code, string account, string kind)
+		[InlineData("Event-1", "4303", "イベント召喚")]
+		[InlineData("Killer-1", "4304", "キラー召喚")]
+		[InlineData("Army-1", "4310", "アーミー召喚")]
+		public void ATabsDrawComesFromItsOwnGacha(string tab, string account, string kind)
 		{
 			Home(account);
-			Func<MenuBase> menu = code == "EventLotoMenu" ? () => LotoMenuEvent.hasInstance
-				: code == "KillerLotoMenu" ? () => LotoMenuKiller.hasInstance : (Func<MenuBase>)(() => LotoMenuArmy.hasInstance);
-			Open(code, null, () => Shown(menu()));
+			Func<MenuBase> menu = tab == "Event-1" ? () => LotoMenuEvent.hasInstance
+				: tab == "Killer-1" ? () => LotoMenuKiller.hasInstance : (Func<MenuBase>)(() => LotoMenuArmy.hasInstance);
+			Open("LotoMenu", null, () => Shown(LotoMenuRare.hasInstance));
+			Tap(LotoMenu.GetInstance().GetTopParts(), tab);
+			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Shown(menu()), 1500), tab + " never opened: " + MyPageRun.State());
 			Tap(menu(), "Summon1");
 			Assert.Contains(kind, Text(Message()));
 			dataContainer.GachaResultList = null;
@@ -146,17 +148,26 @@ namespace Game.Tests
 			// the friend gacha's seven cards
 			Assert.Equal(new[] { 1001, 1101, 1201, 1601, 1002, 1102, 1202 }, dataContainer.GachaCardList.Select(c => c.card_id).ToArray());
 		}
-			// The limited tab: the first pair of the server's limited gachas (here the beginner pair); a draw whose count is used
-		// up (the server's remaining count is none) only plays the cancel sound and sends nothing.
+			// The limited tab: the first pair of the server's limited gachas (here the beginner pair), one draw of each a player; the
+		// draw's answer says none is left, and a draw whose count is used up only plays the cancel sound and sends nothing.
 		[Fact]
-		public void TheLimitedTabsUsedUpDrawSendsNothing()
+		public void TheLimitedTabDrawsOnceAndThenSendsNothing()
 		{
 			Home("4308");
 			Open("LimitLotoMenu", null, () => Shown(LotoMenuLimit.hasInstance));
 			var single = (LitJson.CalreTo.GachaListContainer)typeof(LotoMenuLimit).GetField("m_LimitGachaList", Any).GetValue(LotoMenuLimit.hasInstance);
 			var ten = (LitJson.CalreTo.GachaListContainer)typeof(LotoMenuLimit).GetField("m_Limit10GachaList", Any).GetValue(LotoMenuLimit.hasInstance);
 			Assert.Equal(new[] { 10, 17 }, new[] { single.gacha_id, ten.gacha_id });
+			Assert.Equal("1", LotoMenuLimit.hasInstance.GetComponentsInChildren<UILabel>(true).Single(l => l.name == "Rest1Value").text);
+			Tap(LotoMenuLimit.hasInstance, "Summon1");
+			Assert.Contains("限定召喚", Text(Message()));
+			dataContainer.GachaResultList = null;
+			Tap(Message(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => dataContainer.GachaResultList != null && !dataContainer.IsReloadUserCardList, 1500), "the draw never came back: " + MyPageRun.State());
+			Assert.Equal(0, single.gacha_limit);
+			Assert.Equal(25, dataContainer.UserBase.juel);
 			var lastDraw = dataContainer.GachaResultList;
+			Assert.True(MyPageRun.Until(() => Popups().Count == 0, 300));
 			Tap(LotoMenuLimit.hasInstance, "Summon1");
 			MyPageRun.Until(() => false, 30);
 			Assert.Empty(Popups());

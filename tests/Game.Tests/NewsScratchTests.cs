@@ -44,7 +44,7 @@ namespace Game.Tests
 			Assert.False(news.transform.Find("top_news_new").gameObject.activeSelf);
 			Assert.True(MyPageRun.Until(() => GameObject.Find("WebViewByGree_Common") != null && dataContainer.Cm.isConnectComplete(), 300), "the news page never opened");
 			Assert.Contains("webview_html/news/1.html?", Field(GameObject.Find("WebViewByGree_Common").GetComponent<WebViewObject>(), "url"));
-			GameObject.Find("WebViewPopup(Clone)").GetComponent<WebViewPopup>().PressCall_Click("Button_Close");
+			Start.Program.Tap("Button_Close");
 			MyPageRun.Until(() => false, 3);
 			// the news's banner links to the scratch gacha: the news closes (no unread count left) and its tab opens
 			TapOver(Find("top_banner_scratch"));

@@ -97,8 +97,8 @@ namespace Game.Tests
 
 			// The TP button offers one jewel for 10 jewel TP; yes sends RestTp, and the answer lands in the raid info and the jewels.
 			RaidTPManager tp = Field<RaidTPManager>(menu, "MyRaidTPManager");
-			tp.PressCall_Click("TPButton");
-			EngineHost.Step();
+			Start.Program.Tap("TPButton");
+			GameRun.StepUntil(() => false, 3);
 			PopupMessage ask = TopPopup();
 			Assert.StartsWith("[ff0000]ジュエル1個を消費して", Text(ask));
 			Press(ask, PopupButton.typeYes);
@@ -108,8 +108,8 @@ namespace Game.Tests
 
 			// With 10 jewel TP left the button offers nothing more.
 			int popups = PopupBase.PopupBaseTotal();
-			tp.PressCall_Click("TPButton");
-			EngineHost.Step();
+			Start.Program.Tap("TPButton");
+			GameRun.StepUntil(() => false, 3);
 			Assert.Equal(popups, PopupBase.PopupBaseTotal());
 		}
 
@@ -128,8 +128,8 @@ namespace Game.Tests
 			Assert.Equal("ステージ1", nodes[0].GetComponentsInChildren<UILabel>().Single(l => l.name == "StageName").text);
 
 			// BP full: the restore is refused on the spot, and no request goes out.
-			Call(menu, "RestWindow");
-			EngineHost.Step();
+			Start.Program.Tap("MusouBPButton(Clone)");
+			GameRun.StepUntil(() => false, 3);
 			Assert.Equal("[ff0000]BPが全快のため回復できません。", Text(TopPopup()));
 			Assert.True(dataContainer.Cm.isConnectComplete());
 			Press(TopPopup(), PopupButton.typeOk);
@@ -200,13 +200,13 @@ namespace Game.Tests
 			Open("SerialCodeMenu");
 			Assert.Equal(dataContainer.InfoURL + "webview_html/code.php" + query, LoadedPage(out WebViewPopup popup));
 			// Closing the page leaves the serial code screen as well.
-			popup.PressCall_Click("Button_Close");
+			Start.Program.Tap("Button_Close");
 			Assert.True(Until(() => Settled() && OtherMenuTop.hasInstance.gameObject.activeInHierarchy));
 			Assert.Null(GameObject.Find("WebViewByGree_Common"));
 
 			Open("HowToPlayMenu");
 			Assert.Equal(dataContainer.InfoURL + "webview_html/help_top.html" + query, LoadedPage(out popup));
-			popup.PressCall_Click("Button_Close");
+			Start.Program.Tap("Button_Close");
 			Assert.True(Until(() => Settled() && OtherMenuTop.hasInstance.gameObject.activeInHierarchy));
 
 			// The rules screen lists the documents; a tap opens one, and the back key closes it before leaving.

@@ -211,8 +211,11 @@ namespace Game.Tests
 			Home(code == "DailyQuestMenuID" ? "6104" : code == "DropQuestMenuID" ? "6105" : "6106");
 			MyPageTransControl.Instance.Trans("EventQuestMenu", true);
 			Assert.True(GameRun.StepUntil(() => Shown(QuestMenuEvent.hasInstance), 2000), "the event list never opened");
-			MyPageTransControl.Instance.Trans(code, -1);
-			Assert.True(GameRun.StepUntil(Settled, 2000), code + " never opened");
+			// the event list's banner of that kind of event (the server's EventBanner page), tapped
+			string banner = "event_banner_" + GameServer.Master.Events.First(e => e.category == category).questlist_event_id;
+			Assert.True(GameRun.StepUntil(() => GameObject.Find(banner) != null && GameObject.Find(banner).GetComponent<UILabel>() != null, 1000), "no banner " + banner);
+			Start.Program.Tap(banner);
+			Assert.True(GameRun.StepUntil(() => MyPageTransControl.Instance.LastTransCode == code && Settled(), 2000), code + " never opened");
 			Assert.Equal(category, dataContainer.CurrentEventQuest.eventdata.category);
 			switch (code)
 			{

@@ -234,11 +234,12 @@ namespace Game.Tests
 			return ((UILabel)Field(done, "m_LabelTitle")).text;
 		}
 
-		// Where an object of the tutorial battle's panel is on the screen: seen through the battle's UI camera.
+		// Where an object of the tutorial battle's panel is on the screen: seen through the battle's UI camera, in whole
+		// pixels as the start's "look" writes it out for a typed drag.
 		static Vector2 OnScreen(BattleTutorialMix mix, Component c)
 		{
 			Vector3 p = mix.mUiCamera.WorldToScreenPoint(c.transform.position);
-			return new Vector2(p.x, p.y);
+			return new Vector2((int)p.x, (int)p.y);
 		}
 
 		// A story's pages, each tapped on once it is shown whole, until the scene after it loads; the pages' speakers and texts.
