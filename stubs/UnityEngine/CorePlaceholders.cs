@@ -102,8 +102,9 @@ namespace UnityEngine
 				if (held != null) return held;
 			}
 			// A prefab the field refers to that the start's prefab table holds under the field's name: a prefab asset of its own.
-			// (held under its owner's name and its own, "Owner/Name", where the name alone stands for others too)
-			if (ft == typeof(GameObject) && EngineHost.s_Prefabs.ContainsKey(go.name + "/" + name)) { Object owned = EngineHost.MakePlaceholder(ft, go.name + "/" + name); owned.name = name; return owned; }
+			// (held under its owner's name and its own, "Owner/Name", where the name alone stands for others too; a field of a
+			// component type gets that component of the prefab)
+			if (EngineHost.s_Prefabs.ContainsKey(go.name + "/" + name)) { Object owned = EngineHost.MakePlaceholder(ft, go.name + "/" + name); owned.name = name; return owned; }
 			if (ft == typeof(GameObject) && EngineHost.s_Prefabs.ContainsKey(name)) return EngineHost.MakePlaceholder(ft, name);
 			// A field named for a prefab of its script (m_XPrefab of type X) that the table holds under the script's name: that prefab asset.
 			if (name.EndsWith(ft.Name + "Prefab") && EngineHost.s_Prefabs.ContainsKey(ft.Name)) return EngineHost.MakePlaceholder(ft, ft.Name);

@@ -384,6 +384,7 @@ namespace Game.Tests
 			ChatContainer line = F<object[]>(room, "mDatas").OfType<ChatContainer>().Single();
 			Assert.Equal("はじめまして", line.message);
 			Assert.Equal(dataContainer.UserBase.name, line.name);
+			Assert.True(GameRun.StepUntil(() => room.GetComponentsInChildren<UILabel>().Any(l => l.text == "[000000]はじめまして"), 600), "the line was never drawn in the room's rows");
 		}
 
 		[Fact]
