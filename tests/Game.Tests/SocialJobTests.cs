@@ -302,7 +302,7 @@ namespace Game.Tests
 			var rows = GuildMenuMember.hasInstance.GetComponentsInChildren<GuildMemberNode>().Select(n => F<Dictionary<string, UILabel>>(n, "m_Labels")).ToList();
 			Assert.Contains(rows, r => r["Name"].text == dataContainer.UserBase.name && r["JobValue"].text == "メンバー");
 			Assert.Contains(rows, r => r["Name"].text == "アルト" && r["JobValue"].text == "マスター");
-			Assert.Equal(rows.Count + "／20", GuildLabel(GuildMenuTop.hasInstance, "MemberValue"));
+			Assert.Equal(dataContainer.ClanMemberList.Length + "／20", GuildLabel(GuildMenuTop.hasInstance, "MemberValue"));	// the rows drawn are those the screen fits
 		}
 
 		[Fact]
@@ -385,6 +385,21 @@ namespace Game.Tests
 			Assert.Equal("はじめまして", line.message);
 			Assert.Equal(dataContainer.UserBase.name, line.name);
 			Assert.True(GameRun.StepUntil(() => room.GetComponentsInChildren<UILabel>().Any(l => l.text == "[000000]はじめまして"), 600), "the line was never drawn in the room's rows");
+		}
+
+		// A member's line in the guild's chat, the tab the chat window opens on: sent after its confirmation, drawn as a row.
+		[Fact]
+		public void AGuildMembersLineIsDrawnInTheGuildChat()
+		{
+			Home("5303");
+			JoinTheGuild();
+			MyPageTransControl.Instance.Trans("ChatMenu");
+			Assert.True(GameRun.StepUntil(Shown<ChatMenuGuild>, 600), "the chat window never opened");
+			ChatMenuGuild guild = Tab<ChatMenuGuild>();
+			F<UIInput>(guild, "m_inputChat").value = "ぎるど";
+			Tap(F<OnClickCallAction>(guild, "m_buttonSendChat"));
+			Press(Popup<PopupInputReadonly>(), PopupButton.typeYes);
+			Assert.True(GameRun.StepUntil(() => guild.GetComponentsInChildren<UILabel>().Any(l => l.text == "[000000]ぎるど"), 600), "the line was never drawn in the guild's rows");
 		}
 
 		[Fact]
