@@ -43,7 +43,7 @@ public class GuildEmblemEffectWindow : PopupStackable {
     /// ウィンドウを開く
     /// </summary>
     /// <param name="effect"></param>
-    private void _Open(EmblemEffectContainer effect) {
+    protected void _Open(EmblemEffectContainer effect) {
         if (effect == null) {
             return;
         }
@@ -55,6 +55,11 @@ public class GuildEmblemEffectWindow : PopupStackable {
         //エフェクト説明表示をロードする
         GlobalCoroutine.GoCoroutine(this.LoadXml(effect));
     }
+
+    /// <summary>
+    /// 効果説明のレイアウトXML
+    /// </summary>
+    protected virtual string LayoutXmlName { get { return "GuildEmblemEffectWindow.xml"; } }
 
     private void Awake() {
         //ラベルリストアップ
@@ -115,7 +120,7 @@ public class GuildEmblemEffectWindow : PopupStackable {
         get_xml = () => {
             //ロード開始
             WaitIcon.Go(0.8f);
-            dataContainer.Cm.setTask ( dataContainer.Con.GetLayoutXml( "GuildEmblemEffectWindow.xml", (GetLayoutXmlRes) => {
+            dataContainer.Cm.setTask ( dataContainer.Con.GetLayoutXml( LayoutXmlName, (GetLayoutXmlRes) => {
                 // A nonzero Rescode never calls DecompressSwitching, so is_load_xml stays false
                 // and the coroutine keeps waiting.
                 if (GetLayoutXmlRes.Rescode == 0) {
