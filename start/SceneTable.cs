@@ -63,6 +63,7 @@ namespace Start
 		static readonly string[][] Prefabs =
 		{
 			new[] { "MyPageTutorialGacha", "MyPageTutorialGacha:MyPageTutorialGacha" }, new[] { "MyPageTutorialChat", "MyPageTutorialChat:MyPageTutorialChat" },	// the in-menu guides (MyPageTutorialManager)
+			new[] { "GuildEmblemEffectWindow", "EffectText:UILabel", "CloseButton:OnClickCallAction" }, new[] { "UserEmblemEffectWindow", "EffectText:UILabel", "CloseButton:OnClickCallAction" },	// the emblems' effect windows
 			new[] { "RaidVersus", "MyRaidTPManager:RaidTPManager", "MyRaidTPManager/TPButton:OnEventSendMessage", "TPButton>MyReceiver=MyRaidTPManager" },
 			new[] { "SelectEventMenu", "EventBanner:" },	// where the event list's page (XUI EventBanner.xml) puts its banners
 			new[] { "ProfileMenu", "MyAchievementsObject:", "MyAchievementsObject/AchievementsButton:BoxCollider,OnEventSendMessage", "AchievementsButton>MyReceiver=ProfileMenu" },

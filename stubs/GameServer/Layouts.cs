@@ -82,7 +82,7 @@ namespace GameServer
 				case "GuildEmblem.xml": return Xml("<BGData type=\"Normal\"><Object type=\"Local\" id=\"0\"/></BGData><BGData type=\"Event\"><Object type=\"Local\" id=\"1\"/></BGData>");
 				case "GuildEmblemEffectWindow.xml":
 				case "UserEmblemEffectWindow.xml":
-					return Xml(string.Concat(Enumerable.Range(0, 4).Select(i => "<EmblemData type=\"" + i + "\"><Normal str=\"効果" + (i + 1) + "：{0}%\"/><Limit str=\"期間限定効果" + (i + 1) + "：{0}%\"/></EmblemData>")));
+					return Xml(string.Concat(Enumerable.Range(0, 4).Select(i => "<EmblemData type=\"" + i + "\"><Normal str=\"効果" + (i + 1) + "：{0}%\"/><Limit str=\"期間限定効果" + (i + 1) + "：{0}%\"/></EmblemData>")) + "<EmblemData type=\"-1\"><Normal str=\"発動中の効果はありません\"/><Limit str=\"\"/></EmblemData>");	// type -1: the text when no effect is on
 				case "GVGMapData.xml": return Xml("<GVGMapBG id=\"1\"><AssetBundle path=\"GvG/MapBG/gvg_map_bg1\"/></GVGMapBG><GVGMapLayout id=\"-1\">" + string.Concat(Enumerable.Range(0, 11).Select(i => "<Base x=\"" + (i * 50 - 250) + "\" y=\"" + (i % 2 == 0 ? 0 : i % 4 == 1 ? 80 : -80) + "\"/>")) + "</GVGMapLayout>");	// a place for each of a map's 11 elements
 				case "StoryQuest.xml":
 				case "Quest/MiniStoryQuest.xml":

@@ -225,6 +225,13 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(() => PopupText() != null, 300));
 			Assert.Equal("[ff0000]称号を設定しました", PopupText());
 			Assert.Equal(101, dataContainer.UserBase.user_emblem_id);
+
+			// the effects of the titles, in the effect window the menu's button opens
+			Assert.True(TapPopup(PopupButton.typeClose));
+			UICamera.Click(clicks["EffectButton"].gameObject);
+			Assert.True(GameRun.StepUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(UserEmblemEffectWindow)).Length == 1 && dataContainer.Cm.isConnectComplete(), 300));
+			UserEmblemEffectWindow window = (UserEmblemEffectWindow)UnityEngine.Object.FindObjectsOfType(typeof(UserEmblemEffectWindow)).Single();
+			Assert.Equal("発動中の効果はありません", window.GetComponentsInChildren<UILabel>(true).Single(l => l.name == "EffectText").text);	// none of the player's titles has an effect on
 		}
 
 		// The footer, tapped as the player types it ("tap Footer/QuestButton" ...): each button opens its manager's first
