@@ -47,6 +47,9 @@ public class MyPageTutorialManager
 			{
 				if( m_Tutorial == tutorial ) { End(); }
 			} );
+
+		// The guild top sets its guide once its screen is open, and no screen forwards it.
+		if( type == Type.Guild ) { Forward( type ); }
 	}
 
 	public static void Forward( Type type )

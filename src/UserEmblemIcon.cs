@@ -8,8 +8,6 @@ using LitJson.CalreTo;
 /// </summary>
 public class UserEmblemIcon : MonoBehaviour
 {
-    public const string PrefabPath = "Prefabs/MyPage/Emblem/UserEmblemIcon";
-
     #region Serialize変数
     [SerializeField]
     private OnClickCallAction m_Click;
@@ -97,17 +95,6 @@ public class UserEmblemIcon : MonoBehaviour
         {
             LoadAward();
         }
-    }
-
-    public void Set(int emblem_no, bool complete, bool icon_new, System.Action click, bool auto_load = true)
-    {
-        UserEmblemContainer useremblem = new UserEmblemContainer();
-        useremblem.user_emblem_id = emblem_no;
-        // next_exp is copied into exp so LoadAward sees equal values and draws the emblem in full
-        // colour.
-        useremblem.exp = useremblem.next_exp;
-        useremblem.is_new = icon_new ? 1 : 0;
-        this.Set(useremblem, click, auto_load);
     }
 
     // アワード読込

@@ -157,17 +157,17 @@ namespace GameServer
 		}
 
 		/// <summary>A story script in the client's novel format ('$' + three-letter command + fixed-width argument;
-		/// "$nex" waits for a tap, "$end" ends). The tutorial's scripts run before login, with the client's own tutorial cast (0 the player, 1 ミンティー).</summary>
+		/// "$nex" ends a page, the last one too, and waits for a tap; "$end" ends the story at once). The tutorial's scripts run before login, with the client's own tutorial cast (0 the player, 1 ミンティー).</summary>
 		static string Novel(string id, bool loggedIn)
 		{
 			string me = loggedIn ? "$tal000" : "", friend = loggedIn ? "$tal001" : "";
 			switch (id)
 			{
-				case "000000a": return "$bgi001$chr0010$tal001遠い昔、世界は召喚士たちに守られていた。$nex$nam、あなたも召喚士の一人。$nex戦士を呼び、魔物から村を守ってください。$end";
-				case "000000b": return "$bgi001$chr0010$tal001見事な戦いでした。$nex次はあなたの名前を教えてください。$end";
-				case "000000c": return "$bgi001$chr0010$tal001$namさん、よろしくお願いします。$nex旅の準備はできました。$end";
-				case "000000d": return "$bgi001$chr0010$tal001さあ、冒険の始まりです。$end";
-				default: return "$bgi001$chr0010" + friend + "この先に魔物の気配がある。$nex" + me + "みんな、行こう！$end";   // the client loads the cast and background first (StoryManager.LoadData)
+				case "000000a": return "$bgi001$chr0010$tal001遠い昔、世界は召喚士たちに守られていた。$nex$nam、あなたも召喚士の一人。$nex戦士を呼び、魔物から村を守ってください。$nex$end";
+				case "000000b": return "$bgi001$chr0010$tal001見事な戦いでした。$nex次はあなたの名前を教えてください。$nex$end";
+				case "000000c": return "$bgi001$chr0010$tal001$namさん、よろしくお願いします。$nex旅の準備はできました。$nex$end";
+				case "000000d": return "$bgi001$chr0010$tal001さあ、冒険の始まりです。$nex$end";
+				default: return "$bgi001$chr0010" + friend + "この先に魔物の気配がある。$nex" + me + "みんな、行こう！$nex$end";   // the client loads the cast and background first (StoryManager.LoadData)
 			}
 		}
 	}

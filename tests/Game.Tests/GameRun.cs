@@ -20,6 +20,8 @@ namespace Game.Tests
 			foreach (string flag in new[] { "MyInited", "MyPurchasing" }) typeof(NativePluginBilling).GetField(flag, statics).SetValue(null, false);
 			foreach (var f in typeof(AndroidInAppPurchaseManager).GetFields(statics))
 				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
+			// No in-menu guide seen yet (a new player's start never loads the flags; an earlier start's stay in memory).
+			typeof(MyPageTutorialData).GetField("m_MyPageTutorialClearFlag", statics).SetValue(null, 0);
 			// No connection yet: an earlier start's pending calls stay with it; no quest rank picked yet.
 			dataContainer.QuestRankSelectId = 0;
 			dataContainer.EventQuestRankSelectId = 0;

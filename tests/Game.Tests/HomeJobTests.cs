@@ -89,7 +89,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void LoginBonusShowsTheDaysStampAndIsShownOnce()
+		public void LoginBonusShowsTheDaysStampIsDismissedByTapsAndIsShownOnce()
 		{
 			GameRun.ToMyPageHome("2102");
 			Assert.True(GameRun.StepUntil(() => Thanks() != null, 600));
@@ -99,8 +99,12 @@ namespace Game.Tests
 			Assert.Equal(login.normal_login_stamp[0].name, Thanks().MyInitialState.MyItemContainer.name);
 			Assert.Equal("1", Thanks().MyInitialState.MyDay);
 
-			Thanks().PressCall_Click("Button_OK");
-			Field<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject").GetComponent<LoginBonusPrefab>().PressCall_Click("EndCollider");
+			// taps on what the prefabs hold: the thanks popup's OK, then the end collider, which shows only once OK is tapped
+			GameObject end = Field<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject").GetComponentsInChildren<Transform>(true).First(t => t.name == "MyEndCollider").gameObject;
+			Assert.False(end.activeInHierarchy);
+			UICamera.Click(Thanks().GetComponentsInChildren<Transform>(true).First(t => t.name == "Button_OK").gameObject);
+			Assert.True(GameRun.StepUntil(() => end.activeInHierarchy, 10));
+			UICamera.Click(end);
 			// the home goes on to its next start-up popup, and the bonus is not shown again
 			Assert.True(GameRun.StepUntil(() => TopState() == "PanelMission", 600));
 			Assert.Equal(0, dataContainer.FirstLoginData.is_first_login);

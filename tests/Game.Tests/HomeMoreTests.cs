@@ -7,8 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// More of My page home, run from the start as a player runs it: the day's login bonus dismissed by taps on what its
-	// prefabs hold, and mail read, answered and deleted.
+	// More of My page home, run from the start as a player runs it: mail read, answered and deleted.
 	public class HomeMoreTests
 	{
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
@@ -61,22 +60,6 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(() => TopNews.isActive, 1000), "no news");
 			UICamera.Click(TopNews.mTopNews);
 			Assert.True(GameRun.StepUntil(() => TopState() == "Run" && Settled(), 300), "the home never came to rest");
-		}
-
-		[Fact]
-		public void LoginBonusIsDismissedByTapsOnItsOkAndItsEndCollider()
-		{
-			GameRun.ToMyPageHome("2201");
-			Assert.True(GameRun.StepUntil(() => Popups<LoginBonusThanksPopup>().Length > 0, 600));
-			GameObject bonus = Field<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject");
-			// the end collider shows only once the thanks popup is answered
-			Assert.False(Child(bonus, "MyEndCollider").activeInHierarchy);
-			UICamera.Click(Child(Popups<LoginBonusThanksPopup>()[0].gameObject, "Button_OK"));
-			Assert.True(GameRun.StepUntil(() => Popups<LoginBonusThanksPopup>().Length == 0 && Child(bonus, "MyEndCollider").activeInHierarchy, 10));
-			UICamera.Click(Child(bonus, "MyEndCollider"));
-			Assert.True(GameRun.StepUntil(() => TopState() == "PanelMission", 600));
-			Assert.NotEmpty(dataContainer.UserCardList);
-			Assert.Equal("END_WAIT", Field<object>(LoginBonusMenu.hasInstance, "MyState").ToString());
 		}
 
 		[Fact]

@@ -186,12 +186,6 @@ namespace Game.Tests
 			["GvGRankingOtherMemberMenuID"] = "GuildMenu/OtherGuildMemberMenu", ["GvGRankingEmblemMenuID"] = "GuildMenu/GuildMenuGuildEmblem",
 		};
 
-		// The codes whose menu is still stopped on the way (the walk prints where): prefab content the menus look up by
-		// name, layouts and data the server stand-in doesn't give yet.
-		static readonly string[] NotYetOpen =
-		{
-		};
-
 		// What the guild's own codes open for a member of a guild.
 		static readonly Dictionary<string, string> InGuild = new Dictionary<string, string>
 		{
@@ -393,10 +387,10 @@ namespace Game.Tests
 				output.WriteLine(opened.Count + " of " + Opens.Count + " codes opened their menu");
 				foreach (string line in report) output.WriteLine(line);
 			}
-			// Every code reaches its manager and menu class, and every code but the ones still stopped on the way opens it.
+			// Every code reaches its manager and menu class and opens it.
 			string[] notRouted = Opens.Keys.Except(routed).ToArray();
 			Assert.True(notRouted.Length == 0, "not routed to their menu:\n" + string.Join("\n", report.Where(r => notRouted.Any(c => r.StartsWith(c + ": ")))));
-			string[] notOpened = Opens.Keys.Except(opened).Except(NotYetOpen).ToArray();
+			string[] notOpened = Opens.Keys.Except(opened).ToArray();
 			Assert.True(notOpened.Length == 0, "routed but not opened:\n" + string.Join("\n", report.Where(r => notOpened.Any(c => r.StartsWith(c + ": ")))));
 			Assert.True(joined, string.Join("\n", report.Where(r => r.StartsWith("joined"))));
 			string[] guildNotOpened = InGuild.Keys.Except(guildOpened).ToArray();

@@ -35,8 +35,9 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Story"));
 			Assert.Equal(Global.TUTORIAL_STATE.STORY1, Global.Get_TutorialPhase());
 			List<string> pages = TapThroughTheStory("BattleLoad");
-			Assert.Equal(2, pages.Count);
+			Assert.Equal(3, pages.Count);									// each page waits for its tap, the last one too
 			Assert.StartsWith("ミンティー:遠い昔", pages[0]);				// the script GetNovel sent for the first tutorial story, its speaker
+			Assert.Equal(":戦士を呼び、魔物から村を守ってください。", pages[2]);
 			Assert.Equal(Global.TUTORIAL_STATE.BATTLE, Global.Get_TutorialPhase());
 
 			// The tutorial battle, played as its lesson asks, every touch typed: the four card buttons, two drags, the level-up
@@ -85,7 +86,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void FromNameEntryANewPlayerIsRegisteredLoggedInAndReachesMyPage()
+		public void FromNameEntryANewPlayerIsRegisteredLoggedInReachesMyPageAndSeesTheFirstDrawBeforeTheQuestWorld()
 		{
 			GameRun.Fresh();
 			dataContainer.TutorialSkip = true;
@@ -105,6 +106,22 @@ namespace Game.Tests
 				Assert.Equal(dataContainer.AccountID, PlayerPrefs.GetString("pkey"));
 				Assert.Equal("アリス", dataContainer.Username);				// the name RegistUser sent
 				Assert.NotNull(dataContainer.FirstLoginData);						// Login's answer
+
+				// the tutorial's first draw: its reveal (the jewel pulled down, each card's effect tapped through), then the quest world
+				Func<string> shown = () => MyPageTransControl.Instance == null ? null : MyPageTransControl.Instance.LastTransCode;
+				int frame = 0;
+				Assert.True(GameRun.StepUntil(() =>
+				{
+					if (++frame % 20 == 0) Program.Drag(new Vector2(320, 900), new Vector2(320, 900 - Screen.height / 2));
+					return GachaEffectWindow.IsOpen() || shown() == "QuestWorldMenu";
+				}));
+				Assert.Equal("LotoAnimMenu", shown());
+				Assert.True(GameRun.StepUntil(() =>
+				{
+					if (GachaEffectWindow.IsOpen() && ++frame % 10 == 0) UICamera.Click(GameObject.Find("GachaEffectWindow/m_Plane"));
+					return shown() == "QuestWorldMenu";
+				}));
+				Assert.True(MyPageTutorialData.Get(MyPageTutorialData.TutorialType.GachaAction));
 			}
 			finally { dataContainer.TutorialSkip = false; }
 		}
