@@ -11,6 +11,7 @@
 //    "rpcoderError" {errorType, message, targetScene} on a request it cannot serve.
 //  - Plain requests: GET .../metaInfo.json (the maintenance file), GET .../GetServerTime (epoch seconds),
 //    POST .../UploadDebugLog and .../UploadUserProgress (taken and dropped).
+//  - Connecter.4's REST paths and Connecter.5's GETs (Routes.cs).
 // Each account's state is kept in memory for the life of the server; its master data is its own small set.
 using System;
 using System.Collections.Concurrent;
@@ -157,7 +158,11 @@ namespace GameServer
 				}
 				else if (ctx.Request.HttpMethod == "POST" && name.Length > 0)
 				{
-					text = Api(name, ctx.Request.Headers, post);
+					text = Api(Route(path, null) ?? name, ctx.Request.Headers, post);
+				}
+				else if (ctx.Request.HttpMethod == "GET" && ServesGet(path, name))
+				{
+					text = GetApi(path, name, ctx.Request.QueryString);
 				}
 				else
 				{
@@ -212,7 +217,6 @@ namespace GameServer
 			Session session;
 			lock (gate) session = world.FindSession(sessionId);
 
-			object answer;
 			if (cryptflag != 0 && session == null)
 			{
 				// Without the session there is no key to read the body with, nor to write the answer with.
@@ -230,10 +234,27 @@ namespace GameServer
 			{
 				json = null;
 			}
+
+			byte[] bytes = Encoding.UTF8.GetBytes(Run(name, json, session));
+			if (ZlibApis.Contains(name))
+			{
+				bytes = Ionic.Zlib.ZlibStream.CompressBuffer(bytes);
+			}
+			else if (cryptflag != 0)
+			{
+				RC4Util.Cipher(ref bytes, session.Key);
+			}
+			return Convert.ToBase64String(bytes);
+		}
+
+		/// <summary>Runs the API's handler on the request's JSON under the state lock and writes its answer.</summary>
+		string Run(string name, string json, Session session)
+		{
 			if (Log != null) Log("GameServer: " + name + " " + (json ?? "(unreadable)"));
 
 			Func<Call, object> handler;
 			string text;
+			object answer;
 			if (json == null)
 			{
 				text = JsonMapper.ToJson(RpcError.Answer("RESTART", "the request body could not be read", "Title"));
@@ -268,17 +289,7 @@ namespace GameServer
 					text = JsonMapper.ToJson(RpcError.Answer("RESTART", name + ": " + e.Message, "Title"));
 				}
 			}
-
-			byte[] bytes = Encoding.UTF8.GetBytes(text);
-			if (ZlibApis.Contains(name))
-			{
-				bytes = Ionic.Zlib.ZlibStream.CompressBuffer(bytes);
-			}
-			else if (cryptflag != 0)
-			{
-				RC4Util.Cipher(ref bytes, session.Key);
-			}
-			return Convert.ToBase64String(bytes);
+			return text;
 		}
 
 		/// <summary>A field of an application/x-www-form-urlencoded body (multipart bodies are only taken, not read).</summary>

@@ -14,8 +14,60 @@ namespace CalreTo.SummonRoad {
 
 	public partial class Connecter : ConnecterInterface, IResponseRaiser {
 
+		public IEnumerator UpdateClanWinlose(int in_clanId, int in_winCount, int in_loseCount, int in_pushCount, System.Action<UpdateClanWinloseResponse> success,
+			RpcoderErrorHandler error, System.Action throwIfCancelRequested, System.Action<float> reportProgress) {
+			string url = "UpdateClanWinlose";
+			LitJson.JsonData jsonData = new LitJson.JsonData();
+			jsonData["clanId"] = in_clanId;
+			jsonData["winCount"] = in_winCount;
+			jsonData["loseCount"] = in_loseCount;
+			jsonData["pushCount"] = in_pushCount;
+			string postData = jsonData.ToJson();
+			string encText = null;
+			ApiWwwError www_e = null;
+			foreach (object current in Post(url, postData, (x) => { encText = x; }, (x) => { www_e = x; }, throwIfCancelRequested, reportProgress)) {
+				yield return current;
+			}
+			System.Action onResponse = () => {
+				if(dataContainer.EnableVerboseDebugLog) {
+					UnityEngine.Debug.Log("encText    : " + encText);
+				}
+
+				string text = encText;
+				if (text != null) {
+					byte[] bufferText = System.Convert.FromBase64String(text);
+					RC4Util.Cipher(ref bufferText, shared_key);
+					text = System.Text.Encoding.UTF8.GetString(bufferText);
+				}
+				if(dataContainer.EnableVerboseDebugLog) {
+					UnityEngine.Debug.Log("text      : " + text);
+				}
+
+				if(error == null) {
+					error = ErrorHandler;
+				}
+
+				if (www_e != null)
+				{
+					ThreadUtil.runOnMainThread(() => { 
+						UnityEngine.Debug.Log("errorText : " + www_e.error);
+						error.Invoke (TIMEOUT, DefaultErrorMessage + (UnityEngine.Debug.isDebugBuild == false ? string.Empty : "\n" + BaseUrl + url + " " + jsonData.ToJson() + "\n" + www_e.error), null, www_e);
+					});
+
+					dataContainer.addDebugLog("ERROR!! " + www_e.error);
+					dataContainer.addDebugLog("UID=" + dataContainer.UserID);
+					dataContainer.addDebugLog("PUB_KEY=" + dataContainer.EncodedPublicKey);
+					dataContainer.saveDebugLog();
+					return;
+				}
+
+				ParseResponse<UpdateClanWinloseResponse>(url, text, UpdateClanWinloseResponse.Parse, (x) => { success(x); }, error);
+			};
+			onResponse();
+		}
+
 		public IEnumerator UpdateClanPrevRank(string clanId, int prevRank, System.Action<UpdateClanPrevRankResponse> success,
-			RpcoderErrorHandler error, System.Action throwIfCancelRequested = null, System.Action<float> reportProgress = null) {
+			RpcoderErrorHandler error, System.Action throwIfCancelRequested, System.Action<float> reportProgress) {
 			string url = "UpdateClanPrevRank";
 			LitJson.JsonData jsonData = new LitJson.JsonData();
 			jsonData["clanId"] = clanId;
@@ -65,7 +117,7 @@ namespace CalreTo.SummonRoad {
 		}
 
 		public IEnumerator GetGvgTopPre(System.Action<GetGvgTopPreResponse> success,
-			RpcoderErrorHandler error, System.Action throwIfCancelRequested = null, System.Action<float> reportProgress = null) {
+			RpcoderErrorHandler error, System.Action throwIfCancelRequested, System.Action<float> reportProgress) {
 			string url = "GetGvgTopPre";
 			LitJson.JsonData jsonData = new LitJson.JsonData();
 			string postData = jsonData.ToJson();
@@ -113,7 +165,7 @@ namespace CalreTo.SummonRoad {
 		}
 
 		public IEnumerator GetGvgTopEx(int forceUpdate, System.Action<GetGvgTopExResponse> success,
-			RpcoderErrorHandler error, System.Action throwIfCancelRequested = null, System.Action<float> reportProgress = null) {
+			RpcoderErrorHandler error, System.Action throwIfCancelRequested, System.Action<float> reportProgress) {
 			string url = "GetGvgTopEx";
 			LitJson.JsonData jsonData = new LitJson.JsonData();
 			jsonData["forceUpdate"] = forceUpdate;
@@ -227,7 +279,7 @@ namespace CalreTo.SummonRoad {
 		}
 
 		public IEnumerator ClearGvgQuest(int clearTime, int numKilledGoblin, int numKilledSkeleton, int numKilledArmor, int numKilledByKill, int numSkillChainMax, int hpTotal, System.Action<ClearGvgQuestResponse> success,
-			RpcoderErrorHandler error, System.Action throwIfCancelRequested = null, System.Action<float> reportProgress = null) {
+			RpcoderErrorHandler error, System.Action throwIfCancelRequested, System.Action<float> reportProgress) {
 			string url = "ClearGvgQuest";
 			LitJson.JsonData jsonData = new LitJson.JsonData();
 			jsonData["clearTime"] = clearTime;
@@ -288,7 +340,7 @@ namespace CalreTo.SummonRoad {
 		}
 
 		public IEnumerator CheerForGvg(System.Action<CheerForGvgResponse> success,
-			RpcoderErrorHandler error, System.Action throwIfCancelRequested = null, System.Action<float> reportProgress = null) {
+			RpcoderErrorHandler error, System.Action throwIfCancelRequested, System.Action<float> reportProgress) {
 			string url = "CheerForGvg";
 			LitJson.JsonData jsonData = new LitJson.JsonData();
 			string postData = jsonData.ToJson();
@@ -336,7 +388,7 @@ namespace CalreTo.SummonRoad {
 		}
 
 		public IEnumerator CheerForGvgMulti(int count, System.Action<CheerForGvgMultiResponse> success,
-			RpcoderErrorHandler error, System.Action throwIfCancelRequested = null, System.Action<float> reportProgress = null) {
+			RpcoderErrorHandler error, System.Action throwIfCancelRequested, System.Action<float> reportProgress) {
 			string url = "CheerForGvgMulti";
 			LitJson.JsonData jsonData = new LitJson.JsonData();
 			jsonData["count"] = count;
@@ -385,7 +437,7 @@ namespace CalreTo.SummonRoad {
 		}
 
 		public IEnumerator GetGvgQuestSupporterList(System.Action<GetGvgQuestSupporterListResponse> success,
-			RpcoderErrorHandler error, System.Action throwIfCancelRequested = null, System.Action<float> reportProgress = null) {
+			RpcoderErrorHandler error, System.Action throwIfCancelRequested, System.Action<float> reportProgress) {
 			string url = "GetGvgQuestSupporterList";
 			LitJson.JsonData jsonData = new LitJson.JsonData();
 			string postData = jsonData.ToJson();

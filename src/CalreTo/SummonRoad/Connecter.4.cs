@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
 using UnityEngine;
+using Rpcoder;
 
 namespace CalreTo.SummonRoad {
 	public partial class Connecter : ConnecterInterface, IResponseRaiser {
@@ -18,10 +19,33 @@ namespace CalreTo.SummonRoad {
 			Int32 boostMode,
 			Action<StartMusouQuestResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("StartMusouQuest", new ConnecterDummyServer.StartMusouQuestRequest { MusouType = musouType, Deck = deck, SupportId = supportId, BoostMode = boostMode }, StartMusouQuestResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// Each !name! token is swapped for its encoded argument below. Every token here is
+			// distinct and none is a prefix of another followed by "!", so the order of the
+			// Replace calls does not change the result.
+			string path_ = "/musou_quest/start_!musou_type!_!deck!_!support_id!_!boost_mode!";
+			// No call in this class sends query parameters; every argument travels in the path or
+			// in a JSON body.
+			string query_ = "";
+
+			// Int32 values go through the three-argument encodeUnitId overload, while the Int64
+			// ids further down use the six-argument one. Keep the argument type and the overload
+			// paired when changing a parameter's width.
+			path_ = path_.Replace("!musou_type!", URLHelper.encodeUnitId(musouType, 12, 34, 56));
+			// deck and boost_mode are sent as plain decimal text, percent-escaped, not through
+			// encodeUnitId. For example, deck 3 becomes "3". Int32.ToString uses the current
+			// culture's number format.
+			path_ = path_.Replace("!deck!", Uri.EscapeDataString(deck.ToString()));
+			// The string overload of the encoder, used for the support id, takes a second argument
+			// of 0 at every call site in this class.
+			path_ = path_.Replace("!support_id!", URLHelper.encodeString(supportId, 0));
+			path_ = path_.Replace("!boost_mode!", Uri.EscapeDataString(boostMode.ToString()));
+
+			// Each string produced by raiseResponsesOnce is yielded on to the caller, so a Unity
+			// coroutine driving this enumerator steps through the request one value at a time.
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -51,10 +75,24 @@ namespace CalreTo.SummonRoad {
 			Int32 rareKillCount,
 			Action<ClearMusouQuestResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("ClearMusouQuest", new ConnecterDummyServer.ClearMusouQuestRequest { ClearTime = clearTime, NumKilledGoblin = numKilledGoblin, NumKilledSkeleton = numKilledSkeleton, NumKilledArmor = numKilledArmor, NumKilledByKill = numKilledByKill, NumSkillChainMax = numSkillChainMax, KillCount = killCount, RareKillCount = rareKillCount }, ClearMusouQuestResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// Eight counters are packed into one path separated by "_". The server reads them by
+			// position, so the token order in this template is part of the contract.
+			string path_ = "/musou_quest/clear_!clear_time!_!num_killed_goblin!_!num_killed_skeleton!_!num_killed_armor!_!num_killed_by_kill!_!num_skill_chain_max!_!kill_count!_!rare_kill_count!";
+			string query_ = "";
+
+			path_ = path_.Replace("!clear_time!", URLHelper.encodeUnitId(clearTime, 12, 34, 56));
+			path_ = path_.Replace("!num_killed_goblin!", URLHelper.encodeUnitId(numKilledGoblin, 12, 34, 56));
+			path_ = path_.Replace("!num_killed_skeleton!", URLHelper.encodeUnitId(numKilledSkeleton, 12, 34, 56));
+			path_ = path_.Replace("!num_killed_armor!", URLHelper.encodeUnitId(numKilledArmor, 12, 34, 56));
+			path_ = path_.Replace("!num_killed_by_kill!", URLHelper.encodeUnitId(numKilledByKill, 12, 34, 56));
+			path_ = path_.Replace("!num_skill_chain_max!", URLHelper.encodeUnitId(numSkillChainMax, 12, 34, 56));
+			path_ = path_.Replace("!kill_count!", URLHelper.encodeUnitId(killCount, 12, 34, 56));
+			path_ = path_.Replace("!rare_kill_count!", URLHelper.encodeUnitId(rareKillCount, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -65,10 +103,15 @@ namespace CalreTo.SummonRoad {
 		public System.Collections.IEnumerator RestBp (
 			Action<RestBpResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("RestBp", new ConnecterDummyServer.RestBpRequest {}, RestBpResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// Fixed path with no arguments. The same Get pattern is used by every parameterless
+			// call in this class.
+			string path_ = "/rest/bp";
+			string query_ = "";
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -81,10 +124,15 @@ namespace CalreTo.SummonRoad {
 			Int32 cardId,
 			Action<GetCardQuestResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("GetCardQuest", new ConnecterDummyServer.GetCardQuestRequest { CardId = cardId }, GetCardQuestResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/card/quest_!card_id!";
+			string query_ = "";
+
+			path_ = path_.Replace("!card_id!", URLHelper.encodeUnitId(cardId, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -95,10 +143,13 @@ namespace CalreTo.SummonRoad {
 		public System.Collections.IEnumerator GetCardQuestList (
 			Action<GetCardQuestListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("GetCardQuestList", new ConnecterDummyServer.GetCardQuestListRequest {}, GetCardQuestListResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/card/quest";
+			string query_ = "";
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -113,10 +164,18 @@ namespace CalreTo.SummonRoad {
 			Int32 flag,
 			Action<SendFlagResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("SendFlag", new ConnecterDummyServer.SendFlagRequest { FlagType = flagType, Flag = flag }, SendFlagResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// flag_type is replaced before flag. The literal "!flag!" is not a substring of
+			// "!flag_type!", so the second Replace only touches its own slot.
+			string path_ = "/flag/!flag_type!_!flag!";
+			string query_ = "";
+
+			path_ = path_.Replace("!flag_type!", URLHelper.encodeUnitId(flagType, 12, 34, 56));
+			path_ = path_.Replace("!flag!", URLHelper.encodeUnitId(flag, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -127,10 +186,13 @@ namespace CalreTo.SummonRoad {
 		public System.Collections.IEnumerator GetUserEmblemList (
 			Action<GetUserEmblemListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("GetUserEmblemList", new ConnecterDummyServer.GetUserEmblemListRequest {}, GetUserEmblemListResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/user_emblem";
+			string query_ = "";
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -143,10 +205,17 @@ namespace CalreTo.SummonRoad {
 			Int64 userId,
 			Action<GetOtherUserEmblemListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("GetOtherUserEmblemList", new ConnecterDummyServer.GetOtherUserEmblemListRequest { UserId = userId }, GetOtherUserEmblemListResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/user/emblem_list_!user_id!";
+			string query_ = "";
+
+			// Int64 user ids use the six-argument encodeUnitId overload, unlike the Int32 ids
+			// elsewhere.
+			path_ = path_.Replace("!user_id!", URLHelper.encodeUnitId(userId, 12, 34, 56, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -159,10 +228,17 @@ namespace CalreTo.SummonRoad {
 			Int32 userEmblemId,
 			Action<SetUserEmblemResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("SetUserEmblem", new ConnecterDummyServer.SetUserEmblemRequest { UserEmblemId = userEmblemId }, SetUserEmblemResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// The path mixes "-" and "_" ("set_user-emblem_"). The server matches this exact text,
+			// so it must stay character for character.
+			string path_ = "/emblem/set_user-emblem_!user_emblem_id!";
+			string query_ = "";
+
+			path_ = path_.Replace("!user_emblem_id!", URLHelper.encodeUnitId(userEmblemId, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -175,10 +251,23 @@ namespace CalreTo.SummonRoad {
 			IEnumerable<String> userEmblemIds,
 			Action<UpdateNewUserEmblemResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("UpdateNewUserEmblem", new ConnecterDummyServer.UpdateNewUserEmblemRequest { UserEmblemIds = userEmblemIds }, UpdateNewUserEmblemResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// POST rather than GET: the id list goes in a JSON body instead of the path.
+			string path_ = "/emblem/update-new_user-emblem";
+			string query_ = "";
+			// The anonymous object's property names become the JSON keys, so renaming
+			// user_emblem_ids changes what the server receives.
+			object obj_ = new {
+				user_emblem_ids = userEmblemIds,
+			};
+			// The enumerable is serialized here, when the iterator first runs, not when the method
+			// is called. Changes made to the collection between those two points are included in
+			// the body.
+			string content_ = JsonConvert.ConvertToJsonString(obj_);
+
+			foreach(string r_ in this.raiseResponsesOnce(Post(path_, query_, null, success, error, throwIfCancelRequested, reportProgress, content_))) {
+				yield return r_;
 			}
 		}
 
@@ -189,10 +278,13 @@ namespace CalreTo.SummonRoad {
 		public System.Collections.IEnumerator GetClanEmblemList (
 			Action<GetClanEmblemListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("GetClanEmblemList", new ConnecterDummyServer.GetClanEmblemListRequest {}, GetClanEmblemListResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/clan_emblem";
+			string query_ = "";
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -205,10 +297,16 @@ namespace CalreTo.SummonRoad {
 			Int64 clanId,
 			Action<GetOtherClanEmblemListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("GetOtherClanEmblemList", new ConnecterDummyServer.GetOtherClanEmblemListRequest { ClanId = clanId }, GetOtherClanEmblemListResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/clan/emblem_list_!clan_id!";
+			string query_ = "";
+
+			// Clan ids are Int64, so they use the six-argument overload, like user ids.
+			path_ = path_.Replace("!clan_id!", URLHelper.encodeUnitId(clanId, 12, 34, 56, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -221,10 +319,15 @@ namespace CalreTo.SummonRoad {
 			Int32 clanEmblemId,
 			Action<SetClanEmblemResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("SetClanEmblem", new ConnecterDummyServer.SetClanEmblemRequest { ClanEmblemId = clanEmblemId }, SetClanEmblemResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/emblem/set_clan-emblem_!clan_emblem_id!";
+			string query_ = "";
+
+			path_ = path_.Replace("!clan_emblem_id!", URLHelper.encodeUnitId(clanEmblemId, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -237,10 +340,19 @@ namespace CalreTo.SummonRoad {
 			IEnumerable<String> clanEmblemIds,
 			Action<UpdateNewClanEmblemResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("UpdateNewClanEmblem", new ConnecterDummyServer.UpdateNewClanEmblemRequest { ClanEmblemIds = clanEmblemIds }, UpdateNewClanEmblemResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/emblem/update-new_clan-emblem";
+			string query_ = "";
+			// The key clan_emblem_ids is read by the server. The enumerable is only read once the
+			// iterator starts.
+			object obj_ = new {
+				clan_emblem_ids = clanEmblemIds,
+			};
+			string content_ = JsonConvert.ConvertToJsonString(obj_);
+
+			foreach(string r_ in this.raiseResponsesOnce(Post(path_, query_, null, success, error, throwIfCancelRequested, reportProgress, content_))) {
+				yield return r_;
 			}
 		}
 
@@ -255,10 +367,17 @@ namespace CalreTo.SummonRoad {
 			Int32 flag,
 			Action<SetNotificationResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("SetNotification", new ConnecterDummyServer.SetNotificationRequest { PushType = pushType, Flag = flag }, SetNotificationResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// Same token layout as the flag call: push_type is replaced first, then flag.
+			string path_ = "/notification/!push_type!_!flag!";
+			string query_ = "";
+
+			path_ = path_.Replace("!push_type!", URLHelper.encodeUnitId(pushType, 12, 34, 56));
+			path_ = path_.Replace("!flag!", URLHelper.encodeUnitId(flag, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -273,10 +392,20 @@ namespace CalreTo.SummonRoad {
 			Int32 devicetype,
 			Action<RegistPushDeviceResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("RegistPushDevice", new ConnecterDummyServer.RegistPushDeviceRequest { ObjectId = objectId, Devicetype = devicetype }, RegistPushDeviceResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// The encoded object id follows "register" directly, with no "_" separator. Only
+			// device type is set off by one.
+			string path_ = "/push/register!object_id!_!devicetype!";
+			string query_ = "";
+
+			path_ = path_.Replace("!object_id!", URLHelper.encodeString(objectId, 0));
+			// The device type goes out as escaped decimal text, like deck, not through
+			// encodeUnitId.
+			path_ = path_.Replace("!devicetype!", Uri.EscapeDataString(devicetype.ToString()));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -287,10 +416,14 @@ namespace CalreTo.SummonRoad {
 		public System.Collections.IEnumerator AddTestData (
 			Action<AddTestDataResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("AddTestData", new ConnecterDummyServer.AddTestDataRequest {}, AddTestDataResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// Test-data endpoint: a plain GET with no arguments.
+			string path_ = "/test/add-test-data";
+			string query_ = "";
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -301,10 +434,13 @@ namespace CalreTo.SummonRoad {
 		public System.Collections.IEnumerator AddTestBadgeData (
 			Action<AddTestBadgeDataResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("AddTestBadgeData", new ConnecterDummyServer.AddTestBadgeDataRequest {}, AddTestBadgeDataResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/test/add-test-badge-data";
+			string query_ = "";
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -315,10 +451,13 @@ namespace CalreTo.SummonRoad {
 		public System.Collections.IEnumerator GetDebugData (
 			Action<GetDebugDataResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("GetDebugData", new ConnecterDummyServer.GetDebugDataRequest {}, GetDebugDataResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/test/get-debug-data";
+			string query_ = "";
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -337,10 +476,25 @@ namespace CalreTo.SummonRoad {
 			String debugEditValue3,
 			Action<EditDebugDataResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("EditDebugData", new ConnecterDummyServer.EditDebugDataRequest { DebugEditType = debugEditType, DebugEditValue1 = debugEditValue1, DebugEditValue2 = debugEditValue2, DebugEditValue3 = debugEditValue3 }, EditDebugDataResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// The debug edit values are free strings, so they go in a JSON body rather than
+			// through a path encoder.
+			string path_ = "/test/edit-debug-data";
+			string query_ = "";
+			// The keys debug_edit_type and debug_edit_value1 through debug_edit_value3 are the
+			// field names the server gets. The type stays a JSON number, and the values stay
+			// strings.
+			object obj_ = new {
+				debug_edit_type = debugEditType,
+				debug_edit_value1 = debugEditValue1,
+				debug_edit_value2 = debugEditValue2,
+				debug_edit_value3 = debugEditValue3,
+			};
+			string content_ = JsonConvert.ConvertToJsonString(obj_);
+
+			foreach(string r_ in this.raiseResponsesOnce(Post(path_, query_, null, success, error, throwIfCancelRequested, reportProgress, content_))) {
+				yield return r_;
 			}
 		}
 
@@ -351,10 +505,13 @@ namespace CalreTo.SummonRoad {
 		public System.Collections.IEnumerator CreateDummyUser (
 			Action<CreateDummyUserResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("CreateDummyUser", new ConnecterDummyServer.CreateDummyUserRequest {}, CreateDummyUserResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/test/create-dummy-user";
+			string query_ = "";
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -367,10 +524,17 @@ namespace CalreTo.SummonRoad {
 			Int32 deviceType,
 			Action<GetPaymentItemListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("GetPaymentItemList", new ConnecterDummyServer.GetPaymentItemListRequest { DeviceType = deviceType }, GetPaymentItemListResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// Device type here goes through encodeUnitId. The push registration call sends its
+			// device type as plain decimal instead.
+			string path_ = "/payment/get_payment_item_list_!device_type!";
+			string query_ = "";
+
+			path_ = path_.Replace("!device_type!", URLHelper.encodeUnitId(deviceType, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -385,10 +549,18 @@ namespace CalreTo.SummonRoad {
 			String receipt,
 			Action<PaymentIOSResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("PaymentIOS", new ConnecterDummyServer.PaymentIOSRequest { ProductId = productId, Receipt = receipt }, PaymentIOSResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// Product id and receipt are both placed in the path through encodeString. That makes
+			// the request line grow with the receipt's length.
+			string path_ = "/payment/ios_!product_id!_receiptval_!receipt!";
+			string query_ = "";
+
+			path_ = path_.Replace("!product_id!", URLHelper.encodeString(productId, 0));
+			path_ = path_.Replace("!receipt!", URLHelper.encodeString(receipt, 0));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -405,12 +577,21 @@ namespace CalreTo.SummonRoad {
 			String purchase,
 			Action<PaymentAndroidResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			// The body as the original call wrote it (a JSON converter: the receipt, itself JSON, stays a string).
-			var request = new LitJson.JsonData(); request["sku"] = sku; request["order_id"] = orderId; request["purchase"] = purchase;
-			foreach (var step in Send("PaymentAndroid", request, PaymentAndroidResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// Android purchase data goes in a JSON body with the keys sku, order_id and purchase.
+			// The path carries no arguments.
+			string path_ = "/payment/android";
+			string query_ = "";
+			object obj_ = new {
+				sku = sku,
+				order_id = orderId,
+				purchase = purchase,
+			};
+			string content_ = JsonConvert.ConvertToJsonString(obj_);
+
+			foreach(string r_ in this.raiseResponsesOnce(Post(path_, query_, null, success, error, throwIfCancelRequested, reportProgress, content_))) {
+				yield return r_;
 			}
 		}
 
@@ -423,10 +604,17 @@ namespace CalreTo.SummonRoad {
 			Int32 gachaId,
 			Action<GetScratchListResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("GetScratchList", new ConnecterDummyServer.GetScratchListRequest { GachaId = gachaId }, GetScratchListResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// The "scracth" segment is the route text the server matches. All three scratch calls
+			// share it.
+			string path_ = "/scracth/get_scratch_list_!gacha_id!";
+			string query_ = "";
+
+			path_ = path_.Replace("!gacha_id!", URLHelper.encodeUnitId(gachaId, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -439,10 +627,15 @@ namespace CalreTo.SummonRoad {
 			Int32 gachaId,
 			Action<ResetScratchResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("ResetScratch", new ConnecterDummyServer.ResetScratchRequest { GachaId = gachaId }, ResetScratchResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/scracth/reset_!gacha_id!";
+			string query_ = "";
+
+			path_ = path_.Replace("!gacha_id!", URLHelper.encodeUnitId(gachaId, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -459,10 +652,19 @@ namespace CalreTo.SummonRoad {
 			Int32 pos,
 			Action<SetScratchedPosResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("SetScratchedPos", new ConnecterDummyServer.SetScratchedPosRequest { GachaId = gachaId, ScratchPannelId = scratchPannelId, Pos = pos }, SetScratchedPosResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// Three Int32 values go into positional slots separated by "_": gacha, panel, then
+			// position.
+			string path_ = "/scracth/scratch_pos_!gacha_id!_!scratch_pannel_id!_!pos!";
+			string query_ = "";
+
+			path_ = path_.Replace("!gacha_id!", URLHelper.encodeUnitId(gachaId, 12, 34, 56));
+			path_ = path_.Replace("!scratch_pannel_id!", URLHelper.encodeUnitId(scratchPannelId, 12, 34, 56));
+			path_ = path_.Replace("!pos!", URLHelper.encodeUnitId(pos, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -477,8 +679,13 @@ namespace CalreTo.SummonRoad {
 			RpcoderErrorHandler error,
 			Action throwIfCancelRequested = null,
 			Action<float> reportProgress = null) {
-			foreach (var step in Send("GetStepUp", new ConnecterDummyServer.GetStepUpRequest { GachaId = gachaId }, GetStepUpResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			string path_ = "/step_up/get_!gacha_id!";
+			string query_ = "";
+
+			path_ = path_.Replace("!gacha_id!", URLHelper.encodeUnitId(gachaId, 12, 34, 56));
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -489,10 +696,14 @@ namespace CalreTo.SummonRoad {
 		public System.Collections.IEnumerator BuyFriendMax (
 			Action<BuyFriendMaxResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("BuyFriendMax", new ConnecterDummyServer.BuyFriendMaxRequest {}, BuyFriendMaxResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			// Parameterless GET. Any purchase state change happens on the server.
+			string path_ = "/unlocked/buy_friend_max";
+			string query_ = "";
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -503,10 +714,13 @@ namespace CalreTo.SummonRoad {
 		public System.Collections.IEnumerator BuyBadgeMax (
 			Action<BuyBadgeMaxResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("BuyBadgeMax", new ConnecterDummyServer.BuyBadgeMaxRequest {}, BuyBadgeMaxResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/unlocked/buy_badge_max";
+			string query_ = "";
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 
@@ -517,10 +731,13 @@ namespace CalreTo.SummonRoad {
 		public System.Collections.IEnumerator GetMission (
 			Action<GetMissionResponse> success,
 			RpcoderErrorHandler error,
-			Action throwIfCancelRequested = null,
-			Action<float> reportProgress = null) {
-			foreach (var step in Send("GetMission", new ConnecterDummyServer.GetMissionRequest {}, GetMissionResponse.Parse, success, error, throwIfCancelRequested, reportProgress)) {
-				yield return step;
+			Action throwIfCancelRequested,
+			Action<float> reportProgress) {
+			string path_ = "/mission";
+			string query_ = "";
+
+			foreach(string r_ in this.raiseResponsesOnce(Get(path_, query_, null, success, error, throwIfCancelRequested, reportProgress))) {
+				yield return r_;
 			}
 		}
 

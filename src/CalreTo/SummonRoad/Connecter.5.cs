@@ -10,14 +10,14 @@ namespace CalreTo.SummonRoad {
     #region Raw API Methods
 
     public IEnumerator GetGvgMonthRanking(int tab, int type, int year, int month,
-      Action<GetGvgMonthRankingResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+      Action<GetGvgMonthRankingResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
         { "tab", tab.ToString() },
         { "type", type.ToString() },
         { "year", year.ToString() },
         { "month", month.ToString() },
       };
-      foreach (var step in PostTextFromWww(Url.GetGvgMonthRanking, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.GetGvgMonthRanking, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("GetGvgMonthRanking", x, GetGvgMonthRankingResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -33,10 +33,10 @@ namespace CalreTo.SummonRoad {
       return GetGvgRankingHistory(success, null, null, null);
     }
 
-    public IEnumerator GetGvgRankingHistory(Action<GetGvgRankingHistoryResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+    public IEnumerator GetGvgRankingHistory(Action<GetGvgRankingHistoryResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
       };
-      foreach (var step in PostTextFromWww(Url.GetGvgRankingHistory, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.GetGvgRankingHistory, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("GetGvgRankingHistory", x, GetGvgRankingHistoryResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -54,11 +54,11 @@ namespace CalreTo.SummonRoad {
     }
 
     public IEnumerator ReadNews(int newsId,
-      Action<ReadNewsResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+      Action<ReadNewsResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
         { "newsId", newsId.ToString() },
       };
-      foreach (var step in PostTextFromWww(Url.ReadNews, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.ReadNews, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("ReadNews", x, ReadNewsResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -76,11 +76,11 @@ namespace CalreTo.SummonRoad {
     }
 
     public IEnumerator GetPaymentItemListRakuten(int deviceType,
-      Action<GetPaymentItemListRakutenResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+      Action<GetPaymentItemListRakutenResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
         { "deviceType", deviceType.ToString() },
       };
-      foreach (var step in PostTextFromWww(Url.GetPaymentItemListRakuten, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.GetPaymentItemListRakuten, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("GetPaymentItemListRakuten", x, GetPaymentItemListRakutenResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -98,7 +98,7 @@ namespace CalreTo.SummonRoad {
     }
 
     public IEnumerator PaymentAndroidRakuten(string itemType, string orderId, string packageName, string sku, string purchaseTime, int purchaseState, string developerPayload, string token, string originalJson, string signature,
-      Action<PaymentAndroidRakutenResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+      Action<PaymentAndroidRakutenResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
         { "itemType", itemType.ToString() },
         { "orderId", orderId.ToString() },
@@ -111,7 +111,7 @@ namespace CalreTo.SummonRoad {
         { "originalJson", originalJson.ToString() },
         { "signature", signature.ToString() },
       };
-      foreach (var step in PostTextFromWww(Url.PaymentAndroidRakuten, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.PaymentAndroidRakuten, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("PaymentAndroidRakuten", x, PaymentAndroidRakutenResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -129,11 +129,11 @@ namespace CalreTo.SummonRoad {
     }
 
     public IEnumerator GetSpCardList(int spGeneralId,
-      Action<GetSpCardListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+      Action<GetSpCardListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
         { "spGeneralId", spGeneralId.ToString() },
       };
-      foreach (var step in PostTextFromWww(Url.GetSpCardList, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.GetSpCardList, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("GetSpCardList", x, GetSpCardListResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -151,11 +151,11 @@ namespace CalreTo.SummonRoad {
     }
 
     public IEnumerator GetSpSupporterList(int spGeneralId,
-      Action<GetSpSupporterListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+      Action<GetSpSupporterListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
         { "spGeneralId", spGeneralId.ToString() },
       };
-      foreach (var step in PostTextFromWww(Url.GetSpSupporterList, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.GetSpSupporterList, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("GetSpSupporterList", x, GetSpSupporterListResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -173,11 +173,11 @@ namespace CalreTo.SummonRoad {
     }
 
     public IEnumerator GetEventRoundOneTop(int questEventId,
-      Action<GetEventRoundOneTopResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+      Action<GetEventRoundOneTopResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
         { "questEventId", questEventId.ToString() },
       };
-      foreach (var step in PostTextFromWww(Url.GetEventRoundOneTop, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.GetEventRoundOneTop, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("GetEventRoundOneTop", x, GetEventRoundOneTopResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -198,7 +198,7 @@ namespace CalreTo.SummonRoad {
       Action<GetAndroidAchievedListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
       var data = new Dictionary<string, object>() {
       };
-      foreach (var step in PostTextFromWww(Url.GetAndroidAchievedList, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.GetAndroidAchievedList, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("GetAndroidAchievedList", x, GetAndroidAchievedListResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -216,10 +216,10 @@ namespace CalreTo.SummonRoad {
     }
 
     public IEnumerator GetIosAchievedList(
-      Action<GetIosAchievedListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+      Action<GetIosAchievedListResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
       };
-      foreach (var step in PostTextFromWww(Url.GetIosAchievedList, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.GetIosAchievedList, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("GetIosAchievedList", x, GetIosAchievedListResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -237,11 +237,11 @@ namespace CalreTo.SummonRoad {
     }
 
     public IEnumerator GetEventCollaboTop(int questEventId,
-      Action<GetEventCollaboTopResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+      Action<GetEventCollaboTopResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
         { "questEventId", questEventId.ToString() },
       };
-      foreach (var step in PostTextFromWww(Url.GetEventCollaboTop, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.GetEventCollaboTop, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("GetEventCollaboTop", x, GetEventCollaboTopResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -259,11 +259,11 @@ namespace CalreTo.SummonRoad {
     }
 
     public IEnumerator CheckDeviceToken(string deviceId,
-      Action<CheckDeviceTokenResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+      Action<CheckDeviceTokenResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
         { "deviceId", deviceId.ToString() },
       };
-      foreach (var step in PostTextFromWww(Url.CheckDeviceToken, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.CheckDeviceToken, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("CheckDeviceToken", x, CheckDeviceTokenResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -281,11 +281,11 @@ namespace CalreTo.SummonRoad {
     }
 
     public IEnumerator DeleteMessageAll(string userId,
-      Action<DeleteMessageAllResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+      Action<DeleteMessageAllResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
         { "userId", userId.ToString() },
       };
-      foreach (var step in PostTextFromWww(Url.DeleteMessageAll, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.DeleteMessageAll, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("DeleteMessageAll", x, DeleteMessageAllResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);
@@ -303,12 +303,12 @@ namespace CalreTo.SummonRoad {
     }
 
     public IEnumerator SetMessageStatus(string messageId, string statusId,
-      Action<SetMessageStatusResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested = null, Action<float> reportProgress = null) {
+      Action<SetMessageStatusResponse> success, RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress) {
       var data = new Dictionary<string, object>() {
         { "messageId", messageId.ToString() },
         { "statusId", statusId.ToString() },
       };
-      foreach (var step in PostTextFromWww(Url.SetMessageStatus, data, throwIfCancelRequested, reportProgress
+      foreach (var step in GetTextFromWww(Url.SetMessageStatus, data, throwIfCancelRequested, reportProgress
         , (x) => ParseResponse("SetMessageStatus", x, SetMessageStatusResponse.Parse, success, error)
         , (www) => {
           Log(STR_FAILED_REQUEST);

@@ -11,7 +11,9 @@ namespace CalreTo.SummonRoad
 	/// <summary>
 	/// The transport helpers that the Connecter parts call, joined to the one transport of
 	/// Connecter.5 (PostTextFromWww, ParseResponse, HandleError).
-	/// Every request is a POST of the form field "body" to BaseUrl + "/" + route. The body is
+	/// Every request but those of Connecter.5's GetTextFromWww (Connecter.4's Get and Connecter.5's
+	/// GETs: the arguments and the common parameters in the query, a plain JSON reply) is a POST of the
+	/// form field "body" to BaseUrl + "/" + route. The body is
 	/// encrypted with cryptflag 1 once the shared key exists (after FirstAuth), and sent with
 	/// cryptflag 0 (Base64 only) before it (CheckClientVersion, FirstAuth). The reply is decoded
 	/// the same way: Base64, then RC4 with the shared key when the request had cryptflag 1.
@@ -161,7 +163,7 @@ namespace CalreTo.SummonRoad
 
 		#endregion
 
-		#region Connecter.5.cs: Url and the form-data calls
+		#region Connecter.5.cs: Url
 
 		UrlList Url
 		{
@@ -193,27 +195,42 @@ namespace CalreTo.SummonRoad
 			public string SetMessageStatus { get { return b + "SetMessageStatus"; } }
 		}
 
+		#endregion
+
+		#region Connecter.4.cs: Get / Post / raiseResponsesOnce
+
 		/// <summary>
-		/// The calls of Connecter.5 hand their arguments as a dictionary of strings and get the WWW
-		/// back on failure.
+		/// GET BaseUrl + path + query through Connecter.5's GetTextFromWww (the common parameters carry
+		/// the session), its failure reported as Connecter.5's GETs report it
 		/// </summary>
-		IEnumerable PostTextFromWww(string url, IDictionary<string, object> data, Action throwIfCancelRequested, Action<float> reportProgress,
-			Action<string> success, Action<WWW> error)
+		IEnumerable Get<T>(string path_, string query_, object unused, Action<T> success, RpcoderErrorHandler error,
+			Action throwIfCancelRequested, Action<float> reportProgress)
 		{
-			var jsonData = new JsonData();
-			jsonData.SetJsonType(JsonType.Object);
-			foreach (var x in data) {
-				jsonData[x.Key] = x.Value.ToString();
+			if (error == null) {
+				error = ErrorHandler;
 			}
-			ApiWwwError www_e = null;
-			foreach (var step in PostApi(url, jsonData, throwIfCancelRequested, reportProgress, success, (x) => { www_e = x; })) {
-				yield return step;
-			}
-			if (www_e != null) {
-				dataContainer.addDebugLog("ERROR!! " + www_e.error);
-				dataContainer.saveDebugLog();
-				error(www_e.www);
-			}
+			return GetTextFromWww(BaseUrl + path_ + query_, new Dictionary<string, object>(), throwIfCancelRequested, reportProgress
+				, (x) => ParseResponse(path_, x, (d) => d.Create<T>(), success, error)
+				, (www) => {
+					Log(STR_FAILED_REQUEST);
+					Log("www.error : " + www.error);
+					error.Invoke(TIMEOUT, DefaultErrorMessage, null, new ApiWwwError(www));
+				});
+		}
+
+		/// <summary>
+		/// POST content_ (JSON) to BaseUrl + path + query as every other call is posted
+		/// </summary>
+		IEnumerable Post<T>(string path_, string query_, object unused, Action<T> success, RpcoderErrorHandler error,
+			Action throwIfCancelRequested, Action<float> reportProgress, string content_)
+		{
+			return Send(path_.TrimStart('/') + query_, JsonMapper.ToObject(content_), (d) => d.Create<T>(), success, error, throwIfCancelRequested, reportProgress);
+		}
+
+		// ParseResponse raises IResponseRaiser.Responded once after success already, so the steps are passed on as they are.
+		IEnumerable raiseResponsesOnce(IEnumerable steps)
+		{
+			return steps;
 		}
 
 		#endregion

@@ -63,6 +63,7 @@ namespace CalreTo.SummonRoad
 		public void setSessionId (string key)
 		{
 			session_id = key;
+			AddCommonParameter("session_id", key);
 		}
 
 		public string getSessionId ()
