@@ -147,7 +147,7 @@ namespace GameServer
 				var w = c.World;
 				var card = w.Card(u, c.Req.Long("user_card_id"));
 				var evo = card != null ? Master.Evolutions.FirstOrDefault(e => e.base_id == card.card_id) : null;
-				int rescode = 0;
+				int rescode = 0, state = 0;
 				var result = new List<UserDetailCardContainer>();
 				if (card == null) rescode = 3;
 				else if (evo == null) rescode = 2;
@@ -159,22 +159,43 @@ namespace GameServer
 					u.Money -= evo.money;
 					w.AddItem(u, evo.material1, -evo.neednum1);
 					if (evo.material2 > 0) w.AddItem(u, evo.material2, -evo.neednum2);
-					int awake = card.awake;
-					int protect = card.protect;
-					Master.CopyCard(Master.Card(evo.after_id), card);
-					card.awake = awake;
-					card.protect = protect;
-					card.level = 1;
-					card.exp = 0;
-					w.Refresh(card);
-					u.Zukan.Add(card.card_id);
+					result.Add(new UserDetailCardContainer());	// the card as it was (the client's ResultCardList[0]), then as it is
+					foreach (var f in typeof(UserDetailCardContainer).GetFields()) f.SetValue(result[0], f.GetValue(card));
+					var owned = u.Cards.FirstOrDefault(x => x.card_id == evo.after_id);
+					if (owned != null)
+					{
+						// a card he already has: the evolved one awakens it (state 1), or is sold when its awakening is at the top (2);
+						// it takes the evolved one's places
+						state = owned.awake < owned.awake_max ? 1 : 2;
+						if (state == 1) owned.awake++;
+						else u.Money += owned.sell_price;
+						w.Refresh(owned);
+						u.Decks.RemoveAll(d => d.user_card_id == card.user_card_id && u.Decks.Any(o => o.deck_id == d.deck_id && o.user_card_id == owned.user_card_id));
+						foreach (var d in u.Decks.Where(d => d.user_card_id == card.user_card_id)) d.user_card_id = owned.user_card_id;
+						if (u.LeaderUserCardId == card.user_card_id) u.LeaderUserCardId = owned.user_card_id;
+						if (u.SupportUserCardId == card.user_card_id) u.SupportUserCardId = owned.user_card_id;
+						w.RemoveCards(u, new[] { card.user_card_id });
+						card = owned;
+					}
+					else
+					{
+						int awake = card.awake;
+						int protect = card.protect;
+						Master.CopyCard(Master.Card(evo.after_id), card);
+						card.awake = awake;
+						card.protect = protect;
+						card.level = 1;
+						card.exp = 0;
+						w.Refresh(card);
+						u.Zukan.Add(card.card_id);
+					}
 					if (u.IconCardId == evo.base_id) u.IconCardId = evo.after_id;
 					w.DressCard(u, card);
 					result.Add(card);
 				}
 				return new Answer(rescode)
 				{
-					["state"] = rescode == 0 ? 1 : 0, ["money"] = u.Money, ["result_card_list"] = result, ["user_card_list"] = u.Cards, ["user_deck_list"] = u.Decks,
+					["state"] = state, ["money"] = u.Money, ["result_card_list"] = result, ["user_card_list"] = u.Cards, ["user_deck_list"] = u.Decks,
 					["user_badge_list"] = u.Badges, ["user_item_list"] = w.ItemList(u), ["num_payback_ticket"] = 0, ["ticket"] = u.Medal
 				};
 			});
@@ -207,10 +228,10 @@ namespace GameServer
 				int rescode = 0;
 				if (cards.Count == 0 || cards.Any(x => x == null)) rescode = 1;
 				else if (cards.Any(x => x.protect != 0)) rescode = 2;
-				else if (cards.Any(x => w.InDeck(u, x.user_card_id))) rescode = 3;
+				else if (cards.Any(x => w.Leads(u, x.user_card_id))) rescode = 3;
 				else
 				{
-					u.Money += cards.Sum(x => x.sell_price + 10 * (x.level - 1));
+					u.Money += cards.Sum(x => x.sell_price);	// the price the sale screen totals
 					w.RemoveCards(u, ids);
 				}
 				return new Answer(rescode) { ["money"] = u.Money, ["user_card_list"] = u.Cards, ["user_deck_list"] = u.Decks };

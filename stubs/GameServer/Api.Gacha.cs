@@ -32,15 +32,29 @@ namespace GameServer
 			{
 				var u = c.User;
 				var draw = Draw(c, c.Req.Int("gacha_id"), c.Req.Int("amount"));
-				// the scratch tab draws through RunGacha: its answer carries the card and the panel the draw lets him scratch
+				// the scratch tab draws through RunGacha: a paid draw wins the card's next panel (its prize goes to the present box,
+				// and the card's own when the panel completes it); its answer carries the card and the panel he may scratch now
 				var g = Master.Gacha(c.Req.Int("gacha_id"));
+				var prizes = new List<PresentContainer>();
+				var comp = new List<ScratchPannelContainer>();
+				if (draw.Item1 == 0 && g.gacha_type == 14 && Won(u, g.gacha_id) < 12)
+				{
+					int n = Won(u, g.gacha_id);
+					u.Scratches[g.gacha_id] = Pending(u, g.gacha_id) + 1;
+					prizes.Add(c.World.AddPresent(u, Prize(n).contents_type, 0, Prize(n).amount, "スクラッチ賞品", 0));
+					if (n == 11)
+					{
+						prizes.Add(c.World.AddPresent(u, Master.ContentsJuel, 0, 50, "スクラッチコンプリート賞品", 0));
+						comp.Add(new ScratchPannelContainer { scratch_pannel_id = 13, scratched_pos = -1, item_name = Name(prizes[1]) });
+					}
+				}
 				var s = g != null && g.gacha_type == 14 ? Scratch(u, g.gacha_id) : new ScratchGachaContainer { scratch_pannel_list = new ScratchPannelContainer[0], scratched_pannel = new ScratchPannelContainer[0] };
 				var answer = new Answer(draw.Item1)
 				{
 					["gacha_card_list"] = draw.Item2, ["user_base"] = c.World.BaseList(u), ["friend_point"] = u.FriendPoint, ["gacha_limit"] = g == null ? -1 : Left(u, g),
 					["scratch_pannel_list"] = s.scratch_pannel_list, ["scratched_pannel"] = s.scratched_pannel,
-					["scratch_comp_item"] = new ScratchPannelContainer[0], ["scratch_comp_message"] = "", ["next_scratch_num"] = s.next_scratch_num,
-					["present_list"] = new PresentContainer[0]
+					["scratch_comp_item"] = comp, ["scratch_comp_message"] = comp.Count > 0 ? "スクラッチカードをコンプリートしました！" : "", ["next_scratch_num"] = s.next_scratch_num,
+					["present_list"] = prizes
 				};
 				return answer;
 			});
@@ -57,7 +71,7 @@ namespace GameServer
 				{
 					int step;
 					u.StepUp.TryGetValue(key, out step);
-					u.StepUp[key] = (step + 1) % 5;
+					u.StepUp[key] = step + 1;
 				}
 				return new Answer(draw.Item1)
 				{
@@ -78,7 +92,7 @@ namespace GameServer
 				else
 				{
 					w.AddItem(u, item, -amount);
-					var lineup = Master.Lineups[3];
+					var lineup = Master.Lineups[Master.Gachas.First(g => g.gacha_type == item).gacha_id];	// the gacha paid in that item (its type the item's id)
 					for (int i = 0; i < amount; i++) list.Add(w.GiveCard(u, lineup[w.Rand(lineup.Length)]));
 					w.Count(u, Master.RecordGacha, amount);
 				}
@@ -104,8 +118,9 @@ namespace GameServer
 				List<int> opened;
 				if (!u.Scratched.TryGetValue(id, out opened)) u.Scratched[id] = opened = new List<int>();
 				int pos = c.Req.Int("pos");
-				if (pos < 0 || pos >= 12 || opened.Contains(pos)) return new Answer(1);
+				if (pos < 0 || pos >= 12 || opened.Contains(pos) || Pending(u, id) == 0) return new Answer(1);	// a scratch is a paid draw's
 				opened.Add(pos);
+				u.Scratches[id]--;
 				return new Answer();
 			});
 
@@ -214,11 +229,40 @@ namespace GameServer
 			return Master.Gachas.Where(x => x.gacha_type / 2 == kind).OrderBy(x => x.gacha_type).First().gacha_id;
 		}
 
+		// The steps of a step-up pair: each draw of the player's one step on, five steps a stage (stage 0 the first, 1 the second,
+		// then the first again); the meter counts his draws up to its fixed top.
 		static StepUpGachaContainer StepUpInfo(User u, int gachaId)
 		{
-			int step;
-			u.StepUp.TryGetValue(gachaId, out step);
-			return new StepUpGachaContainer { meter_max = new[] { 1, 2, 3, 4, 5 }, meter_value = step, stage = 0, step = step + 1 };	// stage 0: the first (LotoStepUpPrefab)
+			int draws;
+			u.StepUp.TryGetValue(gachaId, out draws);
+			return new StepUpGachaContainer { meter_max = new[] { 5, 10, 15 }, meter_value = draws, stage = draws / 5 % 2, step = draws % 5 };
+		}
+
+		static int Pending(User u, int gachaId)
+		{
+			int n;
+			u.Scratches.TryGetValue(gachaId, out n);
+			return n;
+		}
+
+		// The panels of the card won so far: those scratched and those a draw has won and he has yet to scratch.
+		static int Won(User u, int gachaId)
+		{
+			List<int> opened;
+			return (u.Scratched.TryGetValue(gachaId, out opened) ? opened.Count : 0) + Pending(u, gachaId);
+		}
+
+		// The prize of the card's n-th panel (0..11): jewels every third panel, else gold.
+		static PresentContainer Prize(int n)
+		{
+			var p = new PresentContainer { contents_type = n % 3 == 0 ? Master.ContentsJuel : Master.ContentsMoney, amount = n % 3 == 0 ? 5 : 1000 };
+			Master.DescribeContents(p);
+			return p;
+		}
+
+		static string Name(PresentContainer p)
+		{
+			return p.name + p.amount + p.unit_name;
 		}
 
 		static ScratchGachaContainer Scratch(User u, int gachaId)
@@ -226,15 +270,16 @@ namespace GameServer
 			List<int> opened;
 			u.Scratched.TryGetValue(gachaId, out opened);
 			opened = opened ?? new List<int>();
-			// The card has 12 places (0..11, as the client's card menus and PlayScratch index them); the n-th scratch wins panel n+1.
-			// scratch_pannel_list: the panels scratched so far, each at its place; scratched_pannel: the panel the next scratch wins.
-			Func<int, int, ScratchPannelContainer> panel = (n, pos) => new ScratchPannelContainer { scratch_pannel_id = n + 1, scratched_pos = pos, item_name = n % 3 == 0 ? "ジュエル" : "ゴールド" };
+			// The card has 12 places (0..11, as the client's card menus and PlayScratch index them); the n-th panel won is panel n+1.
+			// scratch_pannel_list: the panels scratched so far, each at its place; scratched_pannel: the panels won and not yet
+			// scratched; next_scratch_num: the panels the next draw wins.
+			Func<int, int, ScratchPannelContainer> panel = (n, pos) => new ScratchPannelContainer { scratch_pannel_id = n + 1, scratched_pos = pos, item_name = Name(Prize(n)) };
 			var panels = opened.Select((pos, n) => panel(n, pos)).ToArray();
-			var next = opened.Count < 12 ? new[] { panel(opened.Count, -1) } : new ScratchPannelContainer[0];
+			var pending = Enumerable.Range(opened.Count, Pending(u, gachaId)).Select(n => panel(n, -1)).ToArray();
 			return new ScratchGachaContainer
 			{
-				scratch_pannel_list = panels, scratched_pannel = next, scratch_comp_item = new ScratchPannelContainer[0],
-				scratch_comp_message = "", next_scratch_num = next.Length
+				scratch_pannel_list = panels, scratched_pannel = pending, scratch_comp_item = new ScratchPannelContainer[0],
+				scratch_comp_message = "", next_scratch_num = Won(u, gachaId) < 12 ? 1 : 0
 			};
 		}
 

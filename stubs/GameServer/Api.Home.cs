@@ -494,7 +494,7 @@ namespace GameServer
 
 		public List<UserItemContainer> ItemList(User u)
 		{
-			return u.Items.Where(kv => kv.Value > 0).OrderBy(kv => kv.Key).Select(kv => ItemView(u, kv.Key)).ToList();
+			return Master.Items.Select(i => i.item_id).Union(u.Items.Keys).OrderBy(id => id).Select(id => ItemView(u, id)).ToList();	// every item, owned or not (the client lists those with a count)
 		}
 
 		// ---- missions, trophies, emblems ----

@@ -106,13 +106,19 @@ namespace GameServer
 				case "ScratchAnimMenu.xml":
 					return Xml("");
 				// The army tab: its art, and a tab for each class at its slot (the slots in the order of the class tabs; type: the class
-				// number), each drawing from the army pair and showing a card (one card picture has a texture in the start's table).
+				// number), each drawing from its class's army pair (24/25) and showing a card (one card picture has a texture in the start's table).
 				case "Loto/LotoMenuArmy.xml":
 					return Xml("<LotoData id=\"11\"><BG>LotoImage/Army/Loto_class_bg</BG><Atlas>LotoImage/Army/Loto_class_UI</Atlas><BonusRate>おまけ：強化石 100%</BonusRate>"
-						+ string.Concat(new[] { 0, 4, 1, 5, 3, 2 }.Select((type, i) => "<ArmyTab index=\"" + i + "\" type=\"" + type + "\" gacha1_id=\"11\" gacha10_id=\"24\" card_no=\"1501\"/>"))
+						+ string.Concat(new[] { 0, 4, 1, 5, 3, 2 }.Select((type, i) => "<ArmyTab index=\"" + i + "\" type=\"" + type + "\" gacha1_id=\"" + ArmyGacha(24, type) + "\" gacha10_id=\"" + ArmyGacha(25, type) + "\" card_no=\"1501\"/>"))
 						+ "</LotoData>");
 			}
 			return null;
+		}
+
+		// The army gacha of that type (24 one draw, 25 ten) that draws the class's cards.
+		static int ArmyGacha(int gachaType, int army)
+		{
+			return Master.Gachas.First(g => g.gacha_type == gachaType && Master.Card(Master.Lineups[g.gacha_id][0]).army_type == army).gacha_id;
 		}
 
 		static string Xml(string body)

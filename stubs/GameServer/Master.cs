@@ -316,19 +316,26 @@ namespace GameServer
 			Gacha(8, 11, 1, "キラー召喚", 25, rare, now);
 			Gacha(9, 14, 1, "スクラッチ召喚", 250, rare, now);	// the scratch tab's gacha is its ten draw (type 14)
 			Gacha(10, 20, 1, "限定召喚", 25, rare, now);
-			Gacha(11, 24, 1, "アーミー召喚", 25, rare, now);
+			Gacha(11, 24, 1, "アーミー召喚", 25, ArmyCards(0), now);
 			Gacha(12, 28, 1, "属性召喚", 25, rare, now);
 			Gacha(13, 32, 1, "初心者ステップアップ召喚", 25, rare, now);
-			Gacha(14, 101, 4, "メダル召喚", 1, rare, now);
+			Gacha(14, 101, 4, "メダル召喚", 1, new[] { 1302, 1402, 1501 }, now);	// the medal gacha: the rarest cards
 			// The event and killer tabs draw once or ten times, each a gacha of its own.
 			Gacha(15, 6, 1, "イベント10連召喚", 250, rare, now);
 			Gacha(16, 12, 1, "キラー10連召喚", 250, rare, now);
 			Gacha(17, 21, 1, "限定10連召喚", 250, rare, now);	// the limited tab's ten draw (the beginner pair 20/21)
-			Gacha(24, 25, 1, "アーミー10連召喚", 250, rare, now);	// the army tab's ten draw (its pair 24/25; every class draws from this pair)
+			Gacha(24, 25, 1, "アーミー10連召喚", 250, ArmyCards(0), now);	// the army tab's ten draw (its pair 24/25)
+			// the army tab's other classes (army types 1-5): a pair each, drawing that class's cards
+			for (int army = 1; army < 6; army++) { Gacha(50 + army, 24, 1, "アーミー召喚", 25, ArmyCards(army), now); Gacha(60 + army, 25, 1, "アーミー10連召喚", 250, ArmyCards(army), now); }
 			Gacha(40, 29, 1, "属性10連召喚", 250, rare, now);	// the element tab's ten draw (its pair 28/29: every element's)
 			Gacha(41, 33, 1, "初心者ステップアップ10連召喚", 50, rare, now);	// the beginner step-up's ten draw (its pair 32/33), a beginner's price
 			Gacha(42, GachaStepUp, 1, "ステップアップ単発召喚", 50, Lineups[4], now);	// the step-up's single draw (its pair 26/27: the steps are the pair's)
 			foreach (var g in Gachas.Where(x => x.gacha_type >= 20 && x.gacha_type <= 23)) { g.gacha_limit = 1; g.gacha_time_limit = 3 * 86400; }	// the limited pair: one draw of each a player, for three days
+		}
+
+		static int[] ArmyCards(int army)
+		{
+			return Cards.Where(c => c.army_type == army).Select(c => c.card_id).ToArray();
 		}
 
 		static void Gacha(int id, int type, int payType, string name, int value, int[] lineup, long now)

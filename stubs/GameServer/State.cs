@@ -72,8 +72,9 @@ namespace GameServer
 		public Dictionary<int, int> Records = new Dictionary<int, int>(); // trophy records: id → value
 		public Dictionary<int, int> Shopped = new Dictionary<int, int>();  // shop id → bought
 		public Dictionary<int, int> Drawn = new Dictionary<int, int>();    // limited gacha id → draws made
-		public Dictionary<int, int> StepUp = new Dictionary<int, int>();   // gacha id → step done
+		public Dictionary<int, int> StepUp = new Dictionary<int, int>();   // step-up gacha id → draws of its pair
 		public Dictionary<int, List<int>> Scratched = new Dictionary<int, List<int>>(); // gacha id → opened positions
+		public Dictionary<int, int> Scratches = new Dictionary<int, int>();   // gacha id → panels its draws have won, not yet scratched
 		public int[] Settings = { 1, 1, 1, 1, 1, 1, 1, 0 };           // push flags, UserSettingContainer order
 		public long ClanId;
 		public int ClanJob;                  // 2 master, 1 sub master, 0 member
@@ -294,8 +295,12 @@ namespace GameServer
 			u.Items[Master.ItemBadgeStone] = 5;
 			u.Items[Master.ItemMedal] = 1;
 			u.Badges.Add(NewBadge(u, Master.Badges[0]));
-			AddPresent(u, Master.ContentsJuel, 0, 100, "はじめてのプレゼント", 0);
+			// with what he starts with, a draw of each kind of gacha (500 jewels for one draw of each tab paid in jewels, the scratch
+			// card's 250 among them) and one ticket trade (the cheapest); the gift card, and an awakening item of its rarity
+			AddPresent(u, Master.ContentsJuel, 0, 450, "はじめてのプレゼント", 0);
 			AddPresent(u, Master.ContentsCard, Master.StarterGift, 1, "はじめてのプレゼント", 0);
+			AddPresent(u, Master.ContentsMedal, 0, Master.MedalShop.Min(m => m.price), "はじめてのプレゼント", 0);
+			AddPresent(u, Master.ContentsItem, Master.ItemAwakeFirst + Master.Card(Master.StarterGift).rarity - 1, 1, "はじめてのプレゼント", 0);
 			Users[u.Id] = u;
 			Accounts[u.AccountId] = u;
 			if (!u.Npc)
@@ -401,15 +406,18 @@ namespace GameServer
 			return c.level - before;
 		}
 
-		public bool InDeck(User u, long userCardId)
+		/// <summary>The player's leader (his icon's card, or a deck's first) or his support card.</summary>
+		public bool Leads(User u, long userCardId)
 		{
-			return u.Decks.Any(d => d.user_card_id == userCardId) || u.LeaderUserCardId == userCardId || u.SupportUserCardId == userCardId;
+			return u.Decks.Any(d => d.pos == 0 && d.user_card_id == userCardId) || u.LeaderUserCardId == userCardId || u.SupportUserCardId == userCardId;
 		}
 
+		/// <summary>Takes the cards away, out of the decks too.</summary>
 		public void RemoveCards(User u, IEnumerable<long> ids)
 		{
 			var set = new HashSet<long>(ids);
 			u.Cards.RemoveAll(c => set.Contains(c.user_card_id));
+			u.Decks.RemoveAll(d => set.Contains(d.user_card_id));
 			foreach (var b in u.Badges.Where(b => set.Contains(b.user_card_id)))
 			{
 				b.user_card_id = -1;

@@ -34,6 +34,8 @@ namespace UnityEngine
 		private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 		private int m_RenderQueue = -1;
 
+		private Material() { }	// a blank material (a placeholder, a copy): its tables made, as a new one's
+
 		public Material(Shader shader)
 		{
 			this.shader = shader;

@@ -113,10 +113,13 @@ namespace Game.Tests
 			// the card list's sale button, from the party's list
 			Open("PartySummaryMenu", null, () => Active(PartyMenuSummary.hasInstance));
 			Open("PartySaleMenu", null, () => Active(SelectSaleManager.hasInstance));
-			var inDeck = new HashSet<long>(dataContainer.UserDeckList.Select(d => d.user_card_id));
-			long sold = dataContainer.UserCardList.First(c => !inDeck.Contains(c.user_card_id)).user_card_id;
+			// the second of deck 1: the screen asks first
+			var sold = dataContainer.GetUserDeckCard(0, 1);
 			int cards = dataContainer.UserCardList.Length, money = dataContainer.UserBase.money;
-			TapCard(sold);
+			TapCard(sold.user_card_id);
+			Assert.EndsWith("にセット中のユニットです。\n売却しますか？", ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(Popups().Last())).text);
+			Tap((PopupMessage)Popups().Last(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => Popups().Count == 0, 300));
 			UICamera.Click(MainMenu.GetInstance().hasCardList.transform.Find("SaleConfine").gameObject);
 			Tap((PopupMessage)Popups().Last(), PopupButton.typeYes);
 			// the sale's end is shown first; closing it sends the sale
@@ -124,32 +127,81 @@ namespace Game.Tests
 			Assert.EndsWith("ユニを獲得しました。", ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(Popups().Last())).text);
 			Tap((PopupMessage)Popups().Last(), PopupButton.typeClose);
 			Assert.True(MyPageRun.Until(() => dataContainer.UserCardList.Length < cards && MyPageRun.Settled(), 600), "the sale never came back: " + MyPageRun.State());
-			Assert.DoesNotContain(dataContainer.UserCardList, c => c.user_card_id == sold);
-			Assert.True(dataContainer.UserBase.money > money);
+			Assert.DoesNotContain(dataContainer.UserCardList, c => c.user_card_id == sold.user_card_id);
+			Assert.DoesNotContain(dataContainer.UserDeckList, d => d.user_card_id == sold.user_card_id);
+			Assert.Equal(money + sold.sell_price, dataContainer.UserBase.money);	// the price the screen totals
+		}
+
+		// The evolution list, then the card's icon in it: the card's evolution screen.
+		static void OpenEvolution(long id)
+		{
+			Open("PartyEvolutionMenu", null, () => Active(SelectEvolutionMember.hasInstance));
+			dataContainer.EvolutionInfo = null;
+			TapCard(id);
+			Assert.True(MyPageRun.Until(() => Active(EvolutionMember.hasInstance) && dataContainer.EvolutionInfo != null && MyPageRun.Settled(), 600), "no evolution screen: " + MyPageRun.State());
+		}
+
+		// The evolve button: a tap on it shows its confirmation.
+		static void Evolve()
+		{
+			UICamera.Click(((Component)typeof(EvolutionMember).GetField("m_EvoButton", Any).GetValue(EvolutionMember.hasInstance)).gameObject);
+		}
+
+		// The evolution's window, tapped through once its animation ends: back to the evolution list.
+		static void TapThroughTheEvolution()
+		{
+			Assert.True(MyPageRun.Until(() => { Start.Program.Tap("EvolutionWindow/m_Plane"); return Active(SelectEvolutionMember.hasInstance) && MyPageRun.Settled(); }, 1500), "the evolution window never closed: " + MyPageRun.State());
 		}
 
 		[Fact]
-		public void AnEvolvedCardReplacesTheOldOne()
+		public void AnEvolutionIsRefusedByItsButtonUntilTheCardIsReadyThenReplacesTheOldOne()
+		{
+			// an apprentice lancer at level 1 without its stone: the button takes no tap
+			Home("4203");
+			long id = dataContainer.UserCardList.First(c => c.card_id == 1101).user_card_id;
+			OpenEvolution(id);
+			Evolve();
+			MyPageRun.Until(() => false, 10);
+			Assert.Empty(Popups());
+			// at its top level, with the stone it takes (the debug screen's level and item)
+			Edit(10, id, GameServer.Master.CardExp(19));
+			Edit(5, 32, 1);
+			Restart("4203");
+			int money = dataContainer.UserBase.money, cards = dataContainer.UserCardList.Length;
+			OpenEvolution(id);
+			Evolve();
+			Tap((PopupMessage)Popups().Last(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => Card(id).card_id != 1101, 600), "the evolution never came back: " + MyPageRun.State());
+			Assert.Equal(1102, Card(id).card_id);
+			Assert.Equal(0, dataContainer.EvolutionState);	// a card he did not have
+			Assert.Equal(cards, dataContainer.UserCardList.Length);
+			Assert.Equal(money - 1000, dataContainer.UserBase.money);
+			Assert.DoesNotContain(dataContainer.UserItemList, i => i.item_id == 32 && i.count > 0);
+			TapThroughTheEvolution();
+		}
+
+		// A swordsman evolves into the swordsman he already has: that one is awakened, the evolved one goes, and the list says so.
+		[Fact]
+		public void AnEvolutionIntoACardHeHasAwakensThatOne()
 		{
 			long id = 0;
-			// an apprentice swordsman at its top level, and the stone it takes (the debug screen's level and item)
-			Home("4203", () =>
+			Home("4210", () =>
 			{
 				id = dataContainer.UserCardList.First(c => c.card_id == 1001).user_card_id;
 				Edit(10, id, GameServer.Master.CardExp(19));
 				Edit(5, 31, 1);
 			});
-			int money = dataContainer.UserBase.money, cards = dataContainer.UserCardList.Length;
-			Assert.Equal(20, Card(id).level);
-			Open("PartyEvolutionMenuID", id, () => Active(EvolutionMember.hasInstance) && dataContainer.EvolutionInfo != null);
-			UICamera.Click(((Component)typeof(EvolutionMember).GetField("m_EvoButton", Any).GetValue(EvolutionMember.hasInstance)).gameObject);
+			var had = dataContainer.UserCardList.Single(c => c.card_id == 1002);
+			int cards = dataContainer.UserCardList.Length;
+			OpenEvolution(id);
+			Evolve();
 			Tap((PopupMessage)Popups().Last(), PopupButton.typeYes);
-			Assert.True(MyPageRun.Until(() => Card(id).card_id != 1001, 600), "the evolution never came back: " + MyPageRun.State());
-			Assert.Equal(1002, Card(id).card_id);
-			Assert.Equal(1, Card(id).level);
-			Assert.Equal(cards, dataContainer.UserCardList.Length);
-			Assert.Equal(money - 1000, dataContainer.UserBase.money);
-			Assert.DoesNotContain(dataContainer.UserItemList, i => i.item_id == 31 && i.count > 0);
+			Assert.True(MyPageRun.Until(() => dataContainer.UserCardList.Length < cards, 600), "the evolution never came back: " + MyPageRun.State());
+			Assert.DoesNotContain(dataContainer.UserCardList, c => c.user_card_id == id);
+			Assert.Equal(had.awake + 1, Card(had.user_card_id).awake);
+			Assert.Equal(had.user_card_id, dataContainer.GetUserDeckCard(0, 0).user_card_id);	// it leads the deck the swordsman led
+			TapThroughTheEvolution();
+			Assert.EndsWith("すでに同じユニットを所持していたので、\n剣士は覚醒に使用されます。", ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(Popups().Last())).text);
 		}
 
 		[Fact]

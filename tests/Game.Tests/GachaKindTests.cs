@@ -42,6 +42,7 @@ namespace Game.Tests
 			var drawn = dataContainer.GachaResultList.Single();
 			Assert.Contains(dataContainer.UserCardList, c => c.user_card_id == drawn.user_card_id && c.card_id == drawn.card_id);
 			Assert.Equal(25, dataContainer.UserBase.juel);
+			if (tab == "Army-1") Assert.Equal(0, drawn.army_type);	// the first class tab's (the fencers')
 			Assert.True(MyPageRun.Until(() => Shown(LotoAnimMenu.hasInstance), 600), "no animation: " + MyPageRun.State());
 		}
 
@@ -72,6 +73,13 @@ namespace Game.Tests
 			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Shown(ShopMenu.hasInstance), 600), "no shop: " + MyPageRun.State());
 			Assert.Same(lastDraw, dataContainer.GachaResultList);
 			Assert.Equal(50, dataContainer.UserBase.juel);
+			// back on the army tab, the lancers' one draw gives a lancer (the first class's draw gives its own: ATabsDrawComesFromItsOwnGacha)
+			MyPageTransControl.Instance.Back();
+			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Shown(LotoMenuArmy.hasInstance), 600), "no army tab: " + MyPageRun.State());
+			Tap(LotoMenuArmy.hasInstance, "Summon1");
+			Tap(Message(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => dataContainer.GachaResultList != lastDraw && !dataContainer.IsReloadUserCardList, 1500), "the draw never came back: " + MyPageRun.State());
+			Assert.Equal(1, dataContainer.GachaResultList.Single().army_type);
 		}
 			// The medal gacha: paid in medals (an item) through RunItemGacha; the medals left come back in the item list.
 		[Fact]
@@ -91,28 +99,28 @@ namespace Game.Tests
 			Assert.True(MyPageRun.Until(() => dataContainer.GachaResultList != null && !dataContainer.IsReloadUserCardList, 1500), "the draw never came back: " + MyPageRun.State());
 			var drawn = dataContainer.GachaResultList.Single();
 			Assert.Contains(dataContainer.UserCardList, c => c.user_card_id == drawn.user_card_id && c.card_id == drawn.card_id);
+			Assert.Contains(drawn.card_id, new[] { 1302, 1402, 1501 });	// the medal gacha's own lineup
 			Assert.DoesNotContain(dataContainer.UserItemList, i => i.item_id == 101 && i.count > 0);
 			Assert.Equal(50, dataContainer.UserBase.juel);
 		}
-			// The scratch tab: its card's panels come from GetScratchList for the tab's ten draw.
+			// The scratch tab: its card's panels come from GetScratchList for the tab's ten draw; a scratch is a paid draw's, so one
+		// sent with no draw behind it is refused and the card stays empty.
 		[Fact]
-		public void TheScratchTabShowsTheServersPanels()
+		public void TheScratchTabShowsTheServersPanelsAndNoScratchWithoutADraw()
 		{
 			Home("4306");
 			Open("ScratchLotoMenu", null, () => Shown(LotoMenuScratch.hasInstance));
-			// a new player's card: no panel scratched yet (the list holds the scratched panels, each at its place), a scratch to come
+			// a new player's card: no panel scratched yet (the list holds the scratched panels, each at its place), the next draw wins one
 			Assert.Empty(dataContainer.ScratchPannelList);
 			Assert.Equal(1, dataContainer.ScratchNum);
-			// a scratch at place 10 of the card's twelve (as PlayScratch sends it), then the tab again: the card shows the panel there
-			bool scratched = false;
-			dataContainer.Cm.setTask(dataContainer.Con.SetScratchedPos(9, 1, 10, r => { scratched = true; dataContainer.Cm.finish(); }));
-			Assert.True(MyPageRun.Until(() => scratched, 600), "the scratch never came back");
+			// a scratch at place 10 of the card's twelve, as PlayScratch sends it
+			int rescode = -1;
+			dataContainer.Cm.setTask(dataContainer.Con.SetScratchedPos(9, 1, 10, r => { rescode = r.Rescode; dataContainer.Cm.finish(); }));
+			Assert.True(MyPageRun.Until(() => rescode != -1, 600), "the scratch never came back");
+			Assert.NotEqual(0, rescode);
 			Open("HomeTopMenu", null, () => true);
 			Open("ScratchLotoMenu", null, () => Shown(LotoMenuScratch.hasInstance) && dataContainer.ScratchPannelList != null);
-			Assert.Equal(10, dataContainer.ScratchPannelList.Single().scratched_pos);
-			Open("LotoScratchCardMenu", null, () => Shown(ScratchCardMenu.hasInstance));
-			var nodes = (List<ScratchCardNode>)typeof(ScratchCardMenu).GetField("m_ScratchNode", Any).GetValue(ScratchCardMenu.hasInstance);
-			Assert.Equal(1L, typeof(ScratchCardNode).GetField("m_ItemId", Any).GetValue(nodes[10]));
+			Assert.Empty(dataContainer.ScratchPannelList);
 		}
 			// The friend tab: paid in friend points (the player has 200, one draw's worth); ten draws ask for more, the server
 		// refuses, and the screen says so with nothing drawn; the one draw spends them and its card lands.

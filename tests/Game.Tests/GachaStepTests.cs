@@ -65,6 +65,26 @@ namespace Game.Tests
 			Assert.Equal("webview_html/gacha.php", Field<StepUpGachaInfoContainer>(screen, "MyStepUpGachaInfoContainer").HelpURL);
 		}
 
+		// Five draws of the step-up make a stage: after four (sent as its screen sends them), the screen shows the first stage's last
+		// step, and the fifth opens the second stage.
+		[Fact]
+		public void TheFifthStepUpDrawOpensTheSecondStage()
+		{
+			Home("4404", 22, 250);
+			for (int i = 0; i < 4; i++)
+			{
+				bool drawn = false;
+				dataContainer.Cm.setTask(dataContainer.Con.RunGachaEx(42, 1, r => { drawn = true; dataContainer.Cm.finish(); }));
+				Assert.True(MyPageRun.Until(() => drawn, 600), "the draw never came back");
+			}
+			var screen = Screen("StepUpLotoMenu", () => LotoMenuStepUp.hasInstance, "MyLotoStepUpPrefab", LotoStepUpPrefab.STATE.WAIT);
+			var before = Field<StepUpGachaContainer>(screen, "MyBeforeContainer");
+			Assert.Equal(new[] { 0, 4 }, new[] { before.stage, before.step });
+			Draw(screen, "StepUp1Button", "ステップアップ単発召喚");
+			var after = Field<StepUpGachaContainer>(screen, "MyAfterContainer");
+			Assert.Equal(new[] { 1, 0 }, new[] { after.stage, after.step });
+		}
+
 		// The beginner step-up tab: its step is its single gacha's, its draw the pair's ten draw at a beginner's price.
 		[Fact]
 		public void ABeginnerStepUpDrawAdvancesItsStep()
@@ -78,12 +98,14 @@ namespace Game.Tests
 			Assert.Equal(before.step + 1, Field<StepUpGachaContainer>(screen, "MyAfterContainer").step);
 		}
 
-		// The element tab: the element chosen (the first) draws from the gacha its layout names for it.
+		// The element tab: the element chosen (its button, the page fading over to it) draws from the gacha its layout names for it.
 		[Fact]
 		public void AnElementDrawComesFromTheElementGacha()
 		{
 			Home("4402");
 			var screen = Screen("ElementLotoMenu", () => LotoMenuElement.hasInstance, "MyLotoElementPrefab", LotoElementPrefab.STATE.WAIT);
+			Tap(screen, "BlueElementButton");
+			Assert.True(MyPageRun.Until(() => LotoElementPrefab.STATE.WAIT.Equals(Field<object>(screen, "MyState")) && Field<object>(screen, "MySelectElement").ToString() == "BLUE", 600), "blue was never chosen");
 			Draw(screen, "Element1Button", "属性召喚");
 			Assert.Single(dataContainer.GachaResultList);
 			Assert.Equal(25, dataContainer.UserBase.juel);

@@ -79,10 +79,10 @@ namespace Game.Tests
 			Assert.Equal("未所属", labels["Clan"].text);
 			Assert.Equal(dataContainer.UserBase.hp + " / " + dataContainer.UserBase.max_hp, labels["HPLabel"].text);
 			Assert.Equal(dataContainer.UserBase.rank, numbers["Rank"].m_Value);
-			// two welcome presents and the day's login bonus
-			Assert.Equal(3, dataContainer.NumPresent);
+			// four welcome presents and the day's login bonus
+			Assert.Equal(5, dataContainer.NumPresent);
 			Assert.True(sprites["PresentNumFrame"].gameObject.activeSelf);
-			Assert.Equal(3, numbers["PresentValue"].m_Value);
+			Assert.Equal(5, numbers["PresentValue"].m_Value);
 			Assert.IsType<HomeMenuManager>(Field<MenuManagerBase>(MainMenu.GetInstance(), "MyNowManager"));
 			// the start-up ends with the player's cards from GetUserCardList
 			Assert.NotEmpty(dataContainer.UserCardList);
@@ -115,8 +115,8 @@ namespace Game.Tests
 			Assert.True(Open("PresentMenu", null, () => HomeMenuPresent.hasInstance != null));
 			HomeMenuPresent menu = HomeMenuPresent.hasInstance;
 			UILabel count = Field<UILabel>(menu, "m_Count");
-			Assert.Equal("  3/200", count.text);
-			GameRun.StepUntil(() => menu.GetComponentsInChildren<PresentNode>().Length == 3, 10);
+			Assert.Equal("  5/200", count.text);
+			GameRun.StepUntil(() => menu.GetComponentsInChildren<PresentNode>().Length == 5, 10);
 			// the nearest limit first: the welcome jewels
 			PresentNode first = menu.GetComponentsInChildren<PresentNode>().First(n => n.transform.localPosition.y == 0);
 			Assert.Equal("はじめてのプレゼント", first.GetComponentsInChildren<UILabel>().First(l => l.name == "Subject").text);
@@ -125,15 +125,15 @@ namespace Game.Tests
 			UICamera.Click(Field<OnClickCallAction>(first, "m_GetButton").gameObject);
 			Assert.True(TapPopup(PopupButton.typeYes));
 			Assert.True(GameRun.StepUntil(() => PopupText() == "[ff0000]プレゼントを受け取りました。", 300));
-			Assert.Equal(juel + 100, dataContainer.UserBase.juel);
+			Assert.Equal(juel + 450, dataContainer.UserBase.juel);
 			Assert.True(TapPopup(PopupButton.typeOk));
-			Assert.True(GameRun.StepUntil(() => count.text == "  2/200", 100));
+			Assert.True(GameRun.StepUntil(() => count.text == "  4/200", 100));
 
-			// a batch with the unit filter off takes the gold of the login bonus and leaves the unit in the box
+			// a batch with the unit filter off takes the rest (the login bonus's gold among them) and leaves the unit in the box
 			Assert.Equal(0, MyPageData.m_PresentUnitFilter);
 			UICamera.Click(Field<OnClickCallAction>(menu, "m_GetBunchButton").gameObject);
 			Assert.True(TapPopup(PopupButton.typeYes));
-			Assert.True(GameRun.StepUntil(() => PopupText() == "[ff0000]1件受け取りました。", 300));
+			Assert.True(GameRun.StepUntil(() => PopupText() == "[ff0000]3件受け取りました。", 300));
 			Assert.Equal(money + 1000, dataContainer.UserBase.money);
 			Assert.True(TapPopup(PopupButton.typeOk));
 			Assert.True(GameRun.StepUntil(() => count.text == "  1/200", 100));

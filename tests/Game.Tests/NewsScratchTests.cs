@@ -63,87 +63,76 @@ namespace Game.Tests
 			Assert.Null(Find("top_news_new"));
 		}
 
-		// The scratch draw: the server holds a present of jewels for the player (enough for the scratch tab's draw), received
-		// through the present box; the scratch tab's summon button draws, and the draw's scratch screen lets him scratch a panel.
+		// The scratch draw: the welcome presents (jewels enough for the scratch tab's draw), received through the present box; the
+		// scratch tab's summon button draws, its panel's prize goes to the box, and the draw's scratch screen lets him scratch the panel.
 		[Fact]
 		public void AScratchDrawLetsThePlayerScratchAPanelOfTheCard()
 		{
-			var server = new GameServer.Server();
-			string url = server.Start();
-			var world = (GameServer.World)typeof(GameServer.Server).GetField("world", Any).GetValue(server);
-			world.AddPresent(world.Register("プレイヤー", "2310"), GameServer.Master.ContentsJuel, 0, 100, "メンテナンスのお詫び", 0);
-			string baseUrl = dataContainer.BaseURL;
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
-			dataContainer.BaseURL = url.TrimEnd('/');
-			try
-			{
-				CardJobTests.Home("2310", 0x34);
-				Open("PresentMenu", null, () => HomeMenuPresent.hasInstance != null && HomeMenuPresent.hasInstance.gameObject.activeInHierarchy);
-				Tap(HomeMenuPresent.hasInstance, "m_GetBunchButton");
-				Tap(Message(), PopupButton.typeYes);
-				Assert.True(MyPageRun.Until(() => dataContainer.UserBase.juel == 250, 600), "the jewels never came: " + dataContainer.UserBase.juel);
-				Tap(Message(), PopupButton.typeOk);
-				Open("ScratchLotoMenu", null, () => Shown(LotoMenuScratch.hasInstance));
-				Assert.Empty(dataContainer.ScratchPannelList);
-				Tap(LotoMenuScratch.hasInstance, "SummonButton");
-				Assert.Contains("スクラッチ召喚", Text(Message()));
-				dataContainer.GachaResultList = null;
-				Tap(Message(), PopupButton.typeYes);
-				// the draw: its cards land in the player's cards, its price is taken, and it lets him scratch one panel
-				Assert.True(MyPageRun.Until(() => dataContainer.GachaResultList != null && !dataContainer.IsReloadUserCardList, 1500), "the draw never came back: " + MyPageRun.State());
-				Assert.All(dataContainer.GachaResultList, d => Assert.Contains(dataContainer.UserCardList, c => c.user_card_id == d.user_card_id));
-				Assert.Equal(0, dataContainer.UserBase.juel);
-				int panel = dataContainer.ScratchedPannel.Single().scratch_pannel_id;
-				Assert.True(MyPageRun.Until(() => Shown(LotoAnimMenu.hasInstance), 600), "no animation: " + MyPageRun.State());
-				PullTheJewel();
-				var skip = (OnClickCallAction)typeof(LotoAnimMenu).GetField("m_SkipButton", Any).GetValue(LotoAnimMenu.hasInstance);
-				Assert.True(MyPageRun.Until(() => skip.gameObject.activeInHierarchy, 600), "no skip button: " + MyPageRun.State());
-				UICamera.Click(skip.gameObject);
+			CardJobTests.Home("2310", 0x34);
+			Open("PresentMenu", null, () => HomeMenuPresent.hasInstance != null && HomeMenuPresent.hasInstance.gameObject.activeInHierarchy);
+			Tap(HomeMenuPresent.hasInstance, "m_GetBunchButton");
+			Tap(Message(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => dataContainer.UserBase.juel == 500, 600), "the jewels never came: " + dataContainer.UserBase.juel);
+			Tap(Message(), PopupButton.typeOk);
+			Open("ScratchLotoMenu", null, () => Shown(LotoMenuScratch.hasInstance));
+			Assert.Empty(dataContainer.ScratchPannelList);
+			Tap(LotoMenuScratch.hasInstance, "SummonButton");
+			Assert.Contains("スクラッチ召喚", Text(Message()));
+			dataContainer.GachaResultList = null;
+			Tap(Message(), PopupButton.typeYes);
+			// the draw: its cards land in the player's cards, its price is taken, and it lets him scratch one panel
+			Assert.True(MyPageRun.Until(() => dataContainer.GachaResultList != null && !dataContainer.IsReloadUserCardList, 1500), "the draw never came back: " + MyPageRun.State());
+			Assert.All(dataContainer.GachaResultList, d => Assert.Contains(dataContainer.UserCardList, c => c.user_card_id == d.user_card_id));
+			Assert.Equal(250, dataContainer.UserBase.juel);
+			var won = dataContainer.ScratchedPannel.Single();
+			int panel = won.scratch_pannel_id;
+			Assert.True(MyPageRun.Until(() => Shown(LotoAnimMenu.hasInstance), 600), "no animation: " + MyPageRun.State());
+			PullTheJewel();
+			var skip = (OnClickCallAction)typeof(LotoAnimMenu).GetField("m_SkipButton", Any).GetValue(LotoAnimMenu.hasInstance);
+			Assert.True(MyPageRun.Until(() => skip.gameObject.activeInHierarchy, 600), "no skip button: " + MyPageRun.State());
+			UICamera.Click(skip.gameObject);
 
-				// the result list opens the scratch card: a first tap on a panel puts the cursor there, a second scratches it
-				PlayScratch play = null;
-				Func<string> state = () => typeof(PlayScratch).GetField("m_State", Any).GetValue(play).ToString();
-				Assert.True(MyPageRun.Until(() => Shown(LotoMenuResultList.hasInstance) && Shown(play = LotoMenuResultList.hasInstance.GetComponentInChildren<PlayScratch>()) && state() == "SelectCell", 600), "no scratch card: " + MyPageRun.State());
-				var anims = (List<Animator>)typeof(PlayScratch).GetField("m_Anim", Any).GetValue(play);
-				var card = anims[1].GetComponent<ScratchEntryAnim>();
-				var cells = (List<OnClickCallAction>)typeof(ScratchEntryAnim).GetField("m_Clicks", Any).GetValue(card);
-				var items = (List<UISprite>)typeof(ScratchEntryAnim).GetField("m_Items", Any).GetValue(card);
-				UICamera.Click(cells[3].gameObject);
-				UICamera.Click(cells[3].gameObject);
-				Assert.True(MyPageRun.Until(() => state() == "WaitScratchCellTap", 600), "the scratch never came back: " + state());
-				Assert.Equal(3, dataContainer.ScratchPannelList.Single().scratched_pos);
-				Assert.True(items[3].enabled);
-				Assert.Equal("tx_g_scratch_item" + (panel + 1), items[3].spriteName);
-				// a tap on the won panel's board closes the scratch screen
-				UICamera.Click(((OnClickCallAction)typeof(ScratchSheetAnim).GetField("m_Click", Any).GetValue(anims[2].GetComponent<ScratchSheetAnim>())).gameObject);
-				Assert.True(MyPageRun.Until(() => play == null, 300), "the scratch screen stayed");
+			// the result list opens the scratch card: a first tap on a panel puts the cursor there, a second scratches it
+			PlayScratch play = null;
+			Func<string> state = () => typeof(PlayScratch).GetField("m_State", Any).GetValue(play).ToString();
+			Assert.True(MyPageRun.Until(() => Shown(LotoMenuResultList.hasInstance) && Shown(play = LotoMenuResultList.hasInstance.GetComponentInChildren<PlayScratch>()) && state() == "SelectCell", 600), "no scratch card: " + MyPageRun.State());
+			var anims = (List<Animator>)typeof(PlayScratch).GetField("m_Anim", Any).GetValue(play);
+			var card = anims[1].GetComponent<ScratchEntryAnim>();
+			var cells = (List<OnClickCallAction>)typeof(ScratchEntryAnim).GetField("m_Clicks", Any).GetValue(card);
+			var items = (List<UISprite>)typeof(ScratchEntryAnim).GetField("m_Items", Any).GetValue(card);
+			UICamera.Click(cells[3].gameObject);
+			UICamera.Click(cells[3].gameObject);
+			Assert.True(MyPageRun.Until(() => state() == "WaitScratchCellTap", 600), "the scratch never came back: " + state());
+			Assert.Equal(3, dataContainer.ScratchPannelList.Single().scratched_pos);
+			Assert.True(items[3].enabled);
+			Assert.Equal("tx_g_scratch_item" + (panel + 1), items[3].spriteName);
+			// a tap on the won panel's board closes the scratch screen
+			UICamera.Click(((OnClickCallAction)typeof(ScratchSheetAnim).GetField("m_Click", Any).GetValue(anims[2].GetComponent<ScratchSheetAnim>())).gameObject);
+			Assert.True(MyPageRun.Until(() => play == null, 300), "the scratch screen stayed");
+			// the panel's prize is in the present box
+			Open("PresentMenu", null, () => Shown(HomeMenuPresent.hasInstance));
+			var prize = typeof(HomeMenuPresent).GetField("MyPresentContainers", Any).GetValue(HomeMenuPresent.hasInstance) as LitJson.CalreTo.PresentContainer[];
+			Assert.Equal(won.item_name, prize.Where(p => p.contents_type != 2).Select(p => p.name + p.amount + p.unit_name).Single());	// beside the welcome unit
 
-				// the scratch tab again: the server kept the panel at its place, and the scratch card screen shows it there
-				Open("ScratchLotoMenu", null, () => Shown(LotoMenuScratch.hasInstance) && dataContainer.ScratchPannelList != null);
-				Assert.Equal(3, dataContainer.ScratchPannelList.Single().scratched_pos);
-				Tap(LotoMenuScratch.hasInstance, "ScratchCardButton");
-				Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Shown(ScratchCardMenu.hasInstance), 600), "no scratch card screen: " + MyPageRun.State());
-				var nodes = (List<ScratchCardNode>)typeof(ScratchCardMenu).GetField("m_ScratchNode", Any).GetValue(ScratchCardMenu.hasInstance);
-				Assert.Equal((long)panel, typeof(ScratchCardNode).GetField("m_ItemId", Any).GetValue(nodes[3]));
+			// the scratch tab again: the server kept the panel at its place, and the scratch card screen shows it there
+			Open("ScratchLotoMenu", null, () => Shown(LotoMenuScratch.hasInstance) && dataContainer.ScratchPannelList != null);
+			Assert.Equal(3, dataContainer.ScratchPannelList.Single().scratched_pos);
+			Tap(LotoMenuScratch.hasInstance, "ScratchCardButton");
+			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Shown(ScratchCardMenu.hasInstance), 600), "no scratch card screen: " + MyPageRun.State());
+			var nodes = (List<ScratchCardNode>)typeof(ScratchCardMenu).GetField("m_ScratchNode", Any).GetValue(ScratchCardMenu.hasInstance);
+			Assert.Equal((long)panel, typeof(ScratchCardNode).GetField("m_ItemId", Any).GetValue(nodes[3]));
 
-				// its reset button, confirmed, clears the card on the server
-				Tap(ScratchCardMenu.hasInstance, "ResetCardButton");
-				Tap(Message(), PopupButton.typeYes);
-				Assert.True(MyPageRun.Until(() => Message() != null && Text(Message()).Contains("スクラッチカードをリセットしました。"), 900), "no reset: " + MyPageRun.State());
-				Assert.Null(dataContainer.ScratchPannelList);
-				Tap(Message(), PopupButton.typeOk);
-				// an empty card's reset button only says no
-				Tap(ScratchCardMenu.hasInstance, "ResetCardButton");
-				Assert.Empty(Popups());
-				Open("ScratchLotoMenu", null, () => Shown(LotoMenuScratch.hasInstance) && dataContainer.ScratchPannelList != null);
-				Assert.Empty(dataContainer.ScratchPannelList);
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("GAME_SERVER_URL", TestServer.Url);
-				dataContainer.BaseURL = baseUrl;
-				server.Dispose();
-			}
+			// its reset button, confirmed, clears the card on the server
+			Tap(ScratchCardMenu.hasInstance, "ResetCardButton");
+			Tap(Message(), PopupButton.typeYes);
+			Assert.True(MyPageRun.Until(() => Message() != null && Text(Message()).Contains("スクラッチカードをリセットしました。"), 900), "no reset: " + MyPageRun.State());
+			Assert.Null(dataContainer.ScratchPannelList);
+			Tap(Message(), PopupButton.typeOk);
+			// an empty card's reset button only says no
+			Tap(ScratchCardMenu.hasInstance, "ResetCardButton");
+			Assert.Empty(Popups());
+			Open("ScratchLotoMenu", null, () => Shown(LotoMenuScratch.hasInstance) && dataContainer.ScratchPannelList != null);
+			Assert.Empty(dataContainer.ScratchPannelList);
 		}
 
 		static bool Shown(Component menu)
