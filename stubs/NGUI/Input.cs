@@ -1,4 +1,4 @@
-// Stand-in for NGUI's input side: UICamera (which turns touches into OnPress/OnClick messages), UIInput and
+// Stand-in for NGUI's input side: UICamera (which turns touches into OnPress/OnClick messages), UIInput, UIButtonActivate and
 // UIButtonScale (NGUI, a commercial UI library, is not on this machine). Written from the game's callers. There is no
 // touch screen: the host calls UICamera.Click(go) for a tap typed on standard input, and the click reaches go's
 // components as NGUI would deliver a tap on it; from Press to Release a finger is held on Input at go's screen position.
@@ -130,4 +130,13 @@ public class UIButtonScale : MonoBehaviour
 		Start();
 		tweenTarget.localScale = isOver ? Vector3.Scale(mScale, hover) : mScale;
 	}
+}
+
+/// <summary>A click sets target active (state true) or inactive: a scene's button that opens or shuts a window.</summary>
+public class UIButtonActivate : MonoBehaviour
+{
+	public GameObject target;
+	public bool state = true;
+
+	void OnClick() { if (target != null) target.SetActive(state); }
 }

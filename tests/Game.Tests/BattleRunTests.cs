@@ -94,6 +94,24 @@ namespace Game.Tests
 			Assert.Equal("Battle", Application.loadedLevelName);
 		}
 
+		// Double speed from its button; the menu's retire and "yes" end the battle to My page through BattleEndScene.
+		[Fact]
+		public void DoubleSpeedIsTakenAndRetiringFromTheMenuEndsTheBattleToMyPage()
+		{
+			var bm = ToBattle("8104");
+			Tap(GameObject.Find("Button_Quick"));
+			Assert.True(bm.GetGameQuickFlag());
+			Assert.Equal(2f, Time.timeScale);
+			Tap(GameObject.Find("Button_Menu"));
+			Assert.True(bm.GetMenuObj().activeInHierarchy);
+			Assert.True(bm.GetGamePauseFlag());
+			Tap(GameObject.Find("BtnRetire"));
+			Tap(GameObject.Find("mLastSelectObj/BtnYes"));
+			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "BattleEndScene", 300), "retiring did not end the battle");
+			Assert.Equal("MyPage", BattleData.NextSceneName);
+			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "MyPage", 1500), "BattleEndScene did not return to My page");
+		}
+
 		// The first quest won with the party summoned: the clear's tap sends ClearQuest, the result screen shows what the server
 		// answered (exp, money), the user data takes it, and the result's taps end the battle to My page through BattleEndScene.
 		[Fact]

@@ -41,6 +41,11 @@ namespace Game.Tests
 			Assert.True(MyPageRun.Until(() => done, 300), "the debug edit never came back");
 		}
 
+		static string Shown(string label)
+		{
+			return GameObject.Find(label).GetComponent<UILabel>().text;
+		}
+
 		static LitJson.CalreTo.UserDetailCardContainer Card(long id)
 		{
 			return dataContainer.UserCardList.Single(c => c.user_card_id == id);
@@ -86,6 +91,9 @@ namespace Game.Tests
 			Assert.True(MyPageRun.Until(() => dataContainer.getUserCardContainer(id).level == level + 1 && MyPageRun.Settled(), 600), "the power-up never came back: " + MyPageRun.State());
 			Assert.Equal(money - (GameServer.Master.CardExp(level) - exp), dataContainer.UserBase.money);
 			Assert.Equal(GameServer.Master.CardExp(level), dataContainer.getUserCardContainer(id).exp);
+			// the status bar shows the money left and the jewels
+			Assert.True(MyPageRun.Until(() => Shown("m_CoinValue") == dataContainer.UserBase.money.ToString(), 5), "the money shown: " + Shown("m_CoinValue"));
+			Assert.Equal(dataContainer.UserBase.juel.ToString(), Shown("m_JuelValue"));
 		}
 
 		[Fact]

@@ -264,6 +264,12 @@ namespace Game.Tests
 			Open("ArtifactMenu", null, () => Active(ArtifactMenu.hasInstance));
 			// a new player holds one badge
 			Assert.Single(dataContainer.UserBadgeList);
+			// a tap on it lists the units to equip it on, a row each; a row's first slot equips it
+			Tap(ArtifactMenu.hasInstance.GetComponentsInChildren<BadgeNode>(false).Single(), "Frame");
+			BadgeUserNode[] rows = null;
+			Assert.True(MyPageRun.Until(() => (rows = ArtifactMenu.hasInstance.GetComponentsInChildren<BadgeUserNode>(false)).Length == dataContainer.UserCardList.Length, 60), "the units never listed");
+			Tap(rows[0], "Badge1Frame");
+			Assert.True(MyPageRun.Until(() => dataContainer.UserBadgeList.Single().user_card_id == rows[0].m_CardData.user_card_id, 600), "the badge was never equipped: " + MyPageRun.State());
 			Open("UnitStatusBadge", dataContainer.UserCardList[0], () => Active(UnitStatusBadge.hasInstance));
 		}
 	}

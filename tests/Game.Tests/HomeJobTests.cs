@@ -217,6 +217,13 @@ namespace Game.Tests
 			Assert.True(TapPopup(PopupButton.typeClose));
 			GameRun.StepUntil(() => PopupText() == null, 20);
 
+			// a title not earned yet: its OK takes no tap (the menu switched its collider off) and nothing is sent
+			UICamera.Click(Field<OnClickCallAction>(Icon(2), "m_Click").gameObject);
+			UICamera.Click(clicks["OkButton"].gameObject);
+			GameRun.StepUntil(() => false, 10);
+			Assert.Null(PopupText());
+			Assert.Equal(inUse, dataContainer.UserBase.user_emblem_id);
+
 			// an event title the login gave: the event tab, the title, OK
 			UICamera.Click(clicks["EventButton"].gameObject);
 			Assert.True(GameRun.StepUntil(() => menu.GetComponentsInChildren<UserEmblemIcon>().Any(i => i.m_EmblemNo == 101 && i.gameObject.activeInHierarchy), 60));

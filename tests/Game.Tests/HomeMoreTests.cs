@@ -122,6 +122,10 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(() => Popups<PopupMessage>().Length == 1, 60));
 			TapPopup(PopupButton.typeYes);
 			Assert.True(GameRun.StepUntil(() => Field<MessageContainer[]>(post, "MyReceiveMessages").Length == 0, 300));
+
+			// the sent box, from its switch button: the answer sent
+			UICamera.Click(GameObject.Find("SwitchingButton"));
+			Assert.True(GameRun.StepUntil(() => Field<MessageContainer[]>(post, "MySendMessages")?.SingleOrDefault()?.message == "よろしく！", 300));
 		}
 	
 		[Fact]

@@ -109,11 +109,13 @@ namespace Game.Tests
 			return F<List<OnClickCallAction>>(FriendProfile.hasInstance, "m_Click")[index];
 		}
 
-		// An ID typed into the friend search screen and searched, as the player does.
+		// An ID typed into the friend search screen and searched, as the player does (the search button shows for 8 characters).
 		static void SearchId(string id)
 		{
 			Assert.True(Trans<OtherMenuFriendIDSearch>("FriendIDSearchMenu"));
-			F<UIInput>(OtherMenuFriendIDSearch.hasInstance, "m_Input").value = id;
+			UIInput input = F<UIInput>(OtherMenuFriendIDSearch.hasInstance, "m_Input");
+			input.value = id;
+			EventDelegate.Execute(input.onSubmit);
 			Tap(F<OnClickCallAction>(OtherMenuFriendIDSearch.hasInstance, "m_SearchButton"));
 		}
 
@@ -183,6 +185,9 @@ namespace Game.Tests
 		public void AnIdNobodyHasFindsNoOne()
 		{
 			Home("5104");
+			SearchId("9999999");					// too short: no search button, nothing asked
+			GameRun.StepUntil(() => false, 10);
+			Assert.Null(Popup<PopupMessage>());
 			SearchId("99999999");
 			Answered("該当のユーザーが見つかりませんでした。", PopupButton.typeOk);
 			Assert.Null(Popup<FriendRequestWindow>());
@@ -346,14 +351,19 @@ namespace Game.Tests
 			return ChatMenu.hasInstance != null && Tab<T>().gameObject.activeInHierarchy && MainMenu.GetInstance().isBackAction && dataContainer.Cm.isConnectComplete();
 		}
 
-		// The chat window from the footer (its first opening shows the guild tab), its room list tab, then the list's
-		// button that makes a room.
-		static void ToRoomCreate()
+		// The chat window from the footer (its first opening shows the guild tab), then its room list tab.
+		static void ToRoomList()
 		{
 			MyPageTransControl.Instance.Trans("ChatMenu");
 			Assert.True(GameRun.StepUntil(Shown<ChatMenuGuild>, 600), "the chat window never opened");
 			Tap(F<List<OnClickCallAction>>(ChatMenu.hasInstance, "m_Clicks")[4]);
 			Assert.True(GameRun.StepUntil(Shown<ChatMenuRoomList>, 600), "the room list never opened");
+		}
+
+		// The room list's button that makes a room.
+		static void ToRoomCreate()
+		{
+			ToRoomList();
 			Tap(F<OnClickCallAction>(Tab<ChatMenuRoomList>(), "m_ClickRoomCreate"));
 			Assert.True(GameRun.StepUntil(Shown<ChatMenuRoomCreate>, 600), "the room-making tab never opened");
 		}
@@ -385,6 +395,20 @@ namespace Game.Tests
 			Assert.Equal("はじめまして", line.message);
 			Assert.Equal(dataContainer.UserBase.name, line.name);
 			Assert.True(GameRun.StepUntil(() => room.GetComponentsInChildren<UILabel>().Any(l => l.text == "[000000]はじめまして"), 600), "the line was never drawn in the room's rows");
+		}
+
+		// The server's rooms drawn as the list's rows; a row's tap and "yes" enter the room.
+		[Fact]
+		public void ARoomOfTheListIsEntered()
+		{
+			Home("5304");
+			ToRoomList();
+			ChatRoomNode row = null;
+			Assert.True(GameRun.StepUntil(() => (row = Tab<ChatMenuRoomList>().GetComponentsInChildren<ChatRoomNode>().FirstOrDefault(r => F<List<UILabel>>(r, "m_Labels")[0].text == "雑談部屋")) != null, 600), "the room was never drawn");
+			Tap(F<OnClickCallAction>(row, "m_Click"));
+			Press(Popup<PopupMessage>(), PopupButton.typeYes);
+			Assert.True(GameRun.StepUntil(Shown<ChatMenuRoom>, 600), "the room never opened");
+			Assert.Equal("雑談部屋", F<UILabel>(Tab<ChatMenuRoom>(), "m_labelRoomName").text);
 		}
 
 		// A member's line in the guild's chat, the tab the chat window opens on: sent after its confirmation, drawn as a row.

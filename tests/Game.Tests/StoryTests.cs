@@ -46,6 +46,14 @@ namespace Game.Tests
 			Transform background = Children(story.mObjectRoot.transform).Single(t => t.name.StartsWith("bg01"));
 			Assert.True(background.gameObject.activeSelf);				// "$bgi001"
 
+			// the back log: its button opens it on the page's line, its close button shuts it
+			UICamera.Click(GameObject.Find("BtnLog"));
+			Assert.True(story.mListRootObj.activeSelf);
+			Assert.Equal("ようこそ、アリス。", story.mBackLogManager.mLogMsg[0].mTop.text);
+			EngineHost.Step();											// a frame: the close button, shown with the log, starts
+			UICamera.Click(GameObject.Find("BtnClose"));
+			Assert.False(story.mListRootObj.activeSelf);
+
 			Assert.True(Step(() => Application.loadedLevelName == "BattleLoad"));	// "$end": the story before the battle is over
 			Assert.True(BattleData.StoryStartFlag);
 			Assert.False(BattleData.StoryEndFlag);

@@ -43,6 +43,7 @@ namespace Game.Tests
 			// and re-summon buttons, the skill and its "yes".
 			BattleTutorialMix mix = null;
 			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Battle" && (mix = (BattleTutorialMix)UnityEngine.Object.FindObjectsOfType(typeof(BattleTutorialMix)).FirstOrDefault()) != null && (bool)Field(mix, "mMapInitFlag")));
+			Assert.False(mix.mSkipBtn.gameObject.activeInHierarchy);		// the first lesson cannot be skipped (only a category 999 battle offers it)
 			var said = new List<string>();
 			var pagesSeen = new List<string>();
 			bool allSummoned = false;
@@ -96,6 +97,7 @@ namespace Game.Tests
 				UICamera.Click(GameObject.Find("Enter"));
 				NameEntryConfirmationPopup confirm = null;
 				Assert.True(GameRun.StepUntil(() => (confirm = Find<NameEntryConfirmationPopup>("MyNameEntryConfirmationPopupPrefab(Clone)")) != null));
+				Assert.Equal("アリス", ((UILabel)Field(confirm, "MyNameLabel")).text);	// the typed name, in the label's "{0}"
 				Program.Tap("Button_Yes");
 
 				Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "MyPage"));
@@ -166,6 +168,26 @@ namespace Game.Tests
 			Assert.Equal(3, PlayerPrefs.GetInt("CrossKing"));			// a first start on this device
 		}
 
+		// The title's buttons: the terms of use in the web page popup under its title; the cache cleared once the question
+		// is answered yes.
+		[Fact]
+		public void TheTitleOpensTheTermsOfUseAndClearsTheCache()
+		{
+			GameRun.Fresh();
+			EngineHost.Run(1);
+			Assert.True(GameRun.StepUntil(() => GameRun.TitleState() == "INIT_WAIT"));
+			UICamera.Click(GameObject.Find("AgreementButton"));
+			WebViewPopup page = Popups<WebViewPopup>().Single();
+			Assert.Equal("利用規約", ((UILabel)Field(page, "MyTitleLabel")).text);
+			Assert.EndsWith("webview_html/rules.html", page.MyInitialState.MyURL);
+			UICamera.Click(GameObject.Find("Button_Close"));
+
+			UICamera.Click(GameObject.Find("CacheClearButton"));
+			PopupMessage ask = Popups<PopupMessage>().Single();
+			UICamera.Click(ask.GetComponentsInChildren<PopupButton>().Single(b => b.type.Equals(PopupButton.typeYes)).gameObject);
+			Assert.True(GameRun.StepUntil(() => Popups<PopupMessage>().Any(p => ((UILabel)Field(p, "m_LabelText")).text.EndsWith("キャッシュを削除しました。"))));
+		}
+
 		[Fact]
 		public void MaintenanceShowsTheServersMessage()
 		{
@@ -179,6 +201,11 @@ namespace Game.Tests
 				GameRun.StepUntil(() => false, 5);
 				Assert.Equal(GameServer.Server.MaintenanceMessage, GameObject.Find("MyMessageLabel").GetComponent<UILabel>().text);
 				Assert.Null(dataContainer.UserBase);
+				// its buttons: the help page, then the question whether to close the application
+				UICamera.Click(GameObject.Find("ContactButton"));
+				Assert.Equal("ヘルプ", ((UILabel)Field(Popups<WebViewPopup>().Single(), "MyTitleLabel")).text);
+				UICamera.Click(GameObject.Find("ExitButton"));
+				Assert.True(ApplicationExitWindow.isActive());
 			}
 			finally { GameServer.Server.Maintenance = false; }
 		}
