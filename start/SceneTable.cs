@@ -56,6 +56,15 @@ namespace Start
 				"MenuStatusBar:MenuStatusBar", "MenuFrame:MenuFrame", "MainMenu/Footer:", "MainMenu/Footer/HomeButton:OnEventSendMessage", "HomeButton>MyReceiver=MainMenu", "MainMenu/Footer/QuestButton:OnEventSendMessage", "QuestButton>MyReceiver=MainMenu", "MainMenu/Footer/GuildButton:OnEventSendMessage", "GuildButton>MyReceiver=MainMenu", "MainMenu/Footer/PartyButton:OnEventSendMessage", "PartyButton>MyReceiver=MainMenu", "MainMenu/Footer/LotoButton:OnEventSendMessage", "LotoButton>MyReceiver=MainMenu", "MainMenu/Footer/MenuButton:OnEventSendMessage", "MenuButton>MyReceiver=MainMenu", "MainMenu/Footer/ChatButton:OnEventSendMessage", "ChatButton>MyReceiver=MainMenu",
 				"BackGroundManager:BackGroundManager", "BackGroundCamera_0:", "UICamera_60:", "UICamera_70:", "PopupRoot:", "MyPageMainMenuPrefab:", "MyPageMainMenuPrefab/Depth_50:", "MyPageMainMenuPrefab/Depth_50/Title:UISprite", "FrontmostScreen_55:", "-FrontmostScreen_55/TopNews:TopNews", "GachaEffectWindow:GachaEffectWindow", "GachaEffectWindow/m_Plane:OnClickCallAction", "GachaEffectWindow/m_SkipButton:OnClickCallAction", "GachaEffectWindow>m_Plane=GachaEffectWindow/m_Plane", "GachaEffectWindow>m_SkipButton=GachaEffectWindow/m_SkipButton" },
 			new[] { "FullDownload", "FullDownloadRoot:FullDownloadRoot" },
+			// the debug scenes, which a developer plays in the editor (GAME_SCENE): the API test signs in by itself (account 7) and steps the
+			// connection, so the data editor is beside it
+			new[] { "ApiTestScene", "ApiTestScene:ApiTestScene", "CommonUIRoot:CommonUIRoot", "CommonUIRoot/LoadingIcon:LoadingIcon", "CommonUIRoot/XUIManager:XUIManager", "CommonUIRoot/XUIManager/XUILocalResources:", "CommonUIRoot/XUIManager/XUILocalResources/font:", "CommonUIRoot/XUIManager/XUILocalResources/animator:" },
+			new[] { "DebugEditData", "ApiTestScene:ApiTestScene", "DebugEditData:DebugEditData", "CommonUIRoot:CommonUIRoot", "CommonUIRoot/LoadingIcon:LoadingIcon", "CommonUIRoot/XUIManager:XUIManager", "CommonUIRoot/XUIManager/XUILocalResources:", "CommonUIRoot/XUIManager/XUILocalResources/font:", "CommonUIRoot/XUIManager/XUILocalResources/animator:" },
+			new[] { "DebugStorySelect", "DebugStorySelect:DebugStorySelect" },
+			// the skill viewer: its buttons put a unit and its skill's effect on the panel under the skill camera, play the skill, show its range
+			new[] { "DebugSkillView", "SkillCamera:Camera,SkillAnimeCamera,AudioManager", "PanelObj:", "SkillView:DebugSkillView,BoxCollider", "SkillPlay:DebugSkillPlay,BoxCollider",
+				"SkillRange:DebugSkillRange,BoxCollider", "SphereObj:", "LineObj:", "SkillCamera>mPanelTrans=PanelObj", "SkillRange>Panel=PanelObj",
+				"SkillView>UnitID=177", "SkillView>SkillID=1", "SkillRange>RangeWid=300", "SkillRange>RangeHei=300" },
 		};
 
 		// What a prefab held that the code looks up by name: the prefab's name (or the name of the field that refers to it; a list's
@@ -66,6 +75,7 @@ namespace Start
 			new[] { "GuildEmblemEffectWindow", "EffectText:UILabel", "CloseButton:OnClickCallAction" }, new[] { "UserEmblemEffectWindow", "EffectText:UILabel", "CloseButton:OnClickCallAction" },	// the emblems' effect windows
 			new[] { "RaidVersus", "MyRaidTPManager:RaidTPManager", "MyRaidTPManager/TPButton:OnEventSendMessage", "TPButton>MyReceiver=MyRaidTPManager" },
 			new[] { "SelectEventMenu", "EventBanner:" },	// where the event list's page (XUI EventBanner.xml) puts its banners
+			new[] { "SettingMenu", "m_Sliders0:UISlider", "m_Sliders0/Bar:UISprite", "m_Sliders0>foregroundWidget=m_Sliders0/Bar", "m_Sliders1:UISlider", "m_Sliders1/Bar:UISprite", "m_Sliders1>foregroundWidget=m_Sliders1/Bar", "m_Sliders2:UISlider", "m_Sliders2/Bar:UISprite", "m_Sliders2>foregroundWidget=m_Sliders2/Bar" },	// the BGM, SE and voice sliders, each along its bar
 			new[] { "ProfileMenu", "MyAchievementsObject:", "MyAchievementsObject/AchievementsButton:BoxCollider,OnEventSendMessage", "AchievementsButton>MyReceiver=ProfileMenu" },
 			new[] { "UnitArousalWindows", "YesButton:OnEventSendMessage", "YesButton>MyReceiver=UnitArousalWindows", "NoButton:OnEventSendMessage", "NoButton>MyReceiver=UnitArousalWindows" },
 			new[] { "PopupNameChange", "m_InputText:UIInput", "PopupNameChange:PopupNameChange", "m_InputText>onSubmit=PopupNameChange.onChange" },

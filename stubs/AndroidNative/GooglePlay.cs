@@ -1,6 +1,7 @@
 // Stand-ins for Stan's Assets "Android Native" Google Play Games pieces (the plug-in and Google Play
-// services are not on this machine): sign-in answers signed out (Connect fires
-// ActionConnectionResultReceived on the next frame with IsSuccess false), achievement calls only log.
+// services are not on this machine): Connect fires ActionConnectionResultReceived on the next frame, signed in when
+// the user asked for it (a finger on the screen: a button's tap), as a device signed in to the service answers, and
+// signed out when the game connects by itself; showing and unlocking achievements log what they would show.
 using System;
 using UnityEngine;
 
@@ -28,10 +29,11 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 
 	public void Connect()
 	{
-		Debug.Log("GooglePlayConnection.Connect: no Google Play services here, answering signed out");
+		bool asked = Input.touchCount > 0;
+		Debug.Log("GooglePlayConnection.Connect: " + (asked ? "the user signs in" : "not asked by the user, answering signed out"));
 		AnswerLater(delegate {
 			GooglePlayConnectionResult result = new GooglePlayConnectionResult();
-			result.code = GP_ConnectionResultCode.SIGN_IN_REQUIRED;
+			result.code = asked ? GP_ConnectionResultCode.SUCCESS : GP_ConnectionResultCode.SIGN_IN_REQUIRED;
 			ActionConnectionResultReceived(result);
 		});
 	}
@@ -44,13 +46,16 @@ public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 
 public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 {
+	readonly System.Collections.Generic.List<string> unlocked = new System.Collections.Generic.List<string>();
+
 	public void ShowAchievementsUI()
 	{
-		Debug.Log("GooglePlayManager.ShowAchievementsUI (no Google Play here)");
+		Debug.Log("GooglePlayManager.ShowAchievementsUI: unlocked [" + string.Join(", ", unlocked) + "]");
 	}
 
 	public void UnlockAchievementById(string achievementId)
 	{
+		if (!unlocked.Contains(achievementId)) unlocked.Add(achievementId);
 		Debug.Log("GooglePlayManager.UnlockAchievementById " + achievementId);
 	}
 

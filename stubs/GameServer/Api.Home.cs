@@ -616,11 +616,11 @@ namespace GameServer
 				case 12: if (Master.Cards.Any(x => x.card_id == v1)) AddCard(u, v1); break;       // unit
 				case 13: var b = NewBadge(u, Master.Badges.FirstOrDefault(x => x.badge_id == v1) ?? Master.Badges[0]); if (v2 > 0) b.power = v2; u.Badges.Add(b); break;
 				case 14: u.ClearedQuests.Add(v1); break;
-				case 15: u.ClearedQuests.Clear(); break;
-				case 16: u.Presents.Clear(); break;
+				case 15: for (int i = 0; i < 99; i++) AddPresent(u, Master.ContentsMoney, 0, 1000, "デバッグのプレゼント", 0); break;   // 99 presents
+				case 16: u.LastLogin -= 86400; u.LastLoginDay--; break;                            // the last login a day earlier
 				case 17: var c2 = FindClan(u.ClanId); if (c2 != null) c2.Rate = v1; break;
-				case 18: u.Lp = MaxLp(u); u.LpTime = NowMs(); break;
-				case 19: u.Bp = 5; break;
+				case 18: u.Zukan.UnionWith(Master.Cards.Select(m => m.card_id)); break;              // the whole card book
+				case 19: u.Zukan.UnionWith(Master.Cards.Where(m => m.evo_lv == 1).Select(m => m.card_id)); break;   // the unevolved cards of the book
 				case 20: u.Money = Math.Max(0, v1); break;
 				case 22: u.Juel = Math.Max(0, v1); break;
 				case 23: u.Medal = Math.Max(0, v1); break;

@@ -445,9 +445,54 @@ namespace GameServer
 			return list;
 		}
 
-		// ---- asset bundle list (no bundle exists here; the client's loads finish blank) ----
+		// ---- asset bundles: the download lists name every bundle of this server, and its bundle host serves a small file for each ----
 
-		public static readonly string[] Bundles = { "TopFrame/asset_c_frame0", "Common/common_atlas", "Home/home_atlas" };
+		// the bundles of no card, quest or gacha of its own: the screens', the battle's and the events'; "A{1,2}" stands for A1 and A2
+		static readonly string[] FixedBundles =
+		{
+			"TopFrame/asset_c_frame0", "Common/common_atlas", "Home/home_atlas", "Loading/Loading", "Prologue/PrList", "BCData/Data/BCData",
+			"BackGround/asset_{c,g,i,l}_bg0", "Campaign/tx_campaign1", "Campaign/tx_t_login_title", "Story/Bg/bg01", "Story/Chr/chr{000,001}", "bg/bg0{1,2,3}",
+			"BattleBg/BattleBg0/BattleBg0", "BattleInitData/Data/BattleInit{G,N}Data", "BattleLoad/BattleLoad", "BattleLoad/b_tips_bg_{l,r0,rm}", "BattleUI/b_resuld_chr0",
+			"Boss/Boss0000/Boss0000", "General/General0000/General0000", "Unit/Unit0001/Unit0001", "Sound/Voice/vo_{0000,0271}_{0,1}", "Sound/AtkSe/AtkSe_0",
+			"Sound/SystemVoice/EventSysSe00_0{0,1,2,3,4}", "ElementEffect/Data/ElementEffect{0,1,2,3,4}", "ElementEffect/Data/efc_element_aura000{0,1,2,3,4}",
+			"SkillEffect/efc_skill{0000,0001,0037,0171}", "UnitAtkEffect/UnitAtkEffect{0,2,6,9,10,12,16,23,26}",
+			"Quest/Area/tx_q_quest_map02", "Quest/Mission/tx_q_mission_name02", "Quest/Supporter/SupporterPickUp1", "Quest/World/tx_q_world_map{0,1,_icon02}",
+			"PanelMission/{PanelMissionAtlas,pm_clear,pm_complete,pm_missionclear,tx_pm_bg}", "GvG/MapBG/gvg_map_bg1",
+			"LotoImage/Loto_Bundle_{Common,Gacha,medal,scratch}", "LotoImage/Loto_class_cursor", "LotoImage/Army/Loto_class_{UI,bg}", "LotoImage/TicketTrade/Trade",
+			"LotoImage/StepUp/LotoStepUpPrefab", "LotoImage/BeginnerSU/LotoBeginnerSUPrefab", "LotoImage/Element/LotoElementPrefab",
+			"LotoImage/scratch_anim/loto_{scratch_bonus,scratch_chance,sheet_complete,sheet_kezuri}_anim",
+			"Event/Bg/tx_q_bg_{drop,week}", "Event/Image/tx_q_image_{drop,week}", "Event/Title/tx_q_title_{drop,week}", "Event/quest/story_event", "Event/Musou/Musou_UI",
+			"Event/MiniStoryQuest/{MiniStoryQuestAtlas,MiniStory_btnStart}", "Event/Challenge/Challenge_{UI,btnStartHard,btnStartNormal}", "Event/Round1/Round1{Atlas,_UI,_bg}",
+			"Event/Raid/{EntryNewRaidBossEffect,EntryNewRaidBossSE,PrologueBG,RaidGachaBanner,Raid_RaidBG,Raid_UI1,Raid_btn_gacya}",
+			"Event/StoryQuest/Story_{UI,bg,tokkou,btn_gacya,btnStartClear,btnStartLv1,btnStartLv2,btnStartLv3,bonusAnim1,bonusAnim2,bonus_time1,bonus_time2,bonus_up1,bonus_up2}",
+		};
+
+		static string[] bundles;
+
+		public static string[] Bundles { get { return bundles ?? (bundles = MakeBundles()); } }
+
+		static string[] MakeBundles()
+		{
+			var names = new List<string>();
+			foreach (string f in FixedBundles) names.AddRange(Expand(f));
+			// a card's pictures, voices, battle unit and story figure (by its card id and by its picture number), the enemies', the emblems', the gachas'
+			foreach (int id in Cards.SelectMany(c => new[] { c.card_id, c.cardno }).Distinct())
+				names.AddRange(Expand("{CardImage/L/tx_chr_l_,CardImage/M/tx_chr_m_,CardImage/S/tx_chr_s_,CardImage/SS/tx_chr_ss_,CutInImage/C2/tx_chr_c2_}" + id.ToString("D4"))
+					.Concat(Expand("Sound/Voice/vo_" + id.ToString("D4") + "_{0,1}")).Concat(new[] { "Unit/Unit" + id.ToString("D4") + "/Unit" + id.ToString("D4"), "Story/Chr/chr" + id.ToString("D3") }));
+			names.AddRange(new[] { 32, 45, 49 }.Select(e => "Enemy/Enemy" + e.ToString("D4") + "/Enemy" + e.ToString("D4")));
+			names.AddRange(Emblems.Select(e => "Award/User/a_user" + e.Id.ToString("D4")).Concat(Enumerable.Range(1, 4).Select(e => "Award/Guild/a_guild" + e.ToString("D4"))));
+			names.AddRange(Gachas.Select(g => g.bg_path));
+			return names.Distinct().ToArray();
+		}
+
+		// "A{x,y}B" → AxB, AyB (the first braces, then the rest in turn)
+		static IEnumerable<string> Expand(string f)
+		{
+			int open = f.IndexOf('{');
+			if (open < 0) return new[] { f };
+			int close = f.IndexOf('}', open);
+			return f.Substring(open + 1, close - open - 1).Split(',').SelectMany(x => Expand(f.Substring(0, open) + x + f.Substring(close + 1)));
+		}
 
 		public static List<UrlContainer> BundleList()
 		{

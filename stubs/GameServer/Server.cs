@@ -10,7 +10,8 @@
 //  - The JSON answers carry the snake_case keys that JsonExtensions.Create reads, "rescode", and
 //    "rpcoderError" {errorType, message, targetScene} on a request it cannot serve.
 //  - Plain requests: GET .../metaInfo.json (the maintenance file), GET .../GetServerTime (epoch seconds),
-//    POST .../UploadDebugLog and .../UploadUserProgress (taken and dropped).
+//    POST .../UploadDebugLog and .../UploadUserProgress (taken and dropped), GET ...<bundle>.unity3d (a small file for
+//    each bundle that the download lists name, 404 for others).
 // Each account's state is kept in memory for the life of the server; its master data is its own small set.
 using System;
 using System.Collections.Concurrent;
@@ -154,6 +155,12 @@ namespace GameServer
 				else if (name == "UploadDebugLog" || name == "UploadUserProgress")
 				{
 					text = "0";
+				}
+				else if (Array.Exists(Master.Bundles, b => path.EndsWith("/" + b + ".unity3d")) || path.EndsWith("/.unity3d"))
+				{
+					// a bundle that the download lists name, or the nameless one that a placeholder prefab's loader asks for (the
+					// prefab, which would name it, is not here): a small file; another bundle is not found
+					text = "bundle";
 				}
 				else if (ctx.Request.HttpMethod == "POST" && name.Length > 0)
 				{

@@ -1,7 +1,8 @@
 // Stand-in for NGUI's input side: UICamera (which turns touches into OnPress/OnClick messages), UIInput and
 // UIButtonScale (NGUI, a commercial UI library, is not on this machine). Written from the game's callers. There is no
 // touch screen: the host calls UICamera.Click(go) for a tap typed on standard input, and the click reaches go's
-// components as NGUI would deliver a tap on it; from Press to Release a finger is held on Input at go's screen position.
+// components as NGUI would deliver a tap on it; from Press to Release a finger is held on Input at go's screen position,
+// and Drag moves it, delivering OnDrag.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -50,7 +51,21 @@ public class UICamera : MonoBehaviour
 		return new Vector2(p.x, p.y);
 	}
 
-	/// <summary>The touch coming up on go a frame later, as a finger's tap does: OnPress(false), then OnClick().</summary>
+	static readonly HashSet<GameObject> sDragged = new HashSet<GameObject>();
+
+	/// <summary>The finger held on go (since Press) moved to a screen point: OnDrag(delta) to go, as NGUI delivers a drag.</summary>
+	public static void Drag(GameObject go, Vector2 to)
+	{
+		int finger;
+		if (go == null || !sFingers.TryGetValue(go, out finger)) return;
+		Vector2 delta = to - lastTouchPosition;
+		lastTouchPosition = to;
+		Input.MoveTouch(finger, to);
+		sDragged.Add(go);
+		if (go.activeInHierarchy) go.SendMessage("OnDrag", delta, SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>The touch coming up on go a frame later, as a finger's tap does: OnPress(false), then OnClick() (none after a drag).</summary>
 	public static void Release(GameObject go)
 	{
 		int finger;
@@ -60,9 +75,10 @@ public class UICamera : MonoBehaviour
 			sFingers.Remove(go);
 			Input.ReleaseTouch(finger);
 		}
+		bool dragged = (object)go != null && sDragged.Remove(go);
 		if (go == null || !go.activeInHierarchy) return;
 		go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
-		go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		if (!dragged) go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
 	}
 }
 

@@ -1,8 +1,8 @@
 // Stand-in for NGUI's scrolling and layout components: UIScrollView, UIDragScrollView, UIGrid, UICenterOnChild,
 // UIWrapContent, UIProgressBar, UISlider and UIScrollBar (NGUI, a commercial UI library, is not on this machine).
 // Written from the game's callers. Content is measured from its widgets' rectangles; the view is the panel's clip
-// region. Moving the view moves the panel's transform one way and its clip offset the other. No drag reaches these
-// components here (taps only), so nothing is ever being dragged.
+// region. Moving the view moves the panel's transform one way and its clip offset the other. No drag reaches the scroll
+// views here (taps only), so nothing is ever being dragged; a slider takes its press and drag.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -409,9 +409,27 @@ public class UIProgressBar : MonoBehaviour
 	}
 }
 
+/// <summary>A touch on it sets the value from the touch point, along the foreground (or the background) widget; the drag
+/// follows the finger, and the release fires onDragFinished.</summary>
 public class UISlider : UIProgressBar
 {
 	public float sliderValue { get { return value; } set { this.value = value; } }
+
+	void OnPress(bool pressed)
+	{
+		value = ScreenToValue(UICamera.lastTouchPosition);
+		if (!pressed && onDragFinished != null) onDragFinished();
+	}
+
+	void OnDrag(Vector2 delta) { value = ScreenToValue(UICamera.lastTouchPosition); }
+
+	float ScreenToValue(Vector2 screen)
+	{
+		UIWidget w = foregroundWidget != null ? foregroundWidget : backgroundWidget;
+		if (w == null) return value;
+		// the UI's units are screen pixels, counted from where the widget's point is on the screen
+		return (screen.x - UICamera.ScreenPosition(w.gameObject).x) / w.width + NGUIMath.GetPivotOffset(w.pivot).x;
+	}
 }
 
 public class UIScrollBar : UISlider { }

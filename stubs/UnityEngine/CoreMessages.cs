@@ -14,7 +14,7 @@ namespace UnityEngine
 		private static readonly Dictionary<Type, MessageCache> s_ByType = new Dictionary<Type, MessageCache>();
 		private static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 
-		internal MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit;
+		internal MethodInfo Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationQuit;
 
 		internal static MessageCache For(Type type)
 		{
@@ -30,6 +30,7 @@ namespace UnityEngine
 					m.FixedUpdate = FindMethod(type, "FixedUpdate", 0);
 					m.Update = FindMethod(type, "Update", 0);
 					m.LateUpdate = FindMethod(type, "LateUpdate", 0);
+					m.OnGUI = FindMethod(type, "OnGUI", 0);
 					m.OnDisable = FindMethod(type, "OnDisable", 0);
 					m.OnDestroy = FindMethod(type, "OnDestroy", 0);
 					m.OnApplicationQuit = FindMethod(type, "OnApplicationQuit", 0);

@@ -1,7 +1,7 @@
 // Stand-in for Unity's player (the engine is not on this machine): the host that the start and the tests drive.
 // It keeps the scene table, the objects of the scene and the player loop: each frame runs the posted actions, a
 // pending scene switch, Start, FixedUpdate, Update, Invoke and coroutines, the animators' clip events, LateUpdate,
-// the end-of-frame coroutines and the pending Destroy calls. Messages are found by reflection; an exception in one
+// OnGUI, the end-of-frame coroutines and the pending Destroy calls. Messages are found by reflection; an exception in one
 // is logged and the loop goes on, as in Unity. While a scene's builder runs, Awake / OnEnable wait until it returns.
 using System;
 using System.Collections;
@@ -197,6 +197,13 @@ namespace UnityEngine
 			{
 				if (IsUpdating(mb)) { MethodInfo m = Messages(mb).LateUpdate; if (m != null) Call(mb, m); }
 			}
+
+			GUI.BeginPass();   // the immediate-mode GUI's pass
+			foreach (MonoBehaviour mb in s_Behaviours.ToArray())
+			{
+				if (IsUpdating(mb)) { MethodInfo m = Messages(mb).OnGUI; if (m != null) Call(mb, m); }
+			}
+			GUI.EndPass();
 
 			foreach (Coroutine c in s_Coroutines.ToArray())
 			{

@@ -3,7 +3,7 @@
 // isDone turns true when the answer or the failure arrives; error is null on a 2xx answer, else "<code> <reason>"
 // or the failure's message. Only this machine may be contacted: a URL whose host is not 127.0.0.1, localhost or
 // ::1 fails at once with "blocked: not this machine" and sends nothing. file:// URLs read the local file.
-// LoadFromCacheOrDownload touches no network and finishes at once with a blank AssetBundle.
+// LoadFromCacheOrDownload fetches the bundle's address the same way; a fetched bundle is blank.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -55,16 +55,6 @@ namespace UnityEngine
 		{
 			m_Url = url;
 			Start(postData, headers);
-		}
-
-		// A finished request (LoadFromCacheOrDownload).
-		private WWW(string url, AssetBundle bundle)
-		{
-			m_Url = url;
-			m_AssetBundle = bundle;
-			m_Progress = 1f;
-			m_UploadProgress = 1f;
-			m_IsDone = true;
 		}
 
 		private static Dictionary<string, string> ToDictionary(Hashtable headers)
@@ -273,14 +263,10 @@ namespace UnityEngine
 			return System.Web.HttpUtility.UrlDecode(s, e ?? Encoding.UTF8);
 		}
 
-		public static WWW LoadFromCacheOrDownload(string url, int version)
-		{
-			return new WWW(url, new AssetBundle());
-		}
-
+		// No cache here: the bundle is fetched each time; its bytes are not read (a finished request gives a blank bundle).
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc)
 		{
-			return new WWW(url, new AssetBundle());
+			return new WWW(url);
 		}
 	}
 }

@@ -26,6 +26,7 @@ namespace Game.Tests
 			dataContainer.Cm = null;
 			dataContainer.Con = null;
 			dataContainer.Connecting = false;
+			dataContainer.GameService = 0;	// nor a game-service sign-in
 			EngineHost.PersistentDataPath = Directory.CreateTempSubdirectory().FullName;
 			SceneTable.Register();
 		}

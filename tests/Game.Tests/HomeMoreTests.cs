@@ -171,7 +171,7 @@ namespace Game.Tests
 		}
 	
 		[Fact]
-		public void AchievementsWithGooglePlaySigningOutAreTurnedOffAndNotAskedFor()
+		public void AchievementsAreTurnedOffWhenTheGameSignsInByItselfAndAskedForWhenTheUserSignsIn()
 		{
 			// a player who had signed in to the game service on this device; the service answers signed out
 			GameRun.Fresh();
@@ -195,6 +195,16 @@ namespace Game.Tests
 			UICamera.Click(Child(bonus, "MyEndCollider"));
 			Assert.True(GameRun.StepUntil(() => Field<bool>(TopMenu.hasInstance, "MyAchievementCheck") && TopState() == "PanelMission", 600));
 			Assert.Empty(Field<System.Collections.Generic.List<string>>(NativeGameService.GetInstance, "MyUnlockAchievmentList"));
+
+			// the profile's achievements button: the sign-in that the user asks for succeeds, and the list is shown; home then asks
+			// the server for what the player reached and unlocks it (the first login's trophy)
+			MyPageTransControl.Instance.Trans("MyProfileMenu", null);
+			Assert.True(GameRun.StepUntil(() => OtherMenuProfile.hasInstance != null && OtherMenuProfile.hasInstance.gameObject.activeInHierarchy && Settled(), 600));
+			UICamera.Click(OtherMenuProfile.hasInstance.transform.Find("MyAchievementsObject/AchievementsButton").gameObject);
+			Assert.True(GameRun.StepUntil(() => dataContainer.GameService == 1, 60));
+			Assert.Equal(1, PlayerPrefs.GetInt("GAME_SERVICE", 0));
+			Start.Program.Tap("Footer/HomeButton");
+			Assert.True(GameRun.StepUntil(() => Field<System.Collections.Generic.List<string>>(NativeGameService.GetInstance, "MyUnlockAchievmentList").Contains("trophy5"), 600));
 		}
 	
 		[Fact]

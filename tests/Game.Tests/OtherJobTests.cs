@@ -143,7 +143,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SettingsTurnANotificationOffOnTheServerAndKeepTheFlagsOnTheDevice()
+		public void SettingsTurnANotificationOffOnTheServerAndKeepTheFlagsAndADraggedVolumeOnTheDevice()
 		{
 			GameRun.ToMyPageHome("3104");
 			// The login scheduled the three-day reminder through the notification plug-in and kept its id.
@@ -176,6 +176,24 @@ namespace Game.Tests
 			UICamera.Click(Field<List<OnClickCallAction>>(menu, "m_BattleClick")[1].gameObject);
 			Assert.Equal(!speed, MyPageData.m_BattleSpeed);
 			Assert.Equal(speed ? 0 : 1, PlayerPrefs.GetInt("BattleSpeed"));
+
+			// The voice slider dragged three quarters along its bar (the UI's units are screen pixels, from its middle): the release
+			// plays a voice at that volume, and leaving the screen keeps it on the device, for the next start.
+			UISlider voice = Field<List<UISlider>>(menu, "m_Sliders")[2];
+			Assert.True(UICamera.Press(voice.gameObject));
+			UICamera.Drag(voice.gameObject, UICamera.ScreenPosition(voice.gameObject) + new Vector2(voice.foregroundWidget.width / 4f, 0));
+			UICamera.Release(voice.gameObject);
+			Assert.Equal(0.75f, voice.value, 3);
+			Assert.NotEqual(-1, Field<int>(menu, "m_PlayVoice"));
+			MyPageTransControl.Instance.Back();
+			Assert.True(Until(Settled));
+			string device = EngineHost.PersistentDataPath;
+			GameRun.Fresh();
+			EngineHost.PersistentDataPath = device;
+			GameRun.ToTitleAndTap();
+			Assert.True(Until(() => TopMenu.hasInstance != null && dataContainer.UserBase != null && Settled(), 3000));
+			Open("SettingMenu");
+			Assert.Equal(0.75f, Field<List<UISlider>>(OtherMenuSetting.hasInstance, "m_Sliders")[2].value, 3);
 		}
 
 		// The page the web view popup loaded, and the popup.
@@ -238,30 +256,55 @@ namespace Game.Tests
 		public void ApiTestSceneLogsInByItselfAndLoadsItsXuiPage()
 		{
 			GameRun.Fresh();
+			// The scene played first, as GAME_SCENE has the start play it.
+			Application.LoadLevel("ApiTestScene");
 			EngineHost.Run(1);
-			Application.LoadLevel("Maintenance");
-			EngineHost.Run(2);
-			// No scene names it: its root class on an object, as the scene would have held it.
-			new GameObject("ApiTestScene").AddComponent<ApiTestScene>();
 			Assert.True(Until(() => Layouts().ContainsKey("XUI/debug/ApiTest.xml"), 600));
 			Assert.Equal("7", dataContainer.AccountID);
 			Assert.NotNull(dataContainer.ExpTbl);
 			Assert.True(PlayerPrefs.GetInt("After3D_Noti") > 0);
-			Assert.Equal("Maintenance", Application.loadedLevelName);
 		}
 
 		[Fact]
-		public void DebugEditDataReadsTheServersDebugLists()
+		public void TheDebugEditorsButtonsEditTheAccountAndItReadsTheServersDebugListsAgain()
 		{
-			GameRun.ToMyPageHome("3107");
-			dataContainer.DebugCardList = null;
-			// No scene names it: its root class on an object in the session, as the debug scene would have held it.
-			var debug = new GameObject("DebugEditData").AddComponent<DebugEditData>();
-			Assert.True(Until(() => dataContainer.DebugCardList != null && dataContainer.Cm.isConnectComplete(), 300));
-			Assert.NotEmpty(dataContainer.DebugCardList);
-			Assert.NotEmpty(dataContainer.DebugUserCardList);
-			Assert.NotEmpty(dataContainer.DebugQuestList);
-			Assert.Equal("STATE_DEBUG_MENU", Field<object>(debug, "m_state").ToString());
+			// A server of its own, whose account 7 (the one its scene's API test signs in) the test reads.
+			var server = new GameServer.Server();
+			string url = server.Start();
+			var world = (GameServer.World)typeof(GameServer.Server).GetField("world", Any).GetValue(server);
+			string baseUrl = dataContainer.BaseURL, xuiUrl = dataContainer.XUIResourceURL;
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+			try
+			{
+				GameRun.Fresh();
+				Application.LoadLevel("DebugEditData");
+				EngineHost.Run(1);
+				// signed in (the API test's page loaded), the editor's menu drawn
+				Assert.True(Until(() => Layouts().ContainsKey("XUI/debug/ApiTest.xml") && UnityEngine.GUI.Drawn.Contains("button 最終ログインを一日前に"), 600));
+				GameServer.User account = world.FindAccount("7");
+				long lastDay = account.LastLoginDay;
+				dataContainer.DebugCardList = null;
+				Assert.True(UnityEngine.GUI.Press("最終ログインを一日前に", 1));
+				Assert.True(Until(() => dataContainer.DebugCardList != null, 300));
+				Assert.Equal(lastDay - 1, account.LastLoginDay);
+				Assert.NotEmpty(dataContainer.DebugUserCardList);
+
+				// the money panel: its text area takes the sum typed, and its apply button sends it
+				Assert.True(UnityEngine.GUI.Press("お金", 1));
+				Assert.True(Until(() => UnityEngine.GUI.Drawn.Contains("button 適用")));
+				UnityEngine.GUI.Type(1, "12345");
+				EngineHost.Step();
+				Assert.True(UnityEngine.GUI.Press("適用", 1));
+				Assert.True(Until(() => account.Money == 12345 && UnityEngine.GUI.Drawn.Contains("button プレゼント99個"), 300));
+				Assert.Equal(12345, dataContainer.UserBase.money);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("GAME_SERVER_URL", TestServer.Url);
+				dataContainer.BaseURL = baseUrl;
+				dataContainer.XUIResourceURL = xuiUrl;
+				server.Dispose();
+			}
 		}
 	}
 }

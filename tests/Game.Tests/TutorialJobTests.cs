@@ -184,22 +184,46 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void FullDownloadFromTheOtherMenuLoadsEveryFileAndReturnsToMyPage()
+		public void FullDownloadFetchesEveryFileFromTheServerAndAServerStoppedMidwayOpensTheRetryWindow()
 		{
-			GameRun.ToMyPageHome("7103");
-			AssetBundleData.BundleHashTbl.Clear();
-			MyPageTransControl.Instance.Trans("DownloadMenu", null);
-			PopupMessage ask = null;
-			Assert.True(GameRun.StepUntil(() => (ask = Popups<PopupMessage>().LastOrDefault()) != null));
-			UICamera.Click(ask.GetComponentsInChildren<PopupButton>().Single(b => b.type.Equals(PopupButton.typeYes)).gameObject);
+			// A server of its own, stopped in the middle of the download and started again.
+			var server = new GameServer.Server();
+			string url = server.Start();
+			string baseUrl = dataContainer.BaseURL, bundles = dataContainer.serverUrl;
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+			dataContainer.BaseURL = dataContainer.ServerAddress("http://gameapp.example");
+			dataContainer.serverUrl = dataContainer.ServerAddress("http://cdn.gameapp.example/summonroad_data/AssetBundle/android/");
+			try
+			{
+				GameRun.ToMyPageHome("7103");
+				AssetBundleData.BundleHashTbl.Clear();
+				MyPageTransControl.Instance.Trans("DownloadMenu", null);
+				PopupMessage ask = null;
+				Assert.True(GameRun.StepUntil(() => (ask = Popups<PopupMessage>().LastOrDefault()) != null));
+				UICamera.Click(ask.GetComponentsInChildren<PopupButton>().Single(b => b.type.Equals(PopupButton.typeYes)).gameObject);
 
-			FullDownloadRoot download = null;
-			Assert.True(GameRun.StepUntil(() => (download = Find<FullDownloadRoot>("FullDownloadRoot")) != null));
-			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "MyPage"));
-			Array urls = (Array)Field(download, "MyUrlContainers");	// GetDownloadUrlListEx's list, each file loaded
-			Assert.NotEmpty(urls.Cast<object>());
-			Assert.Equal(urls.Length, (int)Field(download, "MyLoadingCount"));
-			Assert.Equal(urls.Length, AssetBundleData.BundleHashTbl.Count);
+				FullDownloadRoot download = null;
+				Assert.True(GameRun.StepUntil(() => (download = Find<FullDownloadRoot>("FullDownloadRoot")) != null && (int)Field(download, "MyLoadingCount") >= 10));
+				server.Stop();
+				PopupMessage retry = null;
+				Assert.True(GameRun.StepUntil(() => (retry = Popups<PopupMessage>().LastOrDefault()) != null, 600));
+				Assert.StartsWith("[ff0000]通信に失敗しました。", ((UILabel)Field(retry, "m_LabelText")).text);
+				server.Start(new Uri(url).Port);
+				UICamera.Click(retry.GetComponentsInChildren<PopupButton>().Single(b => b.type.Equals(PopupButton.typeYes)).gameObject);
+
+				Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "MyPage"));
+				Array urls = (Array)Field(download, "MyUrlContainers");	// GetDownloadUrlListEx's list, each file loaded
+				Assert.NotEmpty(urls.Cast<object>());
+				Assert.Equal(urls.Length, (int)Field(download, "MyLoadingCount"));
+				Assert.Equal(urls.Length, AssetBundleData.BundleHashTbl.Count);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("GAME_SERVER_URL", TestServer.Url);
+				dataContainer.BaseURL = baseUrl;
+				dataContainer.serverUrl = bundles;
+				server.Dispose();
+			}
 		}
 
 		// ---- the user's hands ----
