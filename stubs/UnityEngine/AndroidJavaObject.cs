@@ -25,11 +25,8 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public void Call(string methodName, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) { return Answer<T>(); }
-		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(); }
-		public T Get<T>(string fieldName) { return Answer<T>(); }
 		public T GetStatic<T>(string fieldName) { return Answer<T>(); }
 
 		public void Dispose() { }

@@ -6,10 +6,8 @@ namespace UnityEngine
 	{
 		public bool isPlaying { get { return false; } }
 
-		public bool Play() { return true; }
 		public bool Play(string animation) { return true; }
 		public void Stop() { }
 		public void Stop(string name) { }
-		public bool IsPlaying(string name) { return false; }
 	}
 }

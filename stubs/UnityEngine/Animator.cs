@@ -4,7 +4,7 @@
 // What a state's clip holds besides its curves, the host gives through SetClip / AddClipEvent: whether it loops, and
 // its animation events; each frame after Update (EngineHost calls UpdateAll) every animator whose state's
 // normalizedTime passed an event's time sends the event's function to its GameObject, as Unity does for a clip's events.
-// Parameters (triggers, bools, ints, floats) are only kept.
+// Triggers are only kept.
 using System.Collections.Generic;
 using System.Text;
 
@@ -19,10 +19,7 @@ namespace UnityEngine
 		internal bool m_Loop;
 
 		public int nameHash { get { return m_FullPath; } }
-		public int fullPathHash { get { return m_FullPath; } }
-		public int shortNameHash { get { return m_Short; } }
 		public float normalizedTime { get { return m_NormalizedTime; } }
-		public float length { get { return m_Length; } }
 		public bool loop { get { return m_Loop; } }
 
 		public bool IsName(string name)
@@ -207,18 +204,9 @@ namespace UnityEngine
 		}
 
 		public void Play(string stateName) { Enter(stateName, float.NegativeInfinity); }
-		public void Play(string stateName, int layer) { Enter(stateName, float.NegativeInfinity); }
 		public void Play(string stateName, int layer, float normalizedTime) { Enter(stateName, normalizedTime); }
 		public void Play(int stateNameHash) { Enter(stateNameHash, stateNameHash, float.NegativeInfinity); }
-		public void Play(int stateNameHash, int layer) { Enter(stateNameHash, stateNameHash, float.NegativeInfinity); }
 		public void Play(int stateNameHash, int layer, float normalizedTime) { Enter(stateNameHash, stateNameHash, normalizedTime); }
-
-		public void CrossFade(string stateName, float transitionDuration) { Enter(stateName, float.NegativeInfinity); }
-		public void CrossFade(string stateName, float transitionDuration, int layer) { Enter(stateName, float.NegativeInfinity); }
-		public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Enter(stateName, normalizedTime); }
-		public void CrossFade(int stateNameHash, float transitionDuration) { Enter(stateNameHash, stateNameHash, float.NegativeInfinity); }
-		public void CrossFade(int stateNameHash, float transitionDuration, int layer) { Enter(stateNameHash, stateNameHash, float.NegativeInfinity); }
-		public void CrossFade(int stateNameHash, float transitionDuration, int layer, float normalizedTime) { Enter(stateNameHash, stateNameHash, normalizedTime); }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
@@ -234,15 +222,7 @@ namespace UnityEngine
 		}
 
 		public void SetTrigger(string name) { m_Triggers.Add(StringToHash(name)); }
-		public void SetTrigger(int id) { m_Triggers.Add(id); }
 		public void ResetTrigger(string name) { m_Triggers.Remove(StringToHash(name)); }
-		public void ResetTrigger(int id) { m_Triggers.Remove(id); }
 
-		public void SetBool(string name, bool value) { m_Params[StringToHash(name)] = value; }
-		public void SetBool(int id, bool value) { m_Params[id] = value; }
-		public void SetInteger(string name, int value) { m_Params[StringToHash(name)] = value; }
-		public void SetInteger(int id, int value) { m_Params[id] = value; }
-		public void SetFloat(string name, float value) { m_Params[StringToHash(name)] = value; }
-		public void SetFloat(int id, float value) { m_Params[id] = value; }
 	}
 }

@@ -43,13 +43,6 @@ namespace UnityEngine
 			EngineHost.RequestLoad(EngineHost.SceneByName(name), "'" + name + "'", null);
 		}
 
-		public static AsyncOperation LoadLevelAsync(int index)
-		{
-			AsyncOperation op = new AsyncOperation();
-			EngineHost.RequestLoad(EngineHost.SceneByIndex(index), "index " + index, op);
-			return op;
-		}
-
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			AsyncOperation op = new AsyncOperation();
@@ -62,8 +55,6 @@ namespace UnityEngine
 		public static string loadedLevelName { get { return EngineHost.s_LoadedName; } }
 
 		public static bool isLoadingLevel { get { return EngineHost.IsLoadingLevel; } }
-
-		public static int levelCount { get { return EngineHost.LevelCount; } }
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 

@@ -18,19 +18,12 @@ namespace UnityEngine
 		}
 
 		public Object asset { get { return m_Asset; } }
-		public Object[] allAssets { get { return m_Asset != null ? new Object[] { m_Asset } : new Object[0]; } }
 	}
 
 	public class AssetBundle : Object
 	{
 		private readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
 		private bool m_Unloaded;
-
-		public Object mainAsset { get { return Load("mainAsset", typeof(GameObject)); } }
-
-		public bool Contains(string name) { return !m_Unloaded; }
-
-		public Object Load(string name) { return Load(name, typeof(Object)); }
 
 		public Object Load(string name, Type type)
 		{
@@ -45,18 +38,6 @@ namespace UnityEngine
 		}
 
 		public AssetBundleRequest LoadAsync(string name, Type type) { return new AssetBundleRequest(Load(name, type)); }
-
-		public Object[] LoadAll() { return LoadAll(typeof(Object)); }
-
-		public Object[] LoadAll(Type type)
-		{
-			List<Object> list = new List<Object>();
-			foreach (Object o in m_Assets.Values)
-			{
-				if (o != null && (type == null || type.IsInstanceOfType(o))) list.Add(o);
-			}
-			return list.ToArray();
-		}
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{

@@ -65,6 +65,5 @@ namespace UnityEngine
 	{
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
-		public Vector3 velocity { get; set; }
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for Unity 4's component shortcut properties on UnityEngine.Component (the engine is not on this machine):
-// renderer, camera, particleSystem, collider, rigidbody, audio and animation, each the GetComponent of that type.
+// renderer, camera and particleSystem, each the GetComponent of that type.
 namespace UnityEngine
 {
 	public partial class Component
@@ -7,9 +7,5 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Animation animation { get { return GetComponent<Animation>(); } }
 	}
 }

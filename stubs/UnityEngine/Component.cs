@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Component and UnityEngine.Behaviour (the engine is not on this machine):
 // a part of a GameObject. Written from the callers: gameObject, transform, name, tag, the GetComponent* family
-// and SendMessage (forwarded to the GameObject), and Behaviour.enabled / isActiveAndEnabled, whose changes run
+// (forwarded to the GameObject), and Behaviour.enabled / isActiveAndEnabled, whose changes run
 // OnEnable / OnDisable through the host's player loop.
 using System;
 
@@ -81,20 +81,6 @@ namespace UnityEngine
 			return (object)m_GameObject == null ? new T[0] : m_GameObject.GetComponentsInChildren<T>(includeInactive);
 		}
 
-		public void SendMessage(string methodName)
-		{
-			if ((object)m_GameObject != null) m_GameObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			if ((object)m_GameObject != null) m_GameObject.SendMessage(methodName, value);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			if ((object)m_GameObject != null) m_GameObject.SendMessage(methodName, value, options);
-		}
 	}
 
 	public partial class Behaviour : Component

@@ -49,8 +49,6 @@ namespace UnityEngine
 
 		public float progress { get { return m_Progress; } }
 
-		public int priority { get; set; }
-
 		public bool allowSceneActivation
 		{
 			get { return m_AllowSceneActivation; }

@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.Debug (the engine is not on this machine): the log goes to standard output,
-// one line a message; drawing helpers do nothing. isDebugBuild is true only when GAME_DEBUG_BUILD=1.
+// one line a message. isDebugBuild is true only when GAME_DEBUG_BUILD=1.
 using System;
 
 namespace UnityEngine
@@ -26,20 +26,12 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write(Text(message)); }
-		public static void Log(object message, Object context) { Write(Text(message)); }
-		public static void LogFormat(string format, params object[] args) { Write(string.Format(format, args)); }
 
 		public static void LogWarning(object message) { Write("Warning: " + Text(message)); }
-		public static void LogWarning(object message, Object context) { Write("Warning: " + Text(message)); }
 
 		public static void LogError(object message) { Write("Error: " + Text(message)); }
-		public static void LogError(object message, Object context) { Write("Error: " + Text(message)); }
 
 		public static void LogException(Exception exception) { Write("Error: " + Text(exception)); }
-		public static void LogException(Exception exception, Object context) { Write("Error: " + Text(exception)); }
 
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
 	}
 }

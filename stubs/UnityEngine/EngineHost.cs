@@ -1,6 +1,6 @@
 // Stand-in for Unity's player (the engine is not on this machine): the host that the start and the tests drive.
 // It keeps the scene table, the objects of the scene and the player loop: each frame runs the posted actions, a
-// pending scene switch, Start, FixedUpdate, Update, Invoke and coroutines, the animators' clip events, LateUpdate,
+// pending scene switch, Start, FixedUpdate, Update, coroutines, the animators' clip events, LateUpdate,
 // OnGUI, the end-of-frame coroutines and the pending Destroy calls. Messages are found by reflection; an exception in one
 // is logged and the loop goes on, as in Unity. While a scene's builder runs, Awake / OnEnable wait until it returns.
 using System;
@@ -23,15 +23,6 @@ namespace UnityEngine
 			public Action Build;
 		}
 
-		private sealed class InvokeEntry
-		{
-			public MonoBehaviour Target;
-			public string Method;
-			public float At;
-			public float Repeat;
-			public int Frame;
-		}
-
 		private sealed class DestroyEntry
 		{
 			public Object Target;
@@ -45,7 +36,6 @@ namespace UnityEngine
 		private static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 		private static readonly List<MonoBehaviour> s_StartQueue = new List<MonoBehaviour>();
 		private static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-		private static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
 		private static readonly List<DestroyEntry> s_DestroyQueue = new List<DestroyEntry>();
 		private static readonly ConcurrentQueue<Action> s_Posted = new ConcurrentQueue<Action>();
 		private static readonly Dictionary<string, Type> s_TypesByName = new Dictionary<string, Type>();
@@ -86,8 +76,6 @@ namespace UnityEngine
 			set { s_PersistentDataPath = value; }
 		}
 
-		public static bool QuitRequested { get { return s_QuitRequested; } }
-
 		public static int FrameCount { get { return s_FrameCount; } }
 
 		public static void RegisterScene(int index, string name, Action build)
@@ -121,7 +109,6 @@ namespace UnityEngine
 			s_Behaviours.Clear();
 			s_StartQueue.Clear();
 			s_Coroutines.Clear();
-			s_Invokes.Clear();
 			s_DestroyQueue.Clear();
 			s_SceneLoaded = false;
 			s_LoadedIndex = -1;
@@ -184,7 +171,6 @@ namespace UnityEngine
 				if (IsUpdating(mb)) { MethodInfo m = Messages(mb).Update; if (m != null) Call(mb, m); }
 			}
 
-			RunInvokes();
 			foreach (Coroutine c in s_Coroutines.ToArray())
 			{
 				if (c.IsDue(false)) c.Tick();
@@ -342,39 +328,6 @@ namespace UnityEngine
 			}
 		}
 
-		private static void RunInvokes()
-		{
-			foreach (InvokeEntry e in s_Invokes.ToArray())
-			{
-				if (e.Target.m_Destroyed)
-				{
-					s_Invokes.Remove(e);
-					continue;
-				}
-				if (s_FrameCount <= e.Frame || Time.time < e.At) continue;
-				if (e.Repeat > 0f) e.At += e.Repeat;
-				else s_Invokes.Remove(e);
-				MethodInfo m = MessageCache.FindMethod(e.Target.GetType(), e.Method, 0);
-				if (m == null) Debug.LogError("Trying to Invoke method: " + e.Target.GetType().Name + "." + e.Method + " couldn't be called.");
-				else Call(e.Target, m);
-			}
-		}
-
-		internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
-		{
-			s_Invokes.Add(new InvokeEntry { Target = target, Method = method, At = Time.time + time, Repeat = repeat, Frame = s_FrameCount });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour target, string method)
-		{
-			s_Invokes.RemoveAll(e => ReferenceEquals(e.Target, target) && (method == null || e.Method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour target, string method)
-		{
-			return s_Invokes.Exists(e => ReferenceEquals(e.Target, target) && e.Method == method);
-		}
-
 		internal static void AddCoroutine(Coroutine c)
 		{
 			s_Coroutines.Add(c);
@@ -399,16 +352,6 @@ namespace UnityEngine
 		{
 			SceneEntry e;
 			return name != null && s_ScenesByName.TryGetValue(name, out e) ? e : null;
-		}
-
-		internal static int LevelCount
-		{
-			get
-			{
-				int n = 0;
-				foreach (int i in s_ScenesByIndex.Keys) n = Math.Max(n, i + 1);
-				return n;
-			}
 		}
 
 		internal static bool IsLoadingLevel { get { return s_PendingScene != null; } }
@@ -714,7 +657,6 @@ namespace UnityEngine
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb == null || mb.m_Destroyed) continue;
 					mb.StopAllCoroutines();
-					CancelInvoke(mb, null);
 					if (mb.m_Awoken)
 					{
 						MethodInfo m = Messages(mb).OnDestroy;
@@ -743,7 +685,6 @@ namespace UnityEngine
 					if (m != null) Call(mb, m);
 				}
 				mb.StopAllCoroutines();
-				CancelInvoke(mb, null);
 				if (mb.m_Awoken)
 				{
 					MethodInfo m = Messages(mb).OnDestroy;

@@ -290,11 +290,6 @@ namespace UnityEngine
 
 		// ---- messages ----
 
-		public void SendMessage(string methodName)
-		{
-			EngineHost.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-		}
-
 		public void SendMessage(string methodName, object value)
 		{
 			EngineHost.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver);

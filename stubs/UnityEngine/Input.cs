@@ -20,7 +20,6 @@ namespace UnityEngine
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
 		public Vector2 deltaPosition { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -79,7 +78,6 @@ namespace UnityEngine
 				Touch t = new Touch();
 				t.fingerId = s_NextFingerId++;
 				t.position = position;
-				t.tapCount = 1;
 				t.phase = TouchPhase.Began;
 				s_Touches.Add(t);
 				s_MousePosition = new Vector3(position.x, position.y, 0f);
@@ -94,7 +92,6 @@ namespace UnityEngine
 				Touch t = new Touch();
 				t.fingerId = s_NextFingerId++;
 				t.position = position;
-				t.tapCount = 1;
 				t.phase = TouchPhase.Began;
 				s_Touches.Add(t);
 				s_HeldFingers.Add(t.fingerId);
@@ -166,15 +163,11 @@ namespace UnityEngine
 
 		// ---- game side ----
 
-		public static bool GetKey(KeyCode key) { lock (s_Lock) { return s_Pressed.Contains(key); } }
-		public static bool GetKeyDown(KeyCode key) { lock (s_Lock) { return s_Pressed.Contains(key); } }
 		public static bool GetKeyUp(KeyCode key) { lock (s_Lock) { return s_Pressed.Contains(key); } }
 
 		public static int touchCount { get { lock (s_Lock) { return s_Touches.Count; } } }
 
 		public static Touch GetTouch(int index) { lock (s_Lock) { return s_Touches[index]; } }
-
-		public static Touch[] touches { get { lock (s_Lock) { return s_Touches.ToArray(); } } }
 
 		public static Vector3 mousePosition { get { lock (s_Lock) { return s_MousePosition; } } }
 
@@ -188,8 +181,5 @@ namespace UnityEngine
 		}
 
 		// The mouse stands for the first touch, as on a device.
-		public static bool GetMouseButton(int button) { lock (s_Lock) { return button == 0 && s_Touches.Count > 0; } }
-		public static bool GetMouseButtonDown(int button) { lock (s_Lock) { return button == 0 && HasPhase(TouchPhase.Began); } }
-		public static bool GetMouseButtonUp(int button) { lock (s_Lock) { return button == 0 && HasPhase(TouchPhase.Ended); } }
 	}
 }

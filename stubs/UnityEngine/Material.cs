@@ -40,29 +40,12 @@ namespace UnityEngine
 			if (shader != null) name = shader.name;
 		}
 
-		public Material(Material source)
-		{
-			if (source == null) return;
-			shader = source.shader;
-			name = source.name;
-			m_RenderQueue = source.m_RenderQueue;
-			foreach (KeyValuePair<string, Color> kv in source.m_Colors) m_Colors[kv.Key] = kv.Value;
-			foreach (KeyValuePair<string, Texture> kv in source.m_Textures) m_Textures[kv.Key] = kv.Value;
-			foreach (KeyValuePair<string, float> kv in source.m_Floats) m_Floats[kv.Key] = kv.Value;
-		}
-
 		public Shader shader { get; set; }
 
 		public int renderQueue
 		{
 			get { return m_RenderQueue >= 0 ? m_RenderQueue : (shader != null ? shader.renderQueue : 2000); }
 			set { m_RenderQueue = value; }
-		}
-
-		public Color color
-		{
-			get { return GetColor("_Color"); }
-			set { SetColor("_Color", value); }
 		}
 
 		public Texture mainTexture
@@ -73,12 +56,6 @@ namespace UnityEngine
 
 		public void SetColor(string propertyName, Color color) { m_Colors[propertyName] = color; }
 
-		public Color GetColor(string propertyName)
-		{
-			Color c;
-			return m_Colors.TryGetValue(propertyName, out c) ? c : Color.white;
-		}
-
 		public void SetTexture(string propertyName, Texture texture) { m_Textures[propertyName] = texture; }
 
 		public Texture GetTexture(string propertyName)
@@ -87,12 +64,5 @@ namespace UnityEngine
 			return m_Textures.TryGetValue(propertyName, out t) ? t : null;
 		}
 
-		public void SetFloat(string propertyName, float value) { m_Floats[propertyName] = value; }
-
-		public float GetFloat(string propertyName)
-		{
-			float f;
-			return m_Floats.TryGetValue(propertyName, out f) ? f : 0f;
-		}
 	}
 }

@@ -1,8 +1,7 @@
 // Stand-in for Unity's UnityEngine.MonoBehaviour (the engine is not on this machine): the base of the game's
 // scripts. The host's player loop (EngineHost) calls its messages (Awake, OnEnable, Start, Update, LateUpdate,
-// FixedUpdate, OnDisable, OnDestroy) by reflection. Written from the callers: StartCoroutine (an IEnumerator, or a
-// method by name with an optional argument), StopCoroutine, StopAllCoroutines, Invoke / InvokeRepeating /
-// CancelInvoke / IsInvoking, print.
+// FixedUpdate, OnGUI, OnDisable, OnDestroy) by reflection. Written from the callers: StartCoroutine (an IEnumerator, or a
+// method by name with an optional argument), StopCoroutine, StopAllCoroutines, print.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -89,14 +88,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in m_Coroutines.ToArray())
-			{
-				if (c.m_MethodName == methodName) c.Stop();
-			}
-		}
-
 		public void StopCoroutine(Coroutine routine)
 		{
 			if (routine != null && ReferenceEquals(routine.m_Owner, this)) routine.Stop();
@@ -105,31 +96,6 @@ namespace UnityEngine
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in m_Coroutines.ToArray()) c.Stop();
-		}
-
-		public void Invoke(string methodName, float time)
-		{
-			EngineHost.AddInvoke(this, methodName, time, -1f);
-		}
-
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			EngineHost.AddInvoke(this, methodName, time, repeatRate);
-		}
-
-		public void CancelInvoke()
-		{
-			EngineHost.CancelInvoke(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			EngineHost.CancelInvoke(this, methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return EngineHost.IsInvoking(this, methodName);
 		}
 
 		public static void print(object message)

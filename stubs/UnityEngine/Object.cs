@@ -94,11 +94,6 @@ namespace UnityEngine
 			EngineHost.DestroyNow(obj);
 		}
 
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-		{
-			EngineHost.DestroyNow(obj);
-		}
-
 		/// <summary>Every loaded, active component of that type (the start lists what is on the screen with it).</summary>
 		public static Object[] FindObjectsOfType(Type type)
 		{

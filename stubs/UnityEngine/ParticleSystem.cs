@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.ParticleSystem and ParticleSystemRenderer (the engine is not on this machine):
-// no particle is drawn; the system keeps its start settings, and its clock runs from Play (or from creation, when it
-// plays on awake) up to its duration, looping if asked, so callers that wait for the end get there.
+// no particle is drawn; the system keeps its start settings, and its clock runs from creation (when it plays on awake,
+// or from Simulate) up to its duration, looping if asked, so callers that wait for the end get there.
 namespace UnityEngine
 {
 	public class ParticleSystemRenderer : Renderer
@@ -64,25 +64,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPlaying { get { return m_Playing && !m_Paused && (loop || time < duration); } }
-
-		public void Play() { Play(true); }
-
-		public void Play(bool withChildren)
-		{
-			if (!m_Playing || !isPlaying)
-			{
-				m_Time = 0f;
-				m_StartTime = Time.time;
-			}
-			else if (m_Paused)
-			{
-				time = m_Time;
-			}
-			m_Playing = true;
-			m_Paused = false;
-		}
-
 		public void Stop() { Stop(true); }
 
 		public void Stop(bool withChildren)
@@ -92,10 +73,6 @@ namespace UnityEngine
 		}
 
 		public void Clear() { }
-		public void Clear(bool withChildren) { }
-
-		public void Simulate(float t) { Simulate(t, true, true); }
-		public void Simulate(float t, bool withChildren) { Simulate(t, withChildren, true); }
 
 		// Moves the clock on by t (from 0 when restart), and leaves the system paused there, as Unity does.
 		public void Simulate(float t, bool withChildren, bool restart)

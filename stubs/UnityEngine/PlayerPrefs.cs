@@ -10,11 +10,6 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-	public class PlayerPrefsException : Exception
-	{
-		public PlayerPrefsException(string error) : base(error) { }
-	}
-
 	public static class PlayerPrefs
 	{
 		private const string FileName = "PlayerPrefs.txt";
@@ -164,16 +159,6 @@ namespace UnityEngine
 			{
 				Ensure();
 				if (s_Values.Remove(key)) Write();
-			}
-		}
-
-		public static void DeleteAll()
-		{
-			lock (s_Lock)
-			{
-				Ensure();
-				s_Values.Clear();
-				Write();
 			}
 		}
 

@@ -18,11 +18,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static void InitState(int seed)
-		{
-			Random.seed = seed;
-		}
-
 		// Float range: both ends included.
 		public static float Range(float min, float max)
 		{
@@ -35,8 +30,6 @@ namespace UnityEngine
 			if (max <= min) return min;
 			return s_Random.Next(min, max);
 		}
-
-		public static float value { get { return (float)s_Random.NextDouble(); } }
 
 		public static Vector3 insideUnitSphere
 		{
@@ -51,35 +44,5 @@ namespace UnityEngine
 			}
 		}
 
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				Vector2 v;
-				do
-				{
-					v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-				} while (v.sqrMagnitude > 1f);
-				return v;
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				Vector3 v;
-				do
-				{
-					v = insideUnitSphere;
-				} while (v.sqrMagnitude < 1E-06f);
-				return v.normalized;
-			}
-		}
-
-		public static Quaternion rotation
-		{
-			get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); }
-		}
 	}
 }

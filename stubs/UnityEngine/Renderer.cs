@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.Renderer, SpriteRenderer and MeshRenderer (the engine is not on this machine):
-// nothing is drawn; a renderer keeps its material(s), sorting and colour settings.
+// Stand-in for Unity's UnityEngine.Renderer and SpriteRenderer (the engine is not on this machine):
+// nothing is drawn; a renderer keeps its material, sorting and colour settings.
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -9,8 +9,6 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 		public int sortingOrder { get; set; }
 		public string sortingLayerName { get; set; } = "Default";
-
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		public Material sharedMaterial
 		{
@@ -34,11 +32,6 @@ namespace UnityEngine
 			set { sharedMaterial = value; }
 		}
 
-		public Material[] materials
-		{
-			get { return (Material[])m_Materials.Clone(); }
-			set { m_Materials = value != null ? (Material[])value.Clone() : new Material[0]; }
-		}
 	}
 
 	public class SpriteRenderer : Renderer
@@ -57,11 +50,5 @@ namespace UnityEngine
 			set { m_Sprite = value; }
 		}
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
-	}
-
-	public class MeshRenderer : Renderer
-	{
 	}
 }

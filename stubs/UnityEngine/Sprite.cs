@@ -9,16 +9,6 @@ namespace UnityEngine
 		public Vector2 pivot { get; private set; }
 		public float pixelsPerUnit { get; private set; } = 100f;
 
-		public Bounds bounds
-		{
-			get
-			{
-				Vector2 size = new Vector2(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit);
-				Vector2 center = new Vector2((rect.width * 0.5f - pivot.x) / pixelsPerUnit, (rect.height * 0.5f - pivot.y) / pixelsPerUnit);
-				return new Bounds(center, size);
-			}
-		}
-
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
 			return Create(texture, rect, pivot, 100f);

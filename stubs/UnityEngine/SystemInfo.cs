@@ -7,7 +7,6 @@ namespace UnityEngine
 		public static string operatingSystem { get { return "Android OS 4.4.2 / API-19 (stand-in)"; } }
 		public static string deviceModel { get { return "StandIn Device"; } }
 		public static int systemMemorySize { get { return 2048; } }
-		public static string graphicsDeviceName { get { return "StandIn GPU"; } }
 	}
 
 	public static class QualitySettings

@@ -85,12 +85,6 @@ namespace UnityEngine
 			m_Pixels[Index(x, y)] = color;
 		}
 
-		public Color GetPixel(int x, int y)
-		{
-			if (m_Width <= 0 || m_Height <= 0) return Color.clear;
-			return m_Pixels[Index(x, y)];
-		}
-
 		public Color[] GetPixels()
 		{
 			Color[] result = new Color[m_Pixels.Length];
@@ -98,30 +92,10 @@ namespace UnityEngine
 			return result;
 		}
 
-		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-		{
-			Color[] result = new Color[blockWidth * blockHeight];
-			for (int j = 0; j < blockHeight; j++)
-			{
-				for (int i = 0; i < blockWidth; i++) result[j * blockWidth + i] = GetPixel(x + i, y + j);
-			}
-			return result;
-		}
-
-		public Color32[] GetPixels32() { return (Color32[])m_Pixels.Clone(); }
-
 		public void SetPixels(Color[] colors)
 		{
 			int n = Math.Min(colors.Length, m_Pixels.Length);
 			for (int i = 0; i < n; i++) m_Pixels[i] = colors[i];
-		}
-
-		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-		{
-			for (int j = 0; j < blockHeight; j++)
-			{
-				for (int i = 0; i < blockWidth; i++) SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-			}
 		}
 
 		public void SetPixels32(Color32[] colors)
@@ -131,8 +105,6 @@ namespace UnityEngine
 		}
 
 		public void Apply() { }
-		public void Apply(bool updateMipmaps) { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 
 		public bool Resize(int width, int height)
 		{
@@ -156,8 +128,6 @@ namespace UnityEngine
 			Resize(w, h);
 			return true;
 		}
-
-		public bool LoadImage(byte[] data, bool markNonReadable) { return LoadImage(data); }
 
 		private static bool ReadImageSize(byte[] d, out int w, out int h)
 		{

@@ -19,8 +19,6 @@ namespace UnityEngine
 
 		public static float unscaledDeltaTime { get { return s_UnscaledDeltaTime; } }
 
-		public static float smoothDeltaTime { get { return s_DeltaTime; } }
-
 		public static float timeScale
 		{
 			get { return s_TimeScale; }
@@ -28,8 +26,6 @@ namespace UnityEngine
 		}
 
 		public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
-
-		public static int frameCount { get { return EngineHost.FrameCount; } }
 
 		// Advances the game time by one frame.
 		internal static void AdvanceFrame(float frameSeconds)

@@ -45,10 +45,6 @@ namespace UnityEngine
 
 		public WWW(string url) : this(url, null, (Dictionary<string, string>)null) { }
 
-		public WWW(string url, byte[] postData) : this(url, postData, (Dictionary<string, string>)null) { }
-
-		public WWW(string url, WWWForm form) : this(url, form != null ? form.data : null, form != null ? ToDictionary(form.headers) : null) { }
-
 		public WWW(string url, byte[] postData, Hashtable headers) : this(url, postData, ToDictionary(headers)) { }
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
@@ -207,7 +203,6 @@ namespace UnityEngine
 		public bool isDone { get { return m_IsDone; } }
 		public string error { get { return m_Error; } }
 		public float progress { get { return m_IsDone ? 1f : m_Progress; } }
-		public float uploadProgress { get { return m_IsDone ? 1f : m_UploadProgress; } }
 
 		public byte[] bytes { get { return m_IsDone ? m_Bytes : new byte[0]; } }
 
@@ -255,12 +250,6 @@ namespace UnityEngine
 			if (s == null) return null;
 			if (s == string.Empty) return string.Empty;
 			return System.Web.HttpUtility.UrlEncode(s, e ?? Encoding.UTF8);
-		}
-
-		public static string UnEscapeURL(string s, Encoding e = null)
-		{
-			if (s == null) return null;
-			return System.Web.HttpUtility.UrlDecode(s, e ?? Encoding.UTF8);
 		}
 
 		// No cache here: the bundle is fetched each time; its bytes are not read (a finished request gives a blank bundle).

@@ -31,20 +31,6 @@ namespace UnityEngine
 			m_Types.Add("text/plain; charset=\"utf-8\"");
 		}
 
-		public void AddField(string fieldName, int i)
-		{
-			AddField(fieldName, i.ToString());
-		}
-
-		public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
-		{
-			m_Multipart = true;
-			m_Names.Add(fieldName);
-			m_Values.Add(contents ?? new byte[0]);
-			m_FileNames.Add(fileName ?? (fieldName + ".dat"));
-			m_Types.Add(mimeType ?? "application/octet-stream");
-		}
-
 		public Hashtable headers
 		{
 			get

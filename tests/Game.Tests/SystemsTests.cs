@@ -60,6 +60,8 @@ namespace Game.Tests
 					if (scene[0] == "Story") Global.Save_TutorialPhase(Global.TUTORIAL_STATE.STORY1);
 					if (scene[0] == "BattleLoad") Global.Save_TutorialPhase(Global.TUTORIAL_STATE.BATTLE);
 					if (scene[0] == "BattleEndScene") BattleData.NextSceneName = "MyPage";
+					// The debug scenes open as GAME_SCENE opens them: played first, as the editor plays the open scene.
+					if (scene[0] == "ApiTestScene" || scene[0].StartsWith("Debug")) GameRun.Fresh();
 					Application.LoadLevel(scene[0]);
 					EngineHost.Step();
 					if (Application.loadedLevelName != scene[0]) found.Add("did not open");
