@@ -3,7 +3,8 @@
 // GAME_SERVER_URL names a server, it starts the game-server stand-in on this machine for its run. Lines typed on
 // standard input are the touch screen and the keys: "tap <object name or path, or a GUI button's text>", "type <input object,
 // or a GUI text area's number> <text>", "drag <x> <y> <x2> <y2>" (a finger put down at x,y on the screen, moved to x2,y2 in
-// the next frame, lifted in the one after; "drag <object> <x2> <y2>": put down on the object), "look" (the texts on the screen and what can be tapped), "back" (the Escape key), "quit".
+// the next frame, lifted in the one after; "drag <object> <x2> <y2>": put down on the object), "look" (the texts on the
+// screen and what can be tapped), "back" (the Escape key), "quit".
 using System;
 using System.Threading;
 using UnityEngine;
