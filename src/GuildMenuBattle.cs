@@ -69,6 +69,9 @@ public class GuildMenuBattle : MenuBaseSingleton<GuildMenuBattle>
 							m_GvgTop = getGvgTopExRes;
 							// The spirit boost is carried into the next GvG battle.
 							dataContainer.GvgBoostSp = getGvgTopExRes.BoostSp;
+							// The quest confirmation's start buttons read what each costs.
+							dataContainer.AttackAp = getGvgTopExRes.AttackAp.ToArray();
+							dataContainer.AttackApStr = getGvgTopExRes.AttackApStr.ToArray();
 							m_IsGetGvgTop = true;
 						}
 						else if (getGvgTopExRes.Rescode == 533)
@@ -237,7 +240,8 @@ public class GuildMenuBattle : MenuBaseSingleton<GuildMenuBattle>
 		}
 
 		CommonAudio.PlaySE(CommonAudio.SE.NOMAL_TAP);
-		// StartGvgQuest reads the action and the base from here.
+		// StartGvgQuest reads the action and the base from here, and the quest screens the kind of quest.
+		dataContainer.QuestTypeID = dataContainer.QuestType.GVG;
 		dataContainer.GvgQuestAction = action;
 		dataContainer.GvgQuestTargetId = element.element_id;
 		MyPageTransControl.Instance.Trans("QuestGvGFriendMenu");

@@ -137,10 +137,18 @@ namespace GameServer
 				return new Answer { ["gacha_card_list"] = u.Cards, ["user_deck_list"] = u.Decks };
 			});
 
-			Api("GetInitialUnits", c => new Answer
+			// After the tutorial battle (played again from the Other menu): the story of the player's next quest, and whether the
+			// player has been through My page and has a partner (the client reads 1 as done); no offer, no sale banners
+			Api("GetInitialUnits", c =>
 			{
-				["offer_rate"] = 0, ["offer_unit_id"] = 0, ["gacha_banner5"] = new object[0], ["story_data"] = new int[0],
-				["mypage_tutorial_result"] = 0, ["story_title_tutorial_result"] = 0
+				var u = c.User;
+				var next = Master.Quests.FirstOrDefault(q => !u.ClearedQuests.Contains(q.id) && Master.QuestOpen(u, q));
+				return new Answer
+				{
+					["offer_rate"] = 0, ["offer_unit_id"] = 0, ["gacha_banner5"] = new object[0],
+					["story_data"] = next != null && next.novel_prev != "0.0" ? new[] { int.Parse(next.novel_prev) } : new int[0],
+					["mypage_tutorial_result"] = u.LastLoginDay >= 0 ? 1 : 0, ["story_title_tutorial_result"] = u.SupportUserCardId != 0 ? 1 : 0
+				};
 			});
 		}
 
@@ -274,7 +282,11 @@ namespace GameServer
 
 		public void Count(User u, int record, int n = 1)
 		{
-			u.Records[record] = Record(u, record) + n;
+			int before = Record(u, record);
+			u.Records[record] = before + n;
+			// a panel mission this clears: its reward to the present box
+			foreach (var m in Master.Missions.Where(m => m.Record == record && before < m.Norm && before + n >= m.Norm))
+				AddPresent(u, Master.ContentsMoney, 0, Master.MissionMoney, "パネルミッション「" + m.Name + "」の達成報酬", 0);
 		}
 
 		/// <summary>The user base every answer that carries one sends ("user_base": [one]).</summary>
@@ -286,19 +298,20 @@ namespace GameServer
 			var clan = FindClan(u.ClanId);
 			var leader = Card(u, u.LeaderUserCardId) ?? u.Cards.FirstOrDefault();
 			var support = Card(u, u.SupportUserCardId) ?? leader;
-			int next = u.Lp >= max ? 0 : (int)(Master.LpRecoverMs - (now - u.LpTime));
+			double lp = u.Lp >= max ? u.Lp : u.Lp + (double)(now - u.LpTime) / Master.LpRecoverMs;	// with the part of the next point gone by
 			var b = new UserBaseContainer
 			{
 				user_id = u.Id, disp_id = u.DispId, leader_card_id = leader != null ? leader.card_id : 0, support_card_id = support != null ? support.card_id : 0,
 				rank = u.Rank, name = u.Name, profile = u.Profile, clan_id = clan != null ? clan.Id : -1, clan_name = clan != null ? clan.Name : "",
-				is_clan_master = clan != null && clan.Master == u.Id ? 1 : 0, ap = 0, max_ap = 0, hp = (float)Math.Floor(u.Lp), max_hp = max,
-				recovery_time = next, comp_recovery_time = u.Lp >= max ? 0 : next + (int)((max - Math.Floor(u.Lp) - 1) * Master.LpRecoverMs),
+				is_clan_master = clan != null && clan.Master == u.Id ? 1 : 0, ap = GvgAp(u), max_ap = Server.GvgApMax, hp = (float)lp, max_hp = max,
+				recovery_time = (int)Master.LpRecoverMs, comp_recovery_time = u.Lp >= max ? 0 : (int)((max - lp) * Master.LpRecoverMs),	// the client counts hp up a point each recovery_time ms
 				exp = u.Exp, next_exp = Master.UserExp(u.Rank), juel = u.Juel, money = u.Money, orb = 0, medal = u.Medal,
 				gvg_deck_no = u.GvgDeckId, gvg_message = u.GvgMessage, current_country_id = 1, current_area_id = 1,
 				leader_user_card_id = leader != null ? leader.user_card_id : 0, support_user_card_id = support != null ? support.user_card_id : 0,
 				user_emblem_id = u.EmblemId, regist_date = Date(u.Registered), play_day = Math.Max(1, u.LoginDays),
 				friend_count = u.Friends.Count, friend_count_max = FriendMax(u), badge_count_max = BadgeMax(u), friend_count_max_ex = u.FriendMaxEx,
-				badge_count_max_ex = u.BadgeMaxEx, is_update_mission = 0, comp_mission_group_ids = CompletedMissionGroups(u),
+				badge_count_max_ex = u.BadgeMaxEx, comp_mission_group_ids = CompletedMissionGroups(u),
+				is_update_mission = Master.Missions.Any(m => Record(u, m.Record) >= m.Norm && !u.Records.ContainsKey(10000 + m.Id)) ? 1 : 0,	// a cleared mission not shown yet (MissionGroups)
 				read_news_list = u.ReadNews.ToArray(), read_banner_list = u.ReadBanners.ToArray(), limited_pay_list = new string[0],
 				campaign_stat = "", is_beginner = u.Rank < 10 ? 1 : 0, is_daily_drop_up = 0
 			};

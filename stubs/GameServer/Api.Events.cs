@@ -46,7 +46,7 @@ namespace GameServer
 				{
 					["kill_count"] = kills, ["boss_list"] = bosses.Select(b => w.RaidBossView(u, b)).ToList(), ["user_base"] = w.BaseList(u),
 					["get_reward"] = new[] { new PresentContainer() }, ["next_reward"] = new[] { reward }, ["quest_cost"] = 1, ["quest_cost_sp"] = 3,
-					["quest_time"] = 180, ["quest_time_sp"] = 180, ["enable_help"] = 1, ["raid_info"] = new[] { w.RaidInfo(u) },
+					["quest_time"] = Master.RaidQuest.timelimit, ["quest_time_sp"] = Master.RaidQuest.timelimit, ["enable_help"] = 1, ["raid_info"] = new[] { w.RaidInfo(u) },
 					["total_rank"] = 1 + w.Users.Values.Count(x => x.RaidDamage > u.RaidDamage), ["max_rank"] = w.Users.Count, ["clan_rank"] = 1
 				};
 			});
@@ -71,7 +71,7 @@ namespace GameServer
 				var q = Master.RaidQuest;
 				var answer = w.StartBattle(u, q, deck, c.Req.Long("support_id"), "raid");
 				var bosses = BattleData.Bosses(boss.Level, boss.Seq);
-				bosses[0].base_hp = boss.Hp;
+				bosses[0].base_hp = boss.MaxHp;	// the client takes the damage already dealt off it (BossUnit.RaidParamSet)
 				answer["quest_boss_list"] = bosses;
 				answer["raid_rescode"] = 0;
 				answer["quest_card_boost"] = new UserCardBoostContainer[0];
@@ -104,7 +104,7 @@ namespace GameServer
 						}
 					}
 				}
-				answer["raid_rescode"] = 0;
+				answer["raid_rescode"] = boss != null && boss.Hp > 0 ? 700 : 0;	// 700: the boss lives on (the client's failure popup)
 				answer["novel"] = false;
 				answer["novel_id"] = "";
 				return answer;
@@ -222,7 +222,7 @@ namespace GameServer
 				u.Money += rareBonus + stageBonus;
 				return new Answer
 				{
-					["musou_rescode"] = 0, ["rare_bonus"] = rareBonus, ["stage_bonus"] = stageBonus, ["kill_count"] = u.MusouKills,
+					["musou_rescode"] = 0, ["rare_bonus"] = rareBonus, ["stage_bonus"] = stageBonus, ["kill_count"] = kills,
 					["user_base"] = w.BaseList(u), ["user_card_list"] = u.Cards, ["user_deck_list"] = u.Decks
 				};
 			});
@@ -383,7 +383,13 @@ namespace GameServer
 
 		long RoundStart(int round)
 		{
-			return Day(Now()) * 86400 - 9 * 3600 + GvgHours[round] * 3600;
+			return MapStart(Day(Now()) * 10 + round);
+		}
+
+		/// <summary>The map of the round running now (day * 10 + round), -1 between rounds.</summary>
+		long GvgRound()
+		{
+			return Enumerable.Range(0, GvgHours.Length).Where(r => Now() >= RoundStart(r) && Now() < RoundStart(r) + GvgMinutes * 60).Select(r => Day(Now()) * 10 + r).DefaultIfEmpty(-1).First();
 		}
 
 		public bool GvgRunning()
@@ -424,13 +430,51 @@ namespace GameServer
 			return info;
 		}
 
+		/// <summary>The last round the player's guild fought (took a base in), once it is over; map -1 when there is none.</summary>
 		public GvgResultContainer GvgResult(User u)
 		{
+			var mine = FindClan(u.ClanId);
 			var enemy = GvgEnemy(u);
-			return new GvgResultContainer { prev_position = 0, status = 0, map_id = 0, enemy_clan_id = enemy != null ? enemy.Id : 0, enemy_clan_name = enemy != null ? enemy.Name : "", fine_player_name = "" };
+			long map = mine == null ? -1 : GvgOwners.Where(kv => kv.Value == mine.Id && MapStart(kv.Key / 100) + GvgMinutes * 60 <= Now()).Select(kv => kv.Key / 100).DefaultIfEmpty(-1).Max();
+			if (map < 0) return new GvgResultContainer { map_id = -1, enemy_clan_name = "", fine_player_name = "" };
+			int got = Enumerable.Range(1, GvgElements).Count(e => GvgOwner(map, e, mine, enemy) == mine.Id), lost = Enumerable.Range(1, GvgElements).Count(e => enemy != null && GvgOwner(map, e, mine, enemy) == enemy.Id);
+			var best = mine.Members.Select(FindUser).Where(x => x != null).OrderByDescending(x => x.GvgPoint).First();
+			return new GvgResultContainer
+			{
+				prev_position = (short)(map % 10), status = got > lost ? 0 : got < lost ? 1 : 2, map_id = map, enemy_clan_id = enemy != null ? enemy.Id : 0, enemy_clan_name = enemy != null ? enemy.Name : "",
+				get_gvg_point = got * 100, enemy_gvg_point = lost * 100, get_element_num = got, enemy_element_num = lost, fine_player_name = best.Name
+			};
 		}
 
-		Clan GvgEnemy(User u)
+		/// <summary>When the round of a map (day * 10 + round) starts.</summary>
+		static long MapStart(long map)
+		{
+			return map / 10 * 86400 - 9 * 3600 + GvgHours[map % 10] * 3600;
+		}
+
+		/// <summary>Who holds a base of a map: the one who took it, else each guild its castle (1 ours, 11 theirs), else nobody (-1).</summary>
+		long GvgOwner(long map, int e, Clan mine, Clan enemy)
+		{
+			long owner;
+			return GvgOwners.TryGetValue(map * 100 + e, out owner) ? owner : e == 1 && mine != null ? mine.Id : e == GvgElements && enemy != null ? enemy.Id : -1;
+		}
+
+		/// <summary>The player's AP in the round running now: full at the start of each round (and between rounds).</summary>
+		public int GvgAp(User u)
+		{
+			long round = GvgRound();
+			if (round < 0 || u.GvgApRound != round) { u.GvgApRound = round; u.GvgAp = Server.GvgApMax; u.GvgCombo = 0; }
+			return u.GvgAp;
+		}
+
+		/// <summary>The spirit a player's run of won battles in a round brings to the next (GvgConst's step and cap).</summary>
+		public int GvgBoostSp(User u)
+		{
+			GvgAp(u);
+			return Math.Min(GvgConst.SP_BOOST_MAX, GvgConst.SP_BOOST_VALUE * u.GvgCombo);
+		}
+
+		public Clan GvgEnemy(User u)
 		{
 			return Clans.Values.Where(c => c.Id != u.ClanId).OrderBy(c => c.Id).FirstOrDefault();
 		}
@@ -451,8 +495,7 @@ namespace GameServer
 				// clan -1 is a neutral base (GuildBattleNode, GuildMenuSchedule)
 				for (int e = 1; e <= GvgElements; e++)
 				{
-					long owner;
-					if (!GvgOwners.TryGetValue(mapId * 100 + e, out owner)) owner = e == 1 && mine != null ? mine.Id : e == GvgElements && enemy != null ? enemy.Id : -1;
+					long owner = GvgOwner(mapId, e, mine, enemy);
 					elements.Add(new GvgMapElementContainer
 					{
 						element_id = e, clan_id = owner, maxhp = 1000, hp = 1000, maxdp = 100, dp = 100, owner_user_id = 0, owner_user_name = "",
@@ -483,8 +526,8 @@ namespace GameServer
 		public void GvgTake(User u, long elementId)
 		{
 			// the base of the round running now
-			int round = Enumerable.Range(0, GvgHours.Length).FirstOrDefault(r => Now() >= RoundStart(r) && Now() < RoundStart(r) + GvgMinutes * 60);
-			if (u.ClanId != 0 && elementId != 0) GvgOwners[(Day(Now()) * 10 + round) * 100 + elementId] = u.ClanId;
+			long map = GvgRound();
+			if (u.ClanId != 0 && elementId != 0 && map >= 0) GvgOwners[map * 100 + elementId] = u.ClanId;
 		}
 	}
 }

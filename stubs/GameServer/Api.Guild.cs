@@ -12,6 +12,7 @@ namespace GameServer
 		public const int ClanRankNeeded = 10;   // the client's message says rank 10
 		public const int ClanMemberMax = 20;   // the client shows "n／20"
 		public const int JobMaster = 2, JobSubMaster = 1, JobMember = 0;   // as the client reads job_id (MyPageData.ClanJob)
+		public const int GvgApMax = 100;   // a player's guild battle AP at the start of each round (an attack costs 10, a defence 20: GvgConst)
 
 		void RegisterGuild()
 		{
@@ -302,7 +303,10 @@ namespace GameServer
 			Api("GetGvgTopEx", c => new Answer
 			{
 				["gvg_status"] = c.World.GvgRunning() ? 1 : 0, ["gvg_map_list"] = c.World.GvgSchedule(c.User).Select(s => s.gvg_map).ToList(),
-				["gvg_schedule_list"] = c.World.GvgSchedule(c.User).Cast<GvgScheduleContainer>().ToList(), ["gvg_info"] = new[] { c.World.GvgInfo(c.User) }
+				["gvg_schedule_list"] = c.World.GvgSchedule(c.User).Cast<GvgScheduleContainer>().ToList(), ["gvg_info"] = new[] { c.World.GvgInfo(c.User) },
+				["ap"] = c.World.GvgAp(c.User), ["max_ap"] = GvgApMax, ["combo_count"] = c.User.GvgCombo, ["boost_sp"] = c.World.GvgBoostSp(c.User), ["gvg_rest_time"] = c.World.GvgRestTime(),
+				// the confirmation's start buttons (normal, easy, hard) and what each costs
+				["attack_ap"] = new[] { GvgConst.APCOST_ATTACK, GvgConst.APCOST_ATTACK, GvgConst.APCOST_ATTACK }, ["attack_ap_str"] = Enumerable.Repeat("AP-" + GvgConst.APCOST_ATTACK, 3).ToArray()
 			});
 			Api("GetGvgTopPre", c => new Answer { ["gvg_info"] = new[] { c.World.GvgInfo(c.User) } });
 
@@ -316,6 +320,9 @@ namespace GameServer
 				if (clan == null) return new Answer { ["gvg_rescode"] = 535, ["user_base"] = w.BaseList(u) };
 				if (!w.GvgRunning()) return new Answer { ["gvg_rescode"] = 533, ["user_base"] = w.BaseList(u) };
 				if (w.DeckCards(u, deck).Count == 0) return new Answer { ["gvg_rescode"] = 3, ["user_base"] = w.BaseList(u) };
+				int cost = c.Req.Int("action") == GvgConst.MAPACT_STATE_DEFENCE ? GvgConst.APCOST_DEFENCE : GvgConst.APCOST_ATTACK;
+				if (w.GvgAp(u) < cost) return new Answer(6) { ["user_base"] = w.BaseList(u) };	// 6: too little AP
+				u.GvgAp -= cost;
 				u.GvgElement = c.Req.Long("element_id");
 				u.GvgAction = c.Req.Int("action");
 				var answer = w.StartBattle(u, q, deck, c.Req.Long("support_id"), "gvg");
@@ -329,8 +336,9 @@ namespace GameServer
 					return b;
 				}).ToList();
 				answer["enemy_clan_equip_list"] = new[] { new ClanEquipBattleContainer() };
-				answer["chat_id"] = 0L;
-				answer["battle_message"] = new BattleMessageContainer[0];
+				answer["chat_id"] = w.AddChat(2, 0, clan.Id, u.Id, "ギルドバトルの救援をお願いします！").Id;	// the guild's help line, which members answer (AnswerForGvgSupport)
+				// the two sides' words at the start (StartComment): the player's, then the rival guild master's
+				answer["battle_message"] = new[] { u, w.FindUser(w.GvgEnemy(u).Master) }.Select(x => new BattleMessageContainer { name = x.Name, message = x.GvgMessage, leader_card_id = (w.Card(x, x.LeaderUserCardId) ?? x.Cards[0]).card_id.ToString() }).ToList();
 				return answer;
 			});
 
@@ -344,20 +352,31 @@ namespace GameServer
 				int point = basePoint + timeBonus + combo;
 				w.FinishBattle(u, Master.GvgQuest, clearTime);
 				u.GvgPoint += point;
+				u.GvgCombo++;
 				u.Gj += 10;
 				w.GvgTake(u, u.GvgElement);
 				return new Answer
 				{
-					["gvg_rescode"] = 0, ["gvg_status"] = 1, ["gvg_rest_time"] = w.GvgRestTime(), ["ap"] = 0, ["max_ap"] = 0,
+					["gvg_rescode"] = 0, ["gvg_status"] = 1, ["gvg_rest_time"] = w.GvgRestTime(), ["ap"] = w.GvgAp(u), ["max_ap"] = GvgApMax,
 					["gvg_map_list"] = w.GvgSchedule(u).Select(s => s.gvg_map).ToList(), ["gvg_schedule_list"] = w.GvgSchedule(u).Cast<GvgScheduleContainer>().ToList(),
-					["boost_sp"] = 0, ["point_base"] = basePoint, ["time_bonus"] = timeBonus, ["combo_bonus"] = combo, ["action"] = u.GvgAction,
+					["boost_sp"] = w.GvgBoostSp(u), ["point_base"] = basePoint, ["time_bonus"] = timeBonus, ["combo_bonus"] = combo, ["action"] = u.GvgAction,
 					["is_bring"] = 0, ["gvg_point"] = point, ["bring_point"] = 0
 				};
 			});
 
 			Api("GetGvgQuestSupporterList", c => new Answer { ["support_user_list"] = c.World.Supporters(c.User) });
 
-			Api("GetGvgSupportAnswer", c => new Answer { ["last_check_date"] = World.Date(World.Now()), ["user_id_list"] = new GvgSupportAnswerListContainer[0] });
+			// the members who answered the help line since the date asked
+			Api("GetGvgSupportAnswer", c =>
+			{
+				var line = c.World.Chat.FirstOrDefault(l => l.Id == c.Req.Long("chat_id"));
+				string since = c.Req.Str("last_check_date");
+				return new Answer
+				{
+					["last_check_date"] = World.Date(World.Now()),
+					["user_id_list"] = line == null ? new List<GvgSupportAnswerListContainer>() : line.Answers.Where(kv => string.CompareOrdinal(World.Date(kv.Value), since) >= 0).Select(kv => new GvgSupportAnswerListContainer { user_id = kv.Key }).ToList()
+				};
+			});
 
 			Api("AnswerForGvgSupport", c =>
 			{
@@ -365,8 +384,8 @@ namespace GameServer
 				if (u.ClanId == 0) return new Answer(601) { ["get_money"] = 0, ["get_ticket"] = 0, ["user_base"] = c.World.BaseList(u) };
 				var line = c.World.Chat.FirstOrDefault(l => l.Id == c.Req.Long("chat_id"));
 				if (line == null) return new Answer(611) { ["get_money"] = 0, ["get_ticket"] = 0, ["user_base"] = c.World.BaseList(u) };
-				if (u.Records.ContainsKey(30000000 + (int)line.Id)) return new Answer(610) { ["get_money"] = 0, ["get_ticket"] = 0, ["user_base"] = c.World.BaseList(u) };
-				u.Records[30000000 + (int)line.Id] = 1;
+				if (line.Answers.ContainsKey(u.Id)) return new Answer(610) { ["get_money"] = 0, ["get_ticket"] = 0, ["user_base"] = c.World.BaseList(u) };
+				line.Answers[u.Id] = World.Now();
 				u.Money += 100;
 				return new Answer { ["get_money"] = 100, ["get_ticket"] = 0, ["user_base"] = c.World.BaseList(u) };
 			});

@@ -27,7 +27,7 @@ namespace GameServer
 				{
 					["user_base"] = w.BaseList(u),
 					["first_login_data"] = new[] { LoginData(u, false) },
-					["banner_list_l"] = new MypageBannerContainer[0], ["banner_list_s"] = new MypageBannerContainer[0],
+					["banner_list_l"] = Master.Banners.Where(b => b.type == 0).ToList(), ["banner_list_s"] = Master.Banners.Where(b => b.type == 1).ToList(),
 					["num_present"] = u.Presents.Count,
 					["num_friend_request"] = u.RequestsIn.Count,
 					["num_trophy"] = Master.Trophies.Count(t => w.Record(u, t.Record) >= t.Norm && !u.TrophyRewarded.Contains(t.Id)),
@@ -214,7 +214,7 @@ namespace GameServer
 				{
 					["user_normal_emblem_list"] = normal, ["user_event_emblem_list"] = ev,
 					["user_normal_emblem_new_num"] = normal.Count(e => e.is_new == 1), ["user_event_emblem_new_num"] = ev.Count(e => e.is_new == 1),
-					["user_emblem_effect"] = new[] { new EmblemEffectContainer() }
+					["user_emblem_effect"] = new[] { c.World.EmblemEffect(u) }
 				};
 			});
 
@@ -225,7 +225,7 @@ namespace GameServer
 				return new Answer
 				{
 					["user_normal_emblem_list"] = c.World.Emblems(other, false), ["user_event_emblem_list"] = c.World.Emblems(other, true),
-					["user_emblem_id"] = other.EmblemId, ["user_emblem_effect"] = new[] { new EmblemEffectContainer() }
+					["user_emblem_id"] = other.EmblemId, ["user_emblem_effect"] = new[] { c.World.EmblemEffect(other) }
 				};
 			});
 
@@ -521,7 +521,7 @@ namespace GameServer
 					bool cleared = Record(u, m.Record) >= m.Norm;
 					int status = !cleared ? 0 : u.Records.ContainsKey(10000 + m.Id) ? 2 : 1;
 					if (cleared) u.Records[10000 + m.Id] = 1;
-					var r = new PresentContainer { contents_type = Master.ContentsMoney, amount = 1000 };
+					var r = new PresentContainer { contents_type = Master.ContentsMoney, amount = Master.MissionMoney };
 					Master.DescribeContents(r);
 					return new MissionContainer { mission_id = m.Id, name = m.Name, status = status, jump_to = m.Jump, rewards = new[] { r } };
 				}).ToArray();
@@ -554,6 +554,12 @@ namespace GameServer
 		public bool HasEmblem(User u, Master.Emblem e)
 		{
 			return e.Record == 0 || Record(u, e.Record) >= e.Norm;
+		}
+
+		/// <summary>The effects of the emblems the player holds, added up (the effect window shows them).</summary>
+		public EmblemEffectContainer EmblemEffect(User u)
+		{
+			return new EmblemEffectContainer { emblem_effect_all_type0 = Master.Emblems.Where(e => HasEmblem(u, e)).Sum(e => e.Effect) };
 		}
 
 		public List<UserEmblemContainer> Emblems(User u, bool events)

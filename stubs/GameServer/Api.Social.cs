@@ -266,14 +266,14 @@ namespace GameServer
 		}
 
 		/// <summary>A page of chat lines (newest first), by the client's fetch kinds: 0 the newest, 1 older than id,
-		/// 2 from id towards the newest, 4 from id up to the newest.</summary>
+		/// 2 newer than id (the client adds them after its newest), 4 from id up to the newest.</summary>
 		static List<ChatLine> Page(List<ChatLine> newestFirst, int getType, long id, int limit)
 		{
 			limit = limit <= 0 ? 20 : limit;
 			switch (getType)
 			{
 				case 1: return newestFirst.Where(l => l.Id < id).Take(limit).ToList();
-				case 2: return newestFirst.Where(l => l.Id >= id).Reverse().Take(limit).Reverse().ToList();
+				case 2: return newestFirst.Where(l => l.Id > id).Reverse().Take(limit).Reverse().ToList();
 				case 4: return newestFirst.Where(l => l.Id >= id).Take(limit).ToList();
 				default: return newestFirst.Take(limit).ToList();
 			}

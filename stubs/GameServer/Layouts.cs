@@ -115,6 +115,40 @@ namespace GameServer
 			return null;
 		}
 
+		/// <summary>The picture of an XUI page (its path under layout/XUI/), or null when the server has none by that name: a banner's, or a card's on the card page.</summary>
+		public static byte[] Image(string path)
+		{
+			var banner = Master.Banners.FirstOrDefault(b => b.asset_url == path);
+			if (banner != null) return banner.type == 0 ? Png(600, 200) : Png(300, 100);
+			return Master.Cards.Any(c => path == "large_card/card_" + c.card_id.ToString("D4") + ".png") ? Png(320, 480) : null;
+		}
+
+		/// <summary>A picture of one colour, as a PNG file.</summary>
+		static byte[] Png(int w, int h)
+		{
+			var rows = new byte[(w * 3 + 1) * h];	// each row: its filter (0), then the pixels
+			for (int i = 0; i < rows.Length; i++) rows[i] = (byte)(i % (w * 3 + 1) == 0 ? 0 : 160);
+			var png = new System.IO.MemoryStream();
+			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+			Chunk(png, "IHDR", Big(w).Concat(Big(h)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
+			Chunk(png, "IDAT", Ionic.Zlib.ZlibStream.CompressBuffer(rows));
+			Chunk(png, "IEND", new byte[0]);
+			return png.ToArray();
+		}
+
+		static void Chunk(System.IO.Stream png, string type, byte[] data)
+		{
+			byte[] body = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+			png.Write(Big(data.Length));
+			png.Write(body);
+			png.Write(Big(new Ionic.Crc.CRC32().GetCrc32(new System.IO.MemoryStream(body))));
+		}
+
+		static byte[] Big(int v)
+		{
+			return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
+		}
+
 		static string Xml(string body)
 		{
 			return "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<root><Version>0.1</Version>" + body + "</root>";
@@ -140,6 +174,19 @@ namespace GameServer
 					// the raid's prologue and its boss, and the musou (MainMenu.ChangeMenu's "RaidPrologue", "RaidMain", "MusouQuestTop")
 					+ "<label name=\"event_banner_raid_prologue\"><text>レイド前哨戦</text><click action=\"XUIUtil.jumpTo(RaidPrologue)\"/></label><label name=\"event_banner_raid\"><text>レイドボス</text><click action=\"XUIUtil.jumpTo(RaidMain)\"/></label>"
 					+ "<label name=\"event_banner_musou\"><text>無双</text><click action=\"XUIUtil.jumpTo(MusouQuestTop)\"/></label></div></root>";
+			// My page's banners (the root names their place on the home): a picture each, which the server serves, and a tap jumps to the banner's link
+			if (root == "MypageLbanner" || root == "MypageSbanner")
+				return "<root name=\"" + root + "\">" + string.Concat(Master.Banners.Where(b => b.type == (root == "MypageLbanner" ? 0 : 1)).Select(b => "<img name=\"" + name.Split('/')[1] + "_" + b.banner_id
+					+ "\"><url>" + b.asset_url + "</url><click action=\"XUIUtil.jumpTo(" + b.link + ")\"/></img>")) + "</root>";
+			if (root == "FullBanner")	// the large banner over the news until the player has seen it (FullBanner.jumpTo reads it)
+				return "<root name=\"TopNews\">" + string.Concat(Master.Banners.Where(b => b.type == 0).Select(b => "<if comp=\"UserInfo.isReadBanner(" + b.banner_id + ") = 0\"><img name=\"full_banner_" + b.banner_id
+					+ "\"><url>" + b.asset_url + "</url><click action=\"FullBanner.jumpTo(" + b.link + "," + b.banner_id + ")\"/></img></if>")) + "</root>";
+			if (root == "TopNewsUpdate")	// what the news and banners are now: the home opens the news at start-up when they changed (TopNews.isUpdatedNews)
+				return "<root name=\"FrontmostScreen_55\"><set group=\"news_update\" id=\"news_update_time\">" + Master.News.Max(n => n.news_id) + "</set><set group=\"news_update\" id=\"top_banner_update_time\">"
+					+ Master.Banners.Max(b => b.banner_id) + "</set><set group=\"news_update\" id=\"full_banner_update_time\">" + Master.Banners.Where(b => b.type == 0).Max(b => b.banner_id) + "</set></root>";
+			if (root == "LargeCard")	// the card page: the card's picture (a tap closes it) and its name (LargeCard.init finds both)
+				return "<root name=\"FrontmostScreen_55\"><img name=\"LargeCard\"><url replace=\"LargeCard.createPath()\">large_card/card_{0}.png</url><click action=\"LargeCard.zoomOut()\"/></img>"
+					+ "<div name=\"LargeCardDetail\"><label name=\"large_card_name\"><text replace=\"LargeCard.getCardName()\">{0}</text></label></div><complete method=\"LargeCard.init()\"/></root>";
 			return "<root name=\"" + root + "\"></root>";
 		}
 

@@ -222,6 +222,7 @@ namespace GameServer
 			EventQuests.Add(Quest(7001, 0, 1, 3, 5, "宝探し", 5, 60, "0.0"));
 			EventQuests.Add(Quest(8001, 0, 1, 4, 6, "レイド前哨戦", 5, 60, "0.0"));
 			EventQuests.Add(Quest(9101, 0, 1, 5, 101, "ラウンドワン 第一戦", 5, 60, "0.0"));
+			RaidQuest.timelimit = 180;	// the raid boss is fought against the clock
 		}
 
 		// the battles of the events: guild battle (category 2), raid boss (7), musou (9)
@@ -410,11 +411,11 @@ namespace GameServer
 			new Trophy { Id = 4, Name = "3日ログイン", Record = RecordLogin, Norm = 3, Contents = ContentsMedal, Amount = 1 },
 		};
 
-		public class Emblem { public int Id; public string Name; public string Hint; public int Record; public int Norm; public bool Event; }
+		public class Emblem { public int Id; public string Name; public string Hint; public int Record; public int Norm; public bool Event; public float Effect; }	// Effect: the client's effect type 0, in percent
 
 		public static readonly List<Emblem> Emblems = new List<Emblem>
 		{
-			new Emblem { Id = 1, Name = "新米召喚士", Hint = "はじめから持っている。", Record = 0, Norm = 0 },
+			new Emblem { Id = 1, Name = "新米召喚士", Hint = "はじめから持っている。", Record = 0, Norm = 0, Effect = 5 },
 			new Emblem { Id = 2, Name = "冒険者", Hint = "クエストを1回クリアする。", Record = RecordQuestClear, Norm = 1 },
 			new Emblem { Id = 3, Name = "召喚の達人", Hint = "召喚を5回行う。", Record = RecordGacha, Norm = 5 },
 			new Emblem { Id = 101, Name = "祭りの参加者", Hint = "イベントに参加する。", Record = RecordLogin, Norm = 1, Event = true },
@@ -422,12 +423,27 @@ namespace GameServer
 
 		public class Mission { public int Group; public int Id; public string Name; public int Record; public int Norm; public string Jump; }
 
+		public const int MissionMoney = 1000;	// what each mission gives, sent to the present box when it clears
+
 		public static readonly List<Mission> Missions = new List<Mission>
 		{
 			new Mission { Group = 1, Id = 1, Name = "クエストを1回クリアしよう", Record = RecordQuestClear, Norm = 1, Jump = "QuestWorldTop" },
 			new Mission { Group = 1, Id = 2, Name = "召喚を1回しよう", Record = RecordGacha, Norm = 1, Jump = "" },
 			new Mission { Group = 1, Id = 3, Name = "フレンドを作ろう", Record = RecordFriend, Norm = 1, Jump = "ProfileTop" },
 			new Mission { Group = 2, Id = 4, Name = "クエストを5回クリアしよう", Record = RecordQuestClear, Norm = 5, Jump = "QuestWorldTop" },
+		};
+
+		// the limited campaign running now (the login shows it at a day's first login)
+		public static readonly List<LimitedCampaignContainer> Campaigns = new List<LimitedCampaignContainer>
+		{
+			new LimitedCampaignContainer { limited_campaign_id = 1, message = "限定キャンペーン開催中！", image_url = "tx_campaign1", start_date = World.Date(World.Now() - 86400), end_date = World.Date(World.Now() + 30 * 86400), rewards = new PresentContainer[0] },
+		};
+
+		// the banners: type 0 My page's large banner (also shown full-screen once), 1 its small one; a tap jumps to the link (MainMenu.ChangeMenu's code)
+		public static readonly List<MypageBannerContainer> Banners = new List<MypageBannerContainer>
+		{
+			new MypageBannerContainer { banner_id = 1, type = 0, asset_url = "mypage_lbanner/banner1.png", deco_url = new string[0], link = "PanelMissionTop", message = "パネルミッションに挑戦しよう！", start_date = DateTime.UtcNow.AddDays(-1), end_date = DateTime.UtcNow.AddDays(30) },
+			new MypageBannerContainer { banner_id = 2, type = 1, asset_url = "mypage_sbanner/banner2.png", deco_url = new string[0], link = "QuestWorldTop", message = "クエストに出発しよう！", start_date = DateTime.UtcNow.AddDays(-1), end_date = DateTime.UtcNow.AddDays(30) },
 		};
 
 		public static readonly List<NewsContainer> News = new List<NewsContainer>

@@ -10,7 +10,7 @@
 //  - The JSON answers carry the snake_case keys that JsonExtensions.Create reads, "rescode", and
 //    "rpcoderError" {errorType, message, targetScene} on a request it cannot serve.
 //  - Plain requests: GET .../metaInfo.json (the maintenance file), GET .../GetServerTime (epoch seconds),
-//    POST .../UploadDebugLog and .../UploadUserProgress (taken and dropped).
+//    POST .../UploadDebugLog and .../UploadUserProgress (taken and dropped), GET .../layout/XUI/<path> (an XUI page's picture).
 // Each account's state is kept in memory for the life of the server; its master data is its own small set.
 using System;
 using System.Collections.Concurrent;
@@ -143,6 +143,7 @@ namespace GameServer
 				byte[] post = ReadAll(ctx.Request.InputStream);
 				int status = 200;
 				string text;
+				byte[] image = null;
 				if (name == "metaInfo.json")
 				{
 					text = MaintenanceJson();
@@ -150,6 +151,10 @@ namespace GameServer
 				else if (name == "GetServerTime")
 				{
 					text = World.Now().ToString();
+				}
+				else if (path.Contains("/layout/XUI/") && (image = Layouts.Image(path.Substring(path.IndexOf("/layout/XUI/") + 12))) != null)
+				{
+					text = null;	// an XUI page's picture
 				}
 				else if (name == "UploadDebugLog" || name == "UploadUserProgress")
 				{
@@ -165,9 +170,9 @@ namespace GameServer
 					text = "not found";
 				}
 				if (Log != null && status != 200) Log("GameServer: " + ctx.Request.HttpMethod + " " + path + " " + status);
-				byte[] bytes = Encoding.UTF8.GetBytes(text);
+				byte[] bytes = image ?? Encoding.UTF8.GetBytes(text);
 				res.StatusCode = status;
-				res.ContentType = "text/plain; charset=utf-8";
+				res.ContentType = image != null ? "image/png" : "text/plain; charset=utf-8";
 				res.Headers["SERVER_VERSION"] = ServerVersion.ToString();
 				res.ContentLength64 = bytes.Length;
 				res.OutputStream.Write(bytes, 0, bytes.Length);

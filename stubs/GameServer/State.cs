@@ -107,6 +107,9 @@ namespace GameServer
 		public long GvgElement;
 		public int GvgAction;
 		public int GvgPoint;
+		public int GvgAp;                    // guild battle AP of the round GvgApRound, spent by StartGvgQuest
+		public long GvgApRound;
+		public int GvgCombo;                 // guild battles won in that round
 		public int RaidBossSeq;
 		public long RaidBossOwner;
 		public int FreeRests = 1;
@@ -145,6 +148,7 @@ namespace GameServer
 		public long UserId;
 		public string Message;
 		public long Time;
+		public Dictionary<long, long> Answers = new Dictionary<long, long>();	// a guild battle's help line: who answered it, when
 	}
 
 	public class ChatRoom
@@ -163,7 +167,7 @@ namespace GameServer
 		public readonly Dictionary<string, Session> Sessions = new Dictionary<string, Session>();
 		public readonly Dictionary<long, User> Users = new Dictionary<long, User>();
 		public readonly Dictionary<string, User> Accounts = new Dictionary<string, User>();
-		public readonly List<LimitedCampaignContainer> Campaigns = new List<LimitedCampaignContainer>();	// limited campaigns, shown at a day's first login while running
+		public readonly List<LimitedCampaignContainer> Campaigns = new List<LimitedCampaignContainer>(Master.Campaigns);	// limited campaigns, shown at a day's first login while running
 		public readonly Dictionary<long, Clan> Clans = new Dictionary<long, Clan>();
 		public readonly List<ChatLine> Chat = new List<ChatLine>();
 		public readonly Dictionary<long, ChatRoom> Rooms = new Dictionary<long, ChatRoom>();
@@ -340,6 +344,13 @@ namespace GameServer
 				npc.ClanPoint = 100 * (int)(npc.Id % 7);
 			}
 			Clans[clan.Id] = clan;
+			// and a rival guild, the other side of the guild battles
+			var rival = Users.Values.Where(x => x.Npc).Skip(3).First();
+			var rivals = new Clan { Id = nextClanId++, Name = "黄昏の傭兵団", Profile = "腕に覚えのある者たち。", Plan = 1, Master = rival.Id, Members = { rival.Id } };
+			rival.ClanId = rivals.Id;
+			rival.ClanJob = Server.JobMaster;
+			rival.ClanJoined = Now() - 86400;
+			Clans[rivals.Id] = rivals;
 			var room = new ChatRoom { Id = nextRoomId++, Name = "雑談部屋", Info = "なんでも話そう", Type = 0, Owner = clan.Master, Modified = Now() };
 			Rooms[room.Id] = room;
 			AddChat(0, room.Id, 0, clan.Master, "こんにちは！");

@@ -64,6 +64,16 @@ namespace Game.Tests
 				throw new Exception("My page home was not reached");
 		}
 
+		// The campaign running now, which the day's first login shows before its stamp: its window closed with a tap on its end.
+		public static void PastTheCampaign()
+		{
+			if (dataContainer.FirstLoginData.limited_campaign.Length == 0) return;	// not the day's first login
+			const System.Reflection.BindingFlags own = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;
+			if (!StepUntil(() => LoginBonusMenu.hasInstance != null && typeof(LoginBonusMenu).GetField("MyState", own).GetValue(LoginBonusMenu.hasInstance).ToString() == "CAMPAIGN_WAIT", 600))
+				throw new Exception("the campaign was not shown");
+			UICamera.Click(((GameObject)typeof(LoginBonusMenu).GetField("MyBonusObject", own).GetValue(LoginBonusMenu.hasInstance)).transform.Find("End").gameObject);
+		}
+
 		// The title's state, as TitleRoot keeps it.
 		public static string TitleState()
 		{

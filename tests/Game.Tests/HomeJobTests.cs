@@ -50,6 +50,7 @@ namespace Game.Tests
 		static void ToHomeRun(string accountId)
 		{
 			GameRun.ToMyPageHome(accountId);
+			GameRun.PastTheCampaign();
 			Assert.True(GameRun.StepUntil(() => Thanks() != null, 600), "no login bonus");
 			Thanks().PressCall_Click("Button_OK");
 			Field<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject").GetComponent<LoginBonusPrefab>().PressCall_Click("EndCollider");
@@ -86,12 +87,18 @@ namespace Game.Tests
 			Assert.IsType<HomeMenuManager>(Field<MenuManagerBase>(MainMenu.GetInstance(), "MyNowManager"));
 			// the start-up ends with the player's cards from GetUserCardList
 			Assert.NotEmpty(dataContainer.UserCardList);
+			// the large banner: its picture, which the server serves (the page is built every half second), and a tap jumps to the panel missions
+			Assert.True(GameRun.StepUntil(() => GameObject.Find("mypage_lbanner_1") != null && GameObject.Find("mypage_lbanner_1").GetComponent<UITexture>().mainTexture != null, 3000));
+			Assert.Equal(600, GameObject.Find("mypage_lbanner_1").GetComponent<UITexture>().mainTexture.width);
+			Start.Program.Tap("mypage_lbanner_1");
+			Assert.True(GameRun.StepUntil(() => MyPageTransControl.Instance.LastTransCode == "PanelMissionsMenu", 300));
 		}
 
 		[Fact]
 		public void LoginBonusShowsTheDaysStampAndIsShownOnce()
 		{
 			GameRun.ToMyPageHome("2102");
+			GameRun.PastTheCampaign();
 			Assert.True(GameRun.StepUntil(() => Thanks() != null, 600));
 			LoginDataContainer login = dataContainer.FirstLoginData;
 			Assert.Equal(1, login.normal_login_stamp_day);
@@ -159,6 +166,7 @@ namespace Game.Tests
 		public void PanelMissionsOpenAtTheFirstVisitWithBothSheetsAndJumpToTheirScreens()
 		{
 			GameRun.ToMyPageHome("2105");
+			GameRun.PastTheCampaign();
 			Assert.True(GameRun.StepUntil(() => Thanks() != null, 600));
 			Thanks().PressCall_Click("Button_OK");
 			Field<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject").GetComponent<LoginBonusPrefab>().PressCall_Click("EndCollider");
@@ -174,6 +182,16 @@ namespace Game.Tests
 			UICamera.Click(clicks["mission1_1"].gameObject);
 			Assert.True(GameRun.StepUntil(() => QuestMenuWorld.hasInstance != null && QuestMenuWorld.hasInstance.gameObject.activeInHierarchy && Settled(), 600));
 			Assert.Equal("QuestWorldMenu", MyPageTransControl.Instance.LastTransCode);
+
+			// A mission cleared later (a friend made: the server's third player takes a request at once; a new player starts
+			// as the first two's friend): its reward is in the present box, and the home opens the panel again to show it.
+			PresentContainer[] box = null;
+			dataContainer.Cm.setTask(dataContainer.Con.FriendRequest(new[] { "1003" }, r => { dataContainer.Cm.finish(); dataContainer.Cm.setTask(dataContainer.Con.GetPresentList(p => { dataContainer.Cm.finish(); box = p.PresentList.ToArray(); })); }));
+			Assert.True(GameRun.StepUntil(() => box != null, 300));
+			Assert.Contains(box, p => p.message_text == "パネルミッション「フレンドを作ろう」の達成報酬" && p.amount == 1000);
+			MyPageTransControl.Instance.Trans("HomeTopMenu");
+			Assert.True(GameRun.StepUntil(() => TopState() == "PanelMission" && HomeMenuPanelMissions.hasInstance.gameObject.activeSelf && Settled(), 600), "the panel did not open again");
+			Assert.Equal(1, dataContainer.MissionGroupContainer[0].mission_list[2].status);	// cleared, shown now
 		}
 
 		[Fact]
@@ -231,7 +249,7 @@ namespace Game.Tests
 			UICamera.Click(clicks["EffectButton"].gameObject);
 			Assert.True(GameRun.StepUntil(() => UnityEngine.Object.FindObjectsOfType(typeof(UserEmblemEffectWindow)).Length == 1 && dataContainer.Cm.isConnectComplete(), 300));
 			UserEmblemEffectWindow window = (UserEmblemEffectWindow)UnityEngine.Object.FindObjectsOfType(typeof(UserEmblemEffectWindow)).Single();
-			Assert.Equal("発動中の効果はありません", window.GetComponentsInChildren<UILabel>(true).Single(l => l.name == "EffectText").text);	// none of the player's titles has an effect on
+			Assert.Equal("効果1：5%", window.GetComponentsInChildren<UILabel>(true).Single(l => l.name == "EffectText").text);	// the first title's, held from the start
 		}
 
 		// The footer, tapped as the player types it ("tap Footer/QuestButton" ...): each button opens its manager's first

@@ -51,6 +51,7 @@ namespace Game.Tests
 		static void ToHomeRun(string accountId)
 		{
 			GameRun.ToMyPageHome(accountId);
+			GameRun.PastTheCampaign();
 			Assert.True(GameRun.StepUntil(() => Popups<LoginBonusThanksPopup>().Length > 0, 600), "no login bonus");
 			UICamera.Click(Child(Popups<LoginBonusThanksPopup>()[0].gameObject, "Button_OK"));
 			GameObject bonus = Field<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject");
@@ -67,6 +68,7 @@ namespace Game.Tests
 		public void LoginBonusIsDismissedByTapsOnItsOkAndItsEndCollider()
 		{
 			GameRun.ToMyPageHome("2201");
+			GameRun.PastTheCampaign();
 			Assert.True(GameRun.StepUntil(() => Popups<LoginBonusThanksPopup>().Length > 0, 600));
 			GameObject bonus = Field<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject");
 			// the end collider shows only once the thanks popup is answered
@@ -127,7 +129,7 @@ namespace Game.Tests
 		[Fact]
 		public void PlayerBackAfterLongAbsenceGetsTheComebackBonusThenTheRunningCampaignThenTheDaysStamp()
 		{
-			// a server of its own whose state holds an account last seen 30 days ago and a campaign running now
+			// a server of its own whose state holds an account last seen 30 days ago and a campaign that has ended (its master data's runs now)
 			var server = new GameServer.Server();
 			string url = server.Start();
 			var world = (GameServer.World)typeof(GameServer.Server).GetField("world", Any).GetValue(server);
@@ -135,7 +137,6 @@ namespace Game.Tests
 			GameServer.User away = world.Register("プレイヤー", "2203");
 			away.LastLoginDay = GameServer.World.Day(now) - 30;
 			away.LoginDays = 12;
-			world.Campaigns.Add(new LimitedCampaignContainer { limited_campaign_id = 1, message = "限定キャンペーン開催中！", image_url = "tx_campaign1", start_date = GameServer.World.Date(now - 3600), end_date = GameServer.World.Date(now + 86400), rewards = new PresentContainer[0] });
 			world.Campaigns.Add(new LimitedCampaignContainer { limited_campaign_id = 2, message = "終わったキャンペーン", image_url = "tx_campaign2", start_date = GameServer.World.Date(now - 7200), end_date = GameServer.World.Date(now - 3600), rewards = new PresentContainer[0] });
 			string baseUrl = dataContainer.BaseURL;
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
@@ -170,6 +171,33 @@ namespace Game.Tests
 			}
 		}
 	
+		// LP below its max counts up a point every recovery_time ms, the master data's rate: the home shows the time to the
+		// next point of an account 100 s into it, of the 5 minutes a point takes.
+		[Fact]
+		public void LpBelowItsMaxShowsTheTimeToItsNextPoint()
+		{
+			var server = new GameServer.Server();
+			string url = server.Start();
+			var world = (GameServer.World)typeof(GameServer.Server).GetField("world", Any).GetValue(server);
+			GameServer.User tired = world.Register("プレイヤー", "2208");
+			tired.Lp = 10;
+			tired.LpTime = GameServer.World.NowMs() - 100000;
+			string baseUrl = dataContainer.BaseURL;
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+			dataContainer.BaseURL = url.TrimEnd('/');
+			try
+			{
+				ToHomeRun("2208");
+				Assert.Equal(GameServer.Master.LpRecoverMs, dataContainer.UserBase.recovery_time);
+				Assert.True(GameRun.StepUntil(() => Field<System.Collections.Generic.Dictionary<string, UILabel>>(TopMenu.hasInstance, "m_Labels")["HPTime"].text.StartsWith("3分2"), 60));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("GAME_SERVER_URL", TestServer.Url);
+				dataContainer.BaseURL = baseUrl;
+			}
+		}
+
 		[Fact]
 		public void AchievementsWithGooglePlaySigningOutAreTurnedOffAndNotAskedFor()
 		{
@@ -188,7 +216,9 @@ namespace Game.Tests
 
 			// My page skips the achievement list (GetAndroidAchievedList) and unlocks nothing
 			UICamera.Click(GameObject.Find("TitleBG"));
-			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "MyPage" && TopMenu.hasInstance != null && Popups<LoginBonusThanksPopup>().Length > 0, 3000));
+			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "MyPage" && TopMenu.hasInstance != null, 3000));
+			GameRun.PastTheCampaign();
+			Assert.True(GameRun.StepUntil(() => Popups<LoginBonusThanksPopup>().Length > 0, 600));
 			UICamera.Click(Child(Popups<LoginBonusThanksPopup>()[0].gameObject, "Button_OK"));
 			GameObject bonus = Field<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject");
 			Assert.True(GameRun.StepUntil(() => Child(bonus, "MyEndCollider").activeInHierarchy, 10));

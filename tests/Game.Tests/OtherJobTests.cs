@@ -113,6 +113,106 @@ namespace Game.Tests
 			Assert.Equal(popups, PopupBase.PopupBaseTotal());
 		}
 
+		// The player's raid boss fought from its button: a fight that runs out of time lowers the boss's HP on the server by the
+		// damage sent and shows the failure; a later fight ends it, and its success popup's OK sends UpdateRaidResult.
+		[Fact]
+		public void ARaidBossIsFoughtFromItsButtonLostThenBeaten()
+		{
+			GameRun.ToMyPageHome("3108");
+			bool edited = false;	// the raid's prologue cleared, as its quest's clear leaves it
+			dataContainer.Cm.setTask(dataContainer.Con.EditDebugData(14, "8001", "0", "0", r => { dataContainer.Cm.finish(); edited = true; }));
+			MyPageConnectAPI.UserCardList.Request(null);	// the cards the party is made of, as home's start-up fetches them
+			Assert.True(Until(() => edited && dataContainer.UserCardList != null && dataContainer.Cm.isConnectComplete()));
+			Open("RaidMainMenu");
+			Assert.True(Until(() => RaidVersus.hasInstance.IsBeginEnd(), 200));
+
+			Start.Program.Tap("RaidBossButton");
+			var bm = Fight("Raid_btnStartNormal");
+			Assert.Equal(180, dataContainer.QuestInfo.timelimit);	// the quest time GetRaidTop reports
+			Assert.True(Battle(bm, bm.IsRaidConnectOrder));	// time up: ClearRaidQuest with the damage dealt
+			int damage = bm.GetRaidDamage();
+			Assert.InRange(damage, 1, 3999);
+			RaidQuestFailed failed = null;
+			EndBattle(() => RaidVersus.hasInstance != null && RaidVersus.hasInstance.IsBeginEnd() && (failed = UnityEngine.Object.FindObjectsOfType(typeof(RaidQuestFailed)).OfType<RaidQuestFailed>().FirstOrDefault()) != null);
+			Assert.Equal((4000 - damage) + "/4000", Field<UILabel>(failed, "MyBossHPLabel").text);	// the boss as the server keeps it
+			EngineHost.Post(() => Input.PressKey(KeyCode.Escape));
+
+			Start.Program.Tap("RaidBossButton");
+			bm = Fight("Raid_btnStartNormal");
+			// the boss at its full HP and the damage dealt so far, which the client takes off it when the boss shows
+			Assert.Equal(4000, dataContainer.QuestBossList[0].base_hp);
+			Assert.Equal(damage, dataContainer.RaidDamage);
+			Assert.True(Battle(bm, () => bm.GetQuestResultType() == eRESULT_TYPE.eSUCCESS));
+			EndBattle(() => RaidVersus.hasInstance != null && RaidVersus.hasInstance.IsBeginEnd());
+			Start.Program.Tap("RaidBossButton");
+			RaidQuestSuccess success = null;
+			Assert.True(Until(() => (success = UnityEngine.Object.FindObjectsOfType(typeof(RaidQuestSuccess)).OfType<RaidQuestSuccess>().FirstOrDefault()) != null, 60));
+			EngineHost.Post(() => Input.PressKey(KeyCode.Escape));
+			// UpdateRaidResult: the boss seen dead is no longer listed (the next one appears)
+			Assert.True(Until(() => success == null && dataContainer.Cm.isConnectComplete() && Field<List<RaidBossContainer>>(RaidVersus.hasInstance, "MyRaidBossContainerList").All(b => b.hp > 0), 300));
+		}
+
+		// Two musou battles from a boss's node: each one's result counts the kills of that battle as ClearMusouQuest sent them
+		// (the server's answer replaces the battle's own count), not the player's running total.
+		[Fact]
+		public void EachMusouBattlesResultCountsItsOwnKills()
+		{
+			GameRun.ToMyPageHome("3109");
+			MyPageConnectAPI.UserCardList.Request(null);	// the cards the party is made of, as home's start-up fetches them
+			Assert.True(Until(() => dataContainer.UserCardList != null && dataContainer.Cm.isConnectComplete()));
+			for (int battle = 0; battle < 2; battle++)
+			{
+				if (battle == 1) Open("HomeTopMenu");	// the musou top the battle returns to draws no boss nodes again (its atlas is not loaded again)
+				Open("MusouQuestMenu");
+				Assert.True(Until(() => Field<List<MusouNode>>(QuestMenuMusouMission.hasInstance, "m_MusouNode").Count == 3));
+				UICamera.Click(Field<List<MusouNode>>(QuestMenuMusouMission.hasInstance, "m_MusouNode")[1].gameObject);
+				var bm = Fight("Challenge_btnStartNormal");
+				Assert.True(Battle(bm, bm.IsMatchlessConnectOrder));
+				int kills = bm.GetMatKill();
+				Assert.True(kills > 0);
+				Assert.True(Until(() => Field<bool>(bm, "mClearConnectFlag"), 300));
+				Assert.Equal(kills, bm.GetMatKill());
+				EndBattle(Settled);
+			}
+		}
+
+		// From the supporters: the first, then the confirmation's start button; the battle begun, the first card summoned.
+		static Battle.BattleManager_Script Fight(string start)
+		{
+			Assert.True(Until(() => Settled() && MyPageTransControl.Instance.LastTransCode == "QuestFriendMenu"));
+			Start.Program.Tap("m_Collider");
+			Assert.True(Until(() => Settled() && MyPageTransControl.Instance.LastTransCode == "QuestConfirmationMenu"));
+			Start.Program.Tap(start);
+			Assert.True(Until(() => Application.loadedLevelName == "Battle", 2000));
+			var bm = GameObject.Find("BattleManager").GetComponent<Battle.BattleManager_Script>();
+			Assert.True(Until(() => bm.IsGameStartInitEnd()));
+			Input.Tap(new Vector2(320f, 568f));
+			Assert.True(Until(() => bm.GetGameStartFlag(), 10));
+			UICamera.Press(bm.mPlayerCard[0].gameObject);
+			EngineHost.Step();
+			UICamera.Release(bm.mPlayerCard[0].gameObject);
+			EngineHost.Step();
+			return bm;
+		}
+
+		// Battle frames with the party on the field (each card whose unit has fallen tapped again), until the condition holds.
+		static bool Battle(Battle.BattleManager_Script bm, Func<bool> condition)
+		{
+			for (int f = 0; f < 8000 && !condition(); f++)
+			{
+				if (f % 100 == 0) foreach (PlayerCard card in bm.mPlayerCard) if (!bm.IsSummonUnit(card.mCardID)) { UICamera.Press(card.gameObject); EngineHost.Step(); UICamera.Release(card.gameObject); }
+				EngineHost.Step();
+			}
+			return condition();
+		}
+
+		// Taps on the battle's end and result until it is back on My page, then until the condition holds there.
+		static void EndBattle(Func<bool> then)
+		{
+			for (int i = 0; i < 600 && Application.loadedLevelName == "Battle"; i++) { Input.Tap(new Vector2(320f, 568f)); GameRun.StepUntil(() => Application.loadedLevelName != "Battle", 5); }
+			Assert.True(Until(() => Application.loadedLevelName == "MyPage" && then(), 3000));
+		}
+
 		[Fact]
 		public void MusouTopListsTheBossesAndRefusesARestoreAtFullBp()
 		{

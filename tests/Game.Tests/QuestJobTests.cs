@@ -36,6 +36,7 @@ namespace Game.Tests
 			// A new start is a new process: no page is left from a quest that an earlier test started.
 			MyPageData.m_LastPage = MyPageData.LastPage.Non;
 			GameRun.ToMyPageHome(account);
+			GameRun.PastTheCampaign();
 			Func<LoginBonusThanksPopup> bonus = () => Global.objectNGUIRoot.GetComponentsInChildren<LoginBonusThanksPopup>(true).FirstOrDefault();
 			GameRun.StepUntil(() => bonus() != null || (Settled() && dataContainer.UserCardList != null), 2000);
 			if (bonus() != null)

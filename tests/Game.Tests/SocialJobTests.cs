@@ -74,6 +74,7 @@ namespace Game.Tests
 		static void Home(string accountId)
 		{
 			GameRun.ToMyPageHome(accountId);
+			GameRun.PastTheCampaign();
 			Assert.True(GameRun.StepUntil(() => Popup<LoginBonusThanksPopup>() != null || Open<HomeMenuPanelMissions>(), 600), "neither the login bonus nor the panel missions came");
 			if (Popup<LoginBonusThanksPopup>() != null)   // the day's first start only
 			{
@@ -270,8 +271,7 @@ namespace Game.Tests
 			Assert.True(Trans<GuildMenuSearchGuild>("GuildSearchMenu"));
 			Tap(F<List<OnClickCallAction>>(GuildMenuSearchGuild.hasInstance, "m_ClickActions")[7]);
 			Assert.True(GameRun.StepUntil(Open<GuildMenuSearchResult>, 600));
-			GuildNode node = GuildMenuSearchResult.hasInstance.GetComponentsInChildren<GuildNode>().Single();
-			Assert.Equal("はじまりの騎士団", F<List<UILabel>>(node, "m_Labels")[0].text);
+			GuildNode node = GuildMenuSearchResult.hasInstance.GetComponentsInChildren<GuildNode>().Single(n => F<List<UILabel>>(n, "m_Labels")[0].text == "はじまりの騎士団");
 			Tap(F<OnClickCallAction>(node, "m_Button"));
 			Press(Popup<PopupMessage>(), PopupButton.typeYes);
 			Answered("に加入申請しました。", PopupButton.typeClose);
@@ -323,16 +323,23 @@ namespace Game.Tests
 		{
 			Home("5203");
 			JoinTheGuild();
+			Assert.True(Trans<GuildMenuSchedule>("GuildScheduleMenu"));
+			var labels = F<Dictionary<string, UILabel>>(GuildMenuSchedule.hasInstance, "m_Labels");
+			GvgTodayScheduleListContainer first = F<GvgTodayScheduleListContainer>(F<Array>(GuildMenuSchedule.hasInstance, "m_MapDatas").GetValue(0), "m_GvgSchedule");
+			Assert.Equal(first.start_date + "～" + first.end_date, labels["Round1Time"].text);
+
 			Assert.True(Trans<GuildMenuBattle>("GuildBattleMenu"));
 			List<GuildBattleNode> nodes = F<List<GuildBattleNode>>(GuildMenuBattle.hasInstance, "m_Nodes");
 			Assert.Equal(3 * 11, nodes.Count);
 			GetGvgTopExResponse top = F<GetGvgTopExResponse>(GuildMenuBattle.hasInstance, "m_GvgTop");
 			Assert.Equal(dataContainer.UserBase.clan_id, top.GvgMapList[0].element_list[0].clan_id);
-
-			Assert.True(Trans<GuildMenuSchedule>("GuildScheduleMenu"));
-			var labels = F<Dictionary<string, UILabel>>(GuildMenuSchedule.hasInstance, "m_Labels");
-			GvgTodayScheduleListContainer first = F<GvgTodayScheduleListContainer>(F<Array>(GuildMenuSchedule.hasInstance, "m_MapDatas").GetValue(0), "m_GvgSchedule");
-			Assert.Equal(first.start_date + "～" + first.end_date, labels["Round1Time"].text);
+			// The other side's castle is the rival guild's; the round's AP, full, takes the player from its base to the attack.
+			Assert.NotEqual(dataContainer.UserBase.clan_id, top.GvgMapList[0].element_list[10].clan_id);
+			Assert.Equal(GameServer.Server.GvgApMax, top.Ap);
+			Tap(F<OnClickCallAction>(nodes[10], "m_Click"));
+			Assert.True(GameRun.StepUntil(() => MyPageTransControl.Instance.LastTransCode == "QuestGvGFriendMenu", 600), "the base's attack was refused");
+			Assert.Equal(GvgConst.MAPACT_STATE_ATTACK, dataContainer.GvgQuestAction);
+			Assert.Equal(dataContainer.QuestType.GVG, dataContainer.QuestTypeID);
 		}
 
 		// The chat window's room screens: ChatMenu keeps its tabs as children.
@@ -385,6 +392,17 @@ namespace Game.Tests
 			Assert.Equal("はじめまして", line.message);
 			Assert.Equal(dataContainer.UserBase.name, line.name);
 			Assert.True(GameRun.StepUntil(() => room.GetComponentsInChildren<UILabel>().Any(l => l.text == "[000000]はじめまして"), 600), "the line was never drawn in the room's rows");
+
+			// Its fetches due (ten seconds on each), the room asks for the lines before its oldest, then for those after its newest:
+			// the line stays one row.
+			FieldInfo fetched = typeof(TableViewExtend).GetField("mFetchDate", BindingFlags.Instance | BindingFlags.NonPublic);
+			for (int i = 0; i < 2; i++)
+			{
+				DateTime before = DateTime.Now;
+				fetched.SetValue(room, before.AddSeconds(-11));
+				Assert.True(GameRun.StepUntil(() => (DateTime)fetched.GetValue(room) >= before && (DateTime)fetched.GetValue(room) < DateTime.MaxValue && dataContainer.Cm.isConnectComplete(), 600), "no fetch");
+			}
+			Assert.Single(F<object[]>(room, "mDatas").OfType<ChatContainer>());
 		}
 
 		// A member's line in the guild's chat, the tab the chat window opens on: sent after its confirmation, drawn as a row.
