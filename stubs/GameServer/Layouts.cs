@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the layout files GetLayoutXml serves, made here in the forms the client's
 // readers take: XML with a <Version> (home, gacha, guild, emblem, event pages), the server-driven XUI pages
 // (<root name="..."> naming a scene object), and the ".txt" files, which are JSON lists of one of the client's
-// own container classes. No art exists here, so asset paths are left empty.
+// own container classes. No art exists here, so asset paths are left empty, and the pictures of the XUI pages (banners,
+// the card page) are plain one-colour PNGs made here.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: its own small master data (a few plain cards, items, badges, quests, gachas,
-// shop goods, trophies, emblems, missions), made here, in the shapes of the client's containers.
+// shop goods, trophies, emblems, missions, a campaign, banners), made here, in the shapes of the client's containers.
 using System;
 using System.Collections.Generic;
 using System.Linq;

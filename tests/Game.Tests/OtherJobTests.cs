@@ -195,7 +195,7 @@ namespace Game.Tests
 			return bm;
 		}
 
-		// Battle frames with the party on the field (each card whose unit has fallen tapped again), until the condition holds.
+		// Battle frames with the party on the field (each card whose unit is not there tapped), until the condition holds.
 		static bool Battle(Battle.BattleManager_Script bm, Func<bool> condition)
 		{
 			for (int f = 0; f < 8000 && !condition(); f++)

@@ -334,7 +334,7 @@ namespace Game.Tests
 			GetGvgTopExResponse top = F<GetGvgTopExResponse>(GuildMenuBattle.hasInstance, "m_GvgTop");
 			Assert.Equal(dataContainer.UserBase.clan_id, top.GvgMapList[0].element_list[0].clan_id);
 			// The other side's castle is the rival guild's; the round's AP, full, takes the player from its base to the attack.
-			Assert.NotEqual(dataContainer.UserBase.clan_id, top.GvgMapList[0].element_list[10].clan_id);
+			Assert.DoesNotContain(top.GvgMapList[0].element_list[10].clan_id, new[] { -1L, dataContainer.UserBase.clan_id });
 			Assert.Equal(GameServer.Server.GvgApMax, top.Ap);
 			Tap(F<OnClickCallAction>(nodes[10], "m_Click"));
 			Assert.True(GameRun.StepUntil(() => MyPageTransControl.Instance.LastTransCode == "QuestGvGFriendMenu", 600), "the base's attack was refused");
