@@ -1,5 +1,5 @@
 // Stand-in for the game's server: its own small master data (a few plain cards, items, badges, quests, gachas,
-// shop goods, trophies, emblems, missions), made here, in the shapes of the client's containers.
+// shop goods, trophies, emblems, missions, a campaign, banners), made here, in the shapes of the client's containers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -222,6 +222,7 @@ namespace GameServer
 			EventQuests.Add(Quest(7001, 0, 1, 3, 5, "宝探し", 5, 60, "0.0"));
 			EventQuests.Add(Quest(8001, 0, 1, 4, 6, "レイド前哨戦", 5, 60, "0.0"));
 			EventQuests.Add(Quest(9101, 0, 1, 5, 101, "ラウンドワン 第一戦", 5, 60, "0.0"));
+			RaidQuest.timelimit = 180;	// the raid boss is fought against the clock
 		}
 
 		// the battles of the events: guild battle (category 2), raid boss (7), musou (9)
@@ -417,11 +418,11 @@ namespace GameServer
 			new Trophy { Id = 4, Name = "3日ログイン", Record = RecordLogin, Norm = 3, Contents = ContentsMedal, Amount = 1 },
 		};
 
-		public class Emblem { public int Id; public string Name; public string Hint; public int Record; public int Norm; public bool Event; }
+		public class Emblem { public int Id; public string Name; public string Hint; public int Record; public int Norm; public bool Event; public float Effect; }	// Effect: the client's effect type 0, in percent
 
 		public static readonly List<Emblem> Emblems = new List<Emblem>
 		{
-			new Emblem { Id = 1, Name = "新米召喚士", Hint = "はじめから持っている。", Record = 0, Norm = 0 },
+			new Emblem { Id = 1, Name = "新米召喚士", Hint = "はじめから持っている。", Record = 0, Norm = 0, Effect = 5 },
 			new Emblem { Id = 2, Name = "冒険者", Hint = "クエストを1回クリアする。", Record = RecordQuestClear, Norm = 1 },
 			new Emblem { Id = 3, Name = "召喚の達人", Hint = "召喚を5回行う。", Record = RecordGacha, Norm = 5 },
 			new Emblem { Id = 101, Name = "祭りの参加者", Hint = "イベントに参加する。", Record = RecordLogin, Norm = 1, Event = true },
@@ -429,12 +430,27 @@ namespace GameServer
 
 		public class Mission { public int Group; public int Id; public string Name; public int Record; public int Norm; public string Jump; }
 
+		public const int MissionMoney = 1000;	// what each mission gives, sent to the present box when it clears
+
 		public static readonly List<Mission> Missions = new List<Mission>
 		{
 			new Mission { Group = 1, Id = 1, Name = "クエストを1回クリアしよう", Record = RecordQuestClear, Norm = 1, Jump = "QuestWorldTop" },
 			new Mission { Group = 1, Id = 2, Name = "召喚を1回しよう", Record = RecordGacha, Norm = 1, Jump = "" },
 			new Mission { Group = 1, Id = 3, Name = "フレンドを作ろう", Record = RecordFriend, Norm = 1, Jump = "ProfileTop" },
 			new Mission { Group = 2, Id = 4, Name = "クエストを5回クリアしよう", Record = RecordQuestClear, Norm = 5, Jump = "QuestWorldTop" },
+		};
+
+		// the limited campaign running now (the login shows it at a day's first login)
+		public static readonly List<LimitedCampaignContainer> Campaigns = new List<LimitedCampaignContainer>
+		{
+			new LimitedCampaignContainer { limited_campaign_id = 1, message = "限定キャンペーン開催中！", image_url = "tx_campaign1", start_date = World.Date(World.Now() - 86400), end_date = World.Date(World.Now() + 30 * 86400), rewards = new PresentContainer[0] },
+		};
+
+		// the banners: type 0 My page's large banner (also shown full-screen once), 1 its small one; a tap jumps to the link (MainMenu.ChangeMenu's code)
+		public static readonly List<MypageBannerContainer> Banners = new List<MypageBannerContainer>
+		{
+			new MypageBannerContainer { banner_id = 1, type = 0, asset_url = "mypage_lbanner/banner1.png", deco_url = new string[0], link = "PanelMissionTop", message = "パネルミッションに挑戦しよう！", start_date = DateTime.UtcNow.AddDays(-1), end_date = DateTime.UtcNow.AddDays(30) },
+			new MypageBannerContainer { banner_id = 2, type = 1, asset_url = "mypage_sbanner/banner2.png", deco_url = new string[0], link = "QuestWorldTop", message = "クエストに出発しよう！", start_date = DateTime.UtcNow.AddDays(-1), end_date = DateTime.UtcNow.AddDays(30) },
 		};
 
 		public static readonly List<NewsContainer> News = new List<NewsContainer>
@@ -457,20 +473,20 @@ namespace GameServer
 		// the bundles of no card, quest or gacha of its own: the screens', the battle's and the events'; "A{1,2}" stands for A1 and A2
 		static readonly string[] FixedBundles =
 		{
-			"TopFrame/asset_c_frame0", "Common/common_atlas", "Home/home_atlas", "Loading/Loading", "Prologue/PrList", "BCData/Data/BCData",
+			"TopFrame/asset_c_frame0", "Common/common_atlas", "Home/home_atlas", "Loading/Loading", "Prologue/PrList", "BCData/Data/BC{Data,Wave}",
 			"BackGround/asset_{c,g,i,l}_bg0", "Campaign/tx_campaign1", "Campaign/tx_t_login_title", "Story/Bg/bg01", "Story/Chr/chr{000,001}", "bg/bg0{1,2,3}",
-			"BattleBg/BattleBg0/BattleBg0", "BattleInitData/Data/BattleInit{G,N}Data", "BattleLoad/BattleLoad", "BattleLoad/b_tips_bg_{l,r0,rm}", "BattleUI/b_resuld_chr0",
+			"BattleBg/BattleBg0/BattleBg0", "BattleInitData/Data/BattleInit{G,S,M,B,N}Data", "BattleLoad/BattleLoad", "BattleLoad/b_tips_bg_{l,r0,rm}", "BattleUI/b_resuld_chr0",
 			"Boss/Boss0000/Boss0000", "General/General0000/General0000", "Unit/Unit0001/Unit0001", "Sound/Voice/vo_{0000,0271}_{0,1}", "Sound/AtkSe/AtkSe_0",
 			"Sound/SystemVoice/EventSysSe00_0{0,1,2,3,4}", "ElementEffect/Data/ElementEffect{0,1,2,3,4}", "ElementEffect/Data/efc_element_aura000{0,1,2,3,4}",
 			"SkillEffect/efc_skill{0000,0001,0037,0171}", "UnitAtkEffect/UnitAtkEffect{0,2,6,9,10,12,16,23,26}",
 			"Quest/Area/tx_q_quest_map02", "Quest/Mission/tx_q_mission_name02", "Quest/Supporter/SupporterPickUp1", "Quest/World/tx_q_world_map{0,1,_icon02}",
 			"PanelMission/{PanelMissionAtlas,pm_clear,pm_complete,pm_missionclear,tx_pm_bg}", "GvG/MapBG/gvg_map_bg1",
 			"LotoImage/Loto_Bundle_{Common,Gacha,medal,scratch}", "LotoImage/Loto_class_cursor", "LotoImage/Army/Loto_class_{UI,bg}", "LotoImage/TicketTrade/Trade",
-			"LotoImage/StepUp/LotoStepUpPrefab", "LotoImage/BeginnerSU/LotoBeginnerSUPrefab", "LotoImage/Element/LotoElementPrefab",
+			"LotoImage/StepUp/LotoStepUpPrefab", "LotoImage/StepUp/stage{1,2}_step{1,2,3,4,5}", "LotoImage/BeginnerSU/LotoBeginnerSUPrefab", "LotoImage/Element/LotoElementPrefab",
 			"LotoImage/scratch_anim/loto_{scratch_bonus,scratch_chance,sheet_complete,sheet_kezuri}_anim",
 			"Event/Bg/tx_q_bg_{drop,week}", "Event/Image/tx_q_image_{drop,week}", "Event/Title/tx_q_title_{drop,week}", "Event/quest/story_event", "Event/Musou/Musou_UI",
 			"Event/MiniStoryQuest/{MiniStoryQuestAtlas,MiniStory_btnStart}", "Event/Challenge/Challenge_{UI,btnStartHard,btnStartNormal}", "Event/Round1/Round1{Atlas,_UI,_bg}",
-			"Event/Raid/{EntryNewRaidBossEffect,EntryNewRaidBossSE,PrologueBG,RaidGachaBanner,Raid_RaidBG,Raid_UI1,Raid_btn_gacya}",
+			"Event/Raid/{EntryNewRaidBossEffect,EntryNewRaidBossSE,PrologueBG,RaidGachaBanner,Raid_RaidBG,Raid_UI1,Raid_btn_gacya,Raid_btnStartHard,Raid_btnStartHard_jewel,Raid_btnStartNormal,Raid_btnStartSupport,Raid_btnStartSupport_guild}",
 			"Event/StoryQuest/Story_{UI,bg,tokkou,btn_gacya,btnStartClear,btnStartLv1,btnStartLv2,btnStartLv3,bonusAnim1,bonusAnim2,bonus_time1,bonus_time2,bonus_up1,bonus_up2}",
 		};
 

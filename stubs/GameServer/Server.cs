@@ -11,7 +11,7 @@
 //    "rpcoderError" {errorType, message, targetScene} on a request it cannot serve.
 //  - Plain requests: GET .../metaInfo.json (the maintenance file), GET .../GetServerTime (epoch seconds),
 //    POST .../UploadDebugLog and .../UploadUserProgress (taken and dropped), GET ...<bundle>.unity3d (a small file for
-//    each bundle that the download lists name, 404 for others).
+//    each bundle that the download lists name, 404 for others), GET .../layout/XUI/<path> (an XUI page's picture).
 //  - Connecter.4's REST paths and Connecter.5's GETs (Routes.cs).
 // Each account's state is kept in memory for the life of the server; its master data is its own small set.
 using System;
@@ -145,6 +145,7 @@ namespace GameServer
 				byte[] post = ReadAll(ctx.Request.InputStream);
 				int status = 200;
 				string text;
+				byte[] image = null;
 				if (name == "metaInfo.json")
 				{
 					text = MaintenanceJson();
@@ -152,6 +153,10 @@ namespace GameServer
 				else if (name == "GetServerTime")
 				{
 					text = World.Now().ToString();
+				}
+				else if (path.Contains("/layout/XUI/") && (image = Layouts.Image(path.Substring(path.IndexOf("/layout/XUI/") + 12))) != null)
+				{
+					text = null;	// an XUI page's picture
 				}
 				else if (name == "UploadDebugLog" || name == "UploadUserProgress")
 				{
@@ -177,9 +182,9 @@ namespace GameServer
 					text = "not found";
 				}
 				if (Log != null && status != 200) Log("GameServer: " + ctx.Request.HttpMethod + " " + path + " " + status);
-				byte[] bytes = Encoding.UTF8.GetBytes(text);
+				byte[] bytes = image ?? Encoding.UTF8.GetBytes(text);
 				res.StatusCode = status;
-				res.ContentType = "text/plain; charset=utf-8";
+				res.ContentType = image != null ? "image/png" : "text/plain; charset=utf-8";
 				res.Headers["SERVER_VERSION"] = ServerVersion.ToString();
 				res.ContentLength64 = bytes.Length;
 				res.OutputStream.Write(bytes, 0, bytes.Length);

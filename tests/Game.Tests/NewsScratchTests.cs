@@ -112,7 +112,7 @@ namespace Game.Tests
 			// the panel's prize is in the present box
 			Open("PresentMenu", null, () => Shown(HomeMenuPresent.hasInstance));
 			var prize = typeof(HomeMenuPresent).GetField("MyPresentContainers", Any).GetValue(HomeMenuPresent.hasInstance) as LitJson.CalreTo.PresentContainer[];
-			Assert.Equal(won.item_name, prize.Where(p => p.contents_type != 2).Select(p => p.name + p.amount + p.unit_name).Single());	// beside the welcome unit
+			Assert.Contains(won.item_name, prize.Select(p => p.name + p.amount + p.unit_name));
 
 			// the scratch tab again: the server kept the panel at its place, and the scratch card screen shows it there
 			Open("ScratchLotoMenu", null, () => Shown(LotoMenuScratch.hasInstance) && dataContainer.ScratchPannelList != null);
