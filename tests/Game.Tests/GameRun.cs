@@ -95,5 +95,28 @@ namespace Game.Tests
 
 		[System.Runtime.CompilerServices.ModuleInitializer]
 		internal static void Init() => Environment.SetEnvironmentVariable("GAME_SERVER_URL", Url);
+
+		// A server of its own for one test: its state set up first, the program pointed at it while the test runs, then back
+		// at the shared one.
+		public static void Own(Action<GameServer.World> setUp, Action test)
+		{
+			var server = new GameServer.Server();
+			string url = server.Start();
+			setUp((GameServer.World)typeof(GameServer.Server).GetField("world", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(server));
+			string baseUrl = dataContainer.BaseURL, xuiUrl = dataContainer.XUIResourceURL;
+			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+			dataContainer.BaseURL = url.TrimEnd('/');
+			try
+			{
+				test();
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("GAME_SERVER_URL", Url);
+				dataContainer.BaseURL = baseUrl;
+				dataContainer.XUIResourceURL = xuiUrl;
+				server.Dispose();
+			}
+		}
 	}
 }

@@ -116,18 +116,15 @@ namespace Game.Tests
 		public void PlayerBackAfterLongAbsenceGetsTheComebackBonusThenTheRunningCampaignThenTheDaysStamp()
 		{
 			// a server of its own whose state holds an account last seen 30 days ago and a campaign that has ended (its master data's runs now)
-			var server = new GameServer.Server();
-			string url = server.Start();
-			var world = (GameServer.World)typeof(GameServer.Server).GetField("world", Any).GetValue(server);
 			long now = GameServer.World.Now();
-			GameServer.User away = world.Register("プレイヤー", "2203");
-			away.LastLoginDay = GameServer.World.Day(now) - 30;
-			away.LoginDays = 12;
-			world.Campaigns.Add(new LimitedCampaignContainer { limited_campaign_id = 2, message = "終わったキャンペーン", image_url = "tx_campaign2", start_date = GameServer.World.Date(now - 7200), end_date = GameServer.World.Date(now - 3600), rewards = new PresentContainer[0] });
-			string baseUrl = dataContainer.BaseURL;
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
-			dataContainer.BaseURL = url.TrimEnd('/');
-			try
+			GameServer.User away = null;
+			TestServer.Own(world =>
+			{
+				away = world.Register("プレイヤー", "2203");
+				away.LastLoginDay = GameServer.World.Day(now) - 30;
+				away.LoginDays = 12;
+				world.Campaigns.Add(new LimitedCampaignContainer { limited_campaign_id = 2, message = "終わったキャンペーン", image_url = "tx_campaign2", start_date = GameServer.World.Date(now - 7200), end_date = GameServer.World.Date(now - 3600), rewards = new PresentContainer[0] });
+			}, () =>
 			{
 				GameRun.ToMyPageHome("2203");
 				LoginDataContainer login = dataContainer.FirstLoginData;
@@ -149,12 +146,7 @@ namespace Game.Tests
 				Assert.Equal("1", Popups<LoginBonusThanksPopup>()[0].MyInitialState.MyDay);
 				Assert.Equal(1, away.ComebackDay);
 				Assert.Contains(away.Presents, p => p.message_text == "カムバックボーナス 1日目");
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("GAME_SERVER_URL", TestServer.Url);
-				dataContainer.BaseURL = baseUrl;
-			}
+			});
 		}
 	
 		// LP below its max counts up a point every recovery_time ms, the master data's rate: the home shows the time to the
@@ -162,26 +154,17 @@ namespace Game.Tests
 		[Fact]
 		public void LpBelowItsMaxShowsTheTimeToItsNextPoint()
 		{
-			var server = new GameServer.Server();
-			string url = server.Start();
-			var world = (GameServer.World)typeof(GameServer.Server).GetField("world", Any).GetValue(server);
-			GameServer.User tired = world.Register("プレイヤー", "2208");
-			tired.Lp = 10;
-			tired.LpTime = GameServer.World.NowMs() - 100000;
-			string baseUrl = dataContainer.BaseURL;
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
-			dataContainer.BaseURL = url.TrimEnd('/');
-			try
+			TestServer.Own(world =>
+			{
+				GameServer.User tired = world.Register("プレイヤー", "2208");
+				tired.Lp = 10;
+				tired.LpTime = GameServer.World.NowMs() - 100000;
+			}, () =>
 			{
 				ToHomeRun("2208");
 				Assert.Equal(GameServer.Master.LpRecoverMs, dataContainer.UserBase.recovery_time);
 				Assert.True(GameRun.StepUntil(() => Field<System.Collections.Generic.Dictionary<string, UILabel>>(TopMenu.hasInstance, "m_Labels")["HPTime"].text.StartsWith("3分2"), 60));
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("GAME_SERVER_URL", TestServer.Url);
-				dataContainer.BaseURL = baseUrl;
-			}
+			});
 		}
 
 		[Fact]
@@ -255,15 +238,12 @@ namespace Game.Tests
 		[Fact]
 		public void ReachingRankTenOffersTheReviewOnceAndYesSendsTheFlags()
 		{
-			var server = new GameServer.Server();
-			string url = server.Start();
-			var world = (GameServer.World)typeof(GameServer.Server).GetField("world", Any).GetValue(server);
-			GameServer.User player = world.Register("プレイヤー", "2206");
-			player.Rank = 9;
-			string baseUrl = dataContainer.BaseURL;
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
-			dataContainer.BaseURL = url.TrimEnd('/');
-			try
+			GameServer.User player = null;
+			TestServer.Own(world =>
+			{
+				player = world.Register("プレイヤー", "2206");
+				player.Rank = 9;
+			}, () =>
 			{
 				ToHomeRun("2206");
 				Assert.Equal(9, dataContainer.UserBase.rank);
@@ -281,12 +261,7 @@ namespace Game.Tests
 				Assert.EndsWith("レビューありがとうございます！", Field<UILabel>(Popups<PopupMessage>()[0], "m_LabelText").text);
 				TapPopup(PopupButton.typeOk);
 				Assert.True(GameRun.StepUntil(() => Field<object>(QuestMenuWorld.hasInstance, "m_MenuState").ToString() == "SelectWorld", 60));
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("GAME_SERVER_URL", TestServer.Url);
-				dataContainer.BaseURL = baseUrl;
-			}
+			});
 		}
 	}
 }

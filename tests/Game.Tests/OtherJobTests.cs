@@ -369,12 +369,8 @@ namespace Game.Tests
 		public void TheDebugEditorsButtonsEditTheAccountAndItReadsTheServersDebugListsAgain()
 		{
 			// A server of its own, whose account 7 (the one its scene's API test signs in) the test reads.
-			var server = new GameServer.Server();
-			string url = server.Start();
-			var world = (GameServer.World)typeof(GameServer.Server).GetField("world", Any).GetValue(server);
-			string baseUrl = dataContainer.BaseURL, xuiUrl = dataContainer.XUIResourceURL;
-			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
-			try
+			GameServer.World world = null;
+			TestServer.Own(w => world = w, () =>
 			{
 				GameRun.Fresh();
 				Application.LoadLevel("DebugEditData");
@@ -397,14 +393,7 @@ namespace Game.Tests
 				Assert.True(UnityEngine.GUI.Press("適用", 1));
 				Assert.True(Until(() => account.Money == 12345 && UnityEngine.GUI.Drawn.Contains("button プレゼント99個"), 300));
 				Assert.Equal(12345, dataContainer.UserBase.money);
-			}
-			finally
-			{
-				Environment.SetEnvironmentVariable("GAME_SERVER_URL", TestServer.Url);
-				dataContainer.BaseURL = baseUrl;
-				dataContainer.XUIResourceURL = xuiUrl;
-				server.Dispose();
-			}
+			});
 		}
 	}
 }
