@@ -22,7 +22,8 @@ namespace Game.Tests
 				if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
 			// No in-menu guide seen yet (a new player's start never loads the flags; an earlier start's stay in memory).
 			typeof(MyPageTutorialData).GetField("m_MyPageTutorialClearFlag", statics).SetValue(null, 0);
-			// No connection yet: an earlier start's pending calls stay with it; no quest rank picked yet.
+			// No connection yet: an earlier start's pending calls stay with it; no quest kind or rank picked yet.
+			dataContainer.QuestTypeID = dataContainer.QuestType.Normal;
 			dataContainer.QuestRankSelectId = 0;
 			dataContainer.EventQuestRankSelectId = 0;
 			dataContainer.Cm = null;
@@ -96,14 +97,14 @@ namespace Game.Tests
 		[System.Runtime.CompilerServices.ModuleInitializer]
 		internal static void Init() => Environment.SetEnvironmentVariable("GAME_SERVER_URL", Url);
 
-		// A server of its own for one test: its state set up first, the program pointed at it while the test runs, then back
-		// at the shared one.
+		// A server of its own for one test: its state set up first, the program pointed at it while the test runs, then every
+		// address the program took from it (the API, bundle and XUI hosts) back at the shared one.
 		public static void Own(Action<GameServer.World> setUp, Action test)
 		{
 			var server = new GameServer.Server();
 			string url = server.Start();
 			setUp((GameServer.World)typeof(GameServer.Server).GetField("world", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(server));
-			string baseUrl = dataContainer.BaseURL, xuiUrl = dataContainer.XUIResourceURL;
+			string baseUrl = dataContainer.BaseURL, bundles = dataContainer.serverUrl, xuiUrl = dataContainer.XUIResourceURL;
 			Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
 			dataContainer.BaseURL = url.TrimEnd('/');
 			try
@@ -114,6 +115,7 @@ namespace Game.Tests
 			{
 				Environment.SetEnvironmentVariable("GAME_SERVER_URL", Url);
 				dataContainer.BaseURL = baseUrl;
+				dataContainer.serverUrl = bundles;
 				dataContainer.XUIResourceURL = xuiUrl;
 				server.Dispose();
 			}
