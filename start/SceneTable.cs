@@ -67,10 +67,15 @@ namespace Start
 				"EvolutionWindow:EvolutionWindow", "EvolutionWindow/m_Plane:OnClickCallAction", "EvolutionWindow>m_Plane=EvolutionWindow/m_Plane" },	// the evolution's window (its animation, then a tap on it)
 			new[] { "FullDownload", "FullDownloadRoot:FullDownloadRoot", "FullDownloadRoot/BackButton:OnEventSendMessage", "BackButton>MyReceiver=FullDownloadRoot" },
 			// the debug scenes, which a developer plays in the editor (GAME_SCENE): the API test signs in by itself (account 7) and steps the
-			// connection, so the data editor is beside it
+			// connection, so the data editor is beside it; the story select
+			// also holds the start's common objects that the Story scene uses
 			new[] { "ApiTestScene", "ApiTestScene:ApiTestScene", "CommonUIRoot:CommonUIRoot", "CommonUIRoot/LoadingIcon:LoadingIcon", "CommonUIRoot/XUIManager:XUIManager", "CommonUIRoot/XUIManager/XUILocalResources:", "CommonUIRoot/XUIManager/XUILocalResources/font:", "CommonUIRoot/XUIManager/XUILocalResources/animator:" },
 			new[] { "DebugEditData", "ApiTestScene:ApiTestScene", "DebugEditData:DebugEditData", "CommonUIRoot:CommonUIRoot", "CommonUIRoot/LoadingIcon:LoadingIcon", "CommonUIRoot/XUIManager:XUIManager", "CommonUIRoot/XUIManager/XUILocalResources:", "CommonUIRoot/XUIManager/XUILocalResources/font:", "CommonUIRoot/XUIManager/XUILocalResources/animator:" },
-			new[] { "DebugStorySelect", "DebugStorySelect:DebugStorySelect" },
+			new[] { "DebugStorySelect", "ApiTestScene:ApiTestScene", "DebugStorySelect:DebugStorySelect", "CommonUIRoot:CommonUIRoot",
+				"CommonUIRoot/FadeManager:FadeManager,UI2DSprite", "CommonUIRoot/LoadingIcon:LoadingIcon", "CommonUIRoot/FrontmostCamera:FrontmostCamera,Camera",
+				"CommonUIRoot/CommonAudio:CommonAudio,AudioManager", "CommonUIRoot/XUIManager:XUIManager", "CommonUIRoot/ResourceRetention_Font:ResourceRetention_Font",
+				"CommonUIRoot/XUIManager/XUILocalResources:", "CommonUIRoot/XUIManager/XUILocalResources/font:", "CommonUIRoot/XUIManager/XUILocalResources/animator:",
+				"AssetBundleManager:AssetBundleManager" },
 			// the skill viewer: its buttons put a unit and its skill's effect on the panel under the skill camera, play the skill, show its range
 			new[] { "DebugSkillView", "SkillCamera:Camera,SkillAnimeCamera,AudioManager", "PanelObj:", "SkillView:DebugSkillView,BoxCollider", "SkillPlay:DebugSkillPlay,BoxCollider",
 				"SkillRange:DebugSkillRange,BoxCollider", "SphereObj:", "LineObj:", "SkillCamera>mPanelTrans=PanelObj", "SkillRange>Panel=PanelObj",

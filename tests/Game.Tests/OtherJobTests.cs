@@ -366,6 +366,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheStorySelectPlaysTheTypedQuestsStory()
+		{
+			GameRun.Fresh();
+			Application.LoadLevel("DebugStorySelect");
+			EngineHost.Run(1);
+			// signed in by the API test beside it; map 0, area 0, quest 0 (quest 101) as typed, then played
+			Assert.True(Until(() => Layouts().ContainsKey("XUI/debug/ApiTest.xml") && UnityEngine.GUI.Drawn.Contains("button Play"), 600));
+			Assert.True(UnityEngine.GUI.Press("Play", 1));
+			Assert.True(Until(() =>
+			{
+				GameObject story = GameObject.Find("StoryManager");
+				return story != null && story.GetComponent<StoryManager>().mStoryTextTop.text == "この先に魔物の気配がある。";
+			}, 900));
+		}
+
+		[Fact]
 		public void TheDebugEditorsButtonsEditTheAccountAndItReadsTheServersDebugListsAgain()
 		{
 			// A server of its own, whose account 7 (the one its scene's API test signs in) the test reads.
