@@ -2,6 +2,7 @@
 // scene is its root objects, made with the classes that the code names as that scene's roots (notes/jobs.md §1.2).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -9,19 +10,24 @@ namespace Start
 {
 	public static class SceneTable
 	{
+		// The start's common objects, kept through every scene (DontDestroyOnLoad); a debug scene played first holds them itself.
+		static readonly string[] StartCommon = { "CommonUIRoot:CommonUIRoot",
+				"CommonUIRoot/FadeManager:FadeManager,UI2DSprite", "CommonUIRoot/LoadingIcon:LoadingIcon",
+				"CommonUIRoot/FrontmostCamera:FrontmostCamera,Camera", "CommonUIRoot/CommonAudio:CommonAudio,AudioManager",
+				"CommonUIRoot/XUIManager:XUIManager", "CommonUIRoot/ResourceRetention_Font:ResourceRetention_Font",
+				"CommonUIRoot/XUIManager/XUILocalResources:", "CommonUIRoot/XUIManager/XUILocalResources/font:",
+				"CommonUIRoot/XUIManager/XUILocalResources/animator:", "AssetBundleManager:AssetBundleManager" };
+
+		static string[] Concat(params string[][] parts) { return parts.SelectMany(p => p).ToArray(); }
+
 		// Each scene: its name, then its objects as "[-]Parent/Name[#Tag]:Component,Component" ("-": made inactive), and its
 		// wiring as "Path>field=Path" (the field of a component on the first object gets the second object, or its component
 		// of the field's type; a path the scene does not make names an object kept from the scene before; "Path>field=Path.Method":
 		// an event list field gets that method of the second object's script; "Path>field=Path,Path": an array field; "Path>field=3": a number or a text, or an array field's length, its entries empty; "Path>field=80 80 1": a vector; "Path>field=Name": a field of an asset type (a material ...) gets a blank asset of that name; a prefab's own name is its root). Index 0 is StartUp.
 		static readonly string[][] Scenes =
 		{
-			new[] { "StartUp", "StartUp:StartUp", "-NCMBManager:", "-NCMBSettings:", "CommonUIRoot:CommonUIRoot",
-				"CommonUIRoot/FadeManager:FadeManager,UI2DSprite", "CommonUIRoot/LoadingIcon:LoadingIcon",
-				"CommonUIRoot/FrontmostCamera:FrontmostCamera,Camera", "CommonUIRoot/CommonAudio:CommonAudio,AudioManager",
-				"CommonUIRoot/XUIManager:XUIManager", "CommonUIRoot/ResourceRetention_Font:ResourceRetention_Font",
-				"CommonUIRoot/XUIManager/XUILocalResources:", "CommonUIRoot/XUIManager/XUILocalResources/font:",
-				"CommonUIRoot/XUIManager/XUILocalResources/animator:", "AssetBundleManager:AssetBundleManager", "NativeGameService:NativeGameService",
-				"NativePluginBilling:NativePluginBilling" },
+			Concat(new[] { "StartUp", "StartUp:StartUp", "-NCMBManager:", "-NCMBSettings:" }, StartCommon,
+				new[] { "NativeGameService:NativeGameService", "NativePluginBilling:NativePluginBilling" }),
 			new[] { "Title", "TitleRoot:TitleRoot,ServerConnect", "TitleRoot/TitleBG:OnEventSendMessage", "TitleRoot/TitleBG>MyReceiver=TitleRoot",
 				"TitleRoot/MyButtonsObject:", "TitleRoot/MyButtonsObject/IDConnectButton:OnEventSendMessage",
 				"TitleRoot/MyButtonsObject/IDConnectButton>MyReceiver=TitleRoot", "TitleRoot/MyButtonsObject/AgreementButton:OnEventSendMessage", "AgreementButton>MyReceiver=TitleRoot",
@@ -67,15 +73,11 @@ namespace Start
 				"EvolutionWindow:EvolutionWindow", "EvolutionWindow/m_Plane:OnClickCallAction", "EvolutionWindow>m_Plane=EvolutionWindow/m_Plane" },	// the evolution's window (its animation, then a tap on it)
 			new[] { "FullDownload", "FullDownloadRoot:FullDownloadRoot", "FullDownloadRoot/BackButton:OnEventSendMessage", "BackButton>MyReceiver=FullDownloadRoot" },
 			// the debug scenes, which a developer plays in the editor (GAME_SCENE): the API test signs in by itself (account 7) and steps the
-			// connection, so the data editor is beside it; the story select
-			// also holds the start's common objects that the Story scene uses
+			// connection, so the data editor and the story
+			// select are beside it; the story select also holds the start's common objects, which the Story scene uses
 			new[] { "ApiTestScene", "ApiTestScene:ApiTestScene", "CommonUIRoot:CommonUIRoot", "CommonUIRoot/LoadingIcon:LoadingIcon", "CommonUIRoot/XUIManager:XUIManager", "CommonUIRoot/XUIManager/XUILocalResources:", "CommonUIRoot/XUIManager/XUILocalResources/font:", "CommonUIRoot/XUIManager/XUILocalResources/animator:" },
 			new[] { "DebugEditData", "ApiTestScene:ApiTestScene", "DebugEditData:DebugEditData", "CommonUIRoot:CommonUIRoot", "CommonUIRoot/LoadingIcon:LoadingIcon", "CommonUIRoot/XUIManager:XUIManager", "CommonUIRoot/XUIManager/XUILocalResources:", "CommonUIRoot/XUIManager/XUILocalResources/font:", "CommonUIRoot/XUIManager/XUILocalResources/animator:" },
-			new[] { "DebugStorySelect", "ApiTestScene:ApiTestScene", "DebugStorySelect:DebugStorySelect", "CommonUIRoot:CommonUIRoot",
-				"CommonUIRoot/FadeManager:FadeManager,UI2DSprite", "CommonUIRoot/LoadingIcon:LoadingIcon", "CommonUIRoot/FrontmostCamera:FrontmostCamera,Camera",
-				"CommonUIRoot/CommonAudio:CommonAudio,AudioManager", "CommonUIRoot/XUIManager:XUIManager", "CommonUIRoot/ResourceRetention_Font:ResourceRetention_Font",
-				"CommonUIRoot/XUIManager/XUILocalResources:", "CommonUIRoot/XUIManager/XUILocalResources/font:", "CommonUIRoot/XUIManager/XUILocalResources/animator:",
-				"AssetBundleManager:AssetBundleManager" },
+			Concat(new[] { "DebugStorySelect", "ApiTestScene:ApiTestScene", "DebugStorySelect:DebugStorySelect" }, StartCommon),
 			// the skill viewer: its buttons put a unit and its skill's effect on the panel under the skill camera, play the skill, show its range
 			new[] { "DebugSkillView", "SkillCamera:Camera,SkillAnimeCamera,AudioManager", "PanelObj:", "SkillView:DebugSkillView,BoxCollider", "SkillPlay:DebugSkillPlay,BoxCollider",
 				"SkillRange:DebugSkillRange,BoxCollider", "SphereObj:", "LineObj:", "SkillCamera>mPanelTrans=PanelObj", "SkillRange>Panel=PanelObj",
