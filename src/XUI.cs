@@ -113,8 +113,8 @@ public class XUI {
          return false;
       }
       // After the first successful pass, building pauses while the root is inactive and resumes
-      // when it is shown again.
-      if (this.mIsLoaded == true && this.mRootGameObj.activeInHierarchy == false) {
+      // when it is shown again; it also holds once the root has been destroyed (a scene change).
+      if (this.mIsLoaded == true && (this.mRootGameObj == null || this.mRootGameObj.activeInHierarchy == false)) {
          return false;
       }
 
