@@ -250,6 +250,34 @@ namespace Game.Tests
 			xui.destroy("menu");
 		}
 
+		// A layout whose root was hidden before its picture came, then destroyed by a scene change (My page's banners when
+		// a quest starts): it waits, and the layouts after it are still built.
+		[Fact]
+		public void XuiLayoutWhoseRootWasDestroyedLetsTheOtherLayoutsGoOn()
+		{
+			StartInQuietScene();
+			GameObject top = new GameObject("Top");
+			new GameObject("XuiAnchor").transform.parent = top.transform;
+			dataContainer.XUIResourceURL = dataContainer.ServerAddress("http://cdn.game.example");	// as the title sets it
+			XUIManager xui = XUIManager.getInstance();
+			xui.setXml("banner", "<root name=\"XuiAnchor\"><img name=\"pic\"><url>mypage_lbanner/banner1.png</url></img></root>");
+			xui.updateMain();
+			top.SetActive(false);
+			Application.LoadLevel("Maintenance");
+			List<string> thrown = Exceptions(() =>
+			{
+				// the picture comes, the passes go on (the manager's half-second passes, run here back to back)
+				for (int i = 0; i < 20; i++) { xui.updateMain(); GameRun.StepUntil(() => false, 5); }
+				new GameObject("OtherAnchor");
+				xui.setXml("other", "<root name=\"OtherAnchor\"><label name=\"later\"><text>Later</text></label></root>");
+				xui.updateMain();
+			});
+			Assert.Empty(thrown);
+			Assert.NotNull(GameObject.Find("later"));
+			xui.destroy("banner");
+			xui.destroy("other");
+		}
+
 		[Fact]
 		public void CheckTodayScheduleReadsTheJapaneseWeekdayOfTheClanSchedule()
 		{
