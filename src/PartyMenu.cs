@@ -40,6 +40,9 @@ public class PartyMenu :MenuBaseManagerSingleton<PartyMenu>
 
 	public override void Initialize()
 	{
+		// Each opening starts from NON, so an opening made while a request is still running (the
+		// return after a deck change) is loaded by IsInitializeEnd once the connection is free.
+		m_LoadState=LoadState.NON;
 		InitLoad();
 	}
 	
