@@ -231,6 +231,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ABinderIconOpensItsCardsStatus()
+		{
+			Home("4125");
+			Open("CardListMenu", null, () => Active(OtherMenuCardList.hasInstance));
+			// the first icon the binder shows (as look lists them) is its first card's
+			var card = dataContainer.ZukanCardList[dataContainer.CardParamIndexList[0]];
+			UICamera.Click(OtherMenuCardList.hasInstance.GetComponentsInChildren<OnClickCallAction>().First(c => c.name == "m_Click").gameObject);
+			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Active(UnitStatusParam.hasInstance), 600), "the card's status never opened: " + MyPageRun.State());
+			Assert.Equal(card.card_name, UnitStatusParam.hasInstance.GetComponentsInChildren<UILabel>().First(l => l.name == "NameLabel").text);
+		}
+
+		[Fact]
 		public void PartyScreensListThePlayersCards()
 		{
 			Home("4105");
