@@ -1,8 +1,9 @@
 // Stand-in for NGUI's scrolling and layout components: UIScrollView, UIDragScrollView, UIGrid, UICenterOnChild,
 // UIWrapContent, UIProgressBar, UISlider and UIScrollBar (NGUI, a commercial UI library, is not on this machine).
 // Written from the game's callers. Content is measured from its widgets' rectangles; the view is the panel's clip
-// region. Moving the view moves the panel's transform one way and its clip offset the other. No drag reaches the scroll
-// views here (taps only), so nothing is ever being dragged; a slider takes its press and drag.
+// region. Moving the view moves the panel's transform one way and its clip offset the other. A finger held on a
+// UIDragScrollView (as UICamera delivers a drag: press, drag, release) moves its scroll view's content along the view's
+// movement, and the release brings the content back within the view; a slider takes its press and drag.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,6 +23,8 @@ public class UIScrollView : MonoBehaviour
 	UIPanel mPanel;
 	bool mIgnoreCallbacks;
 	EventDelegate mBarDelegate;
+	bool mPressed;
+	bool mDragged;
 
 	/// <summary>The panel on the same object; a scroll view always has one, so it is added when missing.</summary>
 	public UIPanel panel
@@ -33,7 +36,7 @@ public class UIScrollView : MonoBehaviour
 		}
 	}
 
-	public bool isDragging { get { return false; } }
+	public bool isDragging { get { return mPressed && mDragged; } }
 
 	/// <summary>The bar that shows and sets the vertical position: 0 content top at the view top, 1 bottom at bottom.</summary>
 	public UIProgressBar verticalScrollBar
@@ -62,6 +65,24 @@ public class UIScrollView : MonoBehaviour
 	{
 		SpringPanel sp = NGUITools.Own<SpringPanel>(gameObject);
 		if (sp != null) sp.enabled = false;
+	}
+
+	/// <summary>A finger put down on the content, or lifted: lifted, the content goes back within the view.</summary>
+	public void Press(bool pressed)
+	{
+		mPressed = pressed;
+		mDragged = false;
+		if (pressed) DisableSpring();
+		else if (restrictWithinPanel && panel.clipping != UIDrawCall.Clipping.None) RestrictWithinBounds(dragEffect == DragEffect.None);
+	}
+
+	/// <summary>The finger held on the content moved by delta (screen pixels, a UI unit each): the content follows it
+	/// along the movement.</summary>
+	public void Drag(Vector2 delta)
+	{
+		if (!mPressed) return;
+		mDragged = true;
+		MoveRelative(new Vector3(movement == Movement.Horizontal ? delta.x : 0f, movement == Movement.Vertical ? delta.y : 0f, 0f));
 	}
 
 	public void MoveRelative(Vector3 relative)
@@ -164,7 +185,7 @@ public class UIScrollView : MonoBehaviour
 	}
 }
 
-/// <summary>Marks an object whose drags would scroll the given view.</summary>
+/// <summary>An object whose drags scroll the given view (the one above it when none is given).</summary>
 public class UIDragScrollView : MonoBehaviour
 {
 	public UIScrollView scrollView;
@@ -173,6 +194,10 @@ public class UIDragScrollView : MonoBehaviour
 	{
 		if (scrollView == null) scrollView = NGUITools.Search<UIScrollView>(transform);
 	}
+
+	void OnPress(bool pressed) { if (scrollView != null) scrollView.Press(pressed); }
+
+	void OnDrag(Vector2 delta) { if (scrollView != null) scrollView.Drag(delta); }
 }
 
 /// <summary>Lays its active children out in one row (Horizontal) or one column (Vertical) of cells.</summary>

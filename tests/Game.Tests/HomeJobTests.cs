@@ -152,6 +152,37 @@ namespace Game.Tests
 			Assert.Equal(2, left.contents_type);
 		}
 
+		// Seven presents: the box draws six rows from the scroll position; a drag on its scrolling area brings the seventh
+		// (the day's login bonus, the newest) into view, and its own button receives it alone.
+		[Fact]
+		public void TheSeventhPresentIsDraggedIntoViewAndReceivedOnItsOwn()
+		{
+			TestServer.Own(world =>
+			{
+				GameServer.User u = world.Register("プレイヤー", "2108");
+				world.AddPresent(u, GameServer.Master.ContentsMoney, 0, 100, "おまけ", 0);
+				world.AddPresent(u, GameServer.Master.ContentsMoney, 0, 200, "おまけ", 0);
+			}, () =>
+			{
+				ToHomeRun("2108");
+				Assert.True(Open("PresentMenu", null, () => HomeMenuPresent.hasInstance != null));
+				HomeMenuPresent menu = HomeMenuPresent.hasInstance;
+				Assert.Equal("  7/200", Field<UILabel>(menu, "m_Count").text);
+				Func<PresentNode> seventh = () => menu.GetComponentsInChildren<PresentNode>().FirstOrDefault(n => n.GetComponentsInChildren<UILabel>().Any(l => l.name == "Subject" && l.text == "ログインボーナス 1日目"));
+				GameRun.StepUntil(() => menu.GetComponentsInChildren<PresentNode>().Length == 6, 10);
+				Assert.Null(seventh());
+
+				Start.Program.Drag("m_TotalSize", new Vector2(320, 1100));
+				Assert.True(GameRun.StepUntil(() => seventh() != null, 100), "the seventh present never came into view");
+				UICamera.Click(Field<OnClickCallAction>(seventh(), "m_GetButton").gameObject);
+				Assert.True(TapPopup(PopupButton.typeYes));
+				Assert.True(GameRun.StepUntil(() => PopupText() == "[ff0000]プレゼントを受け取りました。", 300));
+				Assert.True(TapPopup(PopupButton.typeOk));
+				Assert.True(GameRun.StepUntil(() => Field<UILabel>(menu, "m_Count").text == "  6/200", 100));
+				Assert.DoesNotContain(Field<PresentContainer[]>(menu, "MyPresentContainers"), p => p.message_text == "ログインボーナス 1日目");
+			});
+		}
+
 		[Fact]
 		public void MailBoxShowsTheMailsTheServerHolds()
 		{
