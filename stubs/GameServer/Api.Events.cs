@@ -240,11 +240,13 @@ namespace GameServer
 					Master.DescribeContents(present);
 					return new StoryEventPointRewardContainer { point = p, contents_id = 0, feever_stat = 0, present = present };
 				}).ToList();
+				// text_1: the total (the top puts its unit beside it); text_2: the points after 「次の報酬まで」
+				var next = rewards.Where(r => r.point > point).Take(1).ToList();
 				return new Answer
 				{
 					["current_point"] = point, ["get_point"] = 0, ["get_point_boost_double"] = 0, ["get_point_boost_triple"] = 0, ["get_point_sp_unit"] = 0,
-					["get_reward_list"] = rewards.Where(r => r.point <= point).ToList(), ["next_reward"] = rewards.Where(r => r.point > point).Take(1).ToList(),
-					["text_1"] = "物語の章", ["text_2"] = "クエストでポイントを集めよう", ["deco_url"] = new string[0], ["gacha_id"] = 0, ["gacha_type"] = 0,
+					["get_reward_list"] = rewards.Where(r => r.point <= point).ToList(), ["next_reward"] = next,
+					["text_1"] = point.ToString(), ["text_2"] = next.Select(r => (r.point - point) + "pt").FirstOrDefault() ?? "", ["deco_url"] = new string[0], ["gacha_id"] = 0, ["gacha_type"] = 0,
 					["story_event_info"] = new[] { w.StoryEventInfo() }
 				};
 			});

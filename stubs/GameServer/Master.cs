@@ -468,7 +468,7 @@ namespace GameServer
 			return list;
 		}
 
-		// ---- asset bundles: the download lists name every bundle of this server, and its bundle host serves a small file for each ----
+		// ---- asset bundles: the download lists name the bundles of this server's screens, cards and events (its bundle host serves a small file for any) ----
 
 		// the bundles of no card, quest or gacha of its own: the screens', the battle's and the events'; "A{1,2}" stands for A1 and A2
 		static readonly string[] FixedBundles =
@@ -489,10 +489,6 @@ namespace GameServer
 			"Event/Raid/{EntryNewRaidBossEffect,EntryNewRaidBossSE,PrologueBG,RaidGachaBanner,Raid_RaidBG,Raid_UI1,Raid_btn_gacya,Raid_btnStartHard,Raid_btnStartHard_jewel,Raid_btnStartNormal,Raid_btnStartSupport,Raid_btnStartSupport_guild}",
 			"Event/StoryQuest/Story_{UI,bg,tokkou,btn_gacya,btnStartClear,btnStartLv1,btnStartLv2,btnStartLv3,bonusAnim1,bonusAnim2,bonus_time1,bonus_time2,bonus_up1,bonus_up2}",
 		};
-
-		static string[] bundles;
-
-		public static string[] Bundles { get { return bundles ?? (bundles = MakeBundles()); } }
 
 		static string[] MakeBundles()
 		{
@@ -519,7 +515,7 @@ namespace GameServer
 
 		public static List<UrlContainer> BundleList()
 		{
-			return Bundles.Select(b => new UrlContainer { url = b, crc = Crc(b).ToString() }).ToList();
+			return MakeBundles().Select(b => new UrlContainer { url = b, crc = Crc(b).ToString() }).ToList();
 		}
 
 		static uint Crc(string s)

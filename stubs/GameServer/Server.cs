@@ -10,8 +10,8 @@
 //  - The JSON answers carry the snake_case keys that JsonExtensions.Create reads, "rescode", and
 //    "rpcoderError" {errorType, message, targetScene} on a request it cannot serve.
 //  - Plain requests: GET .../metaInfo.json (the maintenance file), GET .../GetServerTime (epoch seconds),
-//    POST .../UploadDebugLog and .../UploadUserProgress (taken and dropped), GET ...<bundle>.unity3d (a small file for
-//    each bundle that the download lists name, 404 for others), GET .../layout/XUI/<path> (an XUI page's picture).
+//    POST .../UploadDebugLog and .../UploadUserProgress (taken and dropped), GET .../AssetBundle/android/<bundle>.unity3d (a
+//    small file for every bundle), GET .../layout/XUI/<path> (an XUI page's picture).
 //  - Connecter.4's REST paths and Connecter.5's GETs (Routes.cs).
 // Each account's state is kept in memory for the life of the server; its master data is its own small set.
 using System;
@@ -162,10 +162,9 @@ namespace GameServer
 				{
 					text = "0";
 				}
-				else if (Array.Exists(Master.Bundles, b => path.EndsWith("/" + b + ".unity3d")) || path.EndsWith("/.unity3d"))
+				else if (path.Contains("/AssetBundle/android/") && path.EndsWith(".unity3d"))
 				{
-					// a bundle that the download lists name, or the nameless one that a placeholder prefab's loader asks for (the
-					// prefab, which would name it, is not here): a small file; another bundle is not found
+					// any bundle, named in the download lists or not (the real host holds the whole game's; this one has no art): a small file
 					text = "bundle";
 				}
 				else if (ctx.Request.HttpMethod == "POST" && name.Length > 0)

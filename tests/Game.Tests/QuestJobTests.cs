@@ -242,6 +242,9 @@ namespace Game.Tests
 					var pages = Field<List<StoryQuestNode>>(StoryQuest.hasInstance, "m_PageNode");
 					Assert.Equal(dataContainer.Storylist.Length, pages.Count);
 					Assert.Equal(dataContainer.Storylist[0].quest[0].name, Named<UILabel>(pages[0], "m_Labels")["m_QuestNode0Name"].text);
+					// the top's points: the account's total (none yet), then the points to the next reward (its first, at 100)
+					Assert.Equal("0", Named<UILabel>(StoryQuest.hasInstance, "m_Labels")["TotalPointValue"].text);
+					Assert.Equal("100pt", Named<UILabel>(StoryQuest.hasInstance, "m_Labels")["NextPoint"].text);
 					break;
 			}
 		}

@@ -345,6 +345,11 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(() => MyPageTransControl.Instance.LastTransCode == "QuestGvGFriendMenu", 600), "the base's attack was refused");
 			Assert.Equal(GvgConst.MAPACT_STATE_ATTACK, dataContainer.GvgQuestAction);
 			Assert.Equal(dataContainer.QuestType.GVG, dataContainer.QuestTypeID);
+			// A supporter: the confirmation loads its start buttons from the bundle host (bundles the download lists do not name).
+			Assert.True(GameRun.StepUntil(() => GameObject.Find("m_Collider") != null && Open<QuestMenuFriend>(), 600));
+			Start.Program.Tap("m_Collider");
+			Assert.True(GameRun.StepUntil(() => GameObject.Find("GVGStartNormal") != null && GameObject.Find("GVGStartHard") != null, 600), "no start buttons: " + PopupText());
+			Assert.Null(Popup<PopupMessage>());
 		}
 
 		// The chat window's room screens: ChatMenu keeps its tabs as children.
