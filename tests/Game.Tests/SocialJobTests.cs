@@ -347,6 +347,26 @@ namespace Game.Tests
 			Assert.Equal(dataContainer.QuestType.GVG, dataContainer.QuestTypeID);
 		}
 
+		// A round of the schedule opens its rival guild's detail window: name, leader, members; its member button lists them.
+		[Fact]
+		public void AScheduledRoundOpensTheRivalGuildsDetailWindow()
+		{
+			Home("5209");
+			JoinTheGuild();
+			Assert.True(Trans<GuildMenuSchedule>("GuildScheduleMenu"));
+			Start.Program.Tap("Round1Button");
+			Assert.True(GameRun.StepUntil(() => Popup<GuildDetailInfoWindow>() != null, 30), "no detail window");
+			var labels = F<Dictionary<string, UILabel>>(Popup<GuildDetailInfoWindow>(), "m_Labels");
+			Assert.Equal("黄昏の傭兵団", labels["GuildNameValue"].text);
+			Assert.Equal("ディア", labels["TopNameValue"].text);
+			Assert.Equal("1／20", labels["MemberValue"].text);
+
+			Tap(F<OnClickCallAction>(Popup<GuildDetailInfoWindow>(), "m_GuildMemberButton"));
+			Assert.True(GameRun.StepUntil(Open<OtherGuildMemberMenu>, 600));
+			GameRun.StepUntil(() => false, 3);
+			Assert.Contains(OtherGuildMemberMenu.hasInstance.GetComponentsInChildren<UILabel>(), l => l.name == "Name" && l.text == "ディア");
+		}
+
 		// The chat window's room screens: ChatMenu keeps its tabs as children.
 		static T Tab<T>() where T : Component
 		{
