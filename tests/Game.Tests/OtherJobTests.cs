@@ -152,6 +152,39 @@ namespace Game.Tests
 			Assert.True(Until(() => success == null && dataContainer.Cm.isConnectComplete() && Field<List<RaidBossContainer>>(RaidVersus.hasInstance, "MyRaidBossContainerList").All(b => b.hp > 0), 300));
 		}
 
+		// A lost fight against the player's own boss: its result window asks for help, and a tap on all players, then on yes,
+		// sends the request (the player's friends may now fight the boss) and closes the window.
+		[Fact]
+		public void ALostRaidFightsWindowSendsAHelpRequestFromItsButtons()
+		{
+			GameServer.World server = null;
+			GameServer.User player = null;
+			TestServer.Own(world =>
+			{
+				server = world;
+				player = world.Register("プレイヤー", "3110");
+				player.ClearedQuests.Add(8001);	// the raid's prologue cleared
+			}, () =>
+			{
+				GameRun.ToMyPageHome("3110");
+				MyPageConnectAPI.UserCardList.Request(null);	// the cards the party is made of, as home's start-up fetches them
+				Assert.True(Until(() => dataContainer.UserCardList != null && dataContainer.Cm.isConnectComplete()));
+				Open("RaidMainMenu");
+				Assert.True(Until(() => RaidVersus.hasInstance.IsBeginEnd(), 200));
+				Start.Program.Tap("RaidBossButton");
+				var bm = Fight("Raid_btnStartNormal");
+				Assert.True(Battle(bm, bm.IsRaidConnectOrder));
+				RaidQuestFailed failed = null;
+				EndBattle(() => RaidVersus.hasInstance != null && RaidVersus.hasInstance.IsBeginEnd() && (failed = UnityEngine.Object.FindObjectsOfType(typeof(RaidQuestFailed)).OfType<RaidQuestFailed>().FirstOrDefault()) != null);
+
+				Start.Program.Tap("HelpAllButton");
+				GameRun.StepUntil(() => false, 3);
+				Start.Program.Tap("Button_Yes");
+				Assert.True(Until(() => failed == null && dataContainer.Cm.isConnectComplete(), 300));
+				Assert.Equal(player.Friends.OrderBy(id => id), server.RaidBosses.Single().Helpers.OrderBy(id => id));
+			});
+		}
+
 		// Two musou battles from a boss's node: each one's result counts the kills of that battle as ClearMusouQuest sent them
 		// (the server's answer replaces the battle's own count), not the player's running total.
 		[Fact]
