@@ -185,6 +185,39 @@ namespace Game.Tests
 			});
 		}
 
+		// A fight lost against a boss another player asked help for: its node opens the fight, and the window shows OK alone,
+		// which closes it.
+		[Fact]
+		public void ALostFightAgainstAnotherPlayersBossShowsAnOkThatClosesIt()
+		{
+			GameServer.User owner = null;
+			TestServer.Own(world =>
+			{
+				GameServer.User player = world.Register("プレイヤー", "3113");
+				player.ClearedQuests.Add(8001);	// the raid's prologue cleared
+				owner = world.Register("アルト", "3114");
+				var boss = new GameServer.RaidBoss { Seq = 7, Owner = owner.Id, Level = 1, MaxHp = 4000, Hp = 4000, Limit = GameServer.World.Now() + 3600 };
+				boss.Helpers.Add(player.Id);
+				world.RaidBosses.Add(boss);
+			}, () =>
+			{
+				GameRun.ToMyPageHome("3113");
+				MyPageConnectAPI.UserCardList.Request(null);	// the cards the party is made of, as home's start-up fetches them
+				Assert.True(Until(() => dataContainer.UserCardList != null && dataContainer.Cm.isConnectComplete()));
+				Open("RaidMainMenu");
+				Assert.True(Until(() => RaidVersus.hasInstance.IsBeginEnd(), 200));
+				Start.Program.Tap("OtherRaidBoss" + owner.Id + "_7");
+				var bm = Fight("Raid_btnStartSupport");	// a boss he is new to: the support start alone
+				Assert.True(Battle(bm, bm.IsRaidConnectOrder));
+				RaidQuestFailed failed = null;
+				EndBattle(() => RaidVersus.hasInstance != null && RaidVersus.hasInstance.IsBeginEnd() && (failed = UnityEngine.Object.FindObjectsOfType(typeof(RaidQuestFailed)).OfType<RaidQuestFailed>().FirstOrDefault()) != null);
+
+				Assert.Null(GameObject.Find("Button_Yes"));
+				Start.Program.Tap("Button_OK");
+				Assert.True(Until(() => failed == null, 300));
+			});
+		}
+
 		// Two musou battles from a boss's node: each one's result counts the kills of that battle as ClearMusouQuest sent them
 		// (the server's answer replaces the battle's own count), not the player's running total.
 		[Fact]
