@@ -84,10 +84,10 @@ namespace Game.Tests
 		{
 			Home("4225");
 			Open("PartyFormationMenu", 0, () => Active(PartyMenuSelectParty.hasInstance));
-			Func<CardSmall> leader = () => PartyMenuSelectParty.hasInstance.GetComponentsInChildren<DeckOrderManager>(true).Single(d => d.DeckIndex == 0).GetComponentsInChildren<CardSmall>(true)[0];
+			Func<CardSmall> leader = () => PartyMenuSelectParty.hasInstance.GetComponentsInChildren<DeckOrderManager>(true).Single(d => d.DeckIndex == 1).GetComponentsInChildren<CardSmall>(true)[0];	// deck 2: the guild battle's deck (1) is locked while a round runs
 			UICamera.Click(leader().gameObject);	// the leader's place, as the deck node's tap sends
 			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Active(PartyMenuSelectPartyMember.hasInstance), 600), "the card list never opened: " + MyPageRun.State());
-			var picked = dataContainer.UserCardList.Where(c => !dataContainer.UserDeckList.Any(d => d.deck_id == 0 && d.user_card_id == c.user_card_id)).OrderByDescending(c => c.last_hp).First();
+			var picked = dataContainer.UserCardList.Where(c => !dataContainer.UserDeckList.Any(d => d.deck_id == 1 && d.user_card_id == c.user_card_id)).OrderByDescending(c => c.last_hp).First();
 			TapCard(picked.user_card_id);
 			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Active(PartyMenuSelectParty.hasInstance), 1500), "the deck never came back: " + MyPageRun.State());
 			Assert.Equal(picked.last_hp.ToString(), leader().transform.Find("Status1Line2Value").GetComponent<UILabel>().text);
