@@ -166,16 +166,9 @@ namespace Game.Tests
 				player.ClearedQuests.Add(8001);	// the raid's prologue cleared
 			}, () =>
 			{
-				GameRun.ToMyPageHome("3110");
-				MyPageConnectAPI.UserCardList.Request(null);	// the cards the party is made of, as home's start-up fetches them
-				Assert.True(Until(() => dataContainer.UserCardList != null && dataContainer.Cm.isConnectComplete()));
-				Open("RaidMainMenu");
-				Assert.True(Until(() => RaidVersus.hasInstance.IsBeginEnd(), 200));
+				ToRaidPage("3110");
 				Start.Program.Tap("RaidBossButton");
-				var bm = Fight("Raid_btnStartNormal");
-				Assert.True(Battle(bm, bm.IsRaidConnectOrder));
-				RaidQuestFailed failed = null;
-				EndBattle(() => RaidVersus.hasInstance != null && RaidVersus.hasInstance.IsBeginEnd() && (failed = UnityEngine.Object.FindObjectsOfType(typeof(RaidQuestFailed)).OfType<RaidQuestFailed>().FirstOrDefault()) != null);
+				RaidQuestFailed failed = LoseFight("Raid_btnStartNormal");
 
 				Start.Program.Tap("HelpAllButton");
 				GameRun.StepUntil(() => false, 3);
@@ -201,16 +194,9 @@ namespace Game.Tests
 				world.RaidBosses.Add(boss);
 			}, () =>
 			{
-				GameRun.ToMyPageHome("3113");
-				MyPageConnectAPI.UserCardList.Request(null);	// the cards the party is made of, as home's start-up fetches them
-				Assert.True(Until(() => dataContainer.UserCardList != null && dataContainer.Cm.isConnectComplete()));
-				Open("RaidMainMenu");
-				Assert.True(Until(() => RaidVersus.hasInstance.IsBeginEnd(), 200));
+				ToRaidPage("3113");
 				Start.Program.Tap("OtherRaidBoss" + owner.Id + "_7");
-				var bm = Fight("Raid_btnStartSupport");	// a boss he is new to: the support start alone
-				Assert.True(Battle(bm, bm.IsRaidConnectOrder));
-				RaidQuestFailed failed = null;
-				EndBattle(() => RaidVersus.hasInstance != null && RaidVersus.hasInstance.IsBeginEnd() && (failed = UnityEngine.Object.FindObjectsOfType(typeof(RaidQuestFailed)).OfType<RaidQuestFailed>().FirstOrDefault()) != null);
+				RaidQuestFailed failed = LoseFight("Raid_btnStartSupport");	// a boss he is new to: the support start alone
 
 				Assert.Null(GameObject.Find("Button_Yes"));
 				Start.Program.Tap("Button_OK");
@@ -240,6 +226,26 @@ namespace Game.Tests
 				Assert.Equal(kills, bm.GetMatKill());
 				EndBattle(Settled);
 			}
+		}
+
+		// A player whose party is fetched, on the raid page.
+		static void ToRaidPage(string account)
+		{
+			GameRun.ToMyPageHome(account);
+			MyPageConnectAPI.UserCardList.Request(null);	// the cards the party is made of, as home's start-up fetches them
+			Assert.True(Until(() => dataContainer.UserCardList != null && dataContainer.Cm.isConnectComplete()));
+			Open("RaidMainMenu");
+			Assert.True(Until(() => RaidVersus.hasInstance.IsBeginEnd(), 200));
+		}
+
+		// A raid fight from the supporters that runs out of time, back on the raid page: its failed window.
+		static RaidQuestFailed LoseFight(string start)
+		{
+			var bm = Fight(start);
+			Assert.True(Battle(bm, bm.IsRaidConnectOrder));
+			RaidQuestFailed failed = null;
+			EndBattle(() => RaidVersus.hasInstance != null && RaidVersus.hasInstance.IsBeginEnd() && (failed = UnityEngine.Object.FindObjectsOfType(typeof(RaidQuestFailed)).OfType<RaidQuestFailed>().FirstOrDefault()) != null);
+			return failed;
 		}
 
 		// From the supporters: the first, then the confirmation's start button; the battle begun, the first card summoned.
