@@ -509,7 +509,7 @@ namespace GameServer
 				int theirPoint = enemy != null ? elements.Count(x => x.clan_id == enemy.Id) * 100 : 0;
 				list.Add(new GvgTodayScheduleListContainer
 				{
-					clan_name = mine != null ? mine.Name : "", get_gvg_point = myPoint, enemy_gvg_point = theirPoint, status = status,
+					clan_name = enemy != null ? enemy.Name : "", get_gvg_point = myPoint, enemy_gvg_point = theirPoint, status = status,
 					start_date = Date(start), end_date = Date(end), enemy_clan = enemy != null ? ClanList(enemy) : null, gvg_status = status,
 					gvg_map = new GvgMapContainer
 					{

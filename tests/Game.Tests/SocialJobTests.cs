@@ -332,6 +332,9 @@ namespace Game.Tests
 			var labels = F<Dictionary<string, UILabel>>(GuildMenuSchedule.hasInstance, "m_Labels");
 			GvgTodayScheduleListContainer first = F<GvgTodayScheduleListContainer>(F<Array>(GuildMenuSchedule.hasInstance, "m_MapDatas").GetValue(0), "m_GvgSchedule");
 			Assert.Equal(first.start_date + "～" + first.end_date, labels["Round1Time"].text);
+			// The rounds name the rival guild.
+			Assert.Equal(first.enemy_clan.name, labels["Round1Name"].text);
+			Assert.NotEqual(dataContainer.UserBase.clan_name, first.enemy_clan.name);
 
 			Assert.True(Trans<GuildMenuBattle>("GuildBattleMenu"));
 			List<GuildBattleNode> nodes = F<List<GuildBattleNode>>(GuildMenuBattle.hasInstance, "m_Nodes");
