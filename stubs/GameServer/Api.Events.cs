@@ -24,7 +24,7 @@ namespace GameServer
 	public partial class Server
 	{
 		public const int RaidId = 1, MusouId = 1, StoryEventId = 2;
-		public const int TpMax = 3, BpMax = 5;
+		public const int TpMax = 8, BpMax = 5;	// the client's TP cap (RaidTPManager), jewel TP and TP together
 		public const long TpRecoverSec = 1200, BpRecoverSec = 1800;
 
 		void RegisterEvents()
@@ -321,11 +321,12 @@ namespace GameServer
 		public void TickTp(User u)
 		{
 			long now = NowMs();
-			if (u.Tp >= Server.TpMax) { u.TpTime = now; return; }
+			double max = Server.TpMax - Math.Min(u.JuelTp, Server.TpMax);	// TP fills what jewel TP leaves of the cap, as the client fills it
+			if (u.Tp >= max) { u.TpTime = now; return; }
 			long gained = (now - u.TpTime) / (Server.TpRecoverSec * 1000);
 			if (gained > 0)
 			{
-				u.Tp = Math.Min(Server.TpMax, u.Tp + gained);
+				u.Tp = Math.Min(max, u.Tp + gained);
 				u.TpTime += gained * Server.TpRecoverSec * 1000;
 			}
 		}
@@ -334,14 +335,15 @@ namespace GameServer
 		{
 			TickTp(u);
 			long now = Now();
-			long next = u.Tp >= Server.TpMax ? 0 : Server.TpRecoverSec - (NowMs() - u.TpTime) / 1000;
+			double missing = Server.TpMax - Math.Min(u.JuelTp, Server.TpMax) - u.Tp;
+			long next = missing <= 0 ? 0 : Server.TpRecoverSec - (NowMs() - u.TpTime) / 1000;
 			return new RaidInfoContainer
 			{
 				raid_id = Server.RaidId, num_boss_self = RaidBosses.Count(b => b.Owner == u.Id && b.Hp > 0), num_boss_help = RaidBosses.Count(b => b.Helpers.Contains(u.Id) && b.Hp > 0),
 				num_boss_help_first = RaidBosses.Count(b => b.Helpers.Contains(u.Id) && b.Hp > 0 && !b.Damage.ContainsKey(u.Id)), killer_card_ids = new int[0], is_active = 1,
 				start_date = Date(now - 86400), end_date = Date(now + 30 * 86400), is_clear_pre_quest = RaidPrologueCleared(u) ? 1 : 0,
 				appeared_boss = RaidBosses.Any(b => b.Owner == u.Id && b.Hp > 0) ? 1 : 0, cost_type = 1,
-				tp = new RaidTpContainer { tp = Math.Floor(u.Tp), juel_tp = u.JuelTp, recovery_time_one = Server.TpRecoverSec, recovery_time = next, recovery_time_ut = next > 0 ? now + next : 0 }
+				tp = new RaidTpContainer { tp = Math.Floor(u.Tp), juel_tp = u.JuelTp, recovery_time_one = Server.TpRecoverSec, recovery_time = next, recovery_time_ut = next > 0 ? now + next + ((long)missing - 1) * Server.TpRecoverSec : 0 }	// the time TP is full again
 			};
 		}
 

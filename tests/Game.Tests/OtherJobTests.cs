@@ -204,6 +204,35 @@ namespace Game.Tests
 			});
 		}
 
+		// A fight that spends the player's last TP: back on the raid page the client keeps the server's 0 TP (it does not count
+		// TP up on its own), and the boss's button offers the jewel TP instead of the supporters.
+		[Fact]
+		public void AfterTheLastTpIsSpentTheBossButtonOffersJewelTp()
+		{
+			GameServer.User player = null;
+			TestServer.Own(world =>
+			{
+				player = world.Register("プレイヤー", "3115");
+				player.ClearedQuests.Add(8001);	// the raid's prologue cleared
+				player.Tp = 1;	// one fight's TP left, its recovery just begun
+				player.TpTime = GameServer.World.NowMs();
+			}, () =>
+			{
+				ToRaidPage("3115");
+				Start.Program.Tap("RaidBossButton");
+				RaidQuestFailed failed = LoseFight("Raid_btnStartNormal");
+				EngineHost.Post(() => Input.PressKey(KeyCode.Escape));
+				Assert.True(Until(() => failed == null && dataContainer.Cm.isConnectComplete(), 300));
+
+				GameRun.StepUntil(() => false, 30);
+				Assert.Equal(0.0, player.Tp);
+				Assert.Equal(0.0, dataContainer.CommonRaidInfo.tp.tp);
+				Start.Program.Tap("RaidBossButton");
+				GameRun.StepUntil(() => false, 3);
+				Assert.StartsWith("[ff0000]ジュエル1個を消費して", Text(TopPopup()));
+			});
+		}
+
 		// Two musou battles from a boss's node: each one's result counts the kills of that battle as ClearMusouQuest sent them
 		// (the server's answer replaces the battle's own count), not the player's running total.
 		[Fact]
