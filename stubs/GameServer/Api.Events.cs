@@ -240,12 +240,17 @@ namespace GameServer
 					Master.DescribeContents(present);
 					return new StoryEventPointRewardContainer { point = p, contents_id = 0, feever_stat = 0, present = present };
 				}).ToList();
+				// the points and rewards reached since the account's last visit of the top, those rewards sent to its present box
+				var got = rewards.Where(r => r.point > u.StoryEventPoint && r.point <= point).ToList();
+				foreach (var r in got) w.AddPresent(u, r.present.contents_type, 0, r.present.amount, r.point + "ポイント達成報酬", 0);
+				int last = u.StoryEventPoint;
+				u.StoryEventPoint = point;
 				// text_1: the total (the top puts its unit beside it); text_2: the points after 「次の報酬まで」
 				var next = rewards.Where(r => r.point > point).Take(1).ToList();
 				return new Answer
 				{
-					["current_point"] = point, ["get_point"] = 0, ["get_point_boost_double"] = 0, ["get_point_boost_triple"] = 0, ["get_point_sp_unit"] = 0,
-					["get_reward_list"] = rewards.Where(r => r.point <= point).ToList(), ["next_reward"] = next,
+					["current_point"] = point, ["get_point"] = point - last, ["get_point_boost_double"] = 0, ["get_point_boost_triple"] = 0, ["get_point_sp_unit"] = 0,
+					["get_reward_list"] = got, ["next_reward"] = next.DefaultIfEmpty(new StoryEventPointRewardContainer { present = new PresentContainer { name = "" } }).ToList(),	// every reward earned: a present named ""
 					["text_1"] = point.ToString(), ["text_2"] = next.Select(r => (r.point - point) + "pt").FirstOrDefault() ?? "", ["deco_url"] = new string[0], ["gacha_id"] = 0, ["gacha_type"] = 0,
 					["story_event_info"] = new[] { w.StoryEventInfo() }
 				};

@@ -115,6 +115,7 @@ namespace GameServer
 		public long RaidBossOwner;
 		public int FreeRests = 1;
 		public long FreeRestDay = -1;
+		public int StoryEventPoint;          // the story event's points at the account's last visit of its top
 	}
 
 	public class Clan

@@ -249,6 +249,38 @@ namespace Game.Tests
 			}
 		}
 
+		// A story-event quest won since the top's last visit, at 950 points, to 1050: the top shows this visit's points and
+		// every reward earned, then the window of the one reward reached (1000 points), which is in the present box.
+		[Fact]
+		public void StoryEventTopShowsThePointsSinceTheLastVisitThenTheRewardReached()
+		{
+			GameServer.User u = null;
+			TestServer.Own(world =>
+			{
+				u = world.Register("プレイヤー", "6109");
+				u.ClearedQuests.Add(6001);	// the event's first quest: 100 points
+				u.Records[GameServer.Master.RecordQuestClear] = 95;	// 10 points a quest cleared
+				u.StoryEventPoint = 950;
+			}, () =>
+			{
+				Home("6109");
+				MyPageTransControl.Instance.Trans("EventQuestMenu", true);
+				Assert.True(GameRun.StepUntil(() => GameObject.Find("event_banner_2") != null && GameObject.Find("event_banner_2").GetComponent<UILabel>() != null, 2000), "no banner");
+				Start.Program.Tap("event_banner_2");
+				Func<StoryQuestResultWindow> points = () => Global.objectNGUIRoot.GetComponentsInChildren<StoryQuestResultWindow>().FirstOrDefault();
+				Assert.True(GameRun.StepUntil(() => points() != null, 2000), "the points window never opened");
+				Assert.Equal("100pt", Named<UILabel>(points(), "m_Labels")["GetPoint"].text);
+				Assert.Equal("全ての報酬を獲得しました！", Named<UILabel>(points(), "m_Labels")["NextReward"].text);
+				Tap(Field<OnClickCallAction>(points(), "m_OKButton"));
+				Func<QuestPresentWindow> reward = () => Global.objectNGUIRoot.GetComponentsInChildren<QuestPresentWindow>().FirstOrDefault();
+				Assert.True(GameRun.StepUntil(() => reward() != null, 300), "the reward's window never opened");
+				Assert.StartsWith("[FF0000]1000[-]", Field<UILabel>(reward(), "m_Message").text);
+				Tap(Field<OnClickCallAction>(reward(), "m_OKButton"));
+				Assert.True(GameRun.StepUntil(() => reward() == null, 300), "the reward's window never closed");
+				Assert.Single(u.Presents, p => p.message_text == "1000ポイント達成報酬" && p.contents_type == GameServer.Master.ContentsJuel);
+			});
+		}
+
 		[Fact]
 		public void HeroQuestsListAQuestForEachKindOfCardOwned()
 		{
