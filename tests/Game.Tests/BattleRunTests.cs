@@ -156,6 +156,26 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "MyPage", 1500), "BattleEndScene did not return to My page");
 		}
 
+		// The boss strikes: its attack clip's event A reaches the model's BossBaseAnim (the model stays active when its damage
+		// marker, a child of it, is switched off) and BossUnit deals the hit to a unit or the general in its reach.
+		[Fact]
+		public void TheBossesAttackLandsOnAUnitOrTheGeneral()
+		{
+			var bm = ToBattle("8202");
+			var anim = bm.GetBossUnit(0).GetComponentInChildren<BossBaseAnim>(true);
+			Func<int> hp = () => { int sum = bm.GetGeneralUnit(0).GetHp(); for (int k = 0; k < 5; k++) if (bm.GetPlayerUnit(k) != null) sum += bm.GetPlayerUnit(k).GetHp(); return sum; };
+			bool landed = false;
+			for (int f = 0; f < 8000 && !landed && bm.GetQuestResultType() == eRESULT_TYPE.eNO_RESULT; f++)
+			{
+				if (f % 100 == 0) for (int k = 0; k < bm.mPlayerCard.Length; k++) if (!bm.IsSummonUnit(k)) Tap(bm.mPlayerCard[k].gameObject);
+				int before = hp();
+				bool strike = anim.GetEventA();
+				EngineHost.Step();
+				landed = strike && !anim.GetEventA() && hp() < before;
+			}
+			Assert.True(landed, "the boss's attack never landed: boss " + anim.GetAnimState() + " " + anim.gameObject.activeInHierarchy + ", " + bm.GetQuestResultType());
+		}
+
 		// A battle started from the confirmation (the first quest at the rank given: 0 easy, 2 hard) and begun with the first
 		// tap; the party's first unit summoned.
 		static Battle.BattleManager_Script ToBattle(string account, int rank = 0)
