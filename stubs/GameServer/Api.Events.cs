@@ -323,10 +323,16 @@ namespace GameServer
 			};
 		}
 
+		/// <summary>The most TP that recovers with time: what jewel TP leaves of the cap, as the client fills it.</summary>
+		static double TpCap(User u)
+		{
+			return Server.TpMax - Math.Min(u.JuelTp, Server.TpMax);
+		}
+
 		public void TickTp(User u)
 		{
 			long now = NowMs();
-			double max = Server.TpMax - Math.Min(u.JuelTp, Server.TpMax);	// TP fills what jewel TP leaves of the cap, as the client fills it
+			double max = TpCap(u);
 			if (u.Tp >= max) { u.TpTime = now; return; }
 			long gained = (now - u.TpTime) / (Server.TpRecoverSec * 1000);
 			if (gained > 0)
@@ -340,7 +346,7 @@ namespace GameServer
 		{
 			TickTp(u);
 			long now = Now();
-			double missing = Server.TpMax - Math.Min(u.JuelTp, Server.TpMax) - u.Tp;
+			double missing = TpCap(u) - u.Tp;
 			long next = missing <= 0 ? 0 : Server.TpRecoverSec - (NowMs() - u.TpTime) / 1000;
 			return new RaidInfoContainer
 			{

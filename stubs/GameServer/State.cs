@@ -97,7 +97,7 @@ namespace GameServer
 		public long BpTime;
 		public int MusouKills;
 		public int RaidDamage;
-		public double Tp = 8;
+		public double Tp = Server.TpMax;
 		public double JuelTp;   // raid TP bought with jewels (RestTp), spent before the TP that recovers with time
 		public long TpTime;
 		public List<int> QuestDrops = new List<int>();
