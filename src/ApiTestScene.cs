@@ -119,7 +119,8 @@ public class ApiTestScene : MonoBehaviour
 				dataContainer.SupportFp = loginRes.SupportFp;
 				
 				//初回起動の場合のみデータが入ってる
-				dataContainer.FirstLoginData = loginRes.FirstLoginData[0];
+				if( loginRes.FirstLoginData.Any() )
+					dataContainer.FirstLoginData = loginRes.FirstLoginData[0];
 				
 				dataContainer.NewsList = loginRes.NewsList.ToArray();
 				

@@ -497,7 +497,8 @@ public class ServerConnect : MonoBehaviour
                 dataContainer.SupportFp = Response.SupportFp;
                 
                 // チュートリアル状況を項目ごとに分ける
-                dataContainer.FirstLoginData = Response.FirstLoginData[0];
+                if (Response.FirstLoginData.Any())
+                    dataContainer.FirstLoginData = Response.FirstLoginData[0];
                 
                 dataContainer.UserExpTbl = Response.UserExpTbl.ToArray();
                 dataContainer.ExpTbl = Response.ExpTbl.ToArray();
