@@ -16,7 +16,7 @@ public class AssetBundleLoadSound : AssetBundleLoadBase {
     public bool     isPlaying
     {
         // False until the bundle is loaded, even if the clip is set.
-        get { return isDone && MyAudio.isPlaying; }
+        get { return isDone && MyAudio != null && MyAudio.isPlaying; }
     }
     
     public bool    Play()
