@@ -185,19 +185,19 @@ public class AssetBundleManager : MonoBehaviour {
 		uint url_hash = 0;
 		string url_replace = url;
 
-		// Strips a server prefix and extension the caller may have included, though the rebuilt
-		// URL below uses the original url.
+		// Strips a server prefix and extension the caller may have included; the rebuilt
+		// URL below uses the stripped name.
 		url_replace = url_replace.Replace(dataContainer.serverUrl, string.Empty);
 		url_replace = url_replace.Replace(".unity3d", string.Empty);
 		
-		// The table is keyed by the caller's url; when found, its value goes into the query string
+		// The table is keyed by the stripped name; when found, its value goes into the query string
 		// and is also passed as the CRC.
-		if(AssetBundleData.BundleHashTbl.ContainsKey(url)) {
-			url_hash = (uint)AssetBundleData.BundleHashTbl[url];
-			url_replace = dataContainer.serverUrl + url + ".unity3d?crc=" + url_hash;
+		if(AssetBundleData.BundleHashTbl.ContainsKey(url_replace)) {
+			url_hash = (uint)AssetBundleData.BundleHashTbl[url_replace];
+			url_replace = dataContainer.serverUrl + url_replace + ".unity3d?crc=" + url_hash;
 		}
 		else {
-			url_replace = dataContainer.serverUrl + url + ".unity3d";
+			url_replace = dataContainer.serverUrl + url_replace + ".unity3d";
 		}
 
 		return _Load(url_replace, names, url_hash, cache, loadOnly);
