@@ -128,7 +128,7 @@ public class AssetBundleObjects : MonoBehaviour {
 			foreach(AssetBundleRequest request in m_Request) {
 				// Each request is weighted by 1/n, so the result runs 0 to 1; it fails if called
 				// before Set.
-				total += request.progress / num;
+				if(request != null) total += request.progress / num;
 			}
 
 			return total;
@@ -252,10 +252,10 @@ public class AssetBundleObjects : MonoBehaviour {
 
 				for(int i = 0; i < MyNames.Length; i++) {
 					 m_Request[i] = www.assetBundle.LoadAsync(MyNames[i], typeof(GameObject));
-					 // Wraps asset before the request is yielded, so the stored value may be read
-					 // before loading completes.
-					 Object[i] = new AssetBundleObject(m_Request[i].asset);
+					 // Wraps asset after the request is yielded, so the stored value is read
+					 // once loading completes.
 					 yield return m_Request[i];
+					 Object[i] = new AssetBundleObject(m_Request[i].asset);
 				}
 
 				// シーン遷移時、ここに来ることが多い、一旦ロードの完了を知らせて、下行でアンロードするまで待機する処理
