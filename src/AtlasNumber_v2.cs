@@ -294,8 +294,8 @@ public class AtlasNumber_v2 : MonoBehaviour
             default:
                 break;
         }
-        // Y is shifted by half the height for top and bottom pivots; the offset is added to each
-        // child's existing y rather than replacing it.
+        // Y is shifted by half the height for top and bottom pivots; the offset replaces each
+        // child's existing y rather than being added to it.
         switch (MyUIWidget.pivot)
         {
             case UIWidget.Pivot.TopLeft:
@@ -324,7 +324,7 @@ public class AtlasNumber_v2 : MonoBehaviour
             int width = tempGameObject.GetComponent<UISprite>().width;
             // width / 2 is integer division, so an odd width places the sprite half a unit left of
             // its true center.
-            tempGameObject.transform.localPosition = new Vector3(temp_X + width / 2, temp_Y + position.y, position.z);
+            tempGameObject.transform.localPosition = new Vector3(temp_X + width / 2, temp_Y, position.z);
             temp_X += width + MySpacing;
         }
         // The widget takes the measured size, including the trailing gap, so other NGUI layout
