@@ -151,11 +151,11 @@ public class AtlasNumberf : MonoBehaviour
     //小数点を考慮した、使用する文字数
     private int GetUseColumnNum()
     {
-        // The value is scaled to hundredths and truncated, so 12.349 becomes 1234: integer part
-        // 12, fraction 34. Any third decimal is dropped, and a large float can overflow the int
-        // cast.
+        // The value is scaled to hundredths and rounded, so 12.341 becomes 1234: integer part
+        // 12, fraction 34. Any third decimal is rounded away, and a large float can overflow the int
+        // conversion.
         float changeValue = m_Value * 100;
-        int convert_value = (int)changeValue;
+        int convert_value = Mathf.RoundToInt( changeValue );
         //小数点部分を 整数にしたときの剰余 100以上の数値で正常に稼動
         int f_value = convert_value % 100;
         //整数値
@@ -256,7 +256,7 @@ public class AtlasNumberf : MonoBehaviour
         float position_x = 0;
 
         float print_value = m_Value * 100;
-        int convert_value = (int)print_value;
+        int convert_value = Mathf.RoundToInt( print_value );
         //小数点部分を 整数にしたときの剰余 100以上の数値で正常に稼動
         int f_value = convert_value % 100;
         //整数値
@@ -278,7 +278,7 @@ public class AtlasNumberf : MonoBehaviour
                     // Trailing zeros of the fraction are skipped before each fraction digit is
                     // picked. After the first digit is drawn, the next division moves on to the
                     // tenths digit.
-                    for( int k = 0; k < f_value.ToString().Length; k++ )
+                    for( int k = 0; k < 2; k++ )
                     {
                         temp_value = f_value % 10;
                         if( temp_value > 0 )
