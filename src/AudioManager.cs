@@ -132,6 +132,7 @@ public class AudioManager : MonoBehaviour
 			if( !mSeSource[mSeCount].isPlaying )
 			{
 				mSeSource[mSeCount].clip = mSeClip[ nNo ];
+				mSeSource[mSeCount].volume = mSeVolume;
 				mSeSource[mSeCount].Play();
 				mSeID[mSeCount] = mSeUseCount;
 				ret_id = mSeUseCount;
@@ -159,6 +160,7 @@ public class AudioManager : MonoBehaviour
 		{
 			mSeSource[small_count].Stop();
 			mSeSource[small_count].clip = mSeClip[ nNo ];
+			mSeSource[small_count].volume = mSeVolume;
 			mSeSource[small_count].Play();
 			mSeID[small_count] = mSeUseCount;
 			ret_id = mSeUseCount;
