@@ -36,7 +36,10 @@ public class BackGroundManager : MonoBehaviour
 	private AssetBundleLoadObject MyLotoBGLoader;
 	void OnDestroy()
 	{
-		_implemented = null;
+		if (_implemented == this)
+		{
+			_implemented = null;
+		}
 	}
 
 	public static void SetBG(int id = (int)BGType.MYPAGE)
@@ -91,9 +94,11 @@ public class BackGroundManager : MonoBehaviour
 	{
 		get
 		{
-			// Only valid after Start has run LoadBG through to the last loader, since each loader
+			// Reports false until Start has run LoadBG through to the last loader, since each loader
 			// field stays null until its turn.
-			return MyCommonBGLoader.isEnd && MyGuildBGLoader.isEnd && MyLotoBGLoader.isEnd;
+			return MyCommonBGLoader != null && MyCommonBGLoader.isEnd
+				&& MyGuildBGLoader != null && MyGuildBGLoader.isEnd
+				&& MyLotoBGLoader != null && MyLotoBGLoader.isEnd;
 		}
 	}
 
