@@ -140,7 +140,7 @@ public class BadgePowerUpWindow : PopupStackable
 								dataContainer.BadgeCompositionItemMaxNum = CompositionBadgeRes.MaxNum;
 								Debug.Log ("CompositionBadge Complete.\n");
 								// エフェクト最初の画像の準備
-								int beforeRarity = (int)m_UserBadgeParam.rarity - 1;
+								int beforeRarity = (int)m_UserBadgeParam.rarity;
 								// Refreshes the local badge from the server list by id. If no
 								// entry matches, the old data stays and both icons use the same
 								// rarity.
@@ -153,7 +153,7 @@ public class BadgePowerUpWindow : PopupStackable
 									}
 								}
 
-								int afterRarity = m_UserBadgeParam.rarity - 1;
+								int afterRarity = m_UserBadgeParam.rarity;
 
 								string beforeItemName = MyPageData.GetBadgeIconName(m_UserBadgeParam.badge_id, beforeRarity);
 								string afterItemName = MyPageData.GetBadgeIconName(m_UserBadgeParam.badge_id, afterRarity); 
