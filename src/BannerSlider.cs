@@ -77,11 +77,12 @@ public class BannerSlider
             int instance_id = grid.transform.GetChild(i).gameObject.GetInstanceID();
             go_idx[instance_id] = i;
         }
-        // The map only grows. A size mismatch means children changed, so the slider snaps to the
-        // first child and restarts the timer.
+        // Stale entries make the sizes differ when children change, so the slider snaps to the
+        // first child, restarts the timer and drops the map to be rebuilt next frame.
         if (go_idx.Count != grid.transform.childCount) {
             grid.GetComponent<UICenterOnChild>().CenterOn(grid.transform.GetChild(0));
             prev_time = dataContainer.getLocalTime();
+            go_idx.Clear();
             return ;
         }
 
