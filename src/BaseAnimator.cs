@@ -71,7 +71,7 @@ public class BaseAnimator : MonoBehaviour
 	private int	mCountA;
 	private int	mUseCountA;
 	/// <summary>
-	/// Holds at most 50 event A values between ChangeAnim calls; more would overflow the array.
+	/// Starts with room for 50 event A values and grows when more are raised between ChangeAnim calls.
 	/// </summary>
 	private int[] mValListA = new int[50];
 	
@@ -176,6 +176,9 @@ public class BaseAnimator : MonoBehaviour
 	public void OnEventA( int nVal = 0 ){
 		// Event A values are queued so several events in one frame are each consumed in turn via
 		// OffEventA.
+		if( mCountA >= mValListA.Length ){
+			System.Array.Resize( ref mValListA, mValListA.Length * 2 );
+		}
 		mValListA[mCountA] = nVal;
 		mCountA++;
 		mEventA = true;
