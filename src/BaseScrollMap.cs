@@ -240,10 +240,7 @@ public class BaseScrollMap : MonoBehaviour
 		
 		//初期化
 		mBgID = 0;
-		// Resets the count to 0, so the colour cycle is skipped unless SetColorChangeCount is
-		// called after Start.
-		mColorChangeCount = 0;
-		mColorWaitCount = 0;
+		// Colour change and wait counts set before Start are kept.
 		mBeforeCameraPosX = 0.0f;
 		mMoveY = 0.0f;
 		
@@ -387,6 +384,11 @@ public class BaseScrollMap : MonoBehaviour
 	{
 		//色変更
 		if( mColorChangeCount > 0 ){
+			// Per-frame step from white to the target, kept current with the latest settings.
+			mSubColor.r = ( 1.0f - mChangeColor.r ) / mColorChangeCount;
+			mSubColor.g = ( 1.0f - mChangeColor.g ) / mColorChangeCount;
+			mSubColor.b = ( 1.0f - mChangeColor.b ) / mColorChangeCount;
+			mSubColor.a = ( 1.0f - mChangeColor.a ) / mColorChangeCount;
 			
 			// A negative change count means the wait phase between cycles.
 			if( mNowChangeCount >= 0 ){
