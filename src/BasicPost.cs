@@ -214,9 +214,9 @@ public class BasicPost : TableViewExtend.CellBase
 
         float ms = time * 1000.0f;
 
-        // m_PostTime and m_HelpLimit keep counting down even after the countdown display stops;
-        // only the redraw is gated.
-        m_PostTime -= (long)ms;
+        // m_PostTime keeps counting up and m_HelpLimit down even after the countdown display
+        // stops; only the redraw is gated.
+        m_PostTime += (long)ms;
         m_HelpLimit -= (long)ms;
 
         if (m_IsUpdateCheck)
@@ -312,9 +312,9 @@ public class BasicPost : TableViewExtend.CellBase
 
     public void setHeight(float height)
     {
-        // dy is positive when the cell shrinks; the message label loses the same height and moves
+        // dy is positive when the cell grows; the message label gains the same height and moves
         // up by half of it so it stays centred.
-        var dy = m_Pivot.height - height;
+        var dy = height - m_Pivot.height;
 
         // The balloon sits 2 units inside the pivot on each edge, hence the height minus 4 and the
         // top at height - 2.

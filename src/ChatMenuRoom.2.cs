@@ -478,7 +478,7 @@ public class ChatMenuRoomList : TableViewExtend
 	{
 		ChatRoomContainer room_data = getData(index) as ChatRoomContainer;
 		if(room_data != null)
-			room_data.time_ago -= (long)elapsed;
+			room_data.time_ago += (long)elapsed;
 	}
 
 	//! [TableViewExtend] テーブルの範囲のセット

@@ -142,9 +142,9 @@ public abstract class ChatTableViewBase : TableViewExtend {
 	protected override void onUpdateTime(int index, double elapsed) {
 		ChatContainer chat = getData(index) as ChatContainer;
 		if (chat != null) {
-			// Both timers count down by the elapsed amount and are not clamped, so they can go
-			// negative.
-			chat.time_ago -= (long)elapsed;
+			// The post's age counts up and its limit down by the elapsed amount; the limit is not
+			// clamped, so it can go negative.
+			chat.time_ago += (long)elapsed;
 			chat.time_limit -= (long)elapsed;
 		}
 	}
