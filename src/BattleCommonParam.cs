@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 /// <summary>
 /// バトル共通パラメータ処理
@@ -70,17 +71,17 @@ public class BattleCommonParam
                         if (node2.Attributes["Index"].Value == i.ToString())
                         {						
                             this.mStartSp = int.Parse(node2["StartSp"].InnerText);  
-                            // float.Parse uses the current culture, so a device locale with a
-                            // comma decimal separator can reject or misread values such as 1.5.
-                            this.mUnitAttackRangeStartRate = float.Parse(node2["UnitAttackRangeStartRate"].InnerText);  
-                            this.mUnitParamUpRate = float.Parse( node2["UnitParamUpRate"].InnerText );
-                            this.mUnitLifeRecoveryRate = float.Parse(node2["UnitLifeRecoveryRate"].InnerText);
-                            this.mStartBoostRate = float.Parse(node2["StartBoostRate"].InnerText);
+                            // float.Parse uses the invariant culture, so values such as 1.5 are
+                            // read the same whatever the device locale's decimal separator is.
+                            this.mUnitAttackRangeStartRate = float.Parse(node2["UnitAttackRangeStartRate"].InnerText, CultureInfo.InvariantCulture);  
+                            this.mUnitParamUpRate = float.Parse( node2["UnitParamUpRate"].InnerText, CultureInfo.InvariantCulture );
+                            this.mUnitLifeRecoveryRate = float.Parse(node2["UnitLifeRecoveryRate"].InnerText, CultureInfo.InvariantCulture);
+                            this.mStartBoostRate = float.Parse(node2["StartBoostRate"].InnerText, CultureInfo.InvariantCulture);
                             this.mStartBoostSp = int.Parse(node2["StartBoostSp"].InnerText);
-                            this.mAddBoostRate = float.Parse(node2["AddBoostRate"].InnerText);
+                            this.mAddBoostRate = float.Parse(node2["AddBoostRate"].InnerText, CultureInfo.InvariantCulture);
                             this.mAddBoostSp = int.Parse(node2["AddBoostSp"].InnerText);
-                            this.mBaseWaveTime = float.Parse(node2["BaseWaveTime"].InnerText);
-                            this.mMaxNextWaveTime = float.Parse(node2["MaxNextWaveTime"].InnerText);
+                            this.mBaseWaveTime = float.Parse(node2["BaseWaveTime"].InnerText, CultureInfo.InvariantCulture);
+                            this.mMaxNextWaveTime = float.Parse(node2["MaxNextWaveTime"].InnerText, CultureInfo.InvariantCulture);
 							
                             this.mRarityWaitCount[ (int)eRARITY_TYPE.N ] = int.Parse( node2["RarityWaitN"].InnerText );
                             this.mRarityWaitCount[ (int)eRARITY_TYPE.R ] = int.Parse(node2["RarityWaitR"].InnerText);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 using LitJson.CalreTo;
 
@@ -867,9 +868,9 @@ public class GuildMenuSchedule : MenuBaseSingleton<GuildMenuSchedule>
 						float x, y;
 						// A Base entry with an x or y that does not parse is dropped, which shifts
 						// every later base down one index.
-						if (!float.TryParse(GetXmlAttribute(base_node, "x"), out x))
+						if (!float.TryParse(GetXmlAttribute(base_node, "x"), NumberStyles.Float, CultureInfo.InvariantCulture, out x))
 							continue;
-						if (!float.TryParse(GetXmlAttribute(base_node, "y"), out y))
+						if (!float.TryParse(GetXmlAttribute(base_node, "y"), NumberStyles.Float, CultureInfo.InvariantCulture, out y))
 							continue;
 						
 						positions.Add(new Vector3(x, y, 0));
@@ -902,9 +903,9 @@ public class GuildMenuSchedule : MenuBaseSingleton<GuildMenuSchedule>
 					{
 						// 基点を探す
 						float x, y;
-						if (!float.TryParse(GetXmlAttribute(base_node, "x"), out x))
+						if (!float.TryParse(GetXmlAttribute(base_node, "x"), NumberStyles.Float, CultureInfo.InvariantCulture, out x))
 							continue;
-						if (!float.TryParse(GetXmlAttribute(base_node, "y"), out y))
+						if (!float.TryParse(GetXmlAttribute(base_node, "y"), NumberStyles.Float, CultureInfo.InvariantCulture, out y))
 							continue;
 						
 						positions.Add(new Vector3(x, y, 0));

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using LitJson.CalreTo;
 using CalreTo.SummonRoad;
 
@@ -595,7 +596,7 @@ public class LotoMenu : MenuBaseManagerSingleton<LotoMenu>
 		// The version tag decides the parser: below 0.2 only bare Tab elements are read, from 0.2
 		// on the LotoData layout with Tab, Prefab and WebView children; float.Parse throws on a
 		// missing or non-numeric Version.
-		float ver = float.Parse(str_ver);
+		float ver = float.Parse(str_ver, CultureInfo.InvariantCulture);
 		if(ver < 0.2f){
 			DecompressXmlVer_0_1(xml_text);
 		}else{

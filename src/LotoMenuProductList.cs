@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
+using System.Globalization;
 using CalreTo.SummonRoad;
 using MyPage;
 using UnityEngine;
@@ -330,9 +331,9 @@ public class LotoMenuProductList : MenuBaseSingleton< LotoMenuProductList >
 
 			Debug.Log("xml disp:" + disp.ToString());
 
-			prob[0] = float.Parse( data["probability1"].InnerText );
-			prob[1] = float.Parse( data["probability2"].InnerText );
-			prob[2] = float.Parse( data["probability3"].InnerText );
+			prob[0] = float.Parse( data["probability1"].InnerText, CultureInfo.InvariantCulture );
+			prob[1] = float.Parse( data["probability2"].InnerText, CultureInfo.InvariantCulture );
+			prob[2] = float.Parse( data["probability3"].InnerText, CultureInfo.InvariantCulture );
 
 			rarity[0] = int.Parse( data["rarity1"].InnerText );
 			rarity[1] = int.Parse( data["rarity2"].InnerText );

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Xml;
+using System.Globalization;
 using System.Collections.Generic;
 using System;
 using LitJson;
@@ -220,12 +221,12 @@ public class TopMenu : MenuBaseSingleton<TopMenu>
 				// Attributes["x"] is null when the attribute is absent, so Pos1 and Pos2 must
 				// always carry both x and y. An unparsable value only falls back to 0.
 				x = pos1.Attributes["x"];
-				if (!float.TryParse(x.Value, out fx))
+				if (!float.TryParse(x.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out fx))
 				{
 					fx = 0;
 				}
 				y = pos1.Attributes["y"];
-				if (!float.TryParse(y.Value, out fy))
+				if (!float.TryParse(y.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out fy))
 				{
 					fy = 0;
 				}
@@ -238,12 +239,12 @@ public class TopMenu : MenuBaseSingleton<TopMenu>
 				XmlNode x, y;
 				float fx, fy;
 				x = pos2.Attributes["x"];
-				if (!float.TryParse(x.Value, out fx))
+				if (!float.TryParse(x.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out fx))
 				{
 					fx = 0;
 				}
 				y = pos2.Attributes["y"];
-				if (!float.TryParse(y.Value, out fy))
+				if (!float.TryParse(y.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out fy))
 				{
 					fy = 0;
 				}

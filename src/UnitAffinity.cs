@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 //! ユニット相性クラス
 /*! ユニットの相性データの管理をするクラス.
@@ -47,14 +48,14 @@ public class UnitAffinity{
                     {
                         // The column order is fixed and assumes eARMY_TYPE has at least 8 values,
                         // in this order.
-                        AffinityRate[i, 0] = float.Parse(cns["soldierRate"].InnerText);
-                        AffinityRate[i, 1] = float.Parse(cns["lancerRate"].InnerText);
-                        AffinityRate[i, 2] = float.Parse(cns["archerRate"].InnerText);
-                        AffinityRate[i, 3] = float.Parse(cns["knightRate"].InnerText);
-                        AffinityRate[i, 4] = float.Parse(cns["wizardRate"].InnerText);
-                        AffinityRate[i, 5] = float.Parse(cns["berserkerRate"].InnerText);
-                        AffinityRate[i, 6] = float.Parse(cns["aerialRate"].InnerText);
-                        AffinityRate[i, 7] = float.Parse(cns["evolveRate"].InnerText);
+                        AffinityRate[i, 0] = float.Parse(cns["soldierRate"].InnerText, CultureInfo.InvariantCulture);
+                        AffinityRate[i, 1] = float.Parse(cns["lancerRate"].InnerText, CultureInfo.InvariantCulture);
+                        AffinityRate[i, 2] = float.Parse(cns["archerRate"].InnerText, CultureInfo.InvariantCulture);
+                        AffinityRate[i, 3] = float.Parse(cns["knightRate"].InnerText, CultureInfo.InvariantCulture);
+                        AffinityRate[i, 4] = float.Parse(cns["wizardRate"].InnerText, CultureInfo.InvariantCulture);
+                        AffinityRate[i, 5] = float.Parse(cns["berserkerRate"].InnerText, CultureInfo.InvariantCulture);
+                        AffinityRate[i, 6] = float.Parse(cns["aerialRate"].InnerText, CultureInfo.InvariantCulture);
+                        AffinityRate[i, 7] = float.Parse(cns["evolveRate"].InnerText, CultureInfo.InvariantCulture);
                     }
                 }
             }

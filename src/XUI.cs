@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using System;
 using System.Xml;
+using System.Globalization;
 using System.Xml.XPath;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -440,15 +441,15 @@ public class XUI {
             // x and height for y.
             float x = (obj.ContainsKey("x") == false) ? 0 : this._getVal(obj["x"], Screen.width);
             float y = (obj.ContainsKey("y") == false) ? 0 : this._getVal(obj["y"], Screen.height);
-            float zoom = (obj.ContainsKey("zoom") == false) ? 1f : float.Parse(obj["zoom"] as string);
+            float zoom = (obj.ContainsKey("zoom") == false) ? 1f : float.Parse(obj["zoom"] as string, CultureInfo.InvariantCulture);
 
             UITexture widget = go.GetComponent<UITexture>();
             widget.mainTexture = texture;
 
             // Collider uses "w"/"h" if given, while the visible rect always uses the texture's own
             // size.
-            float width = (!obj.ContainsKey("w")) ?  texture.width : float.Parse((string)obj["w"]);
-            float height = (!obj.ContainsKey("h")) ? texture.height: float.Parse((string)obj["h"]);
+            float width = (!obj.ContainsKey("w")) ?  texture.width : float.Parse((string)obj["w"], CultureInfo.InvariantCulture);
+            float height = (!obj.ContainsKey("h")) ? texture.height: float.Parse((string)obj["h"], CultureInfo.InvariantCulture);
             go.GetComponent<BoxCollider>().size = new Vector3(width, height, 1);
             widget.SetRect(0, 0, texture.width, texture.height);
             go.GetComponent<UIWidget>().pivot = this._getPivot(obj);
@@ -479,9 +480,9 @@ public class XUI {
    }
 
    private void _loadBundle(XUIElement obj, XmlNode node) {
-      float x = (obj.ContainsKey("x") == false) ? DEF_X : float.Parse(obj["x"] as string);
-      float y = (obj.ContainsKey("y") == false) ? DEF_Y : float.Parse(obj["y"] as string);
-      float zoom = (obj.ContainsKey("zoom") == false) ? DEF_ZOOM : float.Parse(obj["zoom"] as string);
+      float x = (obj.ContainsKey("x") == false) ? DEF_X : float.Parse(obj["x"] as string, CultureInfo.InvariantCulture);
+      float y = (obj.ContainsKey("y") == false) ? DEF_Y : float.Parse(obj["y"] as string, CultureInfo.InvariantCulture);
+      float zoom = (obj.ContainsKey("zoom") == false) ? DEF_ZOOM : float.Parse(obj["zoom"] as string, CultureInfo.InvariantCulture);
 
       // アンバンドル生成の場合は、最初に一個自身を破棄してから行う
       XUIElement tmpObj = obj.Parent;
@@ -534,12 +535,12 @@ public class XUI {
 
    private void _loadSlider(XUIElement obj, XmlNode node) {
       GameObject go = obj.GameObject;
-      float x = (obj.ContainsKey("x") == false) ? DEF_X : float.Parse(obj["x"] as string);
-      float y = (obj.ContainsKey("y") == false) ? DEF_Y : float.Parse(obj["y"] as string);
-      float width = (obj.ContainsKey("w") == false) ? DEF_WIDTH : float.Parse(obj["w"] as string);
-      float height = (obj.ContainsKey("h") == false) ? DEF_HEIGHT : float.Parse(obj["h"] as string);
-      float softness_w = (obj.ContainsKey("softness_w") == false) ? 0 : float.Parse(obj["softness_w"] as string);
-      float softness_h = (obj.ContainsKey("softness_h") == false) ? 0 : float.Parse(obj["softness_h"] as string);
+      float x = (obj.ContainsKey("x") == false) ? DEF_X : float.Parse(obj["x"] as string, CultureInfo.InvariantCulture);
+      float y = (obj.ContainsKey("y") == false) ? DEF_Y : float.Parse(obj["y"] as string, CultureInfo.InvariantCulture);
+      float width = (obj.ContainsKey("w") == false) ? DEF_WIDTH : float.Parse(obj["w"] as string, CultureInfo.InvariantCulture);
+      float height = (obj.ContainsKey("h") == false) ? DEF_HEIGHT : float.Parse(obj["h"] as string, CultureInfo.InvariantCulture);
+      float softness_w = (obj.ContainsKey("softness_w") == false) ? 0 : float.Parse(obj["softness_w"] as string, CultureInfo.InvariantCulture);
+      float softness_h = (obj.ContainsKey("softness_h") == false) ? 0 : float.Parse(obj["softness_h"] as string, CultureInfo.InvariantCulture);
 
       //生成先オブジェクトMUST:
       //@see _createObj
@@ -652,7 +653,7 @@ public class XUI {
       GameObject parent = objParent.GameObject;
       float x = (obj.ContainsKey("x") == false) ?  DEF_X : this._getVal(obj["x"], Screen.width);
       float y = (obj.ContainsKey("y") == false) ?  DEF_Y : this._getVal(obj["y"], Screen.height);
-      float zoom = (obj.ContainsKey("zoom") == false) ?  DEF_ZOOM : float.Parse(obj["zoom"] as string);
+      float zoom = (obj.ContainsKey("zoom") == false) ?  DEF_ZOOM : float.Parse(obj["zoom"] as string, CultureInfo.InvariantCulture);
 
       //基準点
       //NOTE: panel
@@ -681,10 +682,10 @@ public class XUI {
       }
 
       GameObject go = obj.GameObject;
-      float x = (obj.ContainsKey("x") == false) ? DEF_X : float.Parse(obj["x"] as string);
-      float y = (obj.ContainsKey("y") == false) ? DEF_Y : float.Parse(obj["y"] as string);
-      float width = (obj.ContainsKey("w") == false) ? DEF_WIDTH : float.Parse(obj["w"] as string);
-      float height = (obj.ContainsKey("h") == false) ? DEF_HEIGHT : float.Parse(obj["h"] as string);
+      float x = (obj.ContainsKey("x") == false) ? DEF_X : float.Parse(obj["x"] as string, CultureInfo.InvariantCulture);
+      float y = (obj.ContainsKey("y") == false) ? DEF_Y : float.Parse(obj["y"] as string, CultureInfo.InvariantCulture);
+      float width = (obj.ContainsKey("w") == false) ? DEF_WIDTH : float.Parse(obj["w"] as string, CultureInfo.InvariantCulture);
+      float height = (obj.ContainsKey("h") == false) ? DEF_HEIGHT : float.Parse(obj["h"] as string, CultureInfo.InvariantCulture);
       int font_size = (obj.ContainsKey("font_size") == false) ? DEF_FONT_SIZE : int.Parse(obj["font_size"] as string);
       string text = (obj.ContainsKey("text") == false) ? string.Empty : obj["text"] as string;
 
@@ -742,10 +743,10 @@ public class XUI {
          go.GetComponent<UIGrid>().sorting = UIGrid.Sorting.Alphabetic;
       }
       if (obj.ContainsKey("w")) {
-         go.GetComponent<UIGrid>().cellWidth = float.Parse(obj["w"] as string);
+         go.GetComponent<UIGrid>().cellWidth = float.Parse(obj["w"] as string, CultureInfo.InvariantCulture);
       }
       if (obj.ContainsKey("h")) {
-         go.GetComponent<UIGrid>().cellHeight = float.Parse(obj["h"] as string);
+         go.GetComponent<UIGrid>().cellHeight = float.Parse(obj["h"] as string, CultureInfo.InvariantCulture);
       }
       go.transform.localPosition = Vector3.zero;
       go.transform.localScale = Vector3.one;
@@ -908,13 +909,13 @@ public class XUI {
             } else if (sign == "]" && actionsValue > iVal) {
                isContinue = true;
             }
-         } else if (float.TryParse(compare, out fVal)) {
+         } else if (float.TryParse(compare, NumberStyles.Float, CultureInfo.InvariantCulture, out fVal)) {
             float actionsValue;
             if (actions.GetType() == typeof(System.String)) {
                if ((string)actions == string.Empty) {
                   return false;
                }
-               actionsValue = float.Parse((string)actions);
+               actionsValue = float.Parse((string)actions, CultureInfo.InvariantCulture);
             } else {
                actionsValue = (float)Convert.ToDouble(actions);
             }
@@ -1054,11 +1055,11 @@ public class XUI {
       // the base. Example: "25%" with a width of 800 gives 200.
       Match m = Regex.Match(val, "([0-9]+)%");
       if (m.Length>0) {
-         float num = float.Parse(m.Groups[1].Value);
+         float num = float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture);
          num = num / 100;
          parseVal = base_size * num;
       } else {
-         parseVal = float.Parse(val);
+         parseVal = float.Parse(val, CultureInfo.InvariantCulture);
       }
       return parseVal;
    }
