@@ -470,7 +470,7 @@ public class BattleTutorial1 : MonoBehaviour
 				{
 					UnitAllWait();
 					mBattleManager.SetGameMoveStopFlag( true );
-					SetDrawPageInit( (int)eTUTRIAL_STATE.eSTATE_PAGE7 );
+					SetDrawPageInit( (int)eTUTRIAL_STATE.eSTATE_PAGE8 );
 					SetP8Mask();
 				}
 			}
@@ -673,6 +673,7 @@ public class BattleTutorial1 : MonoBehaviour
 						mBattleManager.GetPlayerUnit( 0 ).SetSelectPoint( vecTargetPos.x, vecTargetPos.y );
 
 						SetWait();
+						mBattleManager.SetGameMoveStopFlag( false );
 
 						mBattleManager.GetPlayerUnit( 1 ).ResetState();
 						mBattleManager.GetPlayerUnit( 2 ).ResetState();
