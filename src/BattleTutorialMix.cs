@@ -1140,12 +1140,14 @@ public class BattleTutorialMix : MonoBehaviour {
 						mBattleManager.GetPlayerUnit(4).SetSelectPoint(selVec.x,selVec.y);
 					}
 					SetWait();
-					// Unit 4 is reset here as well as above, so its select point must be set
-					// before this reset if the order is changed.
+					// Unit 4 is reset here only when it was not the unit given the order above,
+					// so its select point is kept.
 					mBattleManager.GetPlayerUnit(1).ResetState();/*自キャラclearして*/
 					mBattleManager.GetPlayerUnit(2).ResetState();/*自キャラclearして*/
 					mBattleManager.GetPlayerUnit(3).ResetState();/*自キャラclearして*/
-					mBattleManager.GetPlayerUnit(4).ResetState();/*自キャラclearして*/
+					if(mElementAtkFlag == false){
+						mBattleManager.GetPlayerUnit(4).ResetState();/*自キャラclearして*/
+					}
 					EnemyAutoStart();/*動き出す*/
 					mTouchManager.OffDrawArrow();
 				}
