@@ -1865,9 +1865,12 @@ public class BossUnit : MonoBehaviour, IBossParam
 		float fRadius = mBossSkillData.mSkillData[mUseRageSkillID].hit_range * 0.5f;
 		int nAttack = (int)(mBossParamData.paramAttack * mBossSkillData.mSkillData[mUseRageSkillID].atk_rate);
 		vPos.y += mOffsetY;
-		// This clears the move speed at the skill ID's index, while the speed array is indexed by
+		// This clears the move speed of every active marker, since the speed array is indexed by
 		// marker.
-		mRageLockMoveSpeed[mUseRageSkillID] = 0f;
+		for (int k = 0; k < mRageLockNum; k++)
+		{
+			mRageLockMoveSpeed[k] = 0f;
+		}
 		for (int i = 0; i < mBattleManager.GetPlayerHitEnableCount(); i++)
 		{
 			int nID = mBattleManager.GetPlayerHitEnableID(i);
@@ -3313,9 +3316,12 @@ public class BossUnit : MonoBehaviour, IBossParam
 				}
 				break;
 			case eADDITIONAL_SKILL_TYPE.eSKILL_AC_SLOW:
-				mBossParamData.paramAttackSpeed = mParamMaxAtkSpeed;
-				mBossParamData.paramMoveSpeed = mParamMaxMoveSpeed;
-				ClearAdditional(i);
+				if (bEnd)
+				{
+					mBossParamData.paramAttackSpeed = mParamMaxAtkSpeed;
+					mBossParamData.paramMoveSpeed = mParamMaxMoveSpeed;
+					ClearAdditional(i);
+				}
 				break;
 			case eADDITIONAL_SKILL_TYPE.eSKILL_AC_DARKNESS:
 				if (bEnd)
