@@ -82,7 +82,7 @@ namespace CalreTo.SummonRoad
 						return GetGachaRecommendListResponse.Parse (jsonData);
 					},
 					(response) => {
-						success (response);
+						if (success != null) success (response);
 					},
 					error);
 			}
@@ -162,7 +162,7 @@ namespace CalreTo.SummonRoad
 						return RunGachaResponse.Parse (jsonData);
 					},
 					(response) => {
-						success (response);
+						if (success != null) success (response);
 					},
 					error);
 			}
@@ -241,7 +241,7 @@ namespace CalreTo.SummonRoad
 						return RunGachaExResponse.Parse (jsonData);
 					},
 					(response) => {
-						success (response);
+						if (success != null) success (response);
 					},
 					error);
 			}
@@ -320,7 +320,7 @@ namespace CalreTo.SummonRoad
 						return RunItemGachaResponse.Parse (jsonData);
 					},
 					(response) => {
-						success (response);
+						if (success != null) success (response);
 					},
 					error);
 			}
@@ -394,7 +394,7 @@ namespace CalreTo.SummonRoad
 						return GetFriendListResponse.Parse (jsonData);
 					},
 					(response) => {
-						success (response);
+						if (success != null) success (response);
 					},
 					error);
 			}
@@ -471,7 +471,7 @@ namespace CalreTo.SummonRoad
 						return FriendRequestResponse.Parse (jsonData);
 					},
 					(response) => {
-						success (response);
+						if (success != null) success (response);
 					},
 					error);
 			}
@@ -545,7 +545,7 @@ namespace CalreTo.SummonRoad
 						return GetFriendRequestResponse.Parse (jsonData);
 					},
 					(response) => {
-						success (response);
+						if (success != null) success (response);
 					},
 					error);
 			}
@@ -622,7 +622,7 @@ namespace CalreTo.SummonRoad
 						return FriendSearchResponse.Parse (jsonData);
 					},
 					(response) => {
-						success (response);
+						if (success != null) success (response);
 					},
 					error);
 			}
@@ -699,7 +699,7 @@ namespace CalreTo.SummonRoad
 						return FriendDeleteResponse.Parse (jsonData);
 					},
 					(response) => {
-						success (response);
+						if (success != null) success (response);
 					},
 					error);
 			}
