@@ -34,7 +34,7 @@ namespace CalreTo.SummonRoad {
 
 			ApiWwwError errorObject = null;
 			string encText = null;
-			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))));
+			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => { if (reportProgress != null) reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))); });
 
 			if (dataContainer.EnableVerboseDebugLog) {
 				Debug.Log("encText    : " + encText);
@@ -101,7 +101,7 @@ namespace CalreTo.SummonRoad {
 
 			ApiWwwError errorObject = null;
 			string encText = null;
-			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))));
+			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => { if (reportProgress != null) reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))); });
 
 			byte[] bytes = null;
 			if (encText != null) {
@@ -177,7 +177,7 @@ namespace CalreTo.SummonRoad {
 
 			ApiWwwError errorObject = null;
 			string encText = null;
-			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))));
+			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => { if (reportProgress != null) reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))); });
 
 			if (dataContainer.EnableVerboseDebugLog) {
 				Debug.Log("encText    : " + encText);
@@ -246,7 +246,7 @@ namespace CalreTo.SummonRoad {
 
 			ApiWwwError errorObject = null;
 			string encText = null;
-			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))));
+			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => { if (reportProgress != null) reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))); });
 
 			byte[] bytes = null;
 			if (encText != null) {
@@ -316,7 +316,7 @@ namespace CalreTo.SummonRoad {
 
 			ApiWwwError errorObject = null;
 			string encText = null;
-			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))));
+			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => { if (reportProgress != null) reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))); });
 
 			if (dataContainer.EnableVerboseDebugLog) {
 				Debug.Log("encText    : " + encText);
@@ -399,7 +399,7 @@ namespace CalreTo.SummonRoad {
 
 			ApiWwwError errorObject = null;
 			string encText = null;
-			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))));
+			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => { if (reportProgress != null) reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))); });
 
 			if (dataContainer.EnableVerboseDebugLog) {
 				Debug.Log("encText    : " + encText);
@@ -476,7 +476,7 @@ namespace CalreTo.SummonRoad {
 
 			ApiWwwError errorObject = null;
 			string encText = null;
-			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))));
+			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => { if (reportProgress != null) reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))); });
 
 			if (dataContainer.EnableVerboseDebugLog) {
 				Debug.Log("encText    : " + encText);
@@ -551,7 +551,7 @@ namespace CalreTo.SummonRoad {
 
 			ApiWwwError errorObject = null;
 			string encText = null;
-			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))));
+			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => { if (reportProgress != null) reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))); });
 
 			if (dataContainer.EnableVerboseDebugLog) {
 				Debug.Log("encText    : " + encText);
@@ -622,7 +622,7 @@ namespace CalreTo.SummonRoad {
 
 			ApiWwwError errorObject = null;
 			string encText = null;
-			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))));
+			yield return StartCoroutineWWW(url, json, success: x => encText = x, error: x => errorObject = x, reportProgress: x => { if (reportProgress != null) reportProgress(progressTimeMax + ((1f - progressTimeMax) * (x / progressRatio))); });
 
 			if (dataContainer.EnableVerboseDebugLog) {
 				Debug.Log("encText    : " + encText);
