@@ -31,7 +31,7 @@ namespace CalreTo.SummonRoad
                 if ( dataContainer.EnableVerboseDebugLog ) {
                     Debug.Log( "encText    : " + text );
                 }
-                if ( text != null ){
+                if ( text != null && www.error == null ){
                     byte[] barray = Convert.FromBase64String( text );
                     RC4Util.Cipher( ref barray, shared_key );
                     text = System.Text.Encoding.UTF8.GetString( barray );
@@ -83,7 +83,7 @@ namespace CalreTo.SummonRoad
                 if ( dataContainer.EnableVerboseDebugLog ) {
                     Debug.Log( "encText    : " + text );
                 }
-                if ( text != null ){
+                if ( text != null && www.error == null ){
                     byte[] barray = Convert.FromBase64String( text );
                     RC4Util.Cipher( ref barray, shared_key );
                     text = System.Text.Encoding.UTF8.GetString( barray );
@@ -134,7 +134,7 @@ namespace CalreTo.SummonRoad
                 if ( dataContainer.EnableVerboseDebugLog ) {
                     Debug.Log( "encText    : " + text );
                 }
-                if ( text != null ){
+                if ( text != null && www.error == null ){
                     byte[] barray = Convert.FromBase64String( text );
                     RC4Util.Cipher( ref barray, shared_key );
                     text = System.Text.Encoding.UTF8.GetString( barray );
@@ -185,7 +185,7 @@ namespace CalreTo.SummonRoad
                 if ( dataContainer.EnableVerboseDebugLog ) {
                     Debug.Log( "encText    : " + text );
                 }
-                if ( text != null ){
+                if ( text != null && www.error == null ){
                     byte[] barray = Convert.FromBase64String( text );
                     RC4Util.Cipher( ref barray, shared_key );
                     text = System.Text.Encoding.UTF8.GetString( barray );
@@ -237,7 +237,7 @@ namespace CalreTo.SummonRoad
                 if ( dataContainer.EnableVerboseDebugLog ) {
                     Debug.Log( "encText    : " + text );
                 }
-                if ( text != null ){
+                if ( text != null && www.error == null ){
                     byte[] barray = Convert.FromBase64String( text );
                     RC4Util.Cipher( ref barray, shared_key );
                     text = System.Text.Encoding.UTF8.GetString( barray );
@@ -288,7 +288,7 @@ namespace CalreTo.SummonRoad
                 if ( dataContainer.EnableVerboseDebugLog ) {
                     Debug.Log( "encText    : " + text );
                 }
-                if ( text != null ){
+                if ( text != null && www.error == null ){
                     byte[] barray = Convert.FromBase64String( text );
                     RC4Util.Cipher( ref barray, shared_key );
                     text = System.Text.Encoding.UTF8.GetString( barray );
@@ -339,7 +339,7 @@ namespace CalreTo.SummonRoad
                 if ( dataContainer.EnableVerboseDebugLog ) {
                     Debug.Log( "encText    : " + text );
                 }
-                if ( text != null ){
+                if ( text != null && www.error == null ){
                     byte[] barray = Convert.FromBase64String( text );
                     RC4Util.Cipher( ref barray, shared_key );
                     text = System.Text.Encoding.UTF8.GetString( barray );
@@ -393,7 +393,7 @@ namespace CalreTo.SummonRoad
                 if ( dataContainer.EnableVerboseDebugLog ) {
                     Debug.Log( "encText    : " + text );
                 }
-                if ( text != null ){
+                if ( text != null && www.error == null ){
                     byte[] barray = Convert.FromBase64String( text );
                     RC4Util.Cipher( ref barray, shared_key );
                     text = System.Text.Encoding.UTF8.GetString( barray );
@@ -444,7 +444,7 @@ namespace CalreTo.SummonRoad
                 if ( dataContainer.EnableVerboseDebugLog ) {
                     Debug.Log( "encText    : " + text );
                 }
-                if ( text != null ){
+                if ( text != null && www.error == null ){
                     byte[] barray = Convert.FromBase64String( text );
                     RC4Util.Cipher( ref barray, shared_key );
                     text = System.Text.Encoding.UTF8.GetString( barray );
