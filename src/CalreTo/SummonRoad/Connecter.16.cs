@@ -391,8 +391,8 @@ namespace CalreTo.SummonRoad
 			}
 			postData += "&random_str=" + random_str;
 			{
-				postData += "&change_id=" + ((changeId == null) ? "x" : changeId);
-				postData += "&pass=" + ((pass == null) ? "x" : pass);
+				postData += "&change_id=" + ((changeId == null) ? "x" : Uri.EscapeDataString(changeId));
+				postData += "&pass=" + ((pass == null) ? "x" : Uri.EscapeDataString(pass));
 				postData += "&deviceinfo=" + ((deviceinfo == null) ? "x" : deviceinfo);
 			}
 			postData += dataContainer.UserCommonValues.AddUserCommonValutesToRequest();
@@ -477,7 +477,7 @@ namespace CalreTo.SummonRoad
 			}
 			postData += "&random_str=" + random_str;
 			{
-				postData += "&pass=" + ((pass == null) ? "x" : pass);
+				postData += "&pass=" + ((pass == null) ? "x" : Uri.EscapeDataString(pass));
 			}
 			postData += dataContainer.UserCommonValues.AddUserCommonValutesToRequest();
 			byte[] data = getPostDataEncrypted (postData);
@@ -641,8 +641,8 @@ namespace CalreTo.SummonRoad
 			}
 			postData += "&random_str=" + random_str;
 			{
-				postData += "&name=" + ((name == null) ? "x" : name);
-				postData += "&summary=" + ((summary == null) ? "x" : summary);
+				postData += "&name=" + ((name == null) ? "x" : Uri.EscapeDataString(name));
+				postData += "&summary=" + ((summary == null) ? "x" : Uri.EscapeDataString(summary));
 				postData += "&styleId=" + styleId;
 				postData += "&limit=" + limit;
 			}
