@@ -207,6 +207,7 @@ namespace CalreTo.SummonRoad
 						var apiName = "GetEventCollaboTop";
 						var url = BaseUrl + "raid";
 						var postData = LitJson.CalreTo.JsonMapper.ToObject ("{}");
+						postData ["questEventId"] = questEventId;
 						var www = ApiWwwFactory.Create (
 								url,
 								serialCode,
