@@ -53,18 +53,18 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		{
 			// The argument of the completion lambda is ignored; the value passed to success is
 			// always eventPart.Response.
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 		else if (error != null)
 		{
 			// The caller's error handler replaces netProcesser.Error for this request only.
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
 			// This branch is reached when both success and error are null. The overload without an
 			// error handler lands here or in the first branch.
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -116,11 +116,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -168,11 +168,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -220,11 +220,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -272,11 +272,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -323,11 +323,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -375,11 +375,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -427,11 +427,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -478,11 +478,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -530,11 +530,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -580,11 +580,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -631,11 +631,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -680,11 +680,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -730,11 +730,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -781,11 +781,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -831,11 +831,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -881,11 +881,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -931,11 +931,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -981,11 +981,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1031,11 +1031,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1081,11 +1081,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1131,11 +1131,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1181,11 +1181,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1232,11 +1232,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1284,11 +1284,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1333,11 +1333,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1382,11 +1382,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1431,11 +1431,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1480,11 +1480,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1529,11 +1529,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1579,11 +1579,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
@@ -1629,11 +1629,11 @@ public partial class Connecter : ConnecterInterface, IResponseRaiser
 		}
 		else if (error != null)
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, error, throwIfCancelRequested, reportProgress);
 		}
 		else
 		{
-			yield return DoSequencial(list, (a)=>{ success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
+			yield return DoSequencial(list, (a)=>{ if (success != null) success(eventPart.Response); }, this.netProcesser.Error, throwIfCancelRequested, reportProgress);
 		}
 
 		// Loading Finished.
