@@ -524,6 +524,9 @@ Action<string> success, Action<WWW> error) {
       } catch (JsonException e) {
         Debug.Log(e);
         ThreadUtil.runOnMainThread(() => error(PARSE_ERROR, "Json parse Error\n" + e.Message + "\n" + jsonText, null, new ApiJsonParseError(methodName, e)));
+      } catch (Exception e) {
+        Debug.Log(e);
+        ThreadUtil.runOnMainThread(() => error(PARSE_ERROR, "Json parse Error\n" + e.Message + "\n" + jsonText, null, new ApiProcessError(methodName, e)));
       }
     }
   }
