@@ -226,6 +226,10 @@ namespace CalreTo.SummonRoad
 				{
 					Debug.Log(path + " www null");
 				}
+				if (error == null)
+				{
+					error = ErrorHandler;
+				}
 				error(-1, this.DefaultErrorMessage + (Debug.isDebugBuild ? "\n" + this.BaseUrl + path + " " + param.ToJson() + "\nwww null" : string.Empty), null, this.sessionError);
 				yield break;
 			}
