@@ -60,7 +60,7 @@ namespace CalreTo.SummonRoad {
 		}
 
 		public IEnumerator GetLeaderCardDetail (long targetUserId, Action<float> reportProgress, Action throwIfCancelRequested, RpcoderErrorHandler error, Action<GetLeaderCardDetailResponse> success) {
-			string apiName = "GetLeaderCardDetail";
+			string apiName = "GetLeaderCardDetail/" + targetUserId;
 
 			LitJson.JsonData jsonData = InitJsonData();
 
