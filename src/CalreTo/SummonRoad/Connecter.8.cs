@@ -55,7 +55,7 @@ namespace CalreTo.SummonRoad
 			if (errorText != null) {
 				ThreadUtil.runOnMainThread (() => {
 					Debug.Log ("errorText : " + errorText.error);
-					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + hash.ToJson () + "\n" + errorText.error) : string.Empty), null, errorText);
+					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + (hash != null ? hash.ToJson () : string.Empty) + "\n" + errorText.error) : string.Empty), null, errorText);
 				});
                 dataContainer.addDebugLog("ERROR!! " + errorText.error);
                 dataContainer.addDebugLog("UID=" + dataContainer.UserID);
@@ -123,7 +123,7 @@ namespace CalreTo.SummonRoad
 			if (errorText != null) {
 				ThreadUtil.runOnMainThread (() => {
 					Debug.Log ("errorText : " + errorText.error);
-					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + hash.ToJson () + "\n" + errorText.error) : string.Empty), null, errorText);
+					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + (hash != null ? hash.ToJson () : string.Empty) + "\n" + errorText.error) : string.Empty), null, errorText);
 				});
                 dataContainer.addDebugLog("ERROR!! " + errorText.error);
                 dataContainer.addDebugLog("UID=" + dataContainer.UserID);
@@ -181,7 +181,7 @@ namespace CalreTo.SummonRoad
 			if (errorText != null) {
 				ThreadUtil.runOnMainThread (() => {
 					Debug.Log ("errorText : " + errorText.error);
-					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + hash.ToJson () + "\n" + errorText.error) : string.Empty), null, errorText);
+					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + (hash != null ? hash.ToJson () : string.Empty) + "\n" + errorText.error) : string.Empty), null, errorText);
 				});
                 dataContainer.addDebugLog("ERROR!! " + errorText.error);
                 dataContainer.addDebugLog("UID=" + dataContainer.UserID);
@@ -240,7 +240,7 @@ namespace CalreTo.SummonRoad
 			if (errorText != null) {
 				ThreadUtil.runOnMainThread (() => {
 					Debug.Log ("errorText : " + errorText.error);
-					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + hash.ToJson () + "\n" + errorText.error) : string.Empty), null, errorText);
+					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + (hash != null ? hash.ToJson () : string.Empty) + "\n" + errorText.error) : string.Empty), null, errorText);
 				});
                 dataContainer.addDebugLog("ERROR!! " + errorText.error);
                 dataContainer.addDebugLog("UID=" + dataContainer.UserID);
@@ -299,7 +299,7 @@ namespace CalreTo.SummonRoad
 			if (errorText != null) {
 				ThreadUtil.runOnMainThread (() => {
 					Debug.Log ("errorText : " + errorText.error);
-					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + hash.ToJson () + "\n" + errorText.error) : string.Empty), null, errorText);
+					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + (hash != null ? hash.ToJson () : string.Empty) + "\n" + errorText.error) : string.Empty), null, errorText);
 				});
                 dataContainer.addDebugLog("ERROR!! " + errorText.error);
                 dataContainer.addDebugLog("UID=" + dataContainer.UserID);
@@ -359,7 +359,7 @@ namespace CalreTo.SummonRoad
 			if (errorText != null) {
 				ThreadUtil.runOnMainThread (() => {
 					Debug.Log ("errorText : " + errorText.error);
-					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + hash.ToJson () + "\n" + errorText.error) : string.Empty), null, errorText);
+					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + (hash != null ? hash.ToJson () : string.Empty) + "\n" + errorText.error) : string.Empty), null, errorText);
 				});
                 dataContainer.addDebugLog("ERROR!! " + errorText.error);
                 dataContainer.addDebugLog("UID=" + dataContainer.UserID);
@@ -426,7 +426,7 @@ namespace CalreTo.SummonRoad
 			if (errorText != null) {
 				ThreadUtil.runOnMainThread (() => {
 					Debug.Log ("errorText : " + errorText.error);
-					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + hash.ToJson () + "\n" + errorText.error) : string.Empty), null, errorText);
+					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + (hash != null ? hash.ToJson () : string.Empty) + "\n" + errorText.error) : string.Empty), null, errorText);
 				});
                 dataContainer.addDebugLog("ERROR!! " + errorText.error);
                 dataContainer.addDebugLog("UID=" + dataContainer.UserID);
@@ -485,7 +485,7 @@ namespace CalreTo.SummonRoad
 			if (errorText != null) {
 				ThreadUtil.runOnMainThread (() => {
 					Debug.Log ("errorText : " + errorText.error);
-					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + hash.ToJson () + "\n" + errorText.error) : string.Empty), null, errorText);
+					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + (hash != null ? hash.ToJson () : string.Empty) + "\n" + errorText.error) : string.Empty), null, errorText);
 				});
                 dataContainer.addDebugLog("ERROR!! " + errorText.error);
                 dataContainer.addDebugLog("UID=" + dataContainer.UserID);
@@ -545,7 +545,7 @@ namespace CalreTo.SummonRoad
 			if (errorText != null) {
 				ThreadUtil.runOnMainThread (() => {
 					Debug.Log ("errorText : " + errorText.error);
-					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + hash.ToJson () + "\n" + errorText.error) : string.Empty), null, errorText);
+					error (TIMEOUT, DefaultErrorMessage + (Debug.isDebugBuild ? ("\n" + BaseUrl + url + " " + (hash != null ? hash.ToJson () : string.Empty) + "\n" + errorText.error) : string.Empty), null, errorText);
 				});
                 dataContainer.addDebugLog("ERROR!! " + errorText.error);
                 dataContainer.addDebugLog("UID=" + dataContainer.UserID);
