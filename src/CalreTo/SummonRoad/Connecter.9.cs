@@ -90,7 +90,7 @@ namespace CalreTo.SummonRoad {
 				dataContainer.addDebugLog("PUB_KEY=" + dataContainer.EncodedPublicKey);
 				dataContainer.saveDebugLog();
 			} else {
-				ParseResponse("GetZukanCardList", encodedParams, (JsonData json) => GetZukanCardListResponse.Parse(json), (GetZukanCardListResponse x) => success(x), error);
+				ParseResponse("GetZukanCardList", encodedParams, (JsonData json) => GetZukanCardListResponse.Parse(json), (GetZukanCardListResponse x) => { if (success != null) success(x); }, error);
 			}
 		}
 
@@ -160,7 +160,7 @@ namespace CalreTo.SummonRoad {
 				dataContainer.addDebugLog("PUB_KEY=" + dataContainer.EncodedPublicKey);
 				dataContainer.saveDebugLog();
 			} else {
-				ParseResponse("SetUserName", encodedParams, (JsonData json) => SetUserNameResponse.Parse(json), (SetUserNameResponse x) => success(x), error);
+				ParseResponse("SetUserName", encodedParams, (JsonData json) => SetUserNameResponse.Parse(json), (SetUserNameResponse x) => { if (success != null) success(x); }, error);
 			}
 		}
 
@@ -230,7 +230,7 @@ namespace CalreTo.SummonRoad {
 				dataContainer.addDebugLog("PUB_KEY=" + dataContainer.EncodedPublicKey);
 				dataContainer.saveDebugLog();
 			} else {
-				ParseResponse("SetUserProfile", encodedParams, (JsonData json) => SetUserProfileResponse.Parse(json), (SetUserProfileResponse x) => success(x), error);
+				ParseResponse("SetUserProfile", encodedParams, (JsonData json) => SetUserProfileResponse.Parse(json), (SetUserProfileResponse x) => { if (success != null) success(x); }, error);
 			}
 		}
 
@@ -300,7 +300,7 @@ namespace CalreTo.SummonRoad {
 				dataContainer.addDebugLog("PUB_KEY=" + dataContainer.EncodedPublicKey);
 				dataContainer.saveDebugLog();
 			} else {
-				ParseResponse("SetLeaderUserCardId", encodedParams, (JsonData json) => SetLeaderUserCardIdResponse.Parse(json), (SetLeaderUserCardIdResponse x) => success(x), error);
+				ParseResponse("SetLeaderUserCardId", encodedParams, (JsonData json) => SetLeaderUserCardIdResponse.Parse(json), (SetLeaderUserCardIdResponse x) => { if (success != null) success(x); }, error);
 			}
 		}
 
@@ -370,7 +370,7 @@ namespace CalreTo.SummonRoad {
 				dataContainer.addDebugLog("PUB_KEY=" + dataContainer.EncodedPublicKey);
 				dataContainer.saveDebugLog();
 			} else {
-				ParseResponse("SetLeaderUserCardIdEx", encodedParams, (JsonData json) => SetLeaderUserCardIdExResponse.Parse(json), (SetLeaderUserCardIdExResponse x) => success(x), error);
+				ParseResponse("SetLeaderUserCardIdEx", encodedParams, (JsonData json) => SetLeaderUserCardIdExResponse.Parse(json), (SetLeaderUserCardIdExResponse x) => { if (success != null) success(x); }, error);
 			}
 		}
 
@@ -440,7 +440,7 @@ namespace CalreTo.SummonRoad {
 				dataContainer.addDebugLog("PUB_KEY=" + dataContainer.EncodedPublicKey);
 				dataContainer.saveDebugLog();
 			} else {
-				ParseResponse("SetIconCardId", encodedParams, (JsonData json) => SetIconCardIdResponse.Parse(json), (SetIconCardIdResponse x) => success(x), error);
+				ParseResponse("SetIconCardId", encodedParams, (JsonData json) => SetIconCardIdResponse.Parse(json), (SetIconCardIdResponse x) => { if (success != null) success(x); }, error);
 			}
 		}
 
@@ -510,7 +510,7 @@ namespace CalreTo.SummonRoad {
 				dataContainer.addDebugLog("PUB_KEY=" + dataContainer.EncodedPublicKey);
 				dataContainer.saveDebugLog();
 			} else {
-				ParseResponse("SetSupportUserCardId", encodedParams, (JsonData json) => SetSupportUserCardIdResponse.Parse(json), (SetSupportUserCardIdResponse x) => success(x), error);
+				ParseResponse("SetSupportUserCardId", encodedParams, (JsonData json) => SetSupportUserCardIdResponse.Parse(json), (SetSupportUserCardIdResponse x) => { if (success != null) success(x); }, error);
 			}
 		}
 
@@ -579,7 +579,7 @@ namespace CalreTo.SummonRoad {
 				dataContainer.addDebugLog("PUB_KEY=" + dataContainer.EncodedPublicKey);
 				dataContainer.saveDebugLog();
 			} else {
-				ParseResponse("GetGachaListEx", encodedParams, (JsonData json) => GetGachaListExResponse.Parse(json), (GetGachaListExResponse x) => success(x), error);
+				ParseResponse("GetGachaListEx", encodedParams, (JsonData json) => GetGachaListExResponse.Parse(json), (GetGachaListExResponse x) => { if (success != null) success(x); }, error);
 			}
 		}
 
@@ -661,7 +661,7 @@ namespace CalreTo.SummonRoad {
 				dataContainer.addDebugLog("PUB_KEY=" + dataContainer.EncodedPublicKey);
 				dataContainer.saveDebugLog();
 			} else {
-				ParseResponse("GetGachaLineup", encodedParams, (JsonData json) => GetGachaLineupResponse.Parse(json), (GetGachaLineupResponse x) => success(x), error);
+				ParseResponse("GetGachaLineup", encodedParams, (JsonData json) => GetGachaLineupResponse.Parse(json), (GetGachaLineupResponse x) => { if (success != null) success(x); }, error);
 			}
 		}
 
@@ -730,7 +730,7 @@ namespace CalreTo.SummonRoad {
 				dataContainer.addDebugLog("PUB_KEY=" + dataContainer.EncodedPublicKey);
 				dataContainer.saveDebugLog();
 			} else {
-				ParseResponse("GetGachaRecommendList", encodedParams, (JsonData json) => GetGachaRecommendListResponse.Parse(json), (GetGachaRecommendListResponse x) => success(x), error);
+				ParseResponse("GetGachaRecommendList", encodedParams, (JsonData json) => GetGachaRecommendListResponse.Parse(json), (GetGachaRecommendListResponse x) => { if (success != null) success(x); }, error);
 			}
 		}
 	}
