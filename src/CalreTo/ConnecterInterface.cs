@@ -32,6 +32,7 @@ public interface ConnecterInterface
 	RpcoderErrorHandler ErrorHandler { get; set; }
 	string BaseUrl { get; set; }
 	Action<string> Logger { get; set; }
+	Func<string, string> CustomValidator { get; set; }
 	void AddCommonParameter(string key, string value);
 	string RemoveCommonParameter(string key);
 

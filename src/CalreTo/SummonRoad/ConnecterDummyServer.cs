@@ -85,10 +85,20 @@ namespace CalreTo.SummonRoad
         }
 
         /// <summary>
-        /// This one property is kept on this class rather than forwarded, so a value set here is
-        /// not seen by the wrapped connector.
+        /// This property is forwarded like the others, so a value set here is seen by the wrapped
+        /// connector.
         /// </summary>
-        public Func<string, string> CustomValidator { get; set; }
+        public Func<string, string> CustomValidator
+        {
+            get
+            {
+                return _api.CustomValidator;
+            }
+            set
+            {
+                _api.CustomValidator = value;
+            }
+        }
 
         public void AddCommonParameter(string key, string value)
         {
