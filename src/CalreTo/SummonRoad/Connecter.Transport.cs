@@ -103,7 +103,7 @@ namespace CalreTo.SummonRoad
 			try {
 				jsonData = ToJsonData(request);
 			} catch (JsonException e) {
-				// The request classes write strings as they stand, so a text with a '"' is no JSON.
+				// A request text that is no JSON is reported as a parse error.
 				requestError = e;
 			}
 			if (requestError != null) {

@@ -67,12 +67,12 @@ namespace CalreTo.SummonRoad
         }
 
         /// <summary>
-        /// Wraps the text in double quotes as it stands, so "ab" becomes "\"ab\"". A null string
-        /// becomes the bare literal null, without quotes.
+        /// Wraps the text in double quotes and escapes characters that JSON requires, so "ab"
+        /// becomes "\"ab\"". A null string becomes the bare literal null, without quotes.
         /// </summary>
         public static string ToJson(this string item)
         {
-            return item != null ? "\"" + item + "\"" : "null";
+            return item != null ? item.ToJsonData().ToJson() : "null";
         }
 
         public static JsonData ToJsonData(this bool item)
