@@ -47,14 +47,14 @@ public class CameraMain_Script : MonoBehaviour {
 		return (mDefCameraSize / mNowCameraSize);
 	}
 	/// <summary>
-	/// set_scale must not be zero. Example: set_scale 2 gives a target of 160 and a step of 160 / 5
-	/// = 32 per SkillUpdate call.
+	/// set_scale must not be zero. Example: set_scale 2 gives a target of 160 and a step of
+	/// |160 - current size| / 5 per SkillUpdate call.
 	/// </summary>
 	public void SetSkillStart(float set_scale) {
         mSkillScaleFlag = true;
 		mSkillBeforeScale	= 320f;
         mSkillNextScale = mSkillBeforeScale / set_scale;
-		mCalcSpeed = System.Math.Abs(mSkillNextScale - mSkillBeforeScale);
+		mCalcSpeed = System.Math.Abs(mSkillNextScale - camera.orthographicSize);
 		mCalcSpeed /= SKILL_INIT_CAMERA_FRAME;
     }
     public void SetSkillEnd() {
