@@ -178,7 +178,7 @@ public class CardList : MonoBehaviour {
 	/// <summary>
 	/// Rebuilds the filtered, sorted list for a mode and lays out the panel. It must run after
 	/// Awake, which allocates the slot arrays. When the user card list is empty, m_LocalCardIndex
-	/// keeps its previous value.
+	/// becomes an empty array.
 	/// </summary>
 	public void Set(MODE mode, System.Action<long> zoom = null, System.Action<long> click = null, System.Action<long> press = null){
 		Resources.UnloadUnusedAssets();
@@ -270,6 +270,11 @@ public class CardList : MonoBehaviour {
 			ListSort();
 
 			SetSortBarTitle();
+		}
+		else
+		{
+			m_LocalCardIndex = new int[ 0 ];
+			m_IsSale = new bool[ 0 ];
 		}
 
 		MenuBar(m_Mode);
