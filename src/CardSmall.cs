@@ -1081,12 +1081,16 @@ public class CardSmall : MonoBehaviour {
 		Action AssetBundleError = () => {
 			WaitIcon.Stop();
 
+			//ロードカウントを開放する
+			m_LoadingList.Remove (gameObject);
+
 			if (this.gameObject != null) {
 		
 				// On retry LoadImage runs again with the same number. It cancels any loader that
 				// is still referenced before starting a new one.
 				PopupError.Open(assetbundle, () => {
 					//再ロード
+					m_LastLoadImageID = -1;
 					LoadImage(card_no);
 				});
 			}
@@ -1097,8 +1101,8 @@ public class CardSmall : MonoBehaviour {
 
 		assetbundle = AssetBundleLoader.LoadStart( path, LoadEnd, AssetBundleError, false);
 		
-		// The slot is claimed only after the loader starts. Dispose and LoadEnd are the places
-		// that give it back.
+		// The slot is claimed only after the loader starts. Dispose, LoadEnd and AssetBundleError
+		// are the places that give it back.
 		m_LoadingList.Add (gameObject);
 		#endregion
 		}
