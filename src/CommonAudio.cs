@@ -116,8 +116,11 @@ public class CommonAudio : MonoBehaviour
 	/// </summary>
 	void OnDestroy()
 	{
-		// Clears the static, so static calls after this throw until another instance registers.
-		_implemented = null;
+		// Clears the static when this is the registered instance, so static calls after this throw until another instance registers.
+		if (_implemented == this)
+		{
+			_implemented = null;
+		}
 	}
 
 	// 以下static
