@@ -212,6 +212,13 @@ public class ContinueMenu : MonoBehaviour {
 			mBtnYes.SetSelectFlag(true);
 			mSelectBtn = 1;
 			mBattleManager.SetBattleGameOver();
+			
+			if(dataContainer.Connecting){
+				dataContainer.Cm.setTask(dataContainer.Con.GameOver (
+					delegate(CalreTo.SummonRoad.GameOverResponse GameOverRes){
+				}, null, delegate {
+				}, null));
+			}
 			mBattleManager.GetAudioManager().PlaySe(13);
 			
 		}
