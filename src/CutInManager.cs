@@ -150,6 +150,7 @@ public class CutInManager
 	public void SetCutIn( int nCardID )
 	{
 		mCutInNo	= nCardID;
+		mCharSpRenderer.sprite = mCharImage[nCardID];
 		mCutInState	= eCUT_IN_STATE.eSTATE_CAMERA_ON;
 		mColor.r	= 0.5f;
 		mColor.g	= 0.5f;
@@ -230,10 +231,9 @@ public class CutInManager
 		}
 
 		mCutInViewCamera.SetActive( true);
-		// The chosen element's background and effect stay hidden here; this class never turns them
-		// on.
-		mImageCutInBg[mElement[mCutInNo]].SetActive( false);
-		mImageCutInEffect[mElement[mCutInNo]].SetActive( false);
+		// The chosen element's background and effect are turned on here.
+		mImageCutInBg[mElement[mCutInNo]].SetActive( true);
+		mImageCutInEffect[mElement[mCutInNo]].SetActive( true);
 		mCutInChar.SetActive( false);
 
 		// Cameras and model are switched on in the next frame's state, one step after the view
