@@ -171,7 +171,7 @@ public class EnemyUnit : UnitBase {
 	 */
 	public void ReinforcementEnemy(int wave) {
 		// Units of this wave with HP left are re-placed 500 ahead of the camera's left reference
-		// point. They keep their original y and z.
+		// point, plus their own x in the wave's layout. They keep their original y and z.
 		if(mWaveNo == wave && mParamMaxHp > 0) {
 			Vector3 position;
 			Vector3 localPos = tPanelMain.localPosition;
@@ -2395,11 +2395,11 @@ public class EnemyUnit : UnitBase {
 				isCut = CollisionUtil.EllipsPointHit(pPos, atkPos, hitRange, 0.0f);
 			} else if(mRaidAtkType[mRaidUseNo] == RAID_ATK_STAMP_TYPE) {
 				if(mAnimRightFlag) {
-					poAft.x += atkRangeW;
-					poBef.x += atkRangeW;
+					poAft.x = atkPos.x;
+					poBef.x = atkPos.x + atkRangeW + atkRangeW;
 				} else {
-					poAft.x -= atkRangeW;
-					poBef.x -= atkRangeW;
+					poAft.x = atkPos.x - atkRangeW - atkRangeW;
+					poBef.x = atkPos.x;
 				}
 				isCut = CollisionUtil.SquareSphereHit(poAft, poBef, pPos, 1.0f);
 			} else if(mRaidAtkType[mRaidUseNo] == RAID_ATK_SMASH_TYPE) {
@@ -2492,11 +2492,11 @@ public class EnemyUnit : UnitBase {
 				isCut = CollisionUtil.EllipsPointHit(pPos, atkPos, hitRange, 0.0f);
 			} else if(mRaidAtkType[mRaidUseNo] == RAID_ATK_STAMP_TYPE) {
 				if(mAnimRightFlag) {
-					poAft.x += atkRangeW;
-					poBef.x += atkRangeW;
+					poAft.x = atkPos.x;
+					poBef.x = atkPos.x + atkRangeW + atkRangeW;
 				} else {
-					poAft.x -= atkRangeW;
-					poBef.x -= atkRangeW;
+					poAft.x = atkPos.x - atkRangeW - atkRangeW;
+					poBef.x = atkPos.x;
 				}
 				isCut = CollisionUtil.SquareSphereHit(poAft, poBef, pPos, 1.0f);
 			} else if(mRaidAtkType[mRaidUseNo] == RAID_ATK_SMASH_TYPE) {
