@@ -92,15 +92,16 @@ public class EvolutionMember : MenuBaseSingleton<EvolutionMember> {
 				
 			};
 			get_evolution_info();}
-		// m_CardData comes from UpdateCardData above, so the card must be in UserCardList or this
-		// line throws.
+		// m_CardData comes from UpdateCardData above; without a matching card nothing more is
+		// set up.
+		if (m_CardData == null) return;
 		m_LeaderCardImage.Reload (Global.GetMImageUrl(m_CardData.card_id));
 		m_PrevFace.Set (m_CardData.cardno, m_CardData.elementType, m_CardData.army_type);
 		m_EvoButton.m_Action = ()=>{
 			CommonAudio.PlaySE(CommonAudio.SE.NOMAL_TAP);
 			popup_evo= new PopupMessage.Builder()
 				.setText("[000000]進化素材を消費して\nユニットを進化させますか？")
-				.addButton(PopupButton.typeNo,null)
+				.addButton(PopupButton.typeNo,(n)=>{ popup_evo = null; })
 				.addButton(PopupButton.typeYes,(y)=>
 				           {
 					           System.Action func=null;
@@ -272,8 +273,8 @@ public class EvolutionMember : MenuBaseSingleton<EvolutionMember> {
 			}
 		}
 		
-		// If no card matched, m_CardData is still null and this throws.
-		if (m_CardData.evo_lv == 0)
+		// If no card matched, m_CardData is still null and this check is skipped.
+		if (m_CardData != null && m_CardData.evo_lv == 0)
 		{
 			Debug.Log("This card is not evolution card.");
 		}
