@@ -46,6 +46,10 @@ public class EvolutionWindow : MonoBehaviour
 
 	private void OnDestroy()
 	{
+		if (_implemented != this)
+		{
+			return;
+		}
 		_implemented = null;
 		// OnComplete is static, so it is cleared here to avoid calling into a destroyed scene.
 		OnComplete = null;
