@@ -95,9 +95,10 @@ public class FaceIcon : MonoBehaviour
 			m_FaceImage.enabled			= false;
 			m_IsFaceImageDone		= false;
 			m_Widget.enabled		= false;
-            // This dereferences m_NonElementFrame without the null check used elsewhere, so this
-            // path expects it assigned.
-            m_NonElementFrame.enabled = false;
+            // m_NonElementFrame may be unassigned, so it is checked as elsewhere.
+            if (m_NonElementFrame != null) {
+                m_NonElementFrame.enabled = false;
+            }
 		}
 		else
 		{
@@ -109,7 +110,9 @@ public class FaceIcon : MonoBehaviour
 			m_FaceImage.enabled			= false;
 			m_IsFaceImageDone		= false;
 			m_Widget.enabled		= true;
-            m_NonElementFrame.enabled = false;
+            if (m_NonElementFrame != null) {
+                m_NonElementFrame.enabled = false;
+            }
 		}
         if (m_MasterIcon != null) m_MasterIcon.gameObject.SetActive(false);
         SetButtonScaleEnabled();
@@ -151,13 +154,13 @@ public class FaceIcon : MonoBehaviour
 			// later calls.
 			if(m_MasterIcon == null)
 			{
-				LoadImage(card_no);
 				m_BG.enabled = true;
                 m_FaceImage.enabled = false;
 				m_FaceFrame.enabled = false;
 				m_ArmyIcon.enabled  = false;
 				m_IsFaceImageDone   = false;
                 m_Widget.enabled = false;
+				LoadImage(card_no);
 			}
 			else
 			{
@@ -209,6 +212,8 @@ public class FaceIcon : MonoBehaviour
 		{
 			url = Global.GetSImageUrl(card_no);
 		}
+		if(m_Objects != null && !m_Objects.isDone)
+			Global.assetBundleManager.Unload(obj_load_no);
 		obj_load_no	= Global.assetBundleManager.Load(url, null, true, false);
 		m_Objects  = Global.assetBundleManager.Get(obj_load_no);
 		// Calling Update at once covers an asset that is already finished or failed without
