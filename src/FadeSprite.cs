@@ -159,8 +159,8 @@ public class FadeSprite : MonoBehaviour {
     void Awake()
     {
         CreateTexture();
-        // Always resets to black after creation, whatever colour was serialized.
-        SetColor(FadeColor.Black);
+        // Applies the serialized colour after creation.
+        SetColor(m_FadeColor);
     }
 
 
