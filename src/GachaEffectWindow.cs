@@ -82,6 +82,9 @@ public class GachaEffectWindow : MonoBehaviour
 	/// </summary>
 	void OnDestroy()
 	{
+		if (_implemented != this)
+			return;
+
 		_implemented = null;
 
 		OnLastaAnimEnd = null;
@@ -118,7 +121,6 @@ public class GachaEffectWindow : MonoBehaviour
 
 		m_State = State.Init;
 
-		m_PrevDepth = FadeManager.Instance.hasDepth;
 		// The previous fade depth is restored in _Close.
 		FadeManager.Instance.hasDepth = 3;
 
@@ -292,6 +294,7 @@ public class GachaEffectWindow : MonoBehaviour
 
 		m_LastLoadImageNo = -1;
 		m_LastLoadVoiceNo = -1;
+		m_PrevDepth = FadeManager.Instance.hasDepth;
 		GachaEffectInit(m_Results[m_ResultNum]);
 
 		m_Plane.m_Action = () =>
@@ -389,9 +392,9 @@ public class GachaEffectWindow : MonoBehaviour
 						FadeManager.Instance.Wait(false);
 
 						GameObject card = (GameObject)m_Card.Object[0].asset;
-						// Both load handles are unloaded once the card asset is taken; the texture
-						// and clip are read from the loaded objects.
-						Global.assetBundleManager.Unload(voice_load_no);
+						// Each load handle is unloaded once its asset is taken; the texture and
+						// clip are read from the loaded objects.
+						Global.assetBundleManager.Unload(card_load_no);
 
 						UITexture card_tex = card.GetComponent<UITexture>();
 
@@ -400,7 +403,7 @@ public class GachaEffectWindow : MonoBehaviour
 							m_AudioManager.StopVoice(m_VoiceID);
 
 							GameObject voice = (GameObject)m_Voice.Object[0].asset;
-							Global.assetBundleManager.Unload(card_load_no);
+							Global.assetBundleManager.Unload(voice_load_no);
 
 							m_AudioManager.mVoiceClip[0] = voice.GetComponent<AudioSource>().clip;
 
@@ -453,6 +456,10 @@ public class GachaEffectWindow : MonoBehaviour
 					// The skip button appears only once the fade has finished.
 					if(m_Results.Length > 1)
 						m_SkipButton.gameObject.SetActive(true);
+				}
+				else
+				{
+					break;
 				}
 
 				// The tap handler is installed once, then the state moves on at once; taps while
