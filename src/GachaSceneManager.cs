@@ -11,6 +11,11 @@ public class GachaSceneManager : MonoBehaviour
     private GachaScene m_Prefab;
 
     private GachaScene m_GachaScene;
+
+    //通常ガチャの見た目
+    private Texture m_DefaultJewelImage;
+    private GameObject m_DefaultEffWait;
+    private GameObject m_DefaultEffPull;
     #endregion
 
 	// フレンドガチャ演出
@@ -40,6 +45,9 @@ public class GachaSceneManager : MonoBehaviour
         if(m_GachaScene == null)
         {
             m_GachaScene = Instantiate(m_Prefab) as GachaScene;
+            m_DefaultJewelImage = m_GachaScene.jewelModel.renderer.material.mainTexture;
+            m_DefaultEffWait = m_GachaScene.effectJewelWait;
+            m_DefaultEffPull = m_GachaScene.effectJewelPull;
         }
         m_GachaScene.gameObject.SetActive(true);
 
@@ -54,6 +62,9 @@ public class GachaSceneManager : MonoBehaviour
         }
 		// フレンドガチャ判定
 		m_GachaScene.friendFlag = false;
+		m_GachaScene.jewelModel.renderer.material.mainTexture = m_DefaultJewelImage;
+		m_GachaScene.effectJewelWait = m_DefaultEffWait;
+		m_GachaScene.effectJewelPull = m_DefaultEffPull;
 		switch(gacha_type){
 		case GachaType.Friend:
 			m_GachaScene.jewelModel.renderer.material.mainTexture = friendImage;
