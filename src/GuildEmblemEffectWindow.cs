@@ -196,7 +196,7 @@ public class GuildEmblemEffectWindow : PopupStackable {
         var data_ver_str = root["Version"].InnerText;
         // The parsed float is not used further; dispatch is on the exact string, so "0.10" matches
         // no case.
-        float data_ver = float.Parse(data_ver_str);
+        float data_ver = float.Parse(data_ver_str, System.Globalization.CultureInfo.InvariantCulture);
 
         switch (data_ver_str) {
             //ver : 0.1

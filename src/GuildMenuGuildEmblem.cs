@@ -1204,7 +1204,7 @@ public class GuildMenuGuildEmblem : MenuBaseSingleton<GuildMenuGuildEmblem>
 		System.Xml.XmlElement configRoot = configDoc.DocumentElement;
 		
 		string xml_version = ((System.Xml.XmlElement)(configRoot["Version"])).InnerText;
-		float version = float.Parse(xml_version);
+		float version = float.Parse(xml_version, System.Globalization.CultureInfo.InvariantCulture);
 		
 		switch (xml_version)
 		{
