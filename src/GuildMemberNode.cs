@@ -96,9 +96,18 @@ public class GuildMemberNode : MonoBehaviour {
                                     WaitIcon.Stop();
                                     dataContainer.Cm.finish();
                                     Debug.Log("UpdateClanMemberJob Complete.\n");
+                                    if (res.Rescode != 0) {
+                                        var builder3 = new PopupMessage.Builder();
+                                        builder3.setText("通信に失敗しました。")
+                                            .addButton(PopupButton.typeOk, null)
+                                            .open();
+                                        return;
+                                    }
                                     // The cached member list is replaced from the response before
                                     // the popup, so m_Reload draws the new jobs.
-                                    dataContainer.SetClanMemberList(res.MemberList.ToArray());
+                                    if (res.MemberList != null) {
+                                        dataContainer.SetClanMemberList(res.MemberList.ToArray());
+                                    }
 
                                     var builder2 = new PopupMessage.Builder();
                                     builder2.setTitle("完了").setText("[ff0000]" + MyPageData.GetClanJobName(job) + "[000000]に\n任命しました。")
