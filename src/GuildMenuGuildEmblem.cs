@@ -1174,11 +1174,19 @@ public class GuildMenuGuildEmblem : MenuBaseSingleton<GuildMenuGuildEmblem>
 			
 			dataContainer.Cm.setTask(dataContainer.Con.GetLayoutXml("GuildEmblem.xml", delegate(CalreTo.SummonRoad.GetLayoutXmlResponse GetLayoutXmlRes)
 			{
+				dataContainer.Cm.finish();
+				WaitIcon.Stop();
+
 				if (GetLayoutXmlRes.Rescode == 0)
 				{
 					DecompressSwitching(GetLayoutXmlRes.XmlData);
 
 					InitBG();
+				}
+				else
+				{
+					m_BGParam = new BGParam();
+					PopupError.Open(null, null);
 				}
 
 			}, PopupError.GetHandler(get_xml), delegate()
