@@ -681,7 +681,7 @@ public class GuildMenuMember : MenuBaseSingleton<GuildMenuMember>
             return ContributionSort(l, r);
         }
 
-        if (MyPageData.m_UserListSortDir == 0)
+        if (MyPageData.m_GuildMemberSortDir == 0)
         {
             return Math.Sign(memberL.time_ago - memberR.time_ago);
         }
