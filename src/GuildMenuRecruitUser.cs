@@ -72,6 +72,11 @@ public class GuildMenuRecruitUser : MenuBaseSingleton<GuildMenuRecruitUser>
                         m_LocalClanRecruitUserList.AddRange(dataContainer.ClanRecruitUserList);
 					}
 
+					if (m_UseNodeIndex != null && m_UseNodeIndex.Length == m_Nodes.Count)
+					{
+						NodeReset();
+					}
+
                     dataContainer.Cm.finish();
 					WaitIcon.Stop();
 					m_IsGetRecruitUserList = true;
@@ -290,8 +295,9 @@ public class GuildMenuRecruitUser : MenuBaseSingleton<GuildMenuRecruitUser>
 							{
 								// After a successful answer, the applicant is dropped from the
 								// local list and NodeReset frees every row, so Update rebuilds the
-								// rows from scratch. GetRecruitUserList clears the list again and
-								// refills it when its own response arrives.
+								// rows from scratch. GetRecruitUserList clears the list again,
+								// refills it when its own response arrives and resets the rows to
+								// the new size.
 								m_LocalClanRecruitUserList.Remove(container);
 								GetRecruitUserList();
                                 NodeReset();
