@@ -110,9 +110,9 @@ public class GuildMenuSchedule : MenuBaseSingleton<GuildMenuSchedule>
 				m_ErrMsg = string.Empty;
 				if (GetGvgTodayScheduleRes.Rescode == 0)
 				{
-					// An empty schedule is treated as an error, because later code reads exactly
-					// three rounds.
-					if (GetGvgTodayScheduleRes.Schedule.Count <= 0)
+					// A schedule with fewer than three rounds is treated as an error, because later
+					// code reads exactly three rounds.
+					if (GetGvgTodayScheduleRes.Schedule.Count < 3)
 					{
 						m_ErrMsg = MsgConst.MSG_COMMON_ERROR;
 					}
@@ -120,6 +120,14 @@ public class GuildMenuSchedule : MenuBaseSingleton<GuildMenuSchedule>
 					{
 						// The array is sized from the server's count, but LoadMapBG and Begin read
 						// indexes 0 to 2 directly.
+						if (m_MapDatas != null)
+						{
+							foreach (var old_data in m_MapDatas)
+							{
+								if (old_data != null && old_data.m_MapBG != null)
+									GameObject.Destroy(old_data.m_MapBG);
+							}
+						}
 						m_MapDatas = new MapData[GetGvgTodayScheduleRes.Schedule.Count];
 
 						for (int i = 0; i < m_MapDatas.Length; i++)
