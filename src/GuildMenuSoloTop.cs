@@ -183,6 +183,12 @@ public class GuildMenuSoloTop : MenuBaseSingleton<GuildMenuSoloTop>
 
 
 		
+		// Without a config (the request failed) no pages are built; only the buttons are wired.
+		if (this.MyNoGuildContainer == null) {
+			set_button();
+			WaitIcon.Stop();
+			yield break;
+		}
 		// The templates are enabled while they are cloned so the copies start active, then
 		// disabled again below.
 		this.MyPageLoadParent.gameObject.SetActive(true);
