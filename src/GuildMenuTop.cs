@@ -379,7 +379,10 @@ public class GuildMenuTop : MenuBaseSingleton<GuildMenuTop>
         if( string.IsNullOrEmpty(dataContainer.ClanTopLayout.gvg_btn_bundle_url)
             || string.IsNullOrEmpty(dataContainer.ClanTopLayout.gvg_webview_url))
         {
-            m_LoadState = LoadState.FINISH;
+            if (m_LoadState != LoadState.LOAD_ASSETBUNDLE)
+            {
+                m_LoadState = LoadState.FINISH;
+            }
             m_IsReadyButtonBandle = true;
         }
         else
