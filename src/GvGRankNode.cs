@@ -150,6 +150,9 @@ public class GvGRankNode : MonoBehaviour
         // ロード完了
         Action<UnityEngine.Object> complete = (asset) =>
         {
+            // The slot is handed back even when the row is already gone.
+            this.m_AssetBundleLoader = null;
+            LoadingBandleCount--;
             // The row may be destroyed before the load ends; Unity's overloaded null check catches
             // that.
             if (this != null && this.gameObject != null)
@@ -158,9 +161,7 @@ public class GvGRankNode : MonoBehaviour
                 var texture_component = texture_gameobject.GetComponent<UITexture>();
 
                 card_image = null;
-                // The count drops only here or when a running load is replaced; in the error path
-                // it stays taken.
-                LoadingBandleCount--;
+                // The count has already dropped above, as it does in the error path.
 
                 if (texture_component != null)
                 {
@@ -172,6 +173,9 @@ public class GvGRankNode : MonoBehaviour
         // ロード失敗
         Action error = () =>
         {
+            // The slot is handed back at once, whether or not the user retries.
+            this.m_AssetBundleLoader = null;
+            LoadingBandleCount--;
             PopupError.Open(card_image, () =>
             {
                 // Retrying from the popup runs the whole load again, including the limit check.
