@@ -82,6 +82,7 @@ public class HeroQuestNode : MonoBehaviour
 
     private int m_LastLoadImageID = -1;
     private AssetBundleLoadAuto m_AssetBundleLoader = null;
+    private bool m_HoldsLoadSlot = false;
 
     private LitJson.CalreTo.CardQuestContainer m_CardData = null;
 
@@ -180,7 +181,7 @@ public class HeroQuestNode : MonoBehaviour
         {
             GameObject.Destroy(m_AssetBundleLoader.gameObject);
             m_AssetBundleLoader = null;
-            HeroQuestNode.LoadingBandleCount--;
+            ReleaseLoadSlot();
         }
 
         Action<Texture> set_texture = ( tex ) =>
@@ -194,9 +195,11 @@ public class HeroQuestNode : MonoBehaviour
         m_CardImage.mainTexture = null;
         AssetBundleObjects card_image = null;
         m_AssetBundleLoader = AssetBundleLoadAuto.GetInstance();
-        // Shared by every node. It is raised here and lowered only when an asset arrives or a
-        // loader is replaced, so a load that ends in a network error keeps its slot.
+        // Shared by every node. It is raised here and lowered when an asset arrives, a loader is
+        // replaced, a retry starts or the node is destroyed, so a load that ends in a network
+        // error keeps its slot until then.
         HeroQuestNode.LoadingBandleCount++;
+        m_HoldsLoadSlot = true;
 
         Action<UnityEngine.Object> script_call = ( asset ) =>
         {
@@ -210,7 +213,7 @@ public class HeroQuestNode : MonoBehaviour
                 // The count is lowered before the sprite check, so a bundle with no SpriteRenderer
                 // still frees its slot but leaves the card blank.
                 card_image = null;
-                HeroQuestNode.LoadingBandleCount--;
+                ReleaseLoadSlot();
 
                 if( image != null )
                 {
@@ -224,8 +227,10 @@ public class HeroQuestNode : MonoBehaviour
             PopupError.Open(
                 card_image,
                 () => {
-                    // The retry goes back through CardImageLoad, so it respects the cap and the
-                    // same-card check like any other load.
+                    // The retry frees this node's slot and clears the last id, then goes back
+                    // through CardImageLoad, so it respects the cap like any other load.
+                    m_LastLoadImageID = -1;
+                    ReleaseLoadSlot();
                     CardImageLoad();
                 }
                 );
@@ -480,6 +485,20 @@ public class HeroQuestNode : MonoBehaviour
                 button_anime.enabled = false;
             }
         }
+    }
+
+    private void ReleaseLoadSlot()
+    {
+        if( m_HoldsLoadSlot )
+        {
+            m_HoldsLoadSlot = false;
+            HeroQuestNode.LoadingBandleCount--;
+        }
+    }
+
+    void OnDestroy()
+    {
+        ReleaseLoadSlot();
     }
 
     void Update()
