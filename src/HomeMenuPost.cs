@@ -865,6 +865,8 @@ public class HomeMenuPost : MenuBaseSingleton<HomeMenuPost> {
 						                                                    "receive",
 						                                                    (res)=>{
 						
+						dataContainer.Cm.finish();
+						
 						WaitIcon.Stop();
 						
 						// A nonzero Rescode shows a failure popup and leaves the list unchanged.
