@@ -158,8 +158,8 @@ public class ItemIcon : MonoBehaviour
 			//オーメン
 			SetAtlas3();
 
-			// The card element is passed along with the artifact ID to pick the icon name.
-			string icon_name = MyPageData.GetBadgeIconName(param.m_ArtifactID, param.m_CardElement);
+			// The artifact rarity is passed along with the artifact ID to pick the icon name.
+			string icon_name = MyPageData.GetBadgeIconName(param.m_ArtifactID, param.m_ArtifactRarity);
 
 			SetItme( icon_name );
 			break;
