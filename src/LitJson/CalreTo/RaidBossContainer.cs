@@ -28,7 +28,7 @@ namespace LitJson.CalreTo
 
         public string ToJson()
         {
-            return this.ToJson();
+            return JsonMapper.ToJson(this);
         }
     }
 }
