@@ -7,7 +7,7 @@ namespace LitJson.CalreTo {
         public RaidFriendContainer() { }
 
         public string ToJson() {
-            return this.ToJson();
+            return JsonMapper.ToJson(this);
         }
     }
 }
