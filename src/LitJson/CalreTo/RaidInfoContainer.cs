@@ -21,7 +21,7 @@ namespace LitJson.CalreTo
 
         public string ToJson()
         {
-            return this.ToJson();
+            return JsonMapper.ToJson(this);
         }
 
         public bool IsKillerUnit(int card_id)
