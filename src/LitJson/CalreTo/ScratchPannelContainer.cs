@@ -10,7 +10,7 @@ namespace LitJson.CalreTo
 
         public string ToJson()
         {
-            return this.ToJson();
+            return JsonMapper.ToJson(this);
         }
     }
 }
