@@ -215,9 +215,9 @@ public class LoginBonusPrefab : MonoBehaviour
 	//
 	void Start()
 	{
-		// For any day from 1 upward this gives day - 1 (day 3 gives 2), but day 0 throws a
-		// division by zero. No wrap-around takes place.
-		MyDay = (MyLoginBonusCollection.day - 1) % MyLoginBonusCollection.day;
+		// For any day from 1 upward this gives the zero-based index within the cycle, wrapping
+		// around when day is larger than the cycle length.
+		MyDay = (MyLoginBonusCollection.day - 1) % Math.Max(MyLoginBonusCollection.container.Length, 1);
 
 		switch (MyLoginBonusCollection.container.Length)
 		{
@@ -303,8 +303,7 @@ public class LoginBonusPrefab : MonoBehaviour
 			}
 		}
 
-		// Throws if MyDay is past the end of the container, for example when day is larger than
-		// the cycle length.
+		// MyDay already lies within the cycle, so this indexes today's container.
 		MyItemContainer = MyLoginBonusCollection.container[MyDay];
 
 		if (!string.IsNullOrEmpty(MyLoginBonusCollection.limit))
