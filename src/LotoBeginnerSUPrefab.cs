@@ -164,10 +164,11 @@ public class LotoBeginnerSUPrefab : MonoBehaviour
                 break;
                 default:
                 PopupError.Open(null);
-                break;
+                LoadingIcon.Instance.OFF();
+                return;
             }
-            // The state advances even after an error popup, so later steps can run with
-            // MyBeforeContainer unset.
+            // The state advances only after a successful response, so later steps always have
+            // MyBeforeContainer set.
             MyState = STATE.GET;
         }, PopupError.GetHandler(GetBeginnerSU)));
     }
