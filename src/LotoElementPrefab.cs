@@ -248,7 +248,7 @@ public class LotoElementPrefab : MonoBehaviour {
 				//undefine
 				default:
 					PopupError.Open();
-					MyState = STATE.LOAD;
+					MyState = STATE.STARTUP;
 				return;
 				}
 				
