@@ -190,6 +190,7 @@ public class LotoMenu : MenuBaseManagerSingleton<LotoMenu>
 			break;
 		default:
 			WaitIcon.Stop();
+			m_LoadState = LoadState.CANCEL;
 			PopupError.Open(null, null);
 			break;
 			}
@@ -487,11 +488,10 @@ public class LotoMenu : MenuBaseManagerSingleton<LotoMenu>
 			this.SetFirstMenu((MenuBase)LotoMenuRare.GetInstance());
 		}
 		else{
-			// This branch reads m_DefaultGacha and m_ReserveParam without a null check, so the
-			// layout must have produced a default gacha and a reservation must have been set
-			// before this runs.
-			int default_gacha_type = m_DefaultGacha.gacha_type;
-			int gacha_id = m_DefaultGacha.gacha_id;
+			// This branch reads m_ReserveParam without a null check, so a reservation must have
+			// been set before this runs; without a default gacha the rare tab is the fallback.
+			int default_gacha_type = m_DefaultGacha != null ? m_DefaultGacha.gacha_type : 0;
+			int gacha_id = m_DefaultGacha != null ? m_DefaultGacha.gacha_id : -1;
 			
 			GachaListContainer gacha_data = 
 				Array.Find(dataContainer.GachaList, (x) =>{ return x.gacha_id == m_ReserveParam.m_GachaID;});
