@@ -743,9 +743,9 @@ public class LotoMenuArmy : MenuBaseSingleton<LotoMenuArmy>
             XmlNode idAttr = dataElement.Attributes["id"];
             if (idAttr == null) { continue; }
             int id = int.Parse(idAttr.Value);
-            // Data blocks are skipped until one matches the starting gacha id; once a block has
-            // been taken, every later listed block that passes the gacha-list check replaces it,
-            // so the last such block in the file wins.
+            // Initialize leaves m_GameParam non-null, so no block is skipped here: each block on sale
+            // replaces the one before until the starting gacha's block is taken (the loop stops
+            // there), so with no such block the last one on sale wins.
             if ((id != this.m_StartGachaId) && (this.m_GameParam == null)) { continue; }
 			// A block whose id is not in the current gacha list is ignored, which keeps the screen
 			// on the first matching block that is still on sale.
@@ -801,6 +801,7 @@ public class LotoMenuArmy : MenuBaseSingleton<LotoMenuArmy>
                 // used by ChangeArmyType; the two are mapped only by FindIndex on m_Type.
                 this.m_GameParam.m_ArmyParam[index] = ap;
             }
+            if (id == this.m_StartGachaId) { break; }
         }
     }
 
@@ -808,8 +809,8 @@ public class LotoMenuArmy : MenuBaseSingleton<LotoMenuArmy>
     public override void Initialize()
     {
         base.Initialize();
-        // Reset before parsing so the first-block rule in DecompressXmlVer_0_1 applies on every
-        // open.
+        // Reset before parsing, non-null, so a menu opened without a starting gacha id still takes
+        // a block in DecompressXmlVer_0_1.
         this.m_GameParam = new GameParam();
 		// 属グループ取得
 		LotoMenuDataContainers.LotoData ld = dataContainer.LotoDatas.Find(
