@@ -775,6 +775,12 @@ public class LotoMenuEvent : MenuBaseSingleton<LotoMenuEvent>
 		m_AdPageAtlasName = LotoMenu.GetInstance().GetLotoAtlas(0).name;
 	}
 	
+	static string GetAttributeValue (XmlNode xn, string name)
+	{
+		XmlAttribute attr = xn.Attributes [name];
+		return attr == null ? null : attr.Value;
+	}
+
 	void DecompressXmlVer_0_1 (string xml_text)
 	{
 		XmlDocument document = new XmlDocument ();
@@ -825,8 +831,9 @@ public class LotoMenuEvent : MenuBaseSingleton<LotoMenuEvent>
 			}
 		}
 		
-		//該当する<Layout>タグがなければ何もしない
+		//該当する<Layout>タグがなければデフォルト設定を使う
 		if (optionLayout == null) {
+			DefaultAtlasSetting ();
 			return;
 		}
 
@@ -838,14 +845,14 @@ public class LotoMenuEvent : MenuBaseSingleton<LotoMenuEvent>
 			XmlNodeList xn_list = optionLayout.SelectNodes ("Sprite");
 			
 			foreach (XmlNode xn in xn_list) {
-				string game_object = xn.Attributes ["game_object"].Value; //objectからgameobjectというvalueの文字列を取得
+				string game_object = GetAttributeValue (xn, "game_object"); //objectからgameobjectというvalueの文字列を取得
 
 				//対応しているgame_objectが無い時はスキップする
-				if (!m_Sprites.ContainsKey (game_object)) {
+				if (game_object == null || !m_Sprites.ContainsKey (game_object)) {
 					continue;
 				}
 
-				string atlas_name = xn.Attributes ["atlas"].Value; //objectからatlasというvalueの文字列を取得
+				string atlas_name = GetAttributeValue (xn, "atlas"); //objectからatlasというvalueの文字列を取得
 				if (atlas_name == null) {
 					continue;
 				} else if (atlas_name == string.Empty) {
@@ -853,7 +860,7 @@ public class LotoMenuEvent : MenuBaseSingleton<LotoMenuEvent>
 					atlas_name = LotoMenu.GetInstance().GetLotoAtlas(0).name;
 				}
 
-				string sprite_name = xn.Attributes ["sprite_name"].Value; //objectからsprite_nameというvalueの文字列を取得
+				string sprite_name = GetAttributeValue (xn, "sprite_name"); //objectからsprite_nameというvalueの文字列を取得
 				if (sprite_name == null) {
 					continue;
 				}

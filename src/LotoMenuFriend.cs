@@ -369,17 +369,17 @@ public class LotoMenuFriend : MenuBaseSingleton<LotoMenuFriend>
     this.m_SpriteAssets = new List<LotoMenuFriend.SpriteAsset>();
     foreach (XmlNode current2 in xmlNode1.SelectNodes("Sprite"))
     {
-      // Sprites whose game_object has no UISprite under this menu are ignored.
-      string str1 = current2.Attributes["game_object"].Value;
-      if (this.m_Sprites.ContainsKey(str1))
+      // Sprites lacking an attribute, or whose game_object has no UISprite under this menu, are ignored.
+      string str1 = current2.Attributes["game_object"] == null ? null : current2.Attributes["game_object"].Value;
+      if (str1 != null && this.m_Sprites.ContainsKey(str1))
       {
-        string str2 = current2.Attributes["atlas"].Value;
+        string str2 = current2.Attributes["atlas"] == null ? null : current2.Attributes["atlas"].Value;
         if (str2 != null)
         {
           // An empty atlas attribute means the name of LotoMenu's atlas at index 0.
           if (str2 == string.Empty)
             str2 = ((UnityEngine.Object) LotoMenu.GetInstance().GetLotoAtlas(0)).name;
-          string str3 = current2.Attributes["sprite_name"].Value;
+          string str3 = current2.Attributes["sprite_name"] == null ? null : current2.Attributes["sprite_name"].Value;
           if (str3 != null)
             this.m_SpriteAssets.Add(new LotoMenuFriend.SpriteAsset(str1, str2, str3));
         }

@@ -756,9 +756,9 @@ public class LotoMenuLimit : MenuBaseSingleton<LotoMenuLimit>
         System.Xml.XmlNodeList asset_list = node_layout.SelectNodes("Sprite");
         foreach (System.Xml.XmlNode asset in asset_list)
         {
-            string go_name = asset.Attributes["game_object"].Value;
-            string atlas = asset.Attributes["atlas"].Value;
-            if (atlas == null)
+            string go_name = asset.Attributes["game_object"] == null ? null : asset.Attributes["game_object"].Value;
+            string atlas = asset.Attributes["atlas"] == null ? null : asset.Attributes["atlas"].Value;
+            if (go_name == null || atlas == null)
                 continue;
             // An empty atlas name means the first atlas held by LotoMenu.
             if (atlas == string.Empty)
@@ -766,7 +766,7 @@ public class LotoMenuLimit : MenuBaseSingleton<LotoMenuLimit>
                 UIAtlas def_atlas = LotoMenu.GetInstance().GetLotoAtlas(0);
                 atlas = def_atlas.name;
             }
-            string sprite_name = asset.Attributes["sprite_name"].Value;
+            string sprite_name = asset.Attributes["sprite_name"] == null ? null : asset.Attributes["sprite_name"].Value;
             if (sprite_name == null)
                 continue;
             m_SpriteAssets.Add(new SpriteAsset(go_name, atlas, sprite_name));
