@@ -93,10 +93,10 @@ public class LotoMenuFriend : MenuBaseSingleton<LotoMenuFriend>
       Debug.Log((object) "not once FriendLoto10");
     if (!LotoMenu.TryOnceLotoData(2, this.m_Group, out this.m_HighGachaList))
       Debug.Log((object) "not once ChanceLoto10");
-    // Without both tier lists nothing is loaded and m_IsBGLoaded is left as it was.
+    // Without both tier lists nothing is loaded and m_IsBGLoaded stays false.
+    this.m_IsBGLoaded = false;
     if (this.m_LowGachaList == null || this.m_HighGachaList == null)
       return;
-    this.m_IsBGLoaded = false;
     // Steps run strictly in order: layout XML, then the atlases it names, then the background.
     // Only the last step sets m_IsBGLoaded, and IsInitializeEnd waits on that flag.
     this.LoadXml((Action) (() => this.LoadAtlasListUp((Action) (() => this.BGLoad((Action) (() => this.m_IsBGLoaded = true))))));
@@ -363,9 +363,13 @@ public class LotoMenuFriend : MenuBaseSingleton<LotoMenuFriend>
           xmlNode1 = current1;
       }
     }
-    // With no usable Layout, m_SpriteAssets keeps whatever it held before.
+    // With no usable Layout, m_SpriteAssets keeps whatever it held before, or the built-in sprites if it held none.
     if (xmlNode1 == null)
+    {
+      if (this.m_SpriteAssets == null)
+        this.DefaultAtlasSetting();
       return;
+    }
     this.m_SpriteAssets = new List<LotoMenuFriend.SpriteAsset>();
     foreach (XmlNode current2 in xmlNode1.SelectNodes("Sprite"))
     {
