@@ -247,18 +247,18 @@ public class LotoMenuLimit : MenuBaseSingleton<LotoMenuLimit>
         SetAtlas();
 
         // When no draws are left (limit 0 or below), the "_close" sprite entry is used for the
-        // button. Its atlas is looked up in m_Atlas only.
+        // button. Its atlas is looked up in LotoMenu's shared atlases first, then in m_Atlas.
         SpriteAsset gacha1 = m_SpriteAssets.Find(x => x.m_ObjectName == (m_LimitGachaList.gacha_limit <= 0 ? "Summon1_close" : "Summon1"));
         m_SpriteAssets.ForEach(x => { Debug.Log(x.m_ObjectName); });
         if (gacha1 != null)
         {
-            m_Sprites["Summon1"].atlas = m_Atlas[gacha1.m_AtlasName];
+            m_Sprites["Summon1"].atlas = LotoMenu.GetInstance().GetLotoAtlas(gacha1.m_AtlasName) ?? m_Atlas[gacha1.m_AtlasName];
             m_Sprites["Summon1"].spriteName = gacha1.m_SpriteName;
         }
         SpriteAsset gacha10 = m_SpriteAssets.Find(x => x.m_ObjectName == (m_Limit10GachaList.gacha_limit <= 0 ? "Summon10_close" : "Summon10"));
         if (gacha10 != null)
         {
-            m_Sprites["Summon10"].atlas = m_Atlas[gacha10.m_AtlasName];
+            m_Sprites["Summon10"].atlas = LotoMenu.GetInstance().GetLotoAtlas(gacha10.m_AtlasName) ?? m_Atlas[gacha10.m_AtlasName];
             m_Sprites["Summon10"].spriteName = gacha10.m_SpriteName;
         }
 
@@ -715,7 +715,7 @@ public class LotoMenuLimit : MenuBaseSingleton<LotoMenuLimit>
     /// <summary>
     /// A layout with gacha_id -1 is the fallback, and only the first such layout counts. A layout
     /// matching either list's id replaces it whatever its position, and the last match wins. If
-    /// nothing matches, m_SpriteAssets is left as it was.
+    /// nothing matches, m_SpriteAssets is left as it was, or set to the built-in table if unset.
     /// </summary>
     private void DecompressXmlVer_0_1(string xml_text)
     {
@@ -749,7 +749,11 @@ public class LotoMenuLimit : MenuBaseSingleton<LotoMenuLimit>
         }
 
         if (node_layout == null)
+        {
+            if (m_SpriteAssets == null)
+                DefaultAtlasSetting();
             return;
+        }
 
         m_SpriteAssets = new List<SpriteAsset>();
 
