@@ -53,6 +53,10 @@ public class LotoMenuProductList : MenuBaseSingleton< LotoMenuProductList >
 	public override void Initialize()
 	{
 		m_IsGetLineup = false;
+		disp = 0;
+		prob = new float[3];
+		rarity = new int[] { 1, 1, 1 };
+		sentence = "確率の説明を載せるよ";
 
 		Action get_gacha_lineup = null;
 		get_gacha_lineup = ()=>
