@@ -177,6 +177,12 @@ public class LotoMenuRare : MenuBaseSingleton<LotoMenuRare>
     {
         m_IsBGLoaded = false;
 
+        if (m_RareGachaList == null)
+        {
+            m_IsBGLoaded = true;
+            return;
+        }
+
         // 背景
         WaitIcon.Go(0.0f);
 
@@ -209,7 +215,8 @@ public class LotoMenuRare : MenuBaseSingleton<LotoMenuRare>
             Predicate<LotoMenuDataContainers.LotoWebView> match = (x) => {
                 // Matches a web view registered for either the single or the ten-draw list;
                 // Array.Find returns the first match.
-                return x.id == m_RareGachaList.gacha_id || x.id == m_Rare10GachaList.gacha_id;
+                return (m_RareGachaList != null && x.id == m_RareGachaList.gacha_id) ||
+                       (m_Rare10GachaList != null && x.id == m_Rare10GachaList.gacha_id);
             };
             var param = Array.Find(dataContainer.LotoWebViews, match);
 
@@ -747,9 +754,8 @@ public class LotoMenuRare : MenuBaseSingleton<LotoMenuRare>
 
         SetListAndWebButton();
 
-        // This needs m_RareGachaList set; the tutorial path returns earlier, so it is not reached
-        // without the list.
-        if (m_RareGachaList.parts.Length == 0)
+        // Without a single-draw list there are no pages, so the scroll button is hidden.
+        if (m_RareGachaList == null || m_RareGachaList.parts.Length == 0)
         {
             m_ScrollButton.gameObject.SetActive(false);
         }
