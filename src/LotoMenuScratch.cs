@@ -46,6 +46,7 @@ public class LotoMenuScratch : MenuBaseSingleton<LotoMenuScratch>
 	/// Set only by the background load callback; IsInitializeEnd waits on it.
 	/// </summary>
 	private bool m_IsBGLoaded = false;
+	private bool m_IsShopListError = false;
 
 	//その他サムネイルなどで使用するBundle
 	//プレハブに貼っておくとメモリに残るのでプログラムで取得し
@@ -167,11 +168,12 @@ public class LotoMenuScratch : MenuBaseSingleton<LotoMenuScratch>
             m_Group = checkGachaData.groupId;
         }
 
-        // On failure m_Scratch10GachaList stays null; GetShopItemList and the bg path read below
-        // dereference it, and InitializeCancel treats null as invalid data.
+        // On failure m_Scratch10GachaList stays null and nothing is loaded; IsInitializeCancel
+        // then cancels, and InitializeCancel treats null as invalid data.
         if (!LotoMenu.TryOnceLotoData((int)LotoMenu.LotoType.Scratch10, m_Group, out m_Scratch10GachaList))
         {
             Debug.Log("not once Scratch");
+            return;
         }
         
 		//NETWORK Shop一覧取得
@@ -280,6 +282,7 @@ public class LotoMenuScratch : MenuBaseSingleton<LotoMenuScratch>
 	private void GetShopItemList()
 	{
 		dataContainer.ScratchPannelList = null;
+		m_IsShopListError = false;
 		WaitIcon.Go();
 		dataContainer.Cm.setTask(dataContainer.Con.GetScratchList(m_Scratch10GachaList.gacha_id, getScratchListRes =>
 		{
@@ -305,6 +308,10 @@ public class LotoMenuScratch : MenuBaseSingleton<LotoMenuScratch>
 					}
 					m_IsDoubleChanceAnimLoaded = true;
 				}
+			}
+			else
+			{
+				m_IsShopListError = true;
 			}
 			// Always tell the connection manager the task finished, success or not.
 			dataContainer.Cm.finish();
@@ -393,11 +400,15 @@ public class LotoMenuScratch : MenuBaseSingleton<LotoMenuScratch>
 	}
 
 	/// <summary>
-	/// Only a background bundle error cancels initialization; atlas and anim errors go through
-	/// their own retry popups instead.
+	/// A missing scratch gacha, a failed scratch list or a background bundle error cancels
+	/// initialization; atlas and anim errors go through their own retry popups instead.
 	/// </summary>
 	public override bool IsInitializeCancel()
 	{
+		if (m_Scratch10GachaList == null || m_IsShopListError)
+		{
+			return true;
+		}
 		if(m_BGAssetBundle != null && m_BGAssetBundle.isError)
 		{
 			return true;
@@ -412,6 +423,10 @@ public class LotoMenuScratch : MenuBaseSingleton<LotoMenuScratch>
 		if (m_Scratch10GachaList == null)
 		{
 			errmsg = "不正なデータが存在するため選択できません。";
+		}
+		else if (m_IsShopListError)
+		{
+			errmsg = "通信に失敗しました。";
 		}
 		else
 		{
