@@ -283,10 +283,10 @@ public class LotoStepUpPrefab : MonoBehaviour
 					break;
 				default:
 					PopupError.Open();
-					break;
+					return;
 			}
-			// The state advances even on an error reply, so the flow continues after the error
-			// popup.
+			// The state advances only on a successful reply; an error reply stops the flow at the
+			// error popup.
 			MyState = STATE.GET;
 		}, PopupError.GetHandler( GetStepUp ) ));
 	}
@@ -303,15 +303,15 @@ public class LotoStepUpPrefab : MonoBehaviour
 				case global::CalreTo.result.Success:
 					//!< 復号.
 					List<StepUpGachaInfoContainer> restoreData = LitJson.JsonMapper.ToObject< List<StepUpGachaInfoContainer> >( res.XmlData );
-					// Settings are matched by the single-draw id only; Find yields null when no
-					// entry has that KeyID.
-					MyStepUpGachaInfoContainer = restoreData.Find( x => x.KeyID == My1GachaID );
+					// Settings are matched by the same id as the progress request; Find yields null
+					// when no entry has that KeyID.
+					MyStepUpGachaInfoContainer = restoreData.Find( x => x.KeyID == ( My1GachaID == -1 ? My10GachaID : My1GachaID ) );
 					break;
 				default:
 					PopupError.Open();
 					break;
 			}
-			// Advances even when the request failed, just as GetStepUp does.
+			// Advances even when the request failed.
 			MyState = STATE.LOAD;
 		}, PopupError.GetHandler( () =>
 		{
