@@ -192,7 +192,7 @@ public class MainMenu : MonoBehaviour
 		}
 
 		//ガチャ指定
-		if ( link.StartsWith( "Move2" ) ) {
+		if ( link.StartsWith( "Move2" ) && !link.StartsWith( "Move21" ) ) {
 			link = link.Replace( "Move2", "RareGachaTop" );
 		}else if ( link.StartsWith( "Move8" ) ) {
 			link = link.Replace( "Move8", "EventGachaTop" );
