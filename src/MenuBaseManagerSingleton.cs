@@ -56,6 +56,9 @@ public abstract class MenuBaseManagerSingleton<T> : MenuManagerBase where T : Me
 	{
 		Debug.Log( "Singleton OnDestory: " + this.gameObject.name );
 		_OnDestroy();
-		_instance = default(T);
+		if( _instance == this )
+		{
+			_instance = default(T);
+		}
 	}
 }
