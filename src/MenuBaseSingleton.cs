@@ -48,6 +48,6 @@ public abstract class MenuBaseSingleton<T> : MenuBase where T : MenuBase
 	{
 		Debug.Log( "Singleton OnDestory: " + this.gameObject.name );
 		_OnDestroy();
-		_instance = default(T);
+		if( _instance == this ){ _instance = default(T); }
 	}
 }
