@@ -182,7 +182,10 @@ public class MenuFrame : MonoBehaviour {
         /// </summary>
         private void OnDestroy()
         {
-                _implemented = null;
+                if (_implemented == this)
+                {
+                        _implemented = null;
+                }
         }
         
 	/// <summary>
