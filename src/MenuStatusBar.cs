@@ -64,7 +64,10 @@ public class MenuStatusBar : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		MenuStatusBar._implemented = null;
+		if (MenuStatusBar._implemented == this)
+		{
+			MenuStatusBar._implemented = null;
+		}
 	}
 	
         /// <summary>
