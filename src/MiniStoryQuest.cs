@@ -583,7 +583,10 @@ public class MiniStoryQuest : MenuBaseSingleton<MiniStoryQuest>
 			if (nodeData != null && !currentEventQuest.quest[0].isClear() && nodeData.m_Quest.quest[0].isClear())
 			{
 				PresentContainer m_Present = nodeData.m_Present;
-				new PopupMessage.Builder().setText(string.Format("[000000]クエストクリアの報酬として[-]\n[FF0000]{0}x{1}{2}[-]\n[000000]がプレゼントボックスに贈られました。[-]", m_Present.name, m_Present.amount, m_Present.unit_name)).setTitle("確認").addButton(PopupButton.typeOk, null).open();
+				if (m_Present != null)
+				{
+					new PopupMessage.Builder().setText(string.Format("[000000]クエストクリアの報酬として[-]\n[FF0000]{0}x{1}{2}[-]\n[000000]がプレゼントボックスに贈られました。[-]", m_Present.name, m_Present.amount, m_Present.unit_name)).setTitle("確認").addButton(PopupButton.typeOk, null).open();
+				}
 				// Replaces the saved quest with the fresh state so that the popup is not shown
 				// again on a later Begin.
 				dataContainer.CurrentEventQuest = nodeData.m_Quest;
