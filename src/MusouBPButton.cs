@@ -129,11 +129,13 @@ public class MusouBPButton : MonoBehaviour {
 		//残りBP数.
 		long rest_bp = 0;
 
-		// The countdown shows only below max_bp. Once hidden at max, nothing in UpdateBP enables
-		// it again.
+		// The countdown shows only below max_bp. It is hidden at max and shown again once bp
+		// drops below it.
 		if(m_BPManager.Param.bp != m_BPManager.Param.max_bp){
 			rest_bp = m_BPManager.GetBPRestTime();
 			m_Labels["BPLabel"].text = GetLimitStr( rest_bp );
+			m_Sprites["BPInfoFrame"].enabled = true;
+			m_Labels["BPLabel"].enabled = true;
 		}else{
 			//BP最大なので非表示.
 			m_Sprites["BPInfoFrame"].enabled = false;
