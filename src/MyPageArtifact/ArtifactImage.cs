@@ -30,7 +30,7 @@ namespace MyPageArtifact
             if (null == _badge_obj) { return null; }
 
             // バッジ画像ロード
-            Texture _badge_texture = Resources.Load<Texture>("OnRom/MyPage/Artifact" + file_name);
+            Texture _badge_texture = Resources.Load<Texture>("OnRom/MyPage/Artifact/" + file_name);
             // When the texture is missing, the empty object is still returned, without being
             // parented or reset.
             if (null == _badge_texture) { return _badge_obj; }
