@@ -94,11 +94,12 @@ public partial class MyPageTransControl
     //=== GuildTopMenu ===================//
     private static void GuildTopMenu_AddAction(object obj, bool trans)
     {
-        // A clan_id of -1 means the user has no guild. Members are sent to GuildTopMenu through
-        // _Trans, because this screen is only for users without a guild.
+        // A clan_id of -1 means the user has no guild. Members are shown the member guild top,
+        // and users without a guild the solo top.
         if (dataContainer.UserBase.clan_id != -1)
         {
-            Instance._Trans("GuildTopMenu", obj);
+            GuildMenu.GetInstance().SetOpenMenu(GuildMenuTop.GetInstance(), true);
+            MainMenu.GetInstance().OpenManager(GuildMenu.GetInstance());
         }
         else
         {
