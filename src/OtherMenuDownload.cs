@@ -4,7 +4,7 @@ using UnityEngine;
 // 一括ダウンロードメニュー
 public class OtherMenuDownload : MenuBaseSingleton<OtherMenuDownload>
 {
-	public MenuManagerBase Manager => OtherMenu.GetInstance();
+	public override MenuManagerBase Manager => OtherMenu.GetInstance();
 
 	public static OtherMenuDownload GetInstance() => GetInstance("Prefabs/MyPage/Other/DownloadMenu");
 
