@@ -244,7 +244,14 @@ public class PlayerCard : MonoBehaviour
                 // The wave effect plays once. When its particle time reaches the duration (0.001
                 // allows for float error), it hands over to mCardSkillMax, and that object's
                 // active state stops the wave restarting.
-                if(!mElementWaveObj.activeSelf && !mCardSkillMax.IsActive())
+                if(mElementWaveObj == null)
+                {
+                    if(!mCardSkillMax.IsActive())
+                    {
+                        mCardSkillMax.SetActive(true);
+                    }
+                }
+                else if(!mElementWaveObj.activeSelf && !mCardSkillMax.IsActive())
                 {
                     mElementWaveObj.SetActive(true);
                 }
@@ -256,7 +263,7 @@ public class PlayerCard : MonoBehaviour
             }
             else
             {
-                if(mElementWaveObj.activeSelf)
+                if(mElementWaveObj != null && mElementWaveObj.activeSelf)
                 {
                     mElementWaveObj.SetActive(false);
                 }
@@ -274,7 +281,10 @@ public class PlayerCard : MonoBehaviour
             mLifeGaugeObj.SetActive(false);
             mSkillGaugeObj.SetActive(false);
             mCardLvObj.SetActive(false);
-            mElementWaveObj.SetActive(false);
+            if(mElementWaveObj != null)
+            {
+                mElementWaveObj.SetActive(false);
+            }
             mCardSkillMax.SetActive(false);
             mCardLvSocre.OffVisible();
             mCardHpScore.OffVisible();
