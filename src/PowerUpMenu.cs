@@ -132,8 +132,12 @@ public class PowerUpMenu : MenuBaseSingleton<PowerUpMenu>
 
 		// 処理速度重視のため、初期値も設定
 		m_Level = m_CardData.level;
-		// The target starts one level above the current level, the smallest level-up allowed.
-		m_Level++;	// 次のレベルになる
+		// The target starts one level above the current level, the smallest level-up allowed,
+		// unless the card is already at max level.
+		if (m_Level < m_CardData.max_level)
+		{
+			m_Level++;	// 次のレベルになる
+		}
 
 		// 各ボタンタップ
 		m_Actions[(int)ButtonType.PlusOne_Long].m_Action = () => {
