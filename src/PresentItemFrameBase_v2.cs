@@ -134,8 +134,8 @@ public class PresentItemFrameBase_v2 : MonoBehaviour
                 return true;
         }
 
-        // For unknown types no icon is created, so the field from an earlier Set, which may
-        // already be destroyed, or null is used next.
+        // Unknown types get an item icon, so the field used next is always a fresh one.
+        _InstantiateItem();
         return false;
     }
 
