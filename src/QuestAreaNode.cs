@@ -132,7 +132,7 @@ public class QuestAreaNode : MonoBehaviour {
 
 			for( int j = 0; j < data.quest[i].disp_clear.Length; j++ )
 			{
-				if(data.quest[i].disp_clear[j])
+				if(data.quest[i].disp_clear[j] && i < clearRecord.Length)
 					clearRecord[i] = true;
 			}
 		}
