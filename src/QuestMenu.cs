@@ -190,6 +190,7 @@ public class QuestMenu : MenuBaseManagerSingleton<QuestMenu>
     /// </summary>
     private void GetQuestList()
     {
+        QuestMapContainer[] prev_quest_list = dataContainer.QuestList;
 
         System.Action<GetQuestListCompressResponse> BeginLoad =
             (GetQuestListCompressResponse x) =>
@@ -210,9 +211,9 @@ public class QuestMenu : MenuBaseManagerSingleton<QuestMenu>
                         NextStep(x);
                         break;
                     case GetQuestType.RENEW:
-                        // Captured before Renew compares it with the newly stored list; the
-                        // comparison relies on the list having been replaced by then.
-                        QuestMapContainer[] prev_list = dataContainer.QuestList;
+                        // Captured before the request stores the new list; Renew compares it with
+                        // the newly stored list.
+                        QuestMapContainer[] prev_list = prev_quest_list ?? dataContainer.QuestList;
 
                         System.Action Renew =
                             () =>
