@@ -297,7 +297,7 @@ public class QuestMenuConfirmation : MenuBaseSingleton<QuestMenuConfirmation>
 		}
 		else if(dataContainer.QuestTypeID == dataContainer.QuestType.Story)
 		{
-			if(! IsInitializedButton(StoryStartEasyFile,StoryStartNormalFile,StoryStartHardFile) )
+			if(! IsInitializedButton(System.IO.Path.GetFileName(StoryStartEasyFile),System.IO.Path.GetFileName(StoryStartNormalFile),System.IO.Path.GetFileName(StoryStartHardFile)) )
 				return false;
 			if(m_Atlas == null)
 				return false;
@@ -1251,6 +1251,13 @@ public class QuestMenuConfirmation : MenuBaseSingleton<QuestMenuConfirmation>
 				} else {
 					MainMenu.GetInstance().ChangeSceneFade("BattleLoad");
 				}		
+			} else {
+				new PopupMessage.Builder()
+					.setText("エラーが発生しました。")
+					.addButton(PopupButton.typeOk,(mes) => {
+						mes.close();
+					})
+					.open();
 			}
 			dataContainer.Cm.finish ();
 		}, StartQuestError(),
