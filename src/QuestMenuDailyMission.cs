@@ -153,18 +153,21 @@ public class QuestMenuDailyMission : MenuBaseSingleton<QuestMenuDailyMission>
 		m_LocalMap.mainTexture = null;
 
         LitJson.CalreTo.EventQuestContainer eventQuest = dataContainer.getCurrentEventQuest();
-		// Any missing level of event data ends the load with no file request, and WaitIcon is left
-		// started.
+		// Any missing level of event data ends the load with no file request, and WaitIcon is
+		// stopped.
 		if( eventQuest == null )
 		{
+			WaitIcon.Stop();
 			return;
 		}
 		if( eventQuest.quest == null || eventQuest.quest.Length == 0 )
 		{
+			WaitIcon.Stop();
 			return;
 		}
 		if( eventQuest.quest[0].quest == null || eventQuest.quest[0].quest.Length == 0 )
 		{
+			WaitIcon.Stop();
 			return;
 		}
 
