@@ -297,6 +297,9 @@ public class QuestMenuMusouMission : MenuBaseSingleton<QuestMenuMusouMission>
 							DecompressSwitching(GetLayoutXmlRes.XmlData);
 							if (complete != null)
 								complete();
+						} else {
+							WaitIcon.Stop();
+							PopupError.Open(null, get_xml);
 						}
 					},
 					PopupError.GetHandler(get_xml),
@@ -451,7 +454,9 @@ public class QuestMenuMusouMission : MenuBaseSingleton<QuestMenuMusouMission>
 							complete();
 					}
 					else {
-						PopupError.GetHandler();
+						PopupError.Open(null, () => {
+							LoadMusoData(complete);
+						});
 					}
 
 				},
