@@ -366,7 +366,7 @@ public class QuestMenuSelectHero : MenuBaseSingleton<QuestMenuSelectHero>
 		SetRefineBarTitle( rarity_refine );
 
 		//スクロールバーの全体サイズの調整
-		this.m_TotalHeight.height = ( m_ViewList.Count / Column ) * CardNodeHeight;
+		this.m_TotalHeight.height = ( ( m_ViewList.Count + Column - 1 ) / Column ) * CardNodeHeight;
 
 		// Example: a height of 228 gives y = 114 - 200 + 143 = 57.
 		float y = this.m_TotalHeight.height / 2 - 200 + 143; //200=表示パネルサイズ 143=最初のItem中心からパネル上部までの距離
