@@ -60,6 +60,7 @@ public class QuestMenuStoryMission2 : MenuBaseSingleton<QuestMenuStoryMission2>
 
 	private UIAtlas m_Atlas;
 	private AssetBundleObjects m_AtlasAssetBundle;
+	private bool m_AtlasLoading = false;
 
 	private AssetBundleObjects m_AssetBundleObjects;
 	
@@ -268,8 +269,8 @@ public class QuestMenuStoryMission2 : MenuBaseSingleton<QuestMenuStoryMission2>
 
 	public override bool IsInitializeEnd()
 	{
-		// Ready only when the background, every shown page and the extra bundles have all loaded.
-		// Initialize must run first.
+		// Ready only when the background, every shown page, the extra bundles and any requested
+		// atlas have all loaded. Initialize must run first.
 		if( IsInitializeCancel() ){ return false; }
 		
 		if( !BackGroundManager.IsLoadSetBGAssetBundle() ){ return false; }
@@ -286,6 +287,8 @@ public class QuestMenuStoryMission2 : MenuBaseSingleton<QuestMenuStoryMission2>
 		}
 		
 		if( !m_AssetBundleLoader.IsComplete() ){ return false; }
+		
+		if( m_AtlasLoading ){ return false; }
 		
 		return true;
 	}
@@ -308,6 +311,7 @@ public class QuestMenuStoryMission2 : MenuBaseSingleton<QuestMenuStoryMission2>
 			// The error path hands this to PopupError before clearing it. A retry runs the whole
 			// load again.
 			m_AtlasAssetBundle = null;
+			m_AtlasLoading = false;
 			
 			GameObject gObj = (GameObject)asset;
 			UIAtlas atlas = gObj.GetComponent<UIAtlas>();
@@ -336,13 +340,15 @@ public class QuestMenuStoryMission2 : MenuBaseSingleton<QuestMenuStoryMission2>
 			m_AtlasAssetBundle = null;
 		};
 
-		// Cleared first so an old atlas never carries over. With no atlas_url, nothing is loaded
-		// and the wait icon runs until Begin stops it.
+		// Cleared first so an old atlas never carries over. With a null or empty atlas_url,
+		// nothing is loaded and the wait icon runs until Begin stops it.
 		m_Atlas = null;
+		m_AtlasLoading = false;
 		
 		string atlasname = dataContainer.Storylist[0].eventdata.atlas_url;
-		if( atlasname == null ){ return; }
+		if( string.IsNullOrEmpty( atlasname ) ){ return; }
 		
+		m_AtlasLoading = true;
 		m_AtlasAssetBundle = loader1.LoadStart( "Event/quest/" + atlasname, TaskCallback, ErrorCallback, false );
 	}
 	
