@@ -179,7 +179,7 @@ public class QuestStoryMissionPage2 : MonoBehaviour
 	};
 
 		// The path is stored before the early returns. IsInitialize checks it, so an empty name
-		// makes the page report ready right away.
+		// makes the page report ready right away; the later returns clear it for that reason.
 		m_BundlePath = file_name;
 		if (m_BundlePath == null || m_BundlePath == string.Empty) {
 			return;
@@ -189,16 +189,19 @@ public class QuestStoryMissionPage2 : MonoBehaviour
 
 		LitJson.CalreTo.EventQuestContainer container = dataContainer.getCurrentEventQuest ();
 		if (container == null) {
+			m_BundlePath = string.Empty;
 			return;
 		}
 
 		if (container.quest == null || container.quest.Length == 0) {
+			m_BundlePath = string.Empty;
 			return;
 		}
 
 		// The load only goes ahead when the current event has at least one quest with difficulty
 		// entries.
 		if (container.quest [0].quest == null || container.quest [0].quest.Length == 0) {
+			m_BundlePath = string.Empty;
 			return;
 		}
 
