@@ -76,7 +76,7 @@ public class QuestWorldMap : MonoBehaviour
 			m_Nodes.Add( node );
 		}
 
-		for( int i = 0; i < m_Nodes.Count; i++ )
+		for( int i = 0; i < dataContainer.QuestList.Length; i++ )
 		{
 			// The icon number is the country id plus one, two digits wide, e.g. id 4 gives
 			// "tx_q_world_map_icon05".
@@ -224,9 +224,9 @@ public class QuestWorldMap : MonoBehaviour
 			TweenAlpha.Begin( m_OpenCloudLeft.gameObject   , 0      , 0);
 			TweenAlpha.Begin( m_OpenCloudRight.gameObject  , 0      , 0);
 		}
-		// The view centers on the last node in the list; with an empty list index is -1 and the
-		// method stops here.
-		int index = dataContainer.QuestList.Length - 1;
+		// The view centers on the last node in the list; with an empty or missing list index is -1
+		// and the method stops here.
+		int index = ( dataContainer.QuestList == null ) ? -1 : dataContainer.QuestList.Length - 1;
 
 		if( index < 0 || index >= m_Nodes.Count )
 		{
