@@ -59,7 +59,7 @@ public class ResourceCacheManager : MonoBehaviour
     }
 
     #region TryGetValue(key, out value)
-    public bool TryGetValue(string key, UnityEngine.Object obj)
+    public bool TryGetValue(string key, out UnityEngine.Object obj)
     {
         return m_ResourceCache.TryGetValue(key, out obj);
     }
