@@ -21,11 +21,13 @@ public class ResourceRetention_Font : MonoBehaviour {
     }
 
     /// <summary>
-    /// Any instance destroyed clears the static reference, including a duplicate destroyed in
-    /// Awake.
+    /// Only the registered instance clears the static reference; a duplicate destroyed in
+    /// Awake leaves it.
     /// </summary>
     void OnDestroy() {
         MyResource = null;
-        ResourceRetention_Font.MyInstance = null;
+        if (ResourceRetention_Font.MyInstance == this) {
+            ResourceRetention_Font.MyInstance = null;
+        }
     }
 }
