@@ -182,6 +182,7 @@ public class ScoreManager : MonoBehaviour
             }
 
             CalcPosUpdate();
+            if (mZeroInvisible == false) { ShowAllSlots(); }
         }
     }
     public void AddScore(int nScore)
@@ -230,7 +231,16 @@ public class ScoreManager : MonoBehaviour
                 mVal4.MakePixelPerfect();
             }
             CalcPosUpdate();
+            if (mZeroInvisible == false) { ShowAllSlots(); }
         }
+    }
+    private void ShowAllSlots()
+    {
+        if (mVal0Obj) { mVal0Obj.SetActive(true); }
+        if (mVal1Obj) { mVal1Obj.SetActive(true); }
+        if (mVal2Obj) { mVal2Obj.SetActive(true); }
+        if (mVal3Obj) { mVal3Obj.SetActive(true); }
+        if (mVal4Obj) { mVal4Obj.SetActive(true); }
     }
     public int GetScore()
     {
