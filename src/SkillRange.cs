@@ -325,7 +325,7 @@ public class SkillRange : UnityEngine.MonoBehaviour
                 // The sphere's centre is placed half a range ahead of the unit along the given
                 // facing, plus the vertical shift.
                 mCalcPos.x += ( mPosVec.x * mRangeHalfWid );
-                mCalcPos.y += ( ( mPosVec.y * mRangeHalfHei ) + mSubYVal );
+                mCalcPos.y += ( mPosVec.y * mRangeHalfHei );
                 mCalcScale.x = mRangeWid / BASE_RANGE_WID_SIZE;
                 mCalcScale.y = mRangeHei / BASE_RANGE_HEI_SIZE;
                 mCalcScale.z = 0.1f;
