@@ -53,6 +53,7 @@ public class StoryManager : MonoBehaviour
 	/// Drawn copies, one slot per stage position: 0 is left, 1 is centre, 2 is right.
 	/// </summary>
 	private StoryChr[] mChrStDraw;
+	private int[] mChrStDrawIndex;
 
 	private GameObject[] mBgObj;
 	private int[] mBgID;
@@ -347,6 +348,7 @@ public class StoryManager : MonoBehaviour
 
 		// 描画キャラ情報
 		mChrStDraw = new StoryChr[DRAW_CHR_MAX];
+		mChrStDrawIndex = new int[DRAW_CHR_MAX];
 
 		// 背景
 		mBgObj = new GameObject[BG_MAX];
@@ -761,7 +763,7 @@ public class StoryManager : MonoBehaviour
 				case eLOAD_DATA_STATE.eDATA_CHR:
 					if (!mLoadChrFlag)
 					{
-						if (!mBundleLoadFlag)
+						if (!mBundleLoadFlag && mChrCount < mLoadChrDataID.Length)
 						{
 							mHeroBundleFlag = false;
 
@@ -879,7 +881,7 @@ public class StoryManager : MonoBehaviour
 				case eLOAD_DATA_STATE.eDATA_BG:
 					if (!mLoadBgFlag)
 					{
-						if (!mBundleLoadFlag)
+						if (!mBundleLoadFlag && mBgCount < mLoadBgDataID.Length)
 						{
 							string url = Global.GetStoryBgImageUrl(mLoadBgDataID[mBgCount]);
 							string[] assetBundleList = new string[] { "bg" + mLoadBgDataID[mBgCount].ToString("D2") };
@@ -1929,6 +1931,7 @@ public class StoryManager : MonoBehaviour
 		}
 
 		mChrStDraw[mNextPosID] = (StoryChr)Instantiate(mChrSt[mIndex]);
+		mChrStDrawIndex[mNextPosID] = mIndex;
 		mChrStDraw[mNextPosID].SetStoryManager(this);
 		mChrStDraw[mNextPosID].transform.parent = mChrSt[mIndex].transform.parent;
 
@@ -2173,7 +2176,10 @@ public class StoryManager : MonoBehaviour
 			mBackLogCount++;
 			mNextCount++;
 
-			SaveStoryLogData(mBackLogCount);
+			if (mBackLogCount < MSG_LOG_MAX)
+			{
+				SaveStoryLogData(mBackLogCount);
+			}
 		}
 		else
 		{
@@ -2209,7 +2215,7 @@ public class StoryManager : MonoBehaviour
 			{
 				mChrSt[i].SetActive(-1);
 
-				if (mChrID[i] == dataContainer.NovelChar[mTalkID].res_id)
+				if (mTalkID != -1 && mChrID[i] == dataContainer.NovelChar[mTalkID].res_id)
 				{
 					mTalkID = -1;
 					mTalkFlg = false;
@@ -2339,7 +2345,7 @@ public class StoryManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Flips the drawn copy in the slot matching this loaded index.
+	/// Flips the drawn copy in the slot where this character was placed.
 	/// </summary>
 	private void SreSetting(int nID)
 	{
@@ -2347,13 +2353,18 @@ public class StoryManager : MonoBehaviour
 		{
 			if (mChrID[i] == nID)
 			{
-				if (mChrStDraw[i].GetRightFlag())
+				if (mChrStDraw[mChrPosID[i]] == null)
 				{
-					mChrStDraw[i].SetReversal(false);
+					break;
+				}
+
+				if (mChrStDraw[mChrPosID[i]].GetRightFlag())
+				{
+					mChrStDraw[mChrPosID[i]].SetReversal(false);
 				}
 				else
 				{
-					mChrStDraw[i].SetReversal(true);
+					mChrStDraw[mChrPosID[i]].SetReversal(true);
 				}
 
 				break;
@@ -2652,6 +2663,11 @@ public class StoryManager : MonoBehaviour
 			mBackLogCount -= 1;
 		}
 
+		if (mBackLogCount >= MSG_LOG_MAX)
+		{
+			mBackLogCount = MSG_LOG_MAX - 1;
+		}
+
 		// At the first page the cover is left fully over the screen. On later pages it is moved
 		// off screen.
 		if (mBackLogCount <= 0)
@@ -2683,6 +2699,14 @@ public class StoryManager : MonoBehaviour
 			mChangeScreenSprite.color = new Color(1.0f, 1.0f, 1.0f, mFadeAlpha);
 		}
 
+		for (int i = 0; i < DRAW_CHR_MAX; i++)
+		{
+			if (mChrStDraw[i] != null)
+			{
+				mChrStDraw[i].SetActive(-1);
+			}
+		}
+
 		for (int i = 0; i < mChrCount; ++i)
 		{
 			// メッセージと名前初期化
@@ -2694,22 +2718,12 @@ public class StoryManager : MonoBehaviour
 				mChrSt[i].SetActive(-1);
 			}
 
+			// Restored as a drawn copy in its saved slot, as ChrSetting places it during play.
 			if (mBackLogData[mBackLogCount].mVisibleFaceID[i] >= 0)
 			{
-				mChrSt[i].SetPos(mBackLogData[mBackLogCount].mVisibleChrPos[i].x, mBackLogData[mBackLogCount].mVisibleChrPos[i].y, 0.0f);
-				mChrSt[i].SetReversal(mBackLogData[mBackLogCount].mVisibleChrRightFlag[i]);
-				mChrSt[i].SetActive(mBackLogData[mBackLogCount].mVisibleFaceID[i]);
-
-				if (i == mBackLogData[mBackLogCount].mChrIndex)
-				{
-					mChrSt[i].SetTalk(true);
-				}
-				else
-				{
-					mChrSt[i].SetTalk(false);
-				}
-
-				mChrPosID[i] = mBackLogData[mBackLogCount].mVisibleChrPosID[i];
+				mNextPosID = mBackLogData[mBackLogCount].mVisibleChrPosID[i];
+				ChrSetting(mChrID[i], mBackLogData[mBackLogCount].mVisibleFaceID[i], i == mBackLogData[mBackLogCount].mChrIndex);
+				mChrStDraw[mNextPosID].SetReversal(mBackLogData[mBackLogCount].mVisibleChrRightFlag[i]);
 			}
 		}
 
@@ -2822,6 +2836,19 @@ public class StoryManager : MonoBehaviour
 
 				mBackLogData[nID].mVisibleChrPos[i] = mChrSt[i].GetPos();
 				mBackLogData[nID].mVisibleChrRightFlag[i] = mChrSt[i].GetRightFlag();
+			}
+		}
+
+		for (int i = 0; i < DRAW_CHR_MAX; ++i)
+		{
+			if (mChrStDraw[i] != null && mChrStDraw[i].IsActive())
+			{
+				int c = mChrStDrawIndex[i];
+				mBackLogData[nID].mVisibleFaceID[c] = mChrStDraw[i].GetFaceID();
+				mBackLogData[nID].mVisibleChrPosID[c] = i;
+
+				mBackLogData[nID].mVisibleChrPos[c] = mChrStDraw[i].GetPos();
+				mBackLogData[nID].mVisibleChrRightFlag[c] = mChrStDraw[i].GetRightFlag();
 			}
 		}
 	}
