@@ -121,10 +121,11 @@ public class GuildEmblemEffectWindow : PopupStackable {
             //ロード開始
             WaitIcon.Go(0.8f);
             dataContainer.Cm.setTask ( dataContainer.Con.GetLayoutXml( LayoutXmlName, (GetLayoutXmlRes) => {
-                // A nonzero Rescode never calls DecompressSwitching, so is_load_xml stays false
-                // and the coroutine keeps waiting.
+                // A nonzero Rescode opens an error popup that reruns this same request.
                 if (GetLayoutXmlRes.Rescode == 0) {
                     this.DecompressSwitching( GetLayoutXmlRes.XmlData );
+                } else {
+                    PopupError.Open(null, get_xml);
                 }
 
             }, PopupError.GetHandler (get_xml), () => { 

@@ -246,8 +246,7 @@ public class MiniStoryQuest : MenuBaseSingleton<MiniStoryQuest>
 			dataContainer.Cm.setTask(dataContainer.Con.GetLayoutXml("Quest/MiniStoryQuest.xml", delegate(GetLayoutXmlResponse res)
 			{
 				dataContainer.Cm.finish();
-				// On a non-zero result code, complete is never called and m_IsInitComplete stays
-				// false.
+				// On a non-zero result code, an error popup opens that reruns this same request.
 				if (res.Rescode == 0)
 				{
 					this.DecompressSwitching(res.XmlData);
@@ -255,6 +254,10 @@ public class MiniStoryQuest : MenuBaseSingleton<MiniStoryQuest>
 					{
 						complete();
 					}
+				}
+				else
+				{
+					PopupError.Open(null, get_xml);
 				}
 			}, PopupError.GetHandler(get_xml), null, null));
 		};

@@ -571,8 +571,8 @@ public class Round1Quest : MenuBaseSingleton<Round1Quest>
                 {
                     //XMLデータ保存
                     dataContainer.Cm.finish();
-                    // The task is finished before the result code is checked. A nonzero code never
-                    // calls completion, so the menu never reports that it is initialised.
+                    // The task is finished before the result code is checked. A nonzero code opens
+                    // an error popup that reruns this same request.
                     if (GetLayoutXmlRes.Rescode == 0)
                     {
                         DecompressSwitching(GetLayoutXmlRes.XmlData);
@@ -580,6 +580,10 @@ public class Round1Quest : MenuBaseSingleton<Round1Quest>
                         {
                             complete();
                         }
+                    }
+                    else
+                    {
+                        PopupError.Open(null, get_xml);
                     }
                 },
                 PopupError.GetHandler(get_xml),

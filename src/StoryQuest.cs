@@ -566,14 +566,15 @@ public class StoryQuest : MenuBaseSingleton<StoryQuest> {
 					"StoryQuest.xml",
 					(GetLayoutXmlRes) => {
 						dataContainer.Cm.finish();
-						// On a nonzero code, complete is never called, so IsInitializeEnd stays
-						// false.
+						// On a nonzero code, an error popup opens that reruns this same request.
 						if (GetLayoutXmlRes.Rescode == 0) {
 							DecompressSwitching(GetLayoutXmlRes.XmlData);
 							// コールバックは利用する側で存在チェックすること。
 							if(complete != null) {
 								complete();
 							}
+						} else {
+							PopupError.Open(null, get_xml);
 						}
 					},
 					PopupError.GetHandler(get_xml),
