@@ -66,7 +66,7 @@ public abstract class TableView : MenuBase
 
 		// 終端に無自覚に影響を与えてくれるので、透明な NGUI の寸法以外が特徴のないゴミ UIWidget で塞ごう
 		mSpacer = NGUITools.AddWidget<UIWidget>(m_ScrollView.gameObject);
-		mSpacer.pivot = UIWidget.Pivot.Bottom;
+		mSpacer.pivot = cDirection == Direction.Horizontal ? UIWidget.Pivot.Left : UIWidget.Pivot.Bottom;
 		mSpacer.width = 8;
 		mSpacer.height = 8;
 		mSpacer.gameObject.SetActive(true);
@@ -358,7 +358,7 @@ public abstract class TableView : MenuBase
 
 		// コンテンツの表示範囲
 		float newPosTail = cDirection == Direction.Horizontal ? m_ScrollView.panel.localCorners[0].x : m_ScrollView.panel.localCorners[0].y;
-		float newPosHead = cDirection == Direction.Horizontal ? m_ScrollView.panel.localCorners[1].x : m_ScrollView.panel.localCorners[1].y;
+		float newPosHead = cDirection == Direction.Horizontal ? m_ScrollView.panel.localCorners[2].x : m_ScrollView.panel.localCorners[1].y;
 
 		// スクロールビューの表示位置を監視
 		// テーブルを初期化する際は、視点座標の監視を行わないため、全てのセルが破棄されます
@@ -531,7 +531,7 @@ public abstract class TableView : MenuBase
 		if (cDirection == Direction.Horizontal)
 		{
 			// 水平方向スクロール
-			m_ScrollView.MoveRelative(new Vector3(m_ScrollView.panel.localCorners[1].x - pos, 0f, 0f));
+			m_ScrollView.MoveRelative(new Vector3(m_ScrollView.panel.localCorners[2].x - pos, 0f, 0f));
 		}
 		else
 		{
@@ -553,7 +553,7 @@ public abstract class TableView : MenuBase
 		{
 			// The target is computed from the current transform, so the spring moves by the same
 			// offset moveToHeadPos would apply at once.
-			newPosition.x += m_ScrollView.panel.localCorners[1].x - pos;
+			newPosition.x += m_ScrollView.panel.localCorners[2].x - pos;
 		}
 		else
 		{
