@@ -406,7 +406,7 @@ public abstract class TableViewExtend : TableView
 				}
 			}
 
-			long id = getTailId();
+			long id = getDataId(indexTail);
 
 			if (id != long.MinValue)
 			{
