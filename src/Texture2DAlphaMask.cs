@@ -9,7 +9,7 @@ public class Texture2DAlphaMask
 	public static Texture2D Blend ( Texture2D main , Texture2D mask, Vector2 main_pos)
 	{
 		// No mipmaps, so only level 0 needs writing.
-		Texture2D image = new Texture2D (mask.width, mask.height, mask.format, false);
+		Texture2D image = new Texture2D (mask.width, mask.height, TextureFormat.RGBA32, false);
 
 		Color[] pixels1 = main.GetPixels ();		// アルファ部分になるイメージ
 		Color[] pixels2 = mask.GetPixels ();		// マスクになるイメージ
