@@ -4,6 +4,7 @@ using System.Collections;
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using System.Xml;
 
 public class TileMap : MonoBehaviour
@@ -97,7 +98,7 @@ public class TileMap : MonoBehaviour
 						{
 						foreach(string val in mapData.Split(','))
 						{
-							if(!val.Equals("0"))
+							if(!val.Trim().Equals("0"))
 							{
 								// numを元にボスを出現
 								int	num = Int32.Parse(val) - TileSetList["Boss"];
@@ -509,7 +510,7 @@ public class TileMap : MonoBehaviour
 					for( int cnt = 0; cnt < 20; cnt ++ )
 					{
 						int nLocalVariable = 0;
-						if(item.Attributes["name"].InnerText.IndexOf("EnemyWave" + cnt) != -1)
+						if(Regex.IsMatch(item.Attributes["name"].InnerText, "EnemyWave" + cnt + "(?![0-9])"))
 						{
 							XmlNode data = item.SelectSingleNode("data");
 							string mapData = data.InnerText;
