@@ -84,6 +84,7 @@ public class TimerManager : MonoBehaviour
     // 起動時、動的に変更する場合にのみ使用
     public void SetMaxTime(int set_minute, int set_second) {
         mInitSetFlag = true;
+        mTimeEnd = false;
         mStartMinute = set_minute;
         mStartSecond = set_second;
         mMaxTime = mStartMinute * ONE_MINUTE + mStartSecond;
@@ -96,6 +97,7 @@ public class TimerManager : MonoBehaviour
 
     public void SetMaxTime(int set_time) {
         mInitSetFlag = true;
+        mTimeEnd = false;
         mStartMinute = set_time / ONE_MINUTE;
         mStartSecond = set_time % ONE_MINUTE;
         mMaxTime = mStartMinute * ONE_MINUTE + mStartSecond;
@@ -107,6 +109,7 @@ public class TimerManager : MonoBehaviour
     }
 
     public void ResetTime() {
+        mTimeEnd = false;
         mNowMinute = mStartMinute;
         mNowSecond = mStartSecond;
         mStopTime = 0.0f;
@@ -126,9 +129,9 @@ public class TimerManager : MonoBehaviour
             mNowMinute = 0;
             mNowSecond = 0;
             mStopTime = 0.0f;
+            mMaxTime = 0;
         }
         mStartTime = 0.0f;
-        mMaxTime = 0;
         mStartFlag = false;
         mReverseFlag = false;
         mTimeEnd = false;
