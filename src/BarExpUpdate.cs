@@ -30,9 +30,9 @@ public class BarExpUpdate : MonoBehaviour
 		m_PrevExp = dataContainer.UserBase.exp;
 
 		// Progress is measured inside the current rank: the rank-1 entry is its floor, the rank
-		// entry the next threshold.
+		// entry the next threshold; past the table's last rank it is the floor again and the bar shows 0.
 		int minExp = dataContainer.UserExpTbl[dataContainer.UserBase.rank - 1].total;
-		int maxExp = dataContainer.UserExpTbl[dataContainer.UserBase.rank].total;
+		int maxExp = (dataContainer.UserBase.rank < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[dataContainer.UserBase.rank].total : minExp;
 		int exp = dataContainer.UserBase.exp;
 
 		// Example: floor 100, next 300, exp 200 gives 50 percent and width 94.

@@ -455,11 +455,11 @@ public class TopMenu : MenuBaseSingleton<TopMenu>
 	//-----------------------------------------------------
 	void UpdateExp()
 	{
-		// Indexes rank-1 and rank, so the table must hold an entry at index rank. Rank 0 or the
-		// top rank would go out of range. Example: totals 100 and 250 with exp 175 give a fill of
+		// Indexes rank-1 and rank. Rank 0 would go out of range; at the top rank there is no
+		// next entry and the gauge shows empty. Example: totals 100 and 250 with exp 175 give a fill of
 		// 75/150 = 0.5.
 		int cur_rank_exp = dataContainer.UserExpTbl[dataContainer.UserBase.rank - 1].total;	// このランクのトータル経験値
-		int next_rank_exp = dataContainer.UserExpTbl[dataContainer.UserBase.rank].total;	// 次のランクになるのに必要なトータル経験値
+		int next_rank_exp = (dataContainer.UserBase.rank < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[dataContainer.UserBase.rank].total : cur_rank_exp;	// 次のランクになるのに必要なトータル経験値
 		int cur_exp = dataContainer.UserBase.exp;											// 今の経験値
 
 		int up_exp = cur_exp - cur_rank_exp;												// 今の現在の量

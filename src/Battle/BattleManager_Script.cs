@@ -3840,13 +3840,13 @@ namespace Battle {
 							{
 								// Gauge fill within the current rank. Suppose the totals are 100
 								// at index rank-1 and 250 at index rank, and exp is 160: the fill
-								// is (160-100)/(250-100) = 0.4. Rank must be at least 1, and the
-								// table needs an entry at index rank. Exp at or below the rank's
-								// base gives 0.
+								// is (160-100)/(250-100) = 0.4. Rank must be at least 1; past the
+								// table's last rank, and at exp at or below the rank's base, the
+								// fill is 0.
 								int nExpVal = dataContainer.UserExpTbl[mBeforUserLv-1].total;
 								int nUpExp = mBeforeUserExp - nExpVal;
-								int nNeedExp = (dataContainer.UserExpTbl[mBeforUserLv].total-nExpVal);
-								if(nUpExp > 0)
+								int nNeedExp = ((mBeforUserLv < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[mBeforUserLv].total : nExpVal) - nExpVal;
+								if(nUpExp > 0 && nNeedExp > 0)
 								{
 									mBeforeUserGageRate = (float)((float)nUpExp / (float)nNeedExp);
 								}
@@ -3859,8 +3859,8 @@ namespace Battle {
 							{
 								int nExpVal = dataContainer.UserExpTbl[mAfterUserLv-1].total;
 								int nUpExp = mAfterUserExp - nExpVal;
-								int nNeedExp = (dataContainer.UserExpTbl[mAfterUserLv].total-nExpVal);
-								if(nUpExp > 0)
+								int nNeedExp = ((mAfterUserLv < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[mAfterUserLv].total : nExpVal) - nExpVal;
+								if(nUpExp > 0 && nNeedExp > 0)
 								{
 									mAfterUserGageRate = (float)((float)nUpExp / (float)nNeedExp);
 								}
@@ -4112,8 +4112,8 @@ namespace Battle {
 							{
 								int nExpVal = dataContainer.UserExpTbl[mBeforUserLv-1].total;
 								int nUpExp = mBeforeUserExp - nExpVal;
-								int nNeedExp = (dataContainer.UserExpTbl[mBeforUserLv].total-nExpVal);
-								if(nUpExp > 0)
+								int nNeedExp = ((mBeforUserLv < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[mBeforUserLv].total : nExpVal) - nExpVal;
+								if(nUpExp > 0 && nNeedExp > 0)
 								{
 									mBeforeUserGageRate = (float)((float)nUpExp / (float)nNeedExp);
 								}
@@ -4126,8 +4126,8 @@ namespace Battle {
 							{
 								int nExpVal = dataContainer.UserExpTbl[mAfterUserLv-1].total;
 								int nUpExp = mAfterUserExp - nExpVal;
-								int nNeedExp = (dataContainer.UserExpTbl[mAfterUserLv].total-nExpVal);
-								if(nUpExp > 0)
+								int nNeedExp = ((mAfterUserLv < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[mAfterUserLv].total : nExpVal) - nExpVal;
+								if(nUpExp > 0 && nNeedExp > 0)
 								{
 									mAfterUserGageRate = (float)((float)nUpExp / (float)nNeedExp);
 								}
