@@ -631,10 +631,10 @@ public class TouchManager : MonoBehaviour
 		// once.
 		if( ( BattleInput.GetTouchDown( 0 ) != false ) &&( mEndFlag == false ) && ( mClearEffectFlag != false ) )
 		{
-			mEndFlag = true;
-
 			if( mBattleManager.GetQuestResultType() == eRESULT_TYPE.eSUCCESS )
 			{
+				mEndFlag = true;
+
 				//クリア時に画面中央に現れる「CLEAR」演出の停止
 				mBattleManager.GetGameSceneEffect().SetActive(false);
 				mBattleManager.GetClearBackObj().SetActive(false);
@@ -663,10 +663,11 @@ public class TouchManager : MonoBehaviour
 			else
 			{
 				// On failure the scene changes only after IsEndClearConnect reports the end
-				// exchange done. Until then, each later tap in this state is ignored because
-				// mEndFlag stays false.
+				// exchange done. Until then, a tap does nothing and mEndFlag stays false, so a
+				// later tap tries again.
 				if (mBattleManager.IsEndClearConnect() != false)
 				{
+					mEndFlag = true;
 					Destroy(mBattleManager.mBattleRoot.gameObject);
 					Resources.UnloadUnusedAssets();
 					// StoryEndFlag chooses whether the end scene continues to the story or returns
