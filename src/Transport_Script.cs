@@ -302,8 +302,13 @@ public class Transport_Script : MonoBehaviour {
 					{
 						string[] splStr = pointList[j].ToString().Split(',');
 					
-						// 現在の円と円の中心からセレクト地点と円の半径で線と円の衝突判定.
-						if( CollisionUtil.LineCircleIntersect( nowPos , selectPos , selectPos , mHitRadius ) )
+						string[] splAfterStr = pointList[(j+1)%pointList.Count].ToString().Split(',');
+
+						Vector2 pointPos = new Vector2( float.Parse( splStr[1] ) , float.Parse ( splStr[2] ) ) ;
+						Vector2 pointAfterPos = new Vector2( float.Parse( splAfterStr[1] ) , float.Parse ( splAfterStr[2] ) ) ;
+
+						// 円の辺の線とセレクト地点と半径の円で線と円の衝突判定.
+						if( CollisionUtil.LineCircleIntersect( pointPos , pointAfterPos , selectPos , mHitRadius ) )
 						{
 							nonFlag = true ;
 							nonMoveX += float.Parse(splStr[3]) ;
