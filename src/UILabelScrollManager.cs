@@ -185,6 +185,15 @@ public class UILabelScrollManager : MonoBehaviour {
         // プレハブを解放します.
         this.MySliderPrefab = null;
 
+        // ドラッグビューを削除.
+        if (this.MyBoxCollider != null)
+        {
+            // The drag area is a sibling, so it is not removed with this object.
+            Destroy(this.MyBoxCollider.gameObject);
+            this.MyBoxCollider = null;
+            this.MyUIDragScrollView = null;
+        }
+
         // スライダーを削除.
         if (this.MySliderManager != null)
         {
