@@ -496,9 +496,9 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
 			var tAttr = 0;
 			mTileMapNo	= mBattleManager.CalcMapNo(transform.localPosition.x, transform.localPosition.y);
 			tAttr		= mBattleManager.GetUnitMapAttribute(mTileMapNo);
-			// The death flag is cleared every check, so it only holds while the unit stands on a
+			// The death flag is recomputed every check, so it only holds while the unit stands on a
 			// non-movable tile.
-			mDeathFlag	= false;
+			mDeathFlag	= (tAttr == (int)BattleUnitMapAttr.MAP_ATTR_DEATH);
 			// Speed is reset only when the tile attribute changes, so water halves the maximum
 			// speed once instead of compounding every frame.
 			if(mUnitMapAttr != tAttr) {	//アトリビュート変更
