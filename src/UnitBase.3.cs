@@ -134,8 +134,11 @@ public partial class UnitBase : MonoBehaviour, IArmyParam {
 
 						for(int j=0;j<mListDataB.Count;++j){
 							string[] mListPointA1 = mListDataB[j].ToString().Split(',');
+							string[] mListPointA2 = mListDataB[(j+1)%mListDataB.Count].ToString().Split(',');
+							Vector2 mPointBufA = new Vector2(float.Parse(mListPointA1[1]),float.Parse(mListPointA1[2]));
+							Vector2 mPointBufB = new Vector2(float.Parse(mListPointA2[1]),float.Parse(mListPointA2[2]));
 
-							if(CollisionUtil.LineCircleIntersect(mUnitVec, mTargetVec, mTargetVec, mArmyParamData.paramObjectHitRange)){
+							if(CollisionUtil.LineCircleIntersect(mPointBufA, mPointBufB, mTargetVec, mArmyParamData.paramObjectHitRange)){
 								mPointCheckFlag = true;
 								mPointBufX+=float.Parse(mListPointA1[3]);
 								mPointBufY+=float.Parse(mListPointA1[4]);
