@@ -4,6 +4,7 @@ using System.Collections;
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Xml;
 
@@ -291,10 +292,10 @@ public class TileMap : MonoBehaviour
 									// firstgid) are path points; 50 and above are peaks, which
 									// skip the margin and normal steps.
 									if ( nGidValue < 50 ) {
-										listPoint.Add( nGidValue + "," + nFwdX + "," + nFwdY );
+										listPoint.Add( nGidValue + "," + nFwdX.ToString( CultureInfo.InvariantCulture ) + "," + nFwdY.ToString( CultureInfo.InvariantCulture ) );
 									}
 									else {
-										listPointPeak.Add( nGidValue + "," + nFwdX + "," + nFwdY );
+										listPointPeak.Add( nGidValue + "," + nFwdX.ToString( CultureInfo.InvariantCulture ) + "," + nFwdY.ToString( CultureInfo.InvariantCulture ) );
 									}
 								}
 								
@@ -334,9 +335,9 @@ public class TileMap : MonoBehaviour
 								string[] str = listPoint[loop3].ToString().Split(',');
 								string[] strNext = listPoint[nNextNum].ToString().Split(',');
 								string[] strBack = listPoint[nBackNum].ToString().Split(',');
-								Vector2  VecNow = new Vector2( float.Parse( str[1] ), float.Parse( str[2] ));		//い
-								Vector2  VecNext = new Vector2( float.Parse( strNext[1] ), float.Parse( strNext[2] )); 		//ろ
-								Vector2  VecBack = new Vector2( float.Parse( strBack[1] ), float.Parse( strBack[2] ));
+								Vector2  VecNow = new Vector2( float.Parse( str[1], CultureInfo.InvariantCulture ), float.Parse( str[2], CultureInfo.InvariantCulture ));		//い
+								Vector2  VecNext = new Vector2( float.Parse( strNext[1], CultureInfo.InvariantCulture ), float.Parse( strNext[2], CultureInfo.InvariantCulture )); 		//ろ
+								Vector2  VecBack = new Vector2( float.Parse( strBack[1], CultureInfo.InvariantCulture ), float.Parse( strBack[2], CultureInfo.InvariantCulture ));
 								// Both edges point the same way along the loop (back to now, now
 								// to next), so after the same quarter turn both face the same side
 								// of the path.
@@ -361,7 +362,7 @@ public class TileMap : MonoBehaviour
 								
 								// Only the gid and the moved position are kept here; the loop
 								// below rebuilds the edge normals from these moved points.
-								listUnitsPoint.Add( int.Parse( str[0] ) + "," + ans.x + "," + ans.y );
+								listUnitsPoint.Add( int.Parse( str[0] ) + "," + ans.x.ToString( CultureInfo.InvariantCulture ) + "," + ans.y.ToString( CultureInfo.InvariantCulture ) );
 							}
 							
 							// プレイヤーの行進限界直線ラインを作成するために行進地点の配置外側値を取得
@@ -372,8 +373,8 @@ public class TileMap : MonoBehaviour
 								
 								string[] str = listUnitsPoint[loop3].ToString().Split(',');
 								string[] strNext = listUnitsPoint[nNextNum].ToString().Split(',');
-								Vector2  VecNow = new Vector2( float.Parse( str[1] ), float.Parse( str[2] ));		// い
-								Vector2  VecNext = new Vector2( float.Parse( strNext[1] ), float.Parse( strNext[2] )); 	// ろ
+								Vector2  VecNow = new Vector2( float.Parse( str[1], CultureInfo.InvariantCulture ), float.Parse( str[2], CultureInfo.InvariantCulture ));		// い
+								Vector2  VecNext = new Vector2( float.Parse( strNext[1], CultureInfo.InvariantCulture ), float.Parse( strNext[2], CultureInfo.InvariantCulture )); 	// ろ
 								Vector2  Vec = new Vector2( VecNow.x - VecNext.x , VecNow.y - VecNext.y );			// ハ(外側つまり法線)
 								Vec.Normalize();
 								//回転
@@ -383,7 +384,7 @@ public class TileMap : MonoBehaviour
 								// Entry format is "gid,x,y,nx,ny", where (nx, ny) is the unit
 								// normal of the edge from this point to the next one.
 								// BattleManager reads it in this order.
-								listPointPlus.Add( int.Parse( str[0] ) + "," + float.Parse( str[1] ) + "," + float.Parse( str[2] ) + "," + x1 + "," + y1 );
+								listPointPlus.Add( int.Parse( str[0] ) + "," + str[1] + "," + str[2] + "," + x1.ToString( CultureInfo.InvariantCulture ) + "," + y1.ToString( CultureInfo.InvariantCulture ) );
 							}
 							
 							mBattleManager.SetListPoint( listPointPlus );
@@ -404,8 +405,8 @@ public class TileMap : MonoBehaviour
 							for ( int num = 0; num < listPointPlus.Count; num++ )
 							{
 								string[] str = listPointPlus[num].ToString().Split(',');
-								float nBefX = float.Parse( str[1] );
-								float nBefY = float.Parse( str[2] );
+								float nBefX = float.Parse( str[1], CultureInfo.InvariantCulture );
+								float nBefY = float.Parse( str[2], CultureInfo.InvariantCulture );
 								if ( fMAX_x < nBefX ) {
 									fMAX_x = nBefX;
 								}

@@ -1,6 +1,7 @@
 using Battle;
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// Moves one transport toward a selected point, routing around circular obstacles through the peaks
@@ -304,15 +305,15 @@ public class Transport_Script : MonoBehaviour {
 					
 						string[] splAfterStr = pointList[(j+1)%pointList.Count].ToString().Split(',');
 
-						Vector2 pointPos = new Vector2( float.Parse( splStr[1] ) , float.Parse ( splStr[2] ) ) ;
-						Vector2 pointAfterPos = new Vector2( float.Parse( splAfterStr[1] ) , float.Parse ( splAfterStr[2] ) ) ;
+						Vector2 pointPos = new Vector2( float.Parse( splStr[1], CultureInfo.InvariantCulture ) , float.Parse ( splStr[2], CultureInfo.InvariantCulture ) ) ;
+						Vector2 pointAfterPos = new Vector2( float.Parse( splAfterStr[1], CultureInfo.InvariantCulture ) , float.Parse ( splAfterStr[2], CultureInfo.InvariantCulture ) ) ;
 
 						// 円の辺の線とセレクト地点と半径の円で線と円の衝突判定.
 						if( CollisionUtil.LineCircleIntersect( pointPos , pointAfterPos , selectPos , mHitRadius ) )
 						{
 							nonFlag = true ;
-							nonMoveX += float.Parse(splStr[3]) ;
-							nonMoveY += float.Parse(splStr[4]) ;
+							nonMoveX += float.Parse(splStr[3], CultureInfo.InvariantCulture) ;
+							nonMoveY += float.Parse(splStr[4], CultureInfo.InvariantCulture) ;
 						}
 					}
 				}
@@ -372,8 +373,8 @@ public class Transport_Script : MonoBehaviour {
 				// The modulo closes the polygon by joining the last point back to the first.
 				string[] splAfterStr = pointList[(j+1)%pointList.Count].ToString().Split(',');
 
-				Vector2 pointPos = new Vector2( float.Parse( splStr[1] ) , float.Parse ( splStr[2] ) ) ;
-				Vector2 pointAfterPos = new Vector2( float.Parse( splAfterStr[1] ) , float.Parse ( splAfterStr[2] ) ) ;
+				Vector2 pointPos = new Vector2( float.Parse( splStr[1], CultureInfo.InvariantCulture ) , float.Parse ( splStr[2], CultureInfo.InvariantCulture ) ) ;
+				Vector2 pointAfterPos = new Vector2( float.Parse( splAfterStr[1], CultureInfo.InvariantCulture ) , float.Parse ( splAfterStr[2], CultureInfo.InvariantCulture ) ) ;
 
 				//-----------------------------------------------
 				// 中心点から現在地点と目標地点の交点を確認する
@@ -430,16 +431,16 @@ public class Transport_Script : MonoBehaviour {
 					string[] splStr = pointList[j].ToString().Split(',');
 					string[] splAfterStr = pointList[(j+1)%pointList.Count].ToString().Split(',');
 
-					Vector2 pointPos = new Vector2( float.Parse( splStr[1] ) , float.Parse ( splStr[2] ) ) ;
-					Vector2 pointAfterPos = new Vector2( float.Parse( splAfterStr[1] ) , float.Parse ( splAfterStr[2] ) ) ;
+					Vector2 pointPos = new Vector2( float.Parse( splStr[1], CultureInfo.InvariantCulture ) , float.Parse ( splStr[2], CultureInfo.InvariantCulture ) ) ;
+					Vector2 pointAfterPos = new Vector2( float.Parse( splAfterStr[1], CultureInfo.InvariantCulture ) , float.Parse ( splAfterStr[2], CultureInfo.InvariantCulture ) ) ;
 
 					// 現在地点と選択地点を線で繋げてそこから円に衝突する地点が
 					// あった場合.
 					if( CollisionUtil.LineCircleIntersect( pointPos , pointAfterPos , selectPos , mHitRadius ) )
 					{			
 						nonFlag = true ;
-						nonMoveX += float.Parse(splStr[3]) ;
-						nonMoveY += float.Parse(splStr[4]) ;
+						nonMoveX += float.Parse(splStr[3], CultureInfo.InvariantCulture) ;
+						nonMoveY += float.Parse(splStr[4], CultureInfo.InvariantCulture) ;
 					}
 				}
 			}
@@ -511,7 +512,7 @@ public class Transport_Script : MonoBehaviour {
 			{
 				string[] splStr = pointCircleList[i].ToString().Split(',');
 	
-				Vector2 pointPos = new Vector2( float.Parse( splStr[1] ) , float.Parse ( splStr[2] ) ) ;
+				Vector2 pointPos = new Vector2( float.Parse( splStr[1], CultureInfo.InvariantCulture ) , float.Parse ( splStr[2], CultureInfo.InvariantCulture ) ) ;
 				allDis[i] = pointPos ;
 
 				// 現在地点がPeakだっ場合 , 目標地がPeakの場合 , 傍にPeakがある場合の3つを
@@ -556,8 +557,8 @@ public class Transport_Script : MonoBehaviour {
 					string[] splStr = listPoints[j].ToString().Split(',');
 					string[] splAfterStr = listPoints[(j+1)%listPoints.Count].ToString().Split(',');
 	
-					Vector2 pointPos = new Vector2( float.Parse( splStr[1] ) , float.Parse ( splStr[2] ) ) ;
-					Vector2 pointAfterPos = new Vector2( float.Parse( splAfterStr[1] ) , float.Parse ( splAfterStr[2] ) ) ;
+					Vector2 pointPos = new Vector2( float.Parse( splStr[1], CultureInfo.InvariantCulture ) , float.Parse ( splStr[2], CultureInfo.InvariantCulture ) ) ;
+					Vector2 pointAfterPos = new Vector2( float.Parse( splAfterStr[1], CultureInfo.InvariantCulture ) , float.Parse ( splAfterStr[2], CultureInfo.InvariantCulture ) ) ;
 
 					// 現在地点から目標地に進むときに他の線に当たる場合があるので
 					// そのときは当たりに行かないように処理している.
@@ -687,7 +688,7 @@ public class Transport_Script : MonoBehaviour {
 			
 			string[] splStr = pointCircleList[mPeakNo].ToString().Split(',');
 			
-			Vector2 vec2Peak = new Vector2( float.Parse( splStr[1] ) , float.Parse ( splStr[2] ) ) ;
+			Vector2 vec2Peak = new Vector2( float.Parse( splStr[1], CultureInfo.InvariantCulture ) , float.Parse ( splStr[2], CultureInfo.InvariantCulture ) ) ;
 			mPosPointX = vec2Peak.x ;			// 現在到達地点X
 			mPosPointY = vec2Peak.y ;			// 現在到達地点Y
 

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// ユニットの基本クラス(兵士/ボス/将軍共通)
@@ -135,13 +136,13 @@ public partial class UnitBase : MonoBehaviour, IArmyParam {
 						for(int j=0;j<mListDataB.Count;++j){
 							string[] mListPointA1 = mListDataB[j].ToString().Split(',');
 							string[] mListPointA2 = mListDataB[(j+1)%mListDataB.Count].ToString().Split(',');
-							Vector2 mPointBufA = new Vector2(float.Parse(mListPointA1[1]),float.Parse(mListPointA1[2]));
-							Vector2 mPointBufB = new Vector2(float.Parse(mListPointA2[1]),float.Parse(mListPointA2[2]));
+							Vector2 mPointBufA = new Vector2(float.Parse(mListPointA1[1], CultureInfo.InvariantCulture),float.Parse(mListPointA1[2], CultureInfo.InvariantCulture));
+							Vector2 mPointBufB = new Vector2(float.Parse(mListPointA2[1], CultureInfo.InvariantCulture),float.Parse(mListPointA2[2], CultureInfo.InvariantCulture));
 
 							if(CollisionUtil.LineCircleIntersect(mPointBufA, mPointBufB, mTargetVec, mArmyParamData.paramObjectHitRange)){
 								mPointCheckFlag = true;
-								mPointBufX+=float.Parse(mListPointA1[3]);
-								mPointBufY+=float.Parse(mListPointA1[4]);
+								mPointBufX+=float.Parse(mListPointA1[3], CultureInfo.InvariantCulture);
+								mPointBufY+=float.Parse(mListPointA1[4], CultureInfo.InvariantCulture);
 							}
 						}
 					}
@@ -202,9 +203,9 @@ public partial class UnitBase : MonoBehaviour, IArmyParam {
 				string[] mListPointA1 = mListDataB[j].ToString().Split(',');
 				// The modulo closes each outline, so the last vertex joins back to the first.
 				string[] mListPointA2 = mListDataB[(j+1)%mListDataB.Count].ToString().Split(',');
-				Vector2 mPointBufA = new Vector2(float.Parse(mListPointA1[1]),float.Parse(mListPointA1[2]));
+				Vector2 mPointBufA = new Vector2(float.Parse(mListPointA1[1], CultureInfo.InvariantCulture),float.Parse(mListPointA1[2], CultureInfo.InvariantCulture));
 				
-				Vector2 mPointBufB = new Vector2(float.Parse(mListPointA2[1]),float.Parse(mListPointA2[2]));
+				Vector2 mPointBufB = new Vector2(float.Parse(mListPointA2[1], CultureInfo.InvariantCulture),float.Parse(mListPointA2[2], CultureInfo.InvariantCulture));
 				
 				if(CollisionUtil.LineLineIntersect(mUnitVec,mTargetVec, mPointBufA,mPointBufB, out mPointIntersect)){
 					float mBufDistance = CollisionUtil.FastDistance(mUnitVec,mPointIntersect);
@@ -247,15 +248,15 @@ public partial class UnitBase : MonoBehaviour, IArmyParam {
 					for(int j=0;j<mListDataB.Count;++j){
 						string[] mListPointA1 = mListDataB[j].ToString().Split(',');
 						string[] mListPointA2 = mListDataB[(j+1)%mListDataB.Count].ToString().Split(',');
-						Vector2 mPointBufA = new Vector2(float.Parse(mListPointA1[1]),float.Parse(mListPointA1[2]));
+						Vector2 mPointBufA = new Vector2(float.Parse(mListPointA1[1], CultureInfo.InvariantCulture),float.Parse(mListPointA1[2], CultureInfo.InvariantCulture));
 						
-						Vector2 mPointBufB = new Vector2(float.Parse(mListPointA2[1]),float.Parse(mListPointA2[2]));
+						Vector2 mPointBufB = new Vector2(float.Parse(mListPointA2[1], CultureInfo.InvariantCulture),float.Parse(mListPointA2[2], CultureInfo.InvariantCulture));
 						
 						//岬の上に入っているか
 						if(CollisionUtil.LineCircleIntersect(mPointBufA,mPointBufB,mTargetVec,mArmyParamData.paramObjectHitRange)){
 							mPointCheckFlag = true;
-							mPointBufX+=float.Parse(mListPointA1[3]);
-							mPointBufY+=float.Parse(mListPointA1[4]);
+							mPointBufX+=float.Parse(mListPointA1[3], CultureInfo.InvariantCulture);
+							mPointBufY+=float.Parse(mListPointA1[4], CultureInfo.InvariantCulture);
 						}
 					}
 				}
@@ -326,7 +327,7 @@ public partial class UnitBase : MonoBehaviour, IArmyParam {
 				
 				string[] mListPointA1 = mListDataA[i].ToString().Split(',');
 
-				Vector2 mMapVec = new Vector2(float.Parse(mListPointA1[1]),float.Parse(mListPointA1[2]));
+				Vector2 mMapVec = new Vector2(float.Parse(mListPointA1[1], CultureInfo.InvariantCulture),float.Parse(mListPointA1[2], CultureInfo.InvariantCulture));
 
 				mPeakLine[i] = mMapVec;
 				
@@ -360,9 +361,9 @@ public partial class UnitBase : MonoBehaviour, IArmyParam {
 				for(int j=0;j<mListDataB.Count;++j){
 					string[] mListPointA1 = mListDataB[j].ToString().Split(',');
 					string[] mListPointA2 = mListDataB[(j+1)%mListDataB.Count].ToString().Split(',');
-					Vector2 mPointBufA = new Vector2(float.Parse(mListPointA1[1]),float.Parse(mListPointA1[2]));
+					Vector2 mPointBufA = new Vector2(float.Parse(mListPointA1[1], CultureInfo.InvariantCulture),float.Parse(mListPointA1[2], CultureInfo.InvariantCulture));
 					
-					Vector2 mPointBufB = new Vector2(float.Parse(mListPointA2[1]),float.Parse(mListPointA2[2]));
+					Vector2 mPointBufB = new Vector2(float.Parse(mListPointA2[1], CultureInfo.InvariantCulture),float.Parse(mListPointA2[2], CultureInfo.InvariantCulture));
 					
 					// If the unit's own path to the chosen entry vertex crosses an outline, the
 					// entry switches to the next-nearest vertex by distance from the first
@@ -476,7 +477,7 @@ public partial class UnitBase : MonoBehaviour, IArmyParam {
 
 			string[] mListPointA1 = mListDataA[mPeakNo].ToString().Split(',');
 
-			Vector2 mMapVec = new Vector2(float.Parse(mListPointA1[1]),float.Parse(mListPointA1[2]));
+			Vector2 mMapVec = new Vector2(float.Parse(mListPointA1[1], CultureInfo.InvariantCulture),float.Parse(mListPointA1[2], CultureInfo.InvariantCulture));
 
 			mPosPointX = mMapVec.x;
 			mPosPointY = mMapVec.y;

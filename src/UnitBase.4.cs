@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public partial class UnitBase : MonoBehaviour, IArmyParam
 {
@@ -319,16 +320,16 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
 					// The modulo links the last point back to the first, so each outline is
 					// treated as a closed polygon.
 					string[] strLine2 = alInfo[(j+1)%alInfo.Count].ToString().Split( ',' );
-					Vector2 vTmpPointBefore = new Vector2( float.Parse(strLine1[1]), float.Parse(strLine1[2]) );
-					Vector2 vTmpPointNow = new Vector2( float.Parse(strLine2[1]), float.Parse(strLine2[2]) );
+					Vector2 vTmpPointBefore = new Vector2( float.Parse(strLine1[1], CultureInfo.InvariantCulture), float.Parse(strLine1[2], CultureInfo.InvariantCulture) );
+					Vector2 vTmpPointNow = new Vector2( float.Parse(strLine2[1], CultureInfo.InvariantCulture), float.Parse(strLine2[2], CultureInfo.InvariantCulture) );
 					bool bHit = CollisionUtil.LineCircleIntersect( vTmpPointBefore, vTmpPointNow, vPos, fRange );
 					//ポイント間にあたったら
 					if( bHit == true )
 					{
 						vPointBeforePos[nHitNum] = vTmpPointBefore;
 						vPointNowPos[nHitNum] = vTmpPointNow;
-						vCircleOutVec[nHitNum].x = float.Parse(strLine1[3]);	//法線設定
-						vCircleOutVec[nHitNum].y = float.Parse(strLine1[4]);	//法線設定
+						vCircleOutVec[nHitNum].x = float.Parse(strLine1[3], CultureInfo.InvariantCulture);	//法線設定
+						vCircleOutVec[nHitNum].y = float.Parse(strLine1[4], CultureInfo.InvariantCulture);	//法線設定
 						float fDot = Vector2.Dot( vCircleOutVec[nHitNum], vMoveVec );
 						//内積をとって、進行方向と法線の関係が直角±90度以上だったら、チェック
 						if( fDot < 0.0f )
