@@ -849,7 +849,7 @@ public partial class UnitBase : MonoBehaviour , IArmyParam {
 				if( resultVal <= 0 ) { resultVal = 1; }				//最低保証は１
 
 				//相手が回避スキルを持っている場合
-				if (mBattleManager.GetEnemyUnit(mTargetUnitID).GetEnemyAIType() == eSPECIAL_ENEMY_TYPE.eAVOIDEX_TYPE)
+				if (mBattleManager.GetEnemyUnit(nEnemyUnitID).GetEnemyAIType() == eSPECIAL_ENEMY_TYPE.eAVOIDEX_TYPE)
 				{
 					mBattleManager.GetEnemyUnit(nEnemyUnitID).SetAtkUnitID(mUnitID);
 					mBattleManager.GetEnemyUnit(nEnemyUnitID).SetDamage(resultVal, true, false, !bCriticalReady);
