@@ -12,6 +12,9 @@ public static class UserInfo {
     public static UserLimitContainer[] UserTimeLimitList;
 
     public static int getUserRank() {
+        if (dataContainer.UserBase == null) {
+            return 0;
+        }
         return Int32.Parse(getUserBase("rank"));
     }
 
