@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Xml;
+using System.Globalization;
 
 public class XMLEditor : MonoBehaviour
 {
@@ -28,11 +29,11 @@ public class XMLEditor : MonoBehaviour
 				sGeneralData.paramImageID				= int.Parse( xmlStage["paramImageID"].InnerText );
 				sGeneralData.paramHp					= int.Parse( xmlStage["paramHp"].InnerText );
 				sGeneralData.paramDefense				= int.Parse( xmlStage["paramDefense"].InnerText );
-				sGeneralData.paramBulletHitRange		= float.Parse( xmlStage["paramBulletHitRange"].InnerText );
-				sGeneralData.paramObjectHitRange		= float.Parse( xmlStage["paramObjectHitRange"].InnerText );
-				sGeneralData.paramPriorityOffset		= float.Parse( xmlStage["paramPriorityOffset"].InnerText );
-				sGeneralData.paramIconOffset			= float.Parse( xmlStage["paramIconOffset"].InnerText );
-				sGeneralData.paramHpBarOffset			= float.Parse( xmlStage["paramHpBarOffset"].InnerText );
+				sGeneralData.paramBulletHitRange		= float.Parse( xmlStage["paramBulletHitRange"].InnerText, CultureInfo.InvariantCulture );
+				sGeneralData.paramObjectHitRange		= float.Parse( xmlStage["paramObjectHitRange"].InnerText, CultureInfo.InvariantCulture );
+				sGeneralData.paramPriorityOffset		= float.Parse( xmlStage["paramPriorityOffset"].InnerText, CultureInfo.InvariantCulture );
+				sGeneralData.paramIconOffset			= float.Parse( xmlStage["paramIconOffset"].InnerText, CultureInfo.InvariantCulture );
+				sGeneralData.paramHpBarOffset			= float.Parse( xmlStage["paramHpBarOffset"].InnerText, CultureInfo.InvariantCulture );
 
 
 				return sGeneralData;
