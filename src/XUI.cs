@@ -47,6 +47,7 @@ public class XUI {
       this.mOnLoadMethod = new List<object>();
       this.mOnUpdateMethod = new List<object>();
       this.mOnCompleteMethod = new List<object>();
+      this.mOnBackMethod = new List<object>();
       this.mIsLoaded = false;
       this.mIsComplete = false;
       this.mIsReload = false;
@@ -927,7 +928,7 @@ public class XUI {
                isContinue = true;
             }
          } else { // 文字列比較オンリー
-            if (sign == "=" && compare == (string)actions) {
+            if (sign == "=" && compare == (actions as string)) {
                isContinue = true;
             }
          }
