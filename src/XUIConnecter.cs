@@ -60,6 +60,7 @@ public class XUIConnecter
         while (!mWWW.isDone) {
             yield return null;
         }
+        isConnecting = false;
 
         // 通信エラー時
         if (mWWW.error != null && mWWW.error != string.Empty ) {
