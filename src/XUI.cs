@@ -62,6 +62,7 @@ public class XUI {
          Debug.Log("load xml failed : " + xml);
       } else {
          this.mXmlName = name;
+         reader.MoveToContent();
          this.mRootNode = doc.ReadNode(reader);
       }
    }

@@ -29,7 +29,13 @@ public class XUIConst : Dictionary<string, object> {
             Debug.Log("load xml failed : " + xml);
             return;
         }
+        reader.MoveToContent();
         XmlNode root = xdoc.ReadNode(reader);
+        if (root == null)
+        {
+            Debug.Log("load xml failed : " + xml);
+            return;
+        }
         
         foreach (XmlElement element in root.ChildNodes)
         {
