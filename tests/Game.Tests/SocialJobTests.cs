@@ -485,5 +485,54 @@ namespace Game.Tests
 			Assert.Equal(0, PopupBase.PopupBaseTotal());
 			Assert.True(create.gameObject.activeInHierarchy);
 		}
+
+		// The guild's facilities: a bonus with a fraction is drawn with its digits, a level-1 facility's 0.5 with a 5 in the
+		// tenths (the sprites run right to left: the tenths, then the point).
+		[Fact]
+		public void AFacilitysHalfBonusIsDrawnWithItsTenthsDigit()
+		{
+			Home("5371");
+			JoinTheGuild();
+			Assert.True(Trans<GuildMenuFacility>("GuildFacilityMenu"));
+			GameRun.StepUntil(() => false, 3);
+			var nodes = F<List<FacilityNode>>(GuildMenuFacility.hasInstance, "m_Nodes");
+			Assert.Equal(5, nodes.Count);
+			for (int i = 2; i < 5; i++)
+			{
+				Assert.Equal(0.5f, dataContainer.ClanEquipList[i].value);
+				AtlasNumberf number = F<AtlasNumberf>(nodes[i], "m_AtlasNumberf");
+				List<UISprite> drawn = F<List<UISprite>>(number, "m_SpriteList");
+				Assert.Equal(number.m_SpriteName + "5", drawn[0].spriteName);
+				Assert.Equal(number.m_SpriteNameDecimal, drawn[1].spriteName);
+			}
+		}
+
+		// A chat line's age counts up while it is shown: its row's own clock each frame, and the table's data at its ten-second
+		// update.
+		[Fact]
+		public void AChatLinesAgeCountsUpWhileItIsShown()
+		{
+			Home("5372");
+			JoinTheGuild();
+			MyPageTransControl.Instance.Trans("ChatMenu");
+			Assert.True(GameRun.StepUntil(Shown<ChatMenuGuild>, 600), "the chat window never opened");
+			ChatMenuGuild guild = Tab<ChatMenuGuild>();
+			F<UIInput>(guild, "m_inputChat").value = "とけい";
+			Tap(F<OnClickCallAction>(guild, "m_buttonSendChat"));
+			Press(Popup<PopupInputReadonly>(), PopupButton.typeYes);
+			BasicPost row = null;
+			Assert.True(GameRun.StepUntil(() => (row = guild.GetComponentsInChildren<BasicPost>().FirstOrDefault(p => F<List<UILabel>>(p, "m_Labels")[2].text == "[000000]とけい")) != null, 600), "the line was never drawn");
+			long shown = row.m_PostTime;
+			float until = Time.realtimeSinceStartup + 0.1f;
+			GameRun.StepUntil(() => Time.realtimeSinceStartup > until, 600);
+			Assert.True(row.m_PostTime > shown, row.m_PostTime + " after " + shown);
+
+			ChatContainer line = F<object[]>(guild, "mDatas").OfType<ChatContainer>().Single(c => c.message == "とけい");
+			long age = line.time_ago;
+			PropertyInfo updated = typeof(TableViewExtend).GetProperty("mUpdateTimeDate", BindingFlags.Instance | BindingFlags.NonPublic);
+			updated.SetValue(guild, DateTime.Now.AddSeconds(-11));
+			Assert.True(GameRun.StepUntil(() => line.time_ago != age, 600), "no update");
+			Assert.True(line.time_ago >= age + 10000, line.time_ago + " after " + age);
+		}
 	}
 }
