@@ -240,5 +240,22 @@ namespace Game.Tests
 			for (int i = 0; i < maxFrames && !condition(); i++) EngineHost.Step();
 			return condition();
 		}
+
+		// The back key at the continue prompt gives up as its "no" does: GameOver is sent, and the battle ends.
+		[Fact]
+		public void TheBackKeyAtTheContinuePromptSendsGameOver()
+		{
+			var bm = ToBattle("8105", 2);
+			Assert.True(Frames(() => bm.GetContinueObj().activeInHierarchy, 6000), "the general never fell");
+			var calls = new System.Collections.Concurrent.ConcurrentQueue<string>();
+			GameServer.Server.Log = calls.Enqueue;
+			try
+			{
+				EngineHost.Post(() => Input.PressKey(KeyCode.Escape));
+				Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "BattleEndScene", 300), "the back key did not end the battle");
+			}
+			finally { GameServer.Server.Log = null; }
+			Assert.Contains(calls, c => c.StartsWith("GameServer: GameOver "));
+		}
 	}
 }

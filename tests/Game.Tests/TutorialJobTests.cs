@@ -349,5 +349,24 @@ namespace Game.Tests
 			}
 			throw new MissingFieldException(o.GetType().Name, name);
 		}
+
+		// A name with a double quote in it goes to the server as typed (its request's JSON escapes it) and is registered.
+		[Fact]
+		public void ANameWithADoubleQuoteIsRegisteredAsTyped()
+		{
+			GameRun.Fresh();
+			dataContainer.TutorialSkip = true;
+			try
+			{
+				ToNameEntry();
+				Type("ア\"リス");
+				UICamera.Click(GameObject.Find("Enter"));
+				Assert.True(GameRun.StepUntil(() => Find<NameEntryConfirmationPopup>("MyNameEntryConfirmationPopupPrefab(Clone)") != null));
+				Program.Tap("Button_Yes");
+				Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "MyPage"));
+				Assert.Equal("ア\"リス", dataContainer.Username);
+			}
+			finally { dataContainer.TutorialSkip = false; }
+		}
 	}
 }
