@@ -534,5 +534,18 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(() => line.time_ago != age, 600), "no update");
 			Assert.True(line.time_ago >= age + 10000, line.time_ago + " after " + age);
 		}
+
+		// The schedule opened again shows one background a round: the first opening's are gone from under its pivot.
+		[Fact]
+		public void TheScheduleOpenedAgainKeepsOneBackgroundARound()
+		{
+			Home("5233");
+			JoinTheGuild();
+			Assert.True(Trans<GuildMenuSchedule>("GuildScheduleMenu"));
+			Assert.True(Trans<GuildMenuTop>("GuildTopMenu"));
+			Assert.True(Trans<GuildMenuSchedule>("GuildScheduleMenu"));
+			GameRun.StepUntil(() => false, 3);
+			Assert.Equal(3, F<Transform>(GuildMenuSchedule.hasInstance, "m_BGPivot").childCount);
+		}
 	}
 }
