@@ -335,5 +335,16 @@ namespace Game.Tests
 			Assert.False(MyPageTutorialData.Get(MyPageTutorialData.TutorialType.GachaAction));
 			Assert.True(MyPageTutorialData.Get(MyPageTutorialData.TutorialType.PartyTop));
 		}
+
+		// An army banner's link ("Move21" + gacha id) opens the army tab at that gacha, not the rare tab that "Move2" + id opens.
+		[Fact]
+		public void AnArmyBannerLinkOpensTheArmyTab()
+		{
+			MyPageRun.ToMyPage();
+			Assert.True(MainMenu.GetInstance().ChangeMenu("Move2111"));
+			Assert.Equal("ArmyLotoMenuID", LastCode());
+			Assert.Equal(11, LastArgument());
+			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && LotoMenuArmy.hasInstance != null && LotoMenuArmy.hasInstance.gameObject.activeInHierarchy, 600), "no army tab: " + MyPageRun.State());
+		}
 	}
 }
