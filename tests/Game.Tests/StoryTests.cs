@@ -59,6 +59,55 @@ namespace Game.Tests
 			Assert.False(BattleData.StoryEndFlag);
 		}
 
+		[Fact]
+		public void AStoryWithNoPicturesToLoadStillPlays()
+		{
+			using var server = new NovelServer("語りだけの話。$end", "\"loadimglist\":[],\"loadbgilist\":[]");
+			StoryManager story = null;
+			Assert.True(Play(server, () => (story = StoryManagerOnStage()) != null && story.mStoryTextTop.text == "語りだけの話。"));
+		}
+
+		[Fact]
+		public void GoingBackAPageShowsTheCharacterThatStoodThere()
+		{
+			using var server = new NovelServer("$chr0012一。$nex二。$nex$dca三。$nex$end");
+			StoryManager story = null;
+			Assert.True(Play(server, () => (story = StoryManagerOnStage()) != null && story.mStoryTextTop.text == "一。"));
+			foreach (string page in new[] { "二。", "三。" })
+			{
+				GameObject tap = GameObject.Find("StoryTapButton");
+				Assert.True(Step(() => story.mEndObject.activeSelf));		// the page is typed out
+				UICamera.Press(tap);
+				EngineHost.Step();
+				UICamera.Release(tap);
+				Assert.True(Step(() => story.mStoryTextTop.text == page && story.mEndObject.activeSelf));
+			}
+			Assert.Empty(story.mObjectRoot.GetComponentsInChildren<StoryChr>().Where(c => c.IsActive()));	// "$dca"
+
+			UICamera.Click(GameObject.Find("StoryBackButton"));			// back to the start of page two
+			Assert.True(Step(() => story.mStoryTextTop.text == "二。"));
+			StoryChr shown = story.mObjectRoot.GetComponentsInChildren<StoryChr>().Single(c => c.IsActive());
+			Assert.Equal(2, shown.GetFaceID());
+			Assert.Equal(-310f, shown.GetPos().x);
+		}
+
+		// The Story scene for a quest's story before its battle, with the script that server answers.
+		static bool Play(NovelServer server, Func<bool> condition)
+		{
+			GameRun.Fresh();
+			EngineHost.Run(1);
+			Global.Save_TutorialPhase(Global.TUTORIAL_STATE.NONE);
+			dataContainer.Cm = new ConnectManager();
+			dataContainer.Con = new Connecter(server.Url);
+			dataContainer.Connecting = true;
+			dataContainer.NovelChar = new DbResNovelChar[32];
+			dataContainer.NovelChar[1] = new DbResNovelChar { id = 1, name = "ミンティー", res_id = 1, cardno = -1 };
+			dataContainer.QuestInfo = new DbResQuest { novel_prev = "1000001", novel_after = "0.0" };
+			BattleData.StoryOnlyFlag = false;
+			Application.LoadLevel("Story");
+			return Step(condition);
+		}
+
 		static StoryManager StoryManagerOnStage()
 		{
 			GameObject go = GameObject.Find("StoryManager");
@@ -86,13 +135,14 @@ namespace Game.Tests
 		sealed class NovelServer : IDisposable
 		{
 			readonly HttpListener listener = new HttpListener();
-			readonly string script;
+			readonly string script, lists;
 			public readonly string Url;
 			public string Asked = "";
 
-			public NovelServer(string script)
+			public NovelServer(string script, string lists = "\"loadimglist\":[1],\"loadbgilist\":[1]")
 			{
 				this.script = script;
+				this.lists = lists;
 				var probe = new TcpListener(IPAddress.Loopback, 0);
 				probe.Start();
 				Url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -116,7 +166,7 @@ namespace Game.Tests
 						byte[] request = Convert.FromBase64String(WebUtility.UrlDecode(form.Split('&').Single(f => f.StartsWith("body=")).Substring(5)));
 						if (crypt) RC4Util.Cipher(ref request, dataContainer.Con.getSharedKey() + c.Request.Headers["token"]);
 						Asked = c.Request.Url.AbsolutePath.Trim('/') + " " + LitJson.JsonMapper.ToObject(Encoding.UTF8.GetString(request))["novel_id"];
-						string json = "{\"rescode\":0,\"loadimglist\":[1],\"loadbgilist\":[1],\"loadbgmlist\":[],\"noveldata\":" + System.Text.Json.JsonSerializer.Serialize(script) + "}";
+						string json = "{\"rescode\":0," + lists + ",\"loadbgmlist\":[],\"noveldata\":" + System.Text.Json.JsonSerializer.Serialize(script) + "}";
 						byte[] answer = Encoding.UTF8.GetBytes(json);
 						if (crypt) RC4Util.Cipher(ref answer, dataContainer.Con.getSharedKey());
 						byte[] body = Encoding.ASCII.GetBytes(Convert.ToBase64String(answer));
