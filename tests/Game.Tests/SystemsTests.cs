@@ -359,5 +359,38 @@ namespace Game.Tests
 			Press(TopPopup(), PopupButton.typeOk);
 			Assert.Equal("Title", Application.loadedLevelName);
 		}
+
+		// A layout and a constants file that start with an XML declaration, as the server's files do: both are read.
+		[Fact]
+		public void XuiLayoutAndConstantsStartingWithAnXmlDeclarationAreRead()
+		{
+			StartInQuietScene();
+			new GameObject("XuiAnchor");
+			const string decl = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n";
+			XUIManager xui = XUIManager.getInstance();
+			xui.setXml("declared", decl + "<root name=\"XuiAnchor\"><label name=\"declared_label\"><text>Hi</text></label></root>");
+			xui.setConstXml("declared", decl + "<root><set id=\"title\">Hello</set></root>");
+			xui.updateMain();
+			Assert.NotNull(GameObject.Find("declared_label"));
+			Assert.Equal("Hello", xui.getConst().get("declared", "title"));
+			xui.destroy("declared");
+		}
+
+		// A layout with a back handler set again (updateXml): the rebuilt layout holds its handler once, so back runs it once.
+		[Fact]
+		public void XuiLayoutSetAgainHoldsItsBackHandlerOnce()
+		{
+			StartInQuietScene();
+			new GameObject("XuiAnchor");
+			string xml = "<root name=\"XuiAnchor\"><back method=\"Global.Save_TutorialBreak()\"/></root>";
+			XUIManager xui = XUIManager.getInstance();
+			xui.setXml("backed", xml);
+			xui.updateMain();
+			xui.setXml("backed", xml);
+			xui.updateMain();
+			var list = (Dictionary<string, XUI>)typeof(XUIManager).GetField("mXUIList", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(xui);
+			Assert.Equal(1, list["backed"].getOnBackCount());
+			xui.destroy("backed");
+		}
 	}
 }
