@@ -396,6 +396,18 @@ namespace Game.Tests
 		}
 
 		// The room list's button that makes a room.
+		// The chat window opened on its guild tab, and a line sent there through its confirmation.
+		static ChatMenuGuild SendGuildChat(string text)
+		{
+			MyPageTransControl.Instance.Trans("ChatMenu");
+			Assert.True(GameRun.StepUntil(Shown<ChatMenuGuild>, 600), "the chat window never opened");
+			ChatMenuGuild guild = Tab<ChatMenuGuild>();
+			F<UIInput>(guild, "m_inputChat").value = text;
+			Tap(F<OnClickCallAction>(guild, "m_buttonSendChat"));
+			Press(Popup<PopupInputReadonly>(), PopupButton.typeYes);
+			return guild;
+		}
+
 		static void ToRoomCreate()
 		{
 			ToRoomList();
@@ -463,12 +475,7 @@ namespace Game.Tests
 		{
 			Home("5303");
 			JoinTheGuild();
-			MyPageTransControl.Instance.Trans("ChatMenu");
-			Assert.True(GameRun.StepUntil(Shown<ChatMenuGuild>, 600), "the chat window never opened");
-			ChatMenuGuild guild = Tab<ChatMenuGuild>();
-			F<UIInput>(guild, "m_inputChat").value = "ぎるど";
-			Tap(F<OnClickCallAction>(guild, "m_buttonSendChat"));
-			Press(Popup<PopupInputReadonly>(), PopupButton.typeYes);
+			ChatMenuGuild guild = SendGuildChat("ぎるど");
 			Assert.True(GameRun.StepUntil(() => guild.GetComponentsInChildren<UILabel>().Any(l => l.text == "[000000]ぎるど"), 600), "the line was never drawn in the guild's rows");
 		}
 
@@ -514,12 +521,7 @@ namespace Game.Tests
 		{
 			Home("5372");
 			JoinTheGuild();
-			MyPageTransControl.Instance.Trans("ChatMenu");
-			Assert.True(GameRun.StepUntil(Shown<ChatMenuGuild>, 600), "the chat window never opened");
-			ChatMenuGuild guild = Tab<ChatMenuGuild>();
-			F<UIInput>(guild, "m_inputChat").value = "とけい";
-			Tap(F<OnClickCallAction>(guild, "m_buttonSendChat"));
-			Press(Popup<PopupInputReadonly>(), PopupButton.typeYes);
+			ChatMenuGuild guild = SendGuildChat("とけい");
 			BasicPost row = null;
 			Assert.True(GameRun.StepUntil(() => (row = guild.GetComponentsInChildren<BasicPost>().FirstOrDefault(p => F<List<UILabel>>(p, "m_Labels")[2].text == "[000000]とけい")) != null, 600), "the line was never drawn");
 			long shown = row.m_PostTime;

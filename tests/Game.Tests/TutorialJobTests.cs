@@ -93,11 +93,7 @@ namespace Game.Tests
 			dataContainer.TutorialSkip = true;
 			try
 			{
-				ToNameEntry();
-				Type("アリス");
-				UICamera.Click(GameObject.Find("Enter"));
-				NameEntryConfirmationPopup confirm = null;
-				Assert.True(GameRun.StepUntil(() => (confirm = Find<NameEntryConfirmationPopup>("MyNameEntryConfirmationPopupPrefab(Clone)")) != null));
+				NameEntryConfirmationPopup confirm = EnterName("アリス");
 				Assert.Equal("アリス", ((UILabel)Field(confirm, "MyNameLabel")).text);	// the typed name, in the label's "{0}"
 				Program.Tap("Button_Yes");
 
@@ -278,6 +274,17 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Tutorial_NameEntry" && GameObject.Find("MyConnectButtonObject_False") != null));
 		}
 
+		// From the title to name entry, a name typed and entered: the confirmation popup it opens.
+		static NameEntryConfirmationPopup EnterName(string name)
+		{
+			ToNameEntry();
+			Type(name);
+			UICamera.Click(GameObject.Find("Enter"));
+			NameEntryConfirmationPopup confirm = null;
+			Assert.True(GameRun.StepUntil(() => (confirm = Find<NameEntryConfirmationPopup>("MyNameEntryConfirmationPopupPrefab(Clone)")) != null));
+			return confirm;
+		}
+
 		// Text entered in the name field, then submitted, as the start's "type" command does.
 		static void Type(string text)
 		{
@@ -358,10 +365,7 @@ namespace Game.Tests
 			dataContainer.TutorialSkip = true;
 			try
 			{
-				ToNameEntry();
-				Type("ア\"リス");
-				UICamera.Click(GameObject.Find("Enter"));
-				Assert.True(GameRun.StepUntil(() => Find<NameEntryConfirmationPopup>("MyNameEntryConfirmationPopupPrefab(Clone)") != null));
+				EnterName("ア\"リス");
 				Program.Tap("Button_Yes");
 				Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "MyPage"));
 				Assert.Equal("ア\"リス", dataContainer.Username);
