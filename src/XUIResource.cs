@@ -126,22 +126,25 @@ public class XUIResource
 
                 if (uitex == null)
                 {
+                    Progress = PROGSTAT.SUCCESS;
                     return;
                 }
 
                 this.Resource = uitex.mainTexture;
 
                 assetbundle = null;
+
+                Progress = PROGSTAT.SUCCESS;
             };
 
             // The path must hold a numeric card id here, otherwise Int32.Parse throws.
             string card_path = Global.GetMImageUrl(Int32.Parse(path));
 
+            Progress = PROGSTAT.WAIT;
+
             assetbundle = load_auto.LoadStart(card_path, complete);
 
-            // Progress is set to SUCCESS right after the load starts. Resource is filled later,
-            // when the callback runs.
-            Progress = PROGSTAT.SUCCESS;
+            // Progress is set to SUCCESS by the callback, after Resource is filled.
         }
         else if (Type == TYPE.WEB ||
                  Type == TYPE.WEB_COMPRESS)
