@@ -395,7 +395,6 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(Shown<ChatMenuRoomList>, 600), "the room list never opened");
 		}
 
-		// The room list's button that makes a room.
 		// The chat window opened on its guild tab, and a line sent there through its confirmation.
 		static ChatMenuGuild SendGuildChat(string text)
 		{
@@ -408,6 +407,7 @@ namespace Game.Tests
 			return guild;
 		}
 
+		// The room list's button that makes a room.
 		static void ToRoomCreate()
 		{
 			ToRoomList();
