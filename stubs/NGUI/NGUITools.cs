@@ -9,7 +9,7 @@ public static class NGUITools
 	/// <summary>A copy of prefab under parent, at the parent's origin with unit scale.</summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = (GameObject)Object.Instantiate(prefab);
+		GameObject go = Object.Instantiate(prefab);
 		if (go != null && parent != null)
 		{
 			Transform t = go.transform;
