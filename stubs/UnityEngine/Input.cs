@@ -170,16 +170,5 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { lock (s_Lock) { return s_Touches[index]; } }
 
 		public static Vector3 mousePosition { get { lock (s_Lock) { return s_MousePosition; } } }
-
-		private static bool HasPhase(TouchPhase phase)
-		{
-			foreach (Touch t in s_Touches)
-			{
-				if (t.phase == phase) return true;
-			}
-			return false;
-		}
-
-		// The mouse stands for the first touch, as on a device.
 	}
 }
