@@ -6,13 +6,13 @@ using UnityEngine;
 
 public class Bezier
 {
-	Vector2 p0, b1, b2, p3;
+	Vector2 p0, p1, p2, p3;
 
 	public void SetData(Vector2 p0, Vector2 h1, Vector2 h2, Vector2 p3)
 	{
 		this.p0 = p0;
-		this.b1 = p0 + h1;
-		this.b2 = p3 + h2;
+		this.p1 = p0 + h1;
+		this.p2 = p3 + h2;
 		this.p3 = p3;
 	}
 
@@ -25,7 +25,7 @@ public class Bezier
 		float c = 3f * u * t * t;
 		float d = t * t * t;
 		return new Vector2(
-			a * p0.x + b * b1.x + c * b2.x + d * p3.x,
-			a * p0.y + b * b1.y + c * b2.y + d * p3.y);
+			a * p0.x + b * p1.x + c * p2.x + d * p3.x,
+			a * p0.y + b * p1.y + c * p2.y + d * p3.y);
 	}
 }
