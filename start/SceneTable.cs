@@ -1,5 +1,5 @@
 // The start's scene table: what Unity's build settings and scene files would hold. No scene file exists, so each
-// scene is its root objects, made with the classes that the code names as that scene's roots (notes/jobs.md §1.2).
+// scene is its root objects, made with the classes that the code names as that scene's roots.
 using System;
 using System.Collections.Generic;
 using System.Linq;
