@@ -39,7 +39,6 @@ namespace UnityEngine
 		private float m_Normalized;
 		private float m_LastTime = float.NaN;
 		private float m_Speed = 1f;
-		private readonly Dictionary<int, object> m_Params = new Dictionary<int, object>();
 		private readonly HashSet<int> m_Triggers = new HashSet<int>();
 		private float m_EventFrom = -1f;
 		private bool m_WasActive;

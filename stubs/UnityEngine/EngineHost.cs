@@ -231,7 +231,6 @@ namespace UnityEngine
 			if (type == null || type == typeof(Object) || type == typeof(GameObject))
 			{
 				GameObject go = new GameObject(name, true);
-				go.m_IsAsset = true;
 				go.IsPlaceholder = true;
 				Action<GameObject> build;
 				if (s_Prefabs.TryGetValue(name, out build))
