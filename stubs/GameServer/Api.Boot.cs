@@ -133,7 +133,7 @@ namespace GameServer
 			{
 				var u = c.User;
 				var lineup = Master.Lineups[2];
-				var card = c.World.AddCard(u, lineup[c.World.Rand(lineup.Length)]);
+				c.World.AddCard(u, lineup[c.World.Rand(lineup.Length)]);
 				return new Answer { ["gacha_card_list"] = u.Cards, ["user_deck_list"] = u.Decks };
 			});
 
@@ -299,7 +299,7 @@ namespace GameServer
 			var leader = Card(u, u.LeaderUserCardId) ?? u.Cards.FirstOrDefault();
 			var support = Card(u, u.SupportUserCardId) ?? leader;
 			double lp = u.Lp >= max ? u.Lp : u.Lp + (double)(now - u.LpTime) / Master.LpRecoverMs;	// with the part of the next point gone by
-			var b = new UserBaseContainer
+			return new UserBaseContainer
 			{
 				user_id = u.Id, disp_id = u.DispId, leader_card_id = leader != null ? leader.card_id : 0, support_card_id = support != null ? support.card_id : 0,
 				rank = u.Rank, name = u.Name, profile = u.Profile, clan_id = clan != null ? clan.Id : -1, clan_name = clan != null ? clan.Name : "",
@@ -315,7 +315,6 @@ namespace GameServer
 				read_news_list = u.ReadNews.ToArray(), read_banner_list = u.ReadBanners.ToArray(), limited_pay_list = new string[0],
 				campaign_stat = "", is_beginner = u.Rank < 10 ? 1 : 0, is_daily_drop_up = 0
 			};
-			return b;
 		}
 
 		public List<UserBaseContainer> BaseList(User u)

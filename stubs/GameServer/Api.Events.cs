@@ -68,8 +68,7 @@ namespace GameServer
 				u.Tp -= cost - fromJuel;
 				u.RaidBossSeq = boss.Seq;
 				u.RaidBossOwner = boss.Owner;
-				var q = Master.RaidQuest;
-				var answer = w.StartBattle(u, q, deck, c.Req.Long("support_id"), "raid");
+				var answer = w.StartBattle(u, Master.RaidQuest, deck, c.Req.Long("support_id"), "raid");
 				var bosses = BattleData.Bosses(boss.Level, boss.Seq);
 				bosses[0].base_hp = boss.MaxHp;	// the client takes the damage already dealt off it (BossUnit.RaidParamSet)
 				answer["quest_boss_list"] = bosses;

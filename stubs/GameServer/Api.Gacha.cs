@@ -49,14 +49,13 @@ namespace GameServer
 					}
 				}
 				var s = g != null && g.gacha_type == 14 ? Scratch(u, g.gacha_id) : new ScratchGachaContainer { scratch_pannel_list = new ScratchPannelContainer[0], scratched_pannel = new ScratchPannelContainer[0] };
-				var answer = new Answer(draw.Item1)
+				return new Answer(draw.Item1)
 				{
 					["gacha_card_list"] = draw.Item2, ["user_base"] = c.World.BaseList(u), ["friend_point"] = u.FriendPoint, ["gacha_limit"] = g == null ? -1 : Left(u, g),
 					["scratch_pannel_list"] = s.scratch_pannel_list, ["scratched_pannel"] = s.scratched_pannel,
 					["scratch_comp_item"] = comp, ["scratch_comp_message"] = comp.Count > 0 ? "スクラッチカードをコンプリートしました！" : "", ["next_scratch_num"] = s.next_scratch_num,
 					["present_list"] = prizes
 				};
-				return answer;
 			});
 
 			Api("RunGachaEx", c =>

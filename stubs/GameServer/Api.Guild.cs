@@ -315,7 +315,6 @@ namespace GameServer
 				var u = c.User;
 				var w = c.World;
 				var clan = w.FindClan(u.ClanId);
-				var q = Master.GvgQuest;
 				int deck = c.Req.Int("deck");
 				if (clan == null) return new Answer { ["gvg_rescode"] = 535, ["user_base"] = w.BaseList(u) };
 				if (!w.GvgRunning()) return new Answer { ["gvg_rescode"] = 533, ["user_base"] = w.BaseList(u) };
@@ -325,7 +324,7 @@ namespace GameServer
 				u.GvgAp -= cost;
 				u.GvgElement = c.Req.Long("element_id");
 				u.GvgAction = c.Req.Int("action");
-				var answer = w.StartBattle(u, q, deck, c.Req.Long("support_id"), "gvg");
+				var answer = w.StartBattle(u, Master.GvgQuest, deck, c.Req.Long("support_id"), "gvg");
 				answer["gvg_rescode"] = 0;
 				answer["clan_member_card_list"] = clan.Members.Where(id => id != u.Id).Select(w.FindUser).Where(x => x != null).Take(2).Select(x =>
 				{

@@ -288,7 +288,7 @@ namespace GameServer
 				var card = Card(u, id);
 				if (card == null) continue;
 				int prev = card.exp;
-				int gained = AddCardExp(card, u.QuestExp);
+				AddCardExp(card, u.QuestExp);
 				lvUp.Add(new QuestLvUpCardContainer { user_card_id = id, prev_exp = prev, get_exp = card.exp - prev, after_lv = card.level });
 			}
 			int timeBonus = clearTime > 0 && clearTime < 120 ? 100 : 0;

@@ -248,8 +248,7 @@ namespace GameServer
 				else if (f.FieldType.IsArray) f.SetValue(o, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 				else if (f.FieldType.IsClass && f.FieldType.GetConstructor(System.Type.EmptyTypes) != null && !f.FieldType.IsGenericType)
 				{
-					var inner = Activator.CreateInstance(f.FieldType);
-					f.SetValue(o, inner);
+					f.SetValue(o, Activator.CreateInstance(f.FieldType));
 				}
 			}
 		}
