@@ -52,7 +52,7 @@ namespace GameServer
 				if (u.ClanId != 0) return new Answer(2);
 				if (u.Rank < ClanRankNeeded) return new Answer(6);
 				if (name.Trim().Length == 0 || name.Length > MyPageData.ClanNameLength) return new Answer(1);
-				if (BadText(name) || BadText(c.Req.Str("summary"))) return new Answer(300);
+				if (BadText(name) || BadText(c.Req.Str("summary"))) return new Answer(ResCode.typeInvalidChatWord);
 				if (w.Clans.Values.Any(x => x.Name == name)) return new Answer(3);
 				var clan = w.NewClan(u, name);
 				clan.Profile = c.Req.Str("summary");
@@ -84,7 +84,7 @@ namespace GameServer
 				u.ScoutsIn.Remove(clan.Id);
 				if (c.Req.Int("answer") == 0) return new Answer();
 				var master = w.FindUser(clan.Master);
-				if (master != null && master.Blacklist.Contains(u.Id)) return new Answer(201);
+				if (master != null && master.Blacklist.Contains(u.Id)) return new Answer(ResCode.typeClanBlockOccured);
 				if (clan.Members.Count >= ClanMemberMax) return new Answer(2);
 				w.Join(clan, u, JobMember);
 				return new Answer();
@@ -127,7 +127,7 @@ namespace GameServer
 				if (clan == null || u.ClanId != 0) return new Answer(1);
 				if (clan.Members.Count >= ClanMemberMax) return new Answer(2);
 				var master = w.FindUser(clan.Master);
-				if (master != null && master.Blacklist.Contains(u.Id)) return new Answer(201);
+				if (master != null && master.Blacklist.Contains(u.Id)) return new Answer(ResCode.typeClanBlockOccured);
 				if (clan.AddLimit == 0 || (master != null && master.Npc))
 					w.Join(clan, u, JobMember);          // open guilds (and the server's own) take applicants at once
 				else clan.Applicants.Add(u.Id);
@@ -214,12 +214,12 @@ namespace GameServer
 			{
 				string name = c.Req.Str("clan_name");
 				if (name.Trim().Length == 0 || name.Length > MyPageData.ClanNameLength) return 1;
-				if (BadText(name)) return 300;
+				if (BadText(name)) return ResCode.typeInvalidChatWord;
 				clan.Name = name;
 				return 0;
 			}));
-			Api("UpdateClanProfile", c => EditClan(c, clan => { string t = c.Req.Str("clan_profile"); if (BadText(t)) return 300; clan.Profile = t; return 0; }));
-			Api("UpdateClanMemo", c => EditClan(c, clan => { string t = c.Req.Str("clan_memo"); if (BadText(t)) return 300; clan.Memo = t; return 0; }));
+			Api("UpdateClanProfile", c => EditClan(c, clan => { string t = c.Req.Str("clan_profile"); if (BadText(t)) return ResCode.typeInvalidChatWord; clan.Profile = t; return 0; }));
+			Api("UpdateClanMemo", c => EditClan(c, clan => { string t = c.Req.Str("clan_memo"); if (BadText(t)) return ResCode.typeInvalidChatWord; clan.Memo = t; return 0; }));
 			Api("UpdateClanPlan", c => EditClan(c, clan => { clan.Plan = c.Req.Int("plan"); return 0; }));
 			Api("UpdateClanAddLimit", c => EditClan(c, clan => { if (c.World.GvgRunning()) return 530; clan.AddLimit = c.Req.Int("add_limit"); return 0; }));
 			Api("UpdateClanBattleSchedule", c => EditClan(c, clan => { clan.Schedule = c.Req.Int("schedule"); return 0; }));
@@ -320,7 +320,7 @@ namespace GameServer
 				if (!w.GvgRunning()) return new Answer { ["gvg_rescode"] = 533, ["user_base"] = w.BaseList(u) };
 				if (w.DeckCards(u, deck).Count == 0) return new Answer { ["gvg_rescode"] = 3, ["user_base"] = w.BaseList(u) };
 				int cost = c.Req.Int("action") == GvgConst.MAPACT_STATE_DEFENCE ? GvgConst.APCOST_DEFENCE : GvgConst.APCOST_ATTACK;
-				if (w.GvgAp(u) < cost) return new Answer(6) { ["user_base"] = w.BaseList(u) };	// 6: too little AP
+				if (w.GvgAp(u) < cost) return new Answer(GvgConst.ACT_GVG_MAP_ERROR_AP) { ["user_base"] = w.BaseList(u) };
 				u.GvgAp -= cost;
 				u.GvgElement = c.Req.Long("element_id");
 				u.GvgAction = c.Req.Int("action");

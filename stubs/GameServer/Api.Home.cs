@@ -152,7 +152,7 @@ namespace GameServer
 				var u = c.User;
 				string text = c.Req.Str("message");
 				if (text.Trim().Length == 0) return new Answer(1);
-				if (BadText(text)) return new Answer(300);
+				if (BadText(text)) return new Answer(ResCode.typeInvalidChatWord);
 				foreach (long id in c.Req.Longs("target_ids"))
 				{
 					var to = c.World.FindUser(id);
@@ -170,7 +170,7 @@ namespace GameServer
 				string text = c.Req.Str("message");
 				long now = World.Now();
 				if (clan == null) return new Answer(1) { ["lock_time"] = 0L, ["unlock_time"] = 0L };
-				if (BadText(text)) return new Answer(300) { ["lock_time"] = 0L, ["unlock_time"] = clan.LockUntil };
+				if (BadText(text)) return new Answer(ResCode.typeInvalidChatWord) { ["lock_time"] = 0L, ["unlock_time"] = clan.LockUntil };
 				if (clan.LockUntil > now) return new Answer(2) { ["lock_time"] = clan.LockUntil - now, ["unlock_time"] = clan.LockUntil };
 				foreach (long id in clan.Members.Where(id => id != u.Id))
 				{
@@ -288,7 +288,7 @@ namespace GameServer
 				var u = c.User;
 				string name = c.Req.Str("name");
 				int check = CheckName(name);
-				if (check != 0) return new Answer(BadText(name) ? 300 : check) { ["user_name"] = u.Name };
+				if (check != 0) return new Answer(BadText(name) ? ResCode.typeInvalidChatWord : check) { ["user_name"] = u.Name };
 				u.Name = name;
 				return new Answer { ["user_name"] = name };
 			});
@@ -297,7 +297,7 @@ namespace GameServer
 			{
 				var u = c.User;
 				string text = c.Req.Str("profile");
-				if (BadText(text)) return new Answer(300) { ["user_profile"] = u.Profile };
+				if (BadText(text)) return new Answer(ResCode.typeInvalidChatWord) { ["user_profile"] = u.Profile };
 				if (text.Length > 100) return new Answer(1) { ["user_profile"] = u.Profile };
 				u.Profile = text;
 				return new Answer { ["user_profile"] = text };
@@ -307,7 +307,7 @@ namespace GameServer
 			{
 				var u = c.User;
 				string text = c.Req.Str("gvg_message");
-				if (BadText(text)) return new Answer(300);
+				if (BadText(text)) return new Answer(ResCode.typeInvalidChatWord);
 				if (c.World.GvgRunning()) return new Answer(531);
 				u.GvgMessage = text;
 				return new Answer();

@@ -166,7 +166,7 @@ namespace GameServer
 				var w = c.World;
 				string name = c.Req.Str("name"), info = c.Req.Str("info");
 				if (name.Trim().Length == 0) return new Answer(1) { ["room"] = new ChatRoomContainer[0] };
-				if (BadText(name) || BadText(info)) return new Answer(300) { ["room"] = new ChatRoomContainer[0] };
+				if (BadText(name) || BadText(info)) return new Answer(ResCode.typeInvalidChatWord) { ["room"] = new ChatRoomContainer[0] };
 				if (w.Rooms.Values.Any(r => r.Owner == u.Id && World.Day(r.Modified) == World.Day(World.Now()))) return new Answer(2) { ["room"] = new ChatRoomContainer[0] };
 				var room = w.NewRoom(u, name, info, c.Req.Int("type"));
 				return new Answer { ["room"] = new[] { w.RoomView(room) } };
@@ -216,8 +216,8 @@ namespace GameServer
 				if (type == 0 && !w.Rooms.ContainsKey(roomId)) return new Answer(5) { ["chat_list"] = new ChatContainer[0], ["chat_count"] = 0 };
 				if ((type == 1 || type == 2) && u.ClanId == 0) return new Answer(1) { ["chat_list"] = new ChatContainer[0], ["chat_count"] = 0 };
 				if (text.Trim().Length == 0) return new Answer(1) { ["chat_list"] = new ChatContainer[0], ["chat_count"] = 0 };
-				int code = BadText(text) ? 301 : 0;   // 301: sent with its bad words hidden (the client takes it as sent)
-				if (code == 301) foreach (var ng in NgText) text = text.Replace(ng, new string('*', ng.Length));
+				int code = BadText(text) ? ResCode.typeChatWordReplaced : 0;   // 301: sent with its bad words hidden (the client takes it as sent)
+				if (code == ResCode.typeChatWordReplaced) foreach (var ng in NgText) text = text.Replace(ng, new string('*', ng.Length));
 				w.AddChat(type, roomId, u.ClanId, u.Id, text);
 				ChatRoom room;
 				if (type == 0 && w.Rooms.TryGetValue(roomId, out room)) room.Modified = World.Now();

@@ -84,7 +84,7 @@ namespace GameServer
 				case "GuildEmblemEffectWindow.xml":
 				case "UserEmblemEffectWindow.xml":
 					return Xml(string.Concat(Enumerable.Range(0, 4).Select(i => "<EmblemData type=\"" + i + "\"><Normal str=\"効果" + (i + 1) + "：{0}%\"/><Limit str=\"期間限定効果" + (i + 1) + "：{0}%\"/></EmblemData>")) + "<EmblemData type=\"-1\"><Normal str=\"発動中の効果はありません\"/><Limit str=\"\"/></EmblemData>");	// type -1: the text when no effect is on
-				case "GVGMapData.xml": return Xml("<GVGMapBG id=\"1\"><AssetBundle path=\"GvG/MapBG/gvg_map_bg1\"/></GVGMapBG><GVGMapLayout id=\"-1\">" + string.Concat(Enumerable.Range(0, 11).Select(i => "<Base x=\"" + (i * 50 - 250) + "\" y=\"" + (i % 2 == 0 ? 0 : i % 4 == 1 ? 80 : -80) + "\"/>")) + "</GVGMapLayout>");	// a place for each of a map's 11 elements
+				case "GVGMapData.xml": return Xml("<GVGMapBG id=\"1\"><AssetBundle path=\"GvG/MapBG/gvg_map_bg1\"/></GVGMapBG><GVGMapLayout id=\"-1\">" + string.Concat(Enumerable.Range(0, World.GvgElements).Select(i => "<Base x=\"" + (i * 50 - 250) + "\" y=\"" + (i % 2 == 0 ? 0 : i % 4 == 1 ? 80 : -80) + "\"/>")) + "</GVGMapLayout>");	// a place for each of a map's 11 elements
 				case "StoryQuest.xml":
 				case "Quest/MiniStoryQuest.xml":
 					return Xml("<QuestData id=\"-1\"><BGUrl>Event/StoryQuest/Story_bg</BGUrl><AtlasUrl>Event/StoryQuest/Story_UI</AtlasUrl><StageNum>2</StageNum><WebviewInfo page=\"1\">webview_html/event.php</WebviewInfo><WebviewReward page=\"2\">webview_html/event.php</WebviewReward></QuestData>");
@@ -176,8 +176,8 @@ namespace GameServer
 			if (root == "TopNewsCount")
 				return "<root name=\"Icon_Notice\">" + string.Concat(Master.News.Select(n => "<init method=\"TopNews.isReadNews(" + n.news_id + ")\"/>")) + "<complete method=\"TopNews.updateNumNew()\"/></root>";
 			if (root == "EventBanner")	// the event list: a banner an event (a label's parent is a div: XUI._loadLabel), to its top (MainMenu.ChangeMenu's "Move16" daily, "Move17" story, "Move18" drop, and the event's id)
-				return "<root name=\"EventBanner\"><div name=\"event_banner_list\">" + string.Concat(Master.Events.Where(e => e.category == 1 || e.category == 3 || e.category == 5).Select(e => "<label name=\"event_banner_" + e.questlist_event_id
-					+ "\"><text>" + e.name + "</text><click action=\"XUIUtil.jumpTo(Move" + (e.category == 1 ? 16 : e.category == 3 ? 17 : 18) + e.questlist_event_id + ")\"/></label>"))
+				return "<root name=\"EventBanner\"><div name=\"event_banner_list\">" + string.Concat(Master.Events.Where(e => e.category == Server.EventDaily || e.category == Server.EventStory || e.category == Server.EventDrop).Select(e => "<label name=\"event_banner_" + e.questlist_event_id
+					+ "\"><text>" + e.name + "</text><click action=\"XUIUtil.jumpTo(Move" + (e.category == Server.EventDaily ? 16 : e.category == Server.EventStory ? 17 : 18) + e.questlist_event_id + ")\"/></label>"))
 					// the raid's prologue and its boss, and the musou (MainMenu.ChangeMenu's "RaidPrologue", "RaidMain", "MusouQuestTop")
 					+ "<label name=\"event_banner_raid_prologue\"><text>レイド前哨戦</text><click action=\"XUIUtil.jumpTo(RaidPrologue)\"/></label><label name=\"event_banner_raid\"><text>レイドボス</text><click action=\"XUIUtil.jumpTo(RaidMain)\"/></label>"
 					+ "<label name=\"event_banner_musou\"><text>無双</text><click action=\"XUIUtil.jumpTo(MusouQuestTop)\"/></label></div></root>";
@@ -215,7 +215,7 @@ namespace GameServer
 				sb.Append("<Tab name=\"" + TabKind(g.gacha_type) + "\" onImage=\"\" offImage=\"\" closeImage=\"\" atlas=\"\" deco=\"\" weight=\"" + g.priority + "\"/>");
 				sb.Append("<WebView url=\"webview_html/gacha.php\" page=\"" + g.gacha_id + "\"/>");
 				// the step-up, element and beginner step-up tabs: each a screen of its own, a bundle's prefab
-				string screen = g.gacha_type == 26 || g.gacha_type == 27 ? "StepUp/LotoStepUpPrefab" : g.gacha_type == 28 || g.gacha_type == 29 ? "Element/LotoElementPrefab" : g.gacha_type == 32 || g.gacha_type == 33 ? "BeginnerSU/LotoBeginnerSUPrefab" : null;
+				string screen = g.gacha_type == Master.GachaStepUp || g.gacha_type == Master.GachaStepUp + 1 ? "StepUp/LotoStepUpPrefab" : g.gacha_type == 28 || g.gacha_type == 29 ? "Element/LotoElementPrefab" : g.gacha_type == 32 || g.gacha_type == 33 ? "BeginnerSU/LotoBeginnerSUPrefab" : null;
 				if (screen != null) sb.Append("<Prefab path=\"LotoImage/" + screen + "\"/>");
 				sb.Append("</LotoData>");
 			}

@@ -211,24 +211,24 @@ namespace GameServer
 				for (int pos = 1; pos <= 3; pos++, id++)
 					Quests.Add(Quest(id, area.id, pos, 0, 0, area.name + " " + pos, 2 + pos + area.id, 20 * pos * area.id, pos == 1 ? "1" + id.ToString("D6") : "0.0"));
 			// events (the client's categories: daily 1, story 3, drop 5, raid prologue 6)
-			Events.Add(EventData(1, 1, "曜日の試練"));
-			Events.Add(EventData(2, 3, "物語の章"));
-			Events.Add(EventData(3, 5, "宝探し"));
-			Events.Add(EventData(4, 6, "レイド前哨戦"));
-			Events.Add(EventData(5, 101, "ラウンドワン"));	// Round1 (its own deck of lent cards)
-			EventQuests.Add(Quest(5001, 0, 1, 1, 1, "曜日の試練", 5, 60, "0.0"));
-			EventQuests.Add(Quest(6001, 0, 1, 2, 3, "物語の章 第一話", 5, 60, "1006001"));
-			EventQuests.Add(Quest(6002, 0, 2, 2, 3, "物語の章 第二話", 5, 80, "0.0"));
-			EventQuests.Add(Quest(7001, 0, 1, 3, 5, "宝探し", 5, 60, "0.0"));
-			EventQuests.Add(Quest(8001, 0, 1, 4, 6, "レイド前哨戦", 5, 60, "0.0"));
-			EventQuests.Add(Quest(9101, 0, 1, 5, 101, "ラウンドワン 第一戦", 5, 60, "0.0"));
+			Events.Add(EventData(1, Server.EventDaily, "曜日の試練"));
+			Events.Add(EventData(2, Server.EventStory, "物語の章"));
+			Events.Add(EventData(3, Server.EventDrop, "宝探し"));
+			Events.Add(EventData(4, Server.EventRaidPrologue, "レイド前哨戦"));
+			Events.Add(EventData(5, Server.EventRound1, "ラウンドワン"));	// Round1 (its own deck of lent cards)
+			EventQuests.Add(Quest(5001, 0, 1, 1, Server.EventDaily, "曜日の試練", 5, 60, "0.0"));
+			EventQuests.Add(Quest(6001, 0, 1, 2, Server.EventStory, "物語の章 第一話", 5, 60, "1006001"));
+			EventQuests.Add(Quest(6002, 0, 2, 2, Server.EventStory, "物語の章 第二話", 5, 80, "0.0"));
+			EventQuests.Add(Quest(7001, 0, 1, 3, Server.EventDrop, "宝探し", 5, 60, "0.0"));
+			EventQuests.Add(Quest(8001, 0, 1, 4, Server.EventRaidPrologue, "レイド前哨戦", 5, 60, "0.0"));
+			EventQuests.Add(Quest(9101, 0, 1, 5, Server.EventRound1, "ラウンドワン 第一戦", 5, 60, "0.0"));
 			RaidQuest.timelimit = 180;	// the raid boss is fought against the clock
 		}
 
 		// the battles of the events: guild battle (category 2), raid boss (7), musou (9)
-		public static readonly DbResQuest GvgQuest = Quest(9201, 0, 1, 0, 2, "ギルドバトル", 0, 30, "0.0");
-		public static readonly DbResQuest RaidQuest = Quest(9701, 0, 1, 4, 7, "レイドボス", 0, 50, "0.0");
-		public static readonly DbResQuest MusouQuest = Quest(9901, 0, 1, 0, 9, "無双", 0, 40, "0.0");
+		public static readonly DbResQuest GvgQuest = Quest(9201, 0, 1, 0, Server.QuestGvg, "ギルドバトル", 0, 30, "0.0");
+		public static readonly DbResQuest RaidQuest = Quest(9701, 0, 1, 4, Server.QuestRaid, "レイドボス", 0, 50, "0.0");
+		public static readonly DbResQuest MusouQuest = Quest(9901, 0, 1, 0, Server.QuestMusou, "無双", 0, 40, "0.0");
 
 		static DbResQuest Quest(int id, int area, int pos, int eventId, int category, string name, int cost, int exp, string novel)
 		{
@@ -306,31 +306,31 @@ namespace GameServer
 			long now = World.Now();
 			var friend = new[] { 1001, 1101, 1201, 1601, 1002, 1102, 1202 };
 			var rare = new[] { 1002, 1102, 1202, 1301, 1302, 1401, 1402, 1501 };
-			Gacha(1, GachaFriend, 2, "フレンド召喚", 200, friend, now);
-			Gacha(5, GachaFriend + 1, 2, "フレンド10連召喚", 2000, friend, now);
-			Gacha(2, GachaRare, 1, "レア召喚", 25, rare, now);
-			Gacha(6, GachaRare + 1, 1, "レア10連召喚", 250, rare, now);
-			Gacha(3, GachaTicket, 3, "チケット召喚", 1, new[] { 1002, 1102, 1202, 1301, 1401 }, now);
-			Gacha(4, GachaStepUp + 1, 1, "ステップアップ召喚", 150, new[] { 1301, 1302, 1401, 1402, 1501 }, now);
+			Gacha(1, GachaFriend, Server.PayFriendPoint, "フレンド召喚", 200, friend, now);
+			Gacha(5, GachaFriend + 1, Server.PayFriendPoint, "フレンド10連召喚", 2000, friend, now);
+			Gacha(2, GachaRare, Server.PayJuel, "レア召喚", 25, rare, now);
+			Gacha(6, GachaRare + 1, Server.PayJuel, "レア10連召喚", 250, rare, now);
+			Gacha(3, GachaTicket, Server.PayTicket, "チケット召喚", 1, new[] { 1002, 1102, 1202, 1301, 1401 }, now);
+			Gacha(4, GachaStepUp + 1, Server.PayJuel, "ステップアップ召喚", 150, new[] { 1301, 1302, 1401, 1402, 1501 }, now);
 			// One gacha of each other kind the gacha menu has a tab for (event, killer, scratch, limited, army, element, beginner step-up, medal).
-			Gacha(7, 5, 1, "イベント召喚", 25, rare, now);
-			Gacha(8, 11, 1, "キラー召喚", 25, rare, now);
-			Gacha(9, 14, 1, "スクラッチ召喚", 250, rare, now);	// the scratch tab's gacha is its ten draw (type 14)
-			Gacha(10, 20, 1, "限定召喚", 25, rare, now);
-			Gacha(11, 24, 1, "アーミー召喚", 25, ArmyCards(0), now);
-			Gacha(12, 28, 1, "属性召喚", 25, rare, now);
-			Gacha(13, 32, 1, "初心者ステップアップ召喚", 25, rare, now);
-			Gacha(14, 101, 4, "メダル召喚", 1, new[] { 1302, 1402, 1501 }, now);	// the medal gacha: the rarest cards
+			Gacha(7, 5, Server.PayJuel, "イベント召喚", 25, rare, now);
+			Gacha(8, 11, Server.PayJuel, "キラー召喚", 25, rare, now);
+			Gacha(9, 14, Server.PayJuel, "スクラッチ召喚", 250, rare, now);	// the scratch tab's gacha is its ten draw (type 14)
+			Gacha(10, 20, Server.PayJuel, "限定召喚", 25, rare, now);
+			Gacha(11, 24, Server.PayJuel, "アーミー召喚", 25, ArmyCards(0), now);
+			Gacha(12, 28, Server.PayJuel, "属性召喚", 25, rare, now);
+			Gacha(13, 32, Server.PayJuel, "初心者ステップアップ召喚", 25, rare, now);
+			Gacha(14, ItemMedal, 4, "メダル召喚", 1, new[] { 1302, 1402, 1501 }, now);	// the medal gacha: the rarest cards
 			// The event and killer tabs draw once or ten times, each a gacha of its own.
-			Gacha(15, 6, 1, "イベント10連召喚", 250, rare, now);
-			Gacha(16, 12, 1, "キラー10連召喚", 250, rare, now);
-			Gacha(17, 21, 1, "限定10連召喚", 250, rare, now);	// the limited tab's ten draw (the beginner pair 20/21)
-			Gacha(24, 25, 1, "アーミー10連召喚", 250, ArmyCards(0), now);	// the army tab's ten draw (its pair 24/25)
+			Gacha(15, 6, Server.PayJuel, "イベント10連召喚", 250, rare, now);
+			Gacha(16, 12, Server.PayJuel, "キラー10連召喚", 250, rare, now);
+			Gacha(17, 21, Server.PayJuel, "限定10連召喚", 250, rare, now);	// the limited tab's ten draw (the beginner pair 20/21)
+			Gacha(24, 25, Server.PayJuel, "アーミー10連召喚", 250, ArmyCards(0), now);	// the army tab's ten draw (its pair 24/25)
 			// the army tab's other classes (army types 1-5): a pair each, drawing that class's cards
-			for (int army = 1; army < 6; army++) { Gacha(50 + army, 24, 1, "アーミー召喚", 25, ArmyCards(army), now); Gacha(60 + army, 25, 1, "アーミー10連召喚", 250, ArmyCards(army), now); }
-			Gacha(40, 29, 1, "属性10連召喚", 250, rare, now);	// the element tab's ten draw (its pair 28/29: every element's)
-			Gacha(41, 33, 1, "初心者ステップアップ10連召喚", 50, rare, now);	// the beginner step-up's ten draw (its pair 32/33), a beginner's price
-			Gacha(42, GachaStepUp, 1, "ステップアップ単発召喚", 50, Lineups[4], now);	// the step-up's single draw (its pair 26/27: the steps are the pair's)
+			for (int army = 1; army < 6; army++) { Gacha(50 + army, 24, Server.PayJuel, "アーミー召喚", 25, ArmyCards(army), now); Gacha(60 + army, 25, Server.PayJuel, "アーミー10連召喚", 250, ArmyCards(army), now); }
+			Gacha(40, 29, Server.PayJuel, "属性10連召喚", 250, rare, now);	// the element tab's ten draw (its pair 28/29: every element's)
+			Gacha(41, 33, Server.PayJuel, "初心者ステップアップ10連召喚", 50, rare, now);	// the beginner step-up's ten draw (its pair 32/33), a beginner's price
+			Gacha(42, GachaStepUp, Server.PayJuel, "ステップアップ単発召喚", 50, Lineups[4], now);	// the step-up's single draw (its pair 26/27: the steps are the pair's)
 			foreach (var g in Gachas.Where(x => x.gacha_type >= 20 && x.gacha_type <= 23)) { g.gacha_limit = 1; g.gacha_time_limit = 3 * 86400; }	// the limited pair: one draw of each a player, for three days
 		}
 

@@ -93,7 +93,7 @@ namespace GameServer
 		public int QuestDeck;
 		public int ActiveDeck;
 		public bool QuestContinued;
-		public int Bp = 5;
+		public int Bp = Server.BpMax;
 		public long BpTime;
 		public int MusouKills;
 		public int RaidDamage;
