@@ -45,7 +45,7 @@ namespace GameServer
 					if (n == 11)
 					{
 						prizes.Add(c.World.AddPresent(u, Master.ContentsJuel, 0, 50, "スクラッチコンプリート賞品", 0));
-						comp.Add(new ScratchPannelContainer { scratch_pannel_id = 13, scratched_pos = -1, item_name = Name(prizes[1]) });
+						comp.Add(new ScratchPannelContainer { scratch_pannel_id = 13, scratched_pos = -1, item_name = PrizeName(prizes[1]) });
 					}
 				}
 				var s = g != null && g.gacha_type == 14 ? Scratch(u, g.gacha_id) : new ScratchGachaContainer { scratch_pannel_list = new ScratchPannelContainer[0], scratched_pannel = new ScratchPannelContainer[0] };
@@ -259,7 +259,7 @@ namespace GameServer
 			return p;
 		}
 
-		static string Name(PresentContainer p)
+		static string PrizeName(PresentContainer p)
 		{
 			return p.name + p.amount + p.unit_name;
 		}
@@ -272,7 +272,7 @@ namespace GameServer
 			// The card has 12 places (0..11, as the client's card menus and PlayScratch index them); the n-th panel won is panel n+1.
 			// scratch_pannel_list: the panels scratched so far, each at its place; scratched_pannel: the panels won and not yet
 			// scratched; next_scratch_num: the panels the next draw wins.
-			Func<int, int, ScratchPannelContainer> panel = (n, pos) => new ScratchPannelContainer { scratch_pannel_id = n + 1, scratched_pos = pos, item_name = Name(Prize(n)) };
+			Func<int, int, ScratchPannelContainer> panel = (n, pos) => new ScratchPannelContainer { scratch_pannel_id = n + 1, scratched_pos = pos, item_name = PrizeName(Prize(n)) };
 			var panels = opened.Select((pos, n) => panel(n, pos)).ToArray();
 			var pending = Enumerable.Range(opened.Count, Pending(u, gachaId)).Select(n => panel(n, -1)).ToArray();
 			return new ScratchGachaContainer

@@ -406,15 +406,15 @@ namespace GameServer
 				var rows = users.Select((x, i) => { var r = w.ListRow<GvgMonthRankingContainer>(x); r.ranking = i + 1; r.point = x.GvgPoint.ToString(); return r; }).ToList();
 				int mine = users.IndexOf(u);
 				// the list the window shows (ranking_list_clan): the players (tab 0) or the guilds by their members' points, each with its place and points
-				var clans = w.Clans.Values.Select(k => new { k, p = w.Users.Values.Where(x => x.ClanId == k.Id).Sum(x => x.GvgPoint) }).OrderByDescending(e => e.p).ThenBy(e => e.k.Id).ToList();
+				var clans = w.Clans.Values.Select(k => new { Clan = k, Points = w.Users.Values.Where(x => x.ClanId == k.Id).Sum(x => x.GvgPoint) }).OrderByDescending(e => e.Points).ThenBy(e => e.Clan.Id).ToList();
 				bool byUser = c.Req.Int("tab", 0) == 0;
 				var shown = byUser
 					? users.Select((x, i) => { var r = w.ListRow<GvgMonthRankingClanContainer>(x); r.ranking = i + 1; r.point = x.GvgPoint.ToString(); r.clan_id = x.ClanId; r.clan_name = w.Clans.TryGetValue(x.ClanId, out Clan k) ? k.Name : ""; return r; }).ToList()
-					: clans.Select((e, i) => new GvgMonthRankingClanContainer { clan_id = e.k.Id, clan_name = e.k.Name, name = e.k.Name, ranking = i + 1, point = e.p.ToString() }).ToList();
-				if (!byUser) mine = clans.FindIndex(e => e.k.Id == u.ClanId);
+					: clans.Select((e, i) => new GvgMonthRankingClanContainer { clan_id = e.Clan.Id, clan_name = e.Clan.Name, name = e.Clan.Name, ranking = i + 1, point = e.Points.ToString() }).ToList();
+				if (!byUser) mine = clans.FindIndex(e => e.Clan.Id == u.ClanId);
 				return new Answer
 				{
-					["ranking_self"] = new[] { new GvgMonthRankingSelfContainer { ranking = mine < 0 ? 0 : mine + 1, point = byUser || mine < 0 ? u.GvgPoint.ToString() : clans[mine].p.ToString() } },
+					["ranking_self"] = new[] { new GvgMonthRankingSelfContainer { ranking = mine < 0 ? 0 : mine + 1, point = byUser || mine < 0 ? u.GvgPoint.ToString() : clans[mine].Points.ToString() } },
 					["ranking_list_user"] = rows,
 					["ranking_list_clan"] = shown,
 					["year"] = year, ["monh"] = month, ["next_year"] = next.Year, ["next_monh"] = next.Month, ["prev_year"] = prev.Year, ["prev_monh"] = prev.Month

@@ -137,7 +137,7 @@ namespace GameServer
 			for (int i = 0; i < rows.Length; i++) rows[i] = (byte)(i % (w * 3 + 1) == 0 ? 0 : 160);
 			var png = new System.IO.MemoryStream();
 			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-			Chunk(png, "IHDR", Big(w).Concat(Big(h)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
+			Chunk(png, "IHDR", BigEndian(w).Concat(BigEndian(h)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
 			Chunk(png, "IDAT", Ionic.Zlib.ZlibStream.CompressBuffer(rows));
 			Chunk(png, "IEND", new byte[0]);
 			return png.ToArray();
@@ -146,12 +146,12 @@ namespace GameServer
 		static void Chunk(System.IO.Stream png, string type, byte[] data)
 		{
 			byte[] body = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-			png.Write(Big(data.Length));
+			png.Write(BigEndian(data.Length));
 			png.Write(body);
-			png.Write(Big(new Ionic.Crc.CRC32().GetCrc32(new System.IO.MemoryStream(body))));
+			png.Write(BigEndian(new Ionic.Crc.CRC32().GetCrc32(new System.IO.MemoryStream(body))));
 		}
 
-		static byte[] Big(int v)
+		static byte[] BigEndian(int v)
 		{
 			return new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v };
 		}
@@ -197,7 +197,6 @@ namespace GameServer
 			return "<root name=\"" + root + "\"></root>";
 		}
 
-		/// <summary>The gacha menu: one LotoData for each gacha (its type is the gacha's type; no group, as a tab opened without a gacha id looks for), the rare gacha first.</summary>
 		// A tab's name is its gacha's kind, as the client's top parts name their tabs (LotoMenuTopParts.ConvertType2TabName).
 		static string TabKind(int type)
 		{
@@ -205,6 +204,7 @@ namespace GameServer
 				: type <= 23 || type == 30 || type == 31 ? "Limit" : type <= 25 ? "Army" : type <= 27 ? "StepUp" : type <= 29 ? "Element" : type <= 33 ? "BeginnerSU" : "Medal";
 		}
 
+		/// <summary>The gacha menu: one LotoData for each gacha (its type is the gacha's type; no group, as a tab opened without a gacha id looks for), the rare gacha first.</summary>
 		static string LotoMenu()
 		{
 			var sb = new StringBuilder();

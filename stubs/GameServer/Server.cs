@@ -169,7 +169,7 @@ namespace GameServer
 				}
 				else if (ctx.Request.HttpMethod == "POST" && name.Length > 0)
 				{
-					text = Api(Route(path, null) ?? name, ctx.Request.Headers, post);
+					text = PostApi(Route(path, null) ?? name, ctx.Request.Headers, post);
 				}
 				else if (ctx.Request.HttpMethod == "GET" && ServesGet(path, name))
 				{
@@ -217,7 +217,7 @@ namespace GameServer
 		}
 
 		/// <summary>One API call: decode the body, run the handler under the state lock, encode the answer.</summary>
-		string Api(string name, System.Collections.Specialized.NameValueCollection headers, byte[] post)
+		string PostApi(string name, System.Collections.Specialized.NameValueCollection headers, byte[] post)
 		{
 			string sessionId = headers["session_id"] ?? "";
 			int cryptflag;
