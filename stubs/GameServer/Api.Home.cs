@@ -499,8 +499,6 @@ namespace GameServer
 
 		// ---- missions, trophies, emblems ----
 
-		public HashSet<int> MissionsSeen = new HashSet<int>();
-
 		public int[] CompletedMissionGroups(User u)
 		{
 			return Master.Missions.GroupBy(m => m.Group).Where(g => g.All(m => Record(u, m.Record) >= m.Norm)).Select(g => g.Key).ToArray();
