@@ -1,6 +1,6 @@
-// The game server stand-in's REST paths: the calls of Connecter.4 build a path from a template, each !name! token an
+// The game server stand-in's REST paths: the calls of Connecter.RestCalls.cs build a path from a template, each !name! token an
 // argument encoded as Rpcoder's URLHelper encodes it (stubs/Rpcoder), and send it with a GET (a POST with the JSON
-// body for four of them); Connecter.5's calls GET <base>/<ApiName> with the arguments in the query. A GET's session
+// body for four of them); the calls of Connecter.WwwGetCalls.cs GET <base>/<ApiName> with the arguments in the query. A GET's session
 // is the query's session_id and its answer is plain JSON (the client parses the text as it comes).
 using System;
 using System.Collections.Generic;
@@ -14,7 +14,7 @@ namespace GameServer
 {
 	public partial class Server
 	{
-		/// <summary>Connecter.4's path templates and the API that answers each.</summary>
+		/// <summary>The path templates of Connecter.RestCalls.cs and the API that answers each.</summary>
 		static readonly string[,] RouteTable =
 		{
 			{ "/musou_quest/start_!musou_type!_!deck!_!support_id!_!boost_mode!", "StartMusouQuest" },

@@ -1,5 +1,5 @@
 // Stand-in for the game's server (it is not rebuilt, and nothing here is taken from it): a small HTTP server on
-// 127.0.0.1 that speaks the client's wire format as the client code shows it (Connecter.5 PostTextFromWww /
+// 127.0.0.1 that speaks the client's wire format as the client code shows it (Connecter.WwwGetCalls.cs PostTextFromWww /
 // ParseResponse, Connecter.Transport, ServerConnect, XUIConnecter):
 //  - POST <base>/<path>/<ApiName>, form field "body"; headers session_id, cryptflag, token.
 //    cryptflag 1: body = Base64(RC4(json, shared_key + token)); cryptflag 0: body = Base64(json).
@@ -12,7 +12,7 @@
 //  - Plain requests: GET .../metaInfo.json (the maintenance file), GET .../GetServerTime (epoch seconds),
 //    POST .../UploadDebugLog and .../UploadUserProgress (taken and dropped), GET .../AssetBundle/android/<bundle>.unity3d (a
 //    small file for every bundle), GET .../layout/XUI/<path> (an XUI page's picture).
-//  - Connecter.4's REST paths and Connecter.5's GETs (Routes.cs).
+//  - the REST paths of Connecter.RestCalls.cs and the GETs of Connecter.WwwGetCalls.cs (Routes.cs).
 // Each account's state is kept in memory for the life of the server; its master data is its own small set.
 using System;
 using System.Collections.Concurrent;

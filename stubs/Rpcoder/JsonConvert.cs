@@ -1,5 +1,5 @@
 // Stand-in for Rpcoder's JsonConvert (the RPC code generator's runtime library; not on this machine): the
-// JSON text of an object, for the bodies Connecter.4 posts. Handed on to LitJson's mapper.
+// JSON text of an object, for the bodies Connecter.RestCalls.cs posts. Handed on to LitJson's mapper.
 namespace Rpcoder
 {
 	public static class JsonConvert

@@ -1,5 +1,5 @@
 // Stand-in for Rpcoder's URLHelper (the RPC code generator's runtime library; not on this machine): the
-// encoders that Connecter.4 puts its arguments into a REST path with, the called overloads only. The game
+// encoders that Connecter.RestCalls.cs puts its arguments into a REST path with, the called overloads only. The game
 // server stand-in reverses them. An encoded value is lowercase hex, so no "_" or "/" ever appears in it:
 // an Int32 XOR the key bytes (a, b, c) as 8 digits, an Int64 XOR the key bytes (a .. f) as 16 digits, a
 // string as its UTF-8 bytes, each plus n (mod 256).

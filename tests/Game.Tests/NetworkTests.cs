@@ -30,7 +30,7 @@ namespace Game.Tests
 			Assert.Equal("Attack at dawn", Encoding.ASCII.GetString(b));
 		}
 
-		// ---- Connecter.4's REST paths (Get and URLHelper) and the GETs' error paths, against the server stand-in ----
+		// ---- The REST paths of Connecter.RestCalls.cs (Get and URLHelper) and the GETs' error paths, against the server stand-in ----
 
 		[Fact]
 		public void AMusouQuestGoesOutInItsRestPathAndComesBackParsed()
@@ -67,7 +67,7 @@ namespace Game.Tests
 			Assert.Equal((Connecter.SESSION_TIMEOUT, "not logged in"), (e.type, e.message));
 			Assert.IsType<ApiHandleError>(e.data);
 
-			// Nothing listening: a REST path and a GET of Connecter.5 both report TIMEOUT.
+			// Nothing listening: a REST path and a GET of Connecter.WwwGetCalls.cs both report TIMEOUT.
 			calls.Clear();
 			var dead = NewConnecter("http://127.0.0.1:" + FreePort());
 			dead.DefaultErrorMessage = "通信に失敗";

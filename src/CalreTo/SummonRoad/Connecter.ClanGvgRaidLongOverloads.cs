@@ -6,7 +6,7 @@ namespace CalreTo.SummonRoad
 {
 	/// <summary>
 	/// The long overloads (data..., success, error, throwIfCancelRequested, reportProgress) that the
-	/// short overloads of Connecter.cs.auto.cs and Connecter.3.cs (AnswerScout) forward to, and
+	/// short overloads of Connecter.ClanGvgRaidShortOverloads.cs and Connecter.TrophyDownloadClan.cs (AnswerScout) forward to, and
 	/// GetInitialUnits. Sent like the other parts through Send (Connecter.Transport.cs).
 	/// </summary>
 	public partial class Connecter

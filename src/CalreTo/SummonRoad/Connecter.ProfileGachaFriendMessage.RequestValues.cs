@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace CalreTo.SummonRoad
 {
-	// The request values of ConnecterApi.cs, made by requestCreator.Create("<method>") and sent by
+	// The request values of Connecter.ProfileGachaFriendMessage.cs, made by requestCreator.Create("<method>") and sent by
 	// DoRequest as JSON with these field names (Connecter.Transport.cs).
 
 	public class SetUserNameRequestValue

@@ -10,9 +10,9 @@ namespace CalreTo.SummonRoad
 {
 	/// <summary>
 	/// The transport helpers that the Connecter parts call, joined to the one transport of
-	/// Connecter.5 (PostTextFromWww, ParseResponse, HandleError).
-	/// Every request but those of Connecter.5's GetTextFromWww (Connecter.4's Get and Connecter.5's
-	/// GETs: the arguments and the common parameters in the query, a plain JSON reply) is a POST of the
+	/// Connecter.WwwGetCalls.cs (PostTextFromWww, ParseResponse, HandleError).
+	/// Every request but those of GetTextFromWww (the Get of Connecter.RestCalls.cs and the GETs of
+	/// Connecter.WwwGetCalls.cs: the arguments and the common parameters in the query, a plain JSON reply) is a POST of the
 	/// form field "body" to BaseUrl + "/" + route. The body is
 	/// encrypted with cryptflag 1 once the shared key exists (after FirstAuth), and sent with
 	/// cryptflag 0 (Base64 only) before it (CheckClientVersion, FirstAuth). The reply is decoded
@@ -143,7 +143,7 @@ namespace CalreTo.SummonRoad
 
 		#endregion
 
-		#region Connecter.2.cs: InternalSend
+		#region Connecter.CardChatItemBadge.cs: InternalSend
 
 		IEnumerable InternalSend<T>(string route, ConnecterDummyServer.IDummyRequest<T> request, Action<T> success,
 			RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
@@ -153,7 +153,7 @@ namespace CalreTo.SummonRoad
 
 		#endregion
 
-		#region Connecter.19.cs: Post (the part decodes the reply itself)
+		#region Connecter.GvgLongOverloads.cs: Post (the part decodes the reply itself)
 
 		IEnumerable Post(string url, string postData, Action<string> success, Action<ApiWwwError> error,
 			Action throwIfCancelRequested, Action<float> reportProgress)
@@ -163,7 +163,7 @@ namespace CalreTo.SummonRoad
 
 		#endregion
 
-		#region Connecter.5.cs: Url
+		#region Connecter.WwwGetCalls.cs: Url
 
 		UrlList Url
 		{
@@ -197,11 +197,11 @@ namespace CalreTo.SummonRoad
 
 		#endregion
 
-		#region Connecter.4.cs: Get / Post / raiseResponsesOnce
+		#region Connecter.RestCalls.cs: Get / Post / raiseResponsesOnce
 
 		/// <summary>
-		/// GET BaseUrl + path + query through Connecter.5's GetTextFromWww (the common parameters carry
-		/// the session), its failure reported as Connecter.5's GETs report it
+		/// GET BaseUrl + path + query through GetTextFromWww of Connecter.WwwGetCalls.cs (the common parameters carry
+		/// the session), its failure reported as the GETs of Connecter.WwwGetCalls.cs report it
 		/// </summary>
 		IEnumerable Get<T>(string path_, string query_, object unused, Action<T> success, RpcoderErrorHandler error,
 			Action throwIfCancelRequested, Action<float> reportProgress)
@@ -235,10 +235,10 @@ namespace CalreTo.SummonRoad
 
 		#endregion
 
-		#region ConnecterApi.cs: requestCreator / connector / DoRequest
+		#region Connecter.ProfileGachaFriendMessage.cs: requestCreator / connector / DoRequest
 
 		/// <summary>
-		/// Retries of a failed request (set by some calls of ConnecterApi.cs, kept until changed)
+		/// Retries of a failed request (set by some calls of Connecter.ProfileGachaFriendMessage.cs, kept until changed)
 		/// </summary>
 		int maximumRetryCount = 0;
 

@@ -1,4 +1,4 @@
-// The methods of Connecter.3.cs that the game calls, built in this form (Connecter.3.cs is left out of the build; see src/Game.csproj).
+// The methods of Connecter.TrophyDownloadClanVariant.cs that the game calls, built in this form (Connecter.TrophyDownloadClanVariant.cs is left out of the build; see src/Game.csproj).
 using System;
 using UnityEngine;
 using System.Collections;

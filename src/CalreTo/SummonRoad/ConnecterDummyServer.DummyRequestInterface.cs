@@ -6,7 +6,7 @@ namespace CalreTo.SummonRoad
 	{
 		/// <summary>
 		/// ダミーデータ送信のラッパーインターフェース
-		/// (moved here from ConnecterDummyServer.13.cs, which is not built)
+		/// (moved here from ConnecterDummyServer.LocalAnswerVariant.cs, which is not built)
 		/// </summary>
 		public interface IDummyRequest<T>
 		{
