@@ -84,8 +84,7 @@ namespace CalreTo.SummonRoad
 
 		static JsonData ToJsonData(object request)
 		{
-			var jsonData = request as JsonData;
-			return jsonData ?? JsonMapper.ToObject(request.ToString());
+			return request as JsonData ?? JsonMapper.ToObject(request.ToString());
 		}
 
 		/// <summary>
@@ -172,27 +171,27 @@ namespace CalreTo.SummonRoad
 
 		class UrlList
 		{
-			readonly string b;
+			readonly string prefix;
 
 			public UrlList(string baseUrl)
 			{
-				b = baseUrl + "/";
+				prefix = baseUrl + "/";
 			}
 
-			public string GetGvgMonthRanking { get { return b + "GetGvgMonthRanking"; } }
-			public string GetGvgRankingHistory { get { return b + "GetGvgRankingHistory"; } }
-			public string ReadNews { get { return b + "ReadNews"; } }
-			public string GetPaymentItemListRakuten { get { return b + "GetPaymentItemListRakuten"; } }
-			public string PaymentAndroidRakuten { get { return b + "PaymentAndroidRakuten"; } }
-			public string GetSpCardList { get { return b + "GetSpCardList"; } }
-			public string GetSpSupporterList { get { return b + "GetSpSupporterList"; } }
-			public string GetEventRoundOneTop { get { return b + "GetEventRoundOneTop"; } }
-			public string GetAndroidAchievedList { get { return b + "GetAndroidAchievedList"; } }
-			public string GetIosAchievedList { get { return b + "GetIosAchievedList"; } }
-			public string GetEventCollaboTop { get { return b + "GetEventCollaboTop"; } }
-			public string CheckDeviceToken { get { return b + "CheckDeviceToken"; } }
-			public string DeleteMessageAll { get { return b + "DeleteMessageAll"; } }
-			public string SetMessageStatus { get { return b + "SetMessageStatus"; } }
+			public string GetGvgMonthRanking { get { return prefix + "GetGvgMonthRanking"; } }
+			public string GetGvgRankingHistory { get { return prefix + "GetGvgRankingHistory"; } }
+			public string ReadNews { get { return prefix + "ReadNews"; } }
+			public string GetPaymentItemListRakuten { get { return prefix + "GetPaymentItemListRakuten"; } }
+			public string PaymentAndroidRakuten { get { return prefix + "PaymentAndroidRakuten"; } }
+			public string GetSpCardList { get { return prefix + "GetSpCardList"; } }
+			public string GetSpSupporterList { get { return prefix + "GetSpSupporterList"; } }
+			public string GetEventRoundOneTop { get { return prefix + "GetEventRoundOneTop"; } }
+			public string GetAndroidAchievedList { get { return prefix + "GetAndroidAchievedList"; } }
+			public string GetIosAchievedList { get { return prefix + "GetIosAchievedList"; } }
+			public string GetEventCollaboTop { get { return prefix + "GetEventCollaboTop"; } }
+			public string CheckDeviceToken { get { return prefix + "CheckDeviceToken"; } }
+			public string DeleteMessageAll { get { return prefix + "DeleteMessageAll"; } }
+			public string SetMessageStatus { get { return prefix + "SetMessageStatus"; } }
 		}
 
 		#endregion
