@@ -10,9 +10,9 @@ namespace CalreTo.SummonRoad
 {
 	/// <summary>
 	/// The transport helpers that the Connecter parts call, joined to the one transport of
-	/// Connecter.5 (PostTextFromWww, ParseResponse, HandleError).
-	/// Every request but those of Connecter.5's GetTextFromWww (Connecter.4's Get and Connecter.5's
-	/// GETs: the arguments and the common parameters in the query, a plain JSON reply) is a POST of the
+	/// Connecter.WwwGetCalls.cs (PostTextFromWww, ParseResponse, HandleError).
+	/// Every request but those of GetTextFromWww (the Get of Connecter.RestCalls.cs and the GETs of
+	/// Connecter.WwwGetCalls.cs: the arguments and the common parameters in the query, a plain JSON reply) is a POST of the
 	/// form field "body" to BaseUrl + "/" + route. The body is
 	/// encrypted with cryptflag 1 once the shared key exists (after FirstAuth), and sent with
 	/// cryptflag 0 (Base64 only) before it (CheckClientVersion, FirstAuth). The reply is decoded
@@ -84,8 +84,7 @@ namespace CalreTo.SummonRoad
 
 		static JsonData ToJsonData(object request)
 		{
-			var jsonData = request as JsonData;
-			return jsonData ?? JsonMapper.ToObject(request.ToString());
+			return request as JsonData ?? JsonMapper.ToObject(request.ToString());
 		}
 
 		/// <summary>
@@ -143,7 +142,7 @@ namespace CalreTo.SummonRoad
 
 		#endregion
 
-		#region Connecter.2.cs: InternalSend
+		#region Connecter.CardChatItemBadge.cs: InternalSend
 
 		IEnumerable InternalSend<T>(string route, ConnecterDummyServer.IDummyRequest<T> request, Action<T> success,
 			RpcoderErrorHandler error, Action throwIfCancelRequested, Action<float> reportProgress)
@@ -153,7 +152,7 @@ namespace CalreTo.SummonRoad
 
 		#endregion
 
-		#region Connecter.19.cs: Post (the part decodes the reply itself)
+		#region Connecter.GvgLongOverloads.cs: Post (the part decodes the reply itself)
 
 		IEnumerable Post(string url, string postData, Action<string> success, Action<ApiWwwError> error,
 			Action throwIfCancelRequested, Action<float> reportProgress)
@@ -163,7 +162,7 @@ namespace CalreTo.SummonRoad
 
 		#endregion
 
-		#region Connecter.5.cs: Url
+		#region Connecter.WwwGetCalls.cs: Url
 
 		UrlList Url
 		{
@@ -172,36 +171,36 @@ namespace CalreTo.SummonRoad
 
 		class UrlList
 		{
-			readonly string b;
+			readonly string prefix;
 
 			public UrlList(string baseUrl)
 			{
-				b = baseUrl + "/";
+				prefix = baseUrl + "/";
 			}
 
-			public string GetGvgMonthRanking { get { return b + "GetGvgMonthRanking"; } }
-			public string GetGvgRankingHistory { get { return b + "GetGvgRankingHistory"; } }
-			public string ReadNews { get { return b + "ReadNews"; } }
-			public string GetPaymentItemListRakuten { get { return b + "GetPaymentItemListRakuten"; } }
-			public string PaymentAndroidRakuten { get { return b + "PaymentAndroidRakuten"; } }
-			public string GetSpCardList { get { return b + "GetSpCardList"; } }
-			public string GetSpSupporterList { get { return b + "GetSpSupporterList"; } }
-			public string GetEventRoundOneTop { get { return b + "GetEventRoundOneTop"; } }
-			public string GetAndroidAchievedList { get { return b + "GetAndroidAchievedList"; } }
-			public string GetIosAchievedList { get { return b + "GetIosAchievedList"; } }
-			public string GetEventCollaboTop { get { return b + "GetEventCollaboTop"; } }
-			public string CheckDeviceToken { get { return b + "CheckDeviceToken"; } }
-			public string DeleteMessageAll { get { return b + "DeleteMessageAll"; } }
-			public string SetMessageStatus { get { return b + "SetMessageStatus"; } }
+			public string GetGvgMonthRanking { get { return prefix + "GetGvgMonthRanking"; } }
+			public string GetGvgRankingHistory { get { return prefix + "GetGvgRankingHistory"; } }
+			public string ReadNews { get { return prefix + "ReadNews"; } }
+			public string GetPaymentItemListRakuten { get { return prefix + "GetPaymentItemListRakuten"; } }
+			public string PaymentAndroidRakuten { get { return prefix + "PaymentAndroidRakuten"; } }
+			public string GetSpCardList { get { return prefix + "GetSpCardList"; } }
+			public string GetSpSupporterList { get { return prefix + "GetSpSupporterList"; } }
+			public string GetEventRoundOneTop { get { return prefix + "GetEventRoundOneTop"; } }
+			public string GetAndroidAchievedList { get { return prefix + "GetAndroidAchievedList"; } }
+			public string GetIosAchievedList { get { return prefix + "GetIosAchievedList"; } }
+			public string GetEventCollaboTop { get { return prefix + "GetEventCollaboTop"; } }
+			public string CheckDeviceToken { get { return prefix + "CheckDeviceToken"; } }
+			public string DeleteMessageAll { get { return prefix + "DeleteMessageAll"; } }
+			public string SetMessageStatus { get { return prefix + "SetMessageStatus"; } }
 		}
 
 		#endregion
 
-		#region Connecter.4.cs: Get / Post / raiseResponsesOnce
+		#region Connecter.RestCalls.cs: Get / Post / raiseResponsesOnce
 
 		/// <summary>
-		/// GET BaseUrl + path + query through Connecter.5's GetTextFromWww (the common parameters carry
-		/// the session), its failure reported as Connecter.5's GETs report it
+		/// GET BaseUrl + path + query through GetTextFromWww of Connecter.WwwGetCalls.cs (the common parameters carry
+		/// the session), its failure reported as the GETs of Connecter.WwwGetCalls.cs report it
 		/// </summary>
 		IEnumerable Get<T>(string path_, string query_, object unused, Action<T> success, RpcoderErrorHandler error,
 			Action throwIfCancelRequested, Action<float> reportProgress)
@@ -235,10 +234,10 @@ namespace CalreTo.SummonRoad
 
 		#endregion
 
-		#region ConnecterApi.cs: requestCreator / connector / DoRequest
+		#region Connecter.ProfileGachaFriendMessage.cs: requestCreator / connector / DoRequest
 
 		/// <summary>
-		/// Retries of a failed request (set by some calls of ConnecterApi.cs, kept until changed)
+		/// Retries of a failed request (set by some calls of Connecter.ProfileGachaFriendMessage.cs, kept until changed)
 		/// </summary>
 		int maximumRetryCount = 0;
 
