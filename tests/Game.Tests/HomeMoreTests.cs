@@ -7,7 +7,9 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// More of My page home, run from the start as a player runs it: mail read, answered and deleted.
+	// More of My page home, run from the start as a player runs it: mail read, answered and deleted, the comeback bonus and
+	// the running campaign before the day's stamp, the LP clock, the game service's achievements, the GvG month ranking and
+	// the review prompt.
 	public class HomeMoreTests
 	{
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;

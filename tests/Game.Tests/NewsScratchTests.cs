@@ -7,7 +7,7 @@ using static Game.Tests.CardJobTests;
 
 namespace Game.Tests
 {
-	// Issue 10: the news (the server's news page in XUI, a tap reads a news) and the scratch draw (a draw of the scratch tab,
+	// The news (the server's news page in XUI, a tap reads a news) and the scratch draw (a draw of the scratch tab,
 	// then a panel scratched on the scratch screen), each run from the start against the game-server stand-in.
 	public class NewsScratchTests
 	{

@@ -9,8 +9,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Issue 10, the other jobs: raid, musou, settings and notifications, web pages, news, review prompt, achievements,
-	// XUI layouts and the debug scenes, each run from the start against the game-server stand-in.
+	// The other jobs: raid, musou, settings and notifications, web pages, XUI layouts and the debug scenes,
+	// each run from the start against the game-server stand-in.
 	public class OtherJobTests
 	{
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;

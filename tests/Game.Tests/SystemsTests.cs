@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	// Issue 9: the scenes and the systems under them (tutorial steps, asset bundles, XUI layouts, popups, schedules).
+	// The scenes and the systems under them (tutorial steps, asset bundles, XUI layouts, popups, schedules).
 	public class SystemsTests
 	{
 		// The program started, then moved to a scene that does nothing by itself (the title would go on to the server).
