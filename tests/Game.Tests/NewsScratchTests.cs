@@ -12,7 +12,7 @@ namespace Game.Tests
 	public class NewsScratchTests
 	{
 		// A finger's tap as the start types it: down on one frame, up on the next (XUI reads the touch itself).
-		static void TapOver(GameObject go)
+		static void PressThenRelease(GameObject go)
 		{
 			Assert.True(UICamera.Press(go));
 			MyPageRun.Until(() => false, 1);
@@ -40,14 +40,14 @@ namespace Game.Tests
 			Assert.True(MyPageRun.Until(() => count.m_Value == 1 && count.transform.parent.gameObject.activeSelf, 1500), "no unread count");
 
 			GameObject news = Find("top_news_1");
-			TapOver(news);
+			PressThenRelease(news);
 			Assert.False(news.transform.Find("top_news_new").gameObject.activeSelf);
 			Assert.True(MyPageRun.Until(() => GameObject.Find("WebViewByGree_Common") != null && dataContainer.Cm.isConnectComplete(), 300), "the news page never opened");
 			Assert.Contains("webview_html/news/1.html?", Field(GameObject.Find("WebViewByGree_Common").GetComponent<WebViewObject>(), "url"));
 			Start.Program.Tap("Button_Close");
 			MyPageRun.Until(() => false, 3);
 			// the news's banner links to the scratch gacha: the news closes (no unread count left) and its tab opens
-			TapOver(Find("top_banner_scratch"));
+			PressThenRelease(Find("top_banner_scratch"));
 			Assert.False(TopNews.isActive);
 			Assert.False(count.transform.parent.gameObject.activeSelf);
 			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Shown(LotoMenuScratch.hasInstance), 600), "no scratch tab: " + MyPageRun.State());

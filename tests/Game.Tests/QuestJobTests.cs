@@ -134,7 +134,7 @@ namespace Game.Tests
 			Tap(Named<OnClickCallAction>(page, "m_Click")["Quest1"]);
 			Assert.Equal(dataContainer.QuestType.Normal, dataContainer.QuestTypeID);
 			PickFirstSupporter();
-			DbResQuestShown(area.quest[0].quest[0].id);
+			AssertTheQuestPickedIs(area.quest[0].quest[0].id);
 
 			// The first quest has a story before its battle and was never cleared: the Story scene comes first.
 			Assert.Equal("Story", StartQuest());
@@ -144,7 +144,7 @@ namespace Game.Tests
 			Assert.Equal(MyPageData.LastPage.Quest, MyPageData.m_LastPage);
 		}
 
-		static void DbResQuestShown(int id)
+		static void AssertTheQuestPickedIs(int id)
 		{
 			Assert.Equal(id, dataContainer.getCurrentQuestRank().id);
 		}

@@ -17,7 +17,7 @@ namespace Game.Tests
 	{
 		const long Alto = 1001, Shion = 1003, Dia = 1004;
 
-		static T F<T>(object o, string name)
+		static T Field<T>(object o, string name)
 		{
 			for (Type t = o.GetType(); t != null; t = t.BaseType)
 			{
@@ -53,7 +53,7 @@ namespace Game.Tests
 		static string PopupText()
 		{
 			PopupMessage p = Popup<PopupMessage>();
-			return p == null ? "" : F<UILabel>(p, "m_LabelText").text;
+			return p == null ? "" : Field<UILabel>(p, "m_LabelText").text;
 		}
 
 		// Waits for a message popup that says this (the server's answer has come back), then closes it with the button.
@@ -79,13 +79,13 @@ namespace Game.Tests
 			if (Popup<LoginBonusThanksPopup>() != null)   // the day's first start only
 			{
 				Popup<LoginBonusThanksPopup>().PressCall_Click("Button_OK");
-				F<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject").GetComponent<LoginBonusPrefab>().PressCall_Click("EndCollider");
+				Field<GameObject>(LoginBonusMenu.hasInstance, "MyBonusObject").GetComponent<LoginBonusPrefab>().PressCall_Click("EndCollider");
 			}
 			Assert.True(GameRun.StepUntil(() => HomeMenuPanelMissions.hasInstance != null && Open<HomeMenuPanelMissions>(), 600), "no panel missions");
 			HomeMenuPanelMissions.hasInstance.m_Return();
 			Assert.True(GameRun.StepUntil(() => TopNews.isActive, 1000), "no news");
 			UICamera.Click(TopNews.mTopNews);
-			Assert.True(GameRun.StepUntil(() => Open<TopMenu>() && F<object>(TopMenu.hasInstance, "m_MenuState").ToString() == "Run", 600), "home never settled");
+			Assert.True(GameRun.StepUntil(() => Open<TopMenu>() && Field<object>(TopMenu.hasInstance, "m_MenuState").ToString() == "Run", 600), "home never settled");
 		}
 
 		// The names the shared user list (friends, requests, favourites, block list) shows on its rows.
@@ -97,7 +97,7 @@ namespace Game.Tests
 
 		static string ListCount()
 		{
-			return F<UILabel>(MainMenu.GetInstance().hasUserList, "m_UserCount").text;
+			return Field<UILabel>(MainMenu.GetInstance().hasUserList, "m_UserCount").text;
 		}
 
 		static void OpenProfile(long userId)
@@ -107,17 +107,17 @@ namespace Game.Tests
 
 		static OnClickCallAction ProfileButton(int index)
 		{
-			return F<List<OnClickCallAction>>(FriendProfile.hasInstance, "m_Click")[index];
+			return Field<List<OnClickCallAction>>(FriendProfile.hasInstance, "m_Click")[index];
 		}
 
 		// An ID typed into the friend search screen and searched, as the player does (the search button shows for 8 characters).
 		static void SearchId(string id)
 		{
 			Assert.True(Trans<OtherMenuFriendIDSearch>("FriendIDSearchMenu"));
-			UIInput input = F<UIInput>(OtherMenuFriendIDSearch.hasInstance, "m_Input");
+			UIInput input = Field<UIInput>(OtherMenuFriendIDSearch.hasInstance, "m_Input");
 			input.value = id;
 			EventDelegate.Execute(input.onSubmit);
-			Tap(F<OnClickCallAction>(OtherMenuFriendIDSearch.hasInstance, "m_SearchButton"));
+			Tap(Field<OnClickCallAction>(OtherMenuFriendIDSearch.hasInstance, "m_SearchButton"));
 		}
 
 		[Fact]
@@ -125,26 +125,26 @@ namespace Game.Tests
 		{
 			Home("5101");
 			Assert.True(Trans<OtherMenuFriend>("FriendMenu"));
-			Tap(F<OnClickCallAction>(OtherMenuFriend.hasInstance, "m_FriendListButton"));
+			Tap(Field<OnClickCallAction>(OtherMenuFriend.hasInstance, "m_FriendListButton"));
 			Assert.True(GameRun.StepUntil(Open<OtherMenuFriendList>, 600), "the friend list never opened");
 			Assert.Equal(new[] { "アルト", "ベル" }, ListedNames());
 			Assert.Equal("2/" + dataContainer.UserBase.friend_count_max, ListCount());
 
 			// The ID a player reads on someone's profile, searched and asked: the server's players accept at once.
 			OpenProfile(Shion);
-			string id = F<List<UILabel>>(FriendProfile.hasInstance, "m_Label")[3].text;
+			string id = Field<List<UILabel>>(FriendProfile.hasInstance, "m_Label")[3].text;
 			Assert.Equal(dataContainer.Profile.disp_id.ToString(), id);
 			SearchId(id);
 			Assert.True(GameRun.StepUntil(() => Popup<FriendRequestWindow>() != null && dataContainer.Cm.isConnectComplete(), 600), "no request window");
-			Assert.Equal("シオン", F<UILabel>(Popup<FriendRequestWindow>(), "m_NameText").text);
-			Tap(F<List<OnClickCallAction>>(Popup<FriendRequestWindow>(), "m_Button")[0]);
+			Assert.Equal("シオン", Field<UILabel>(Popup<FriendRequestWindow>(), "m_NameText").text);
+			Tap(Field<List<OnClickCallAction>>(Popup<FriendRequestWindow>(), "m_Button")[0]);
 			Answered("フレンド申請を送りました。", PopupButton.typeOk);
 			Assert.True(Trans<OtherMenuFriendList>("FriendListMenu"));
 			Assert.Equal(new[] { "アルト", "シオン", "ベル" }, ListedNames());
 
 			// A friend let go from the row's button.
-			UserListNode row = MainMenu.GetInstance().hasUserList.GetComponentsInChildren<UserListNode>().Single(n => F<UserListContainer>(n, "m_UserInfo").user_id == Shion);
-			Tap(F<Dictionary<string, OnClickCallAction>>(row, "m_Clicks")["Release"]);
+			UserListNode row = MainMenu.GetInstance().hasUserList.GetComponentsInChildren<UserListNode>().Single(n => Field<UserListContainer>(n, "m_UserInfo").user_id == Shion);
+			Tap(Field<Dictionary<string, OnClickCallAction>>(row, "m_Clicks")["Release"]);
 			Press(Popup<PopupMessage>(), PopupButton.typeYes);
 			GameRun.StepUntil(() => dataContainer.Cm.isConnectComplete() && PopupText().Contains("解除"), 600);
 			Press(Popup<PopupMessage>(), Popup<PopupMessage>().GetComponentsInChildren<PopupButton>().First().type);
@@ -174,7 +174,7 @@ namespace Game.Tests
 			Assert.True(Trans<OtherMenuFriendConsent>("FriendConsentMenu"));
 			Assert.Equal("1/30", ListCount());
 			UserListNode row = MainMenu.GetInstance().hasUserList.GetComponentsInChildren<UserListNode>().Single();
-			Tap(F<Dictionary<string, OnClickCallAction>>(row, "m_Clicks")["OK"]);
+			Tap(Field<Dictionary<string, OnClickCallAction>>(row, "m_Clicks")["OK"]);
 			Press(Popup<PopupMessage>(), PopupButton.typeYes);
 			Answered("のフレンド申請を承認しました。", PopupButton.typeClose);
 			Assert.True(Trans<OtherMenuFriendList>("FriendListMenu"));
@@ -208,7 +208,7 @@ namespace Game.Tests
 			Assert.Equal("1/100", ListCount());
 
 			// Released from the list's row.
-			Tap(F<Dictionary<string, OnClickCallAction>>(MainMenu.GetInstance().hasUserList.GetComponentInChildren<UserListNode>(), "m_Clicks")["Release"]);
+			Tap(Field<Dictionary<string, OnClickCallAction>>(MainMenu.GetInstance().hasUserList.GetComponentInChildren<UserListNode>(), "m_Clicks")["Release"]);
 			Press(Popup<PopupMessage>(), PopupButton.typeYes);
 			Answered("のお気に入り登録を解除しました。", PopupButton.typeClose);
 			Assert.True(GameRun.StepUntil(() => ListCount() == "0/100", 300));
@@ -237,11 +237,11 @@ namespace Game.Tests
 		{
 			Home("5107");
 			Assert.True(Trans<OtherMenuProfile>("MyProfileMenu"));
-			List<UILabel> labels = F<List<UILabel>>(OtherMenuProfile.hasInstance, "m_Labels");
+			List<UILabel> labels = Field<List<UILabel>>(OtherMenuProfile.hasInstance, "m_Labels");
 			Assert.Equal(dataContainer.UserBase.name, labels[0].text);
 			Assert.Equal(dataContainer.UserBase.disp_id.ToString(), labels[3].text);
 
-			Tap(F<List<OnClickCallAction>>(OtherMenuProfile.hasInstance, "m_Clicks")[0]);
+			Tap(Field<List<OnClickCallAction>>(OtherMenuProfile.hasInstance, "m_Clicks")[0]);
 			PopupNameChange input = Popup<PopupNameChange>();
 			input.text = "ソラ";
 			input.onChange();
@@ -251,7 +251,7 @@ namespace Game.Tests
 			Assert.Equal("ソラ", labels[0].text);
 			Assert.Equal("ソラ", dataContainer.UserBase.name);
 
-			Tap(F<OnClickCallAction>(OtherMenuProfile.hasInstance, "m_ClickHitokotoEdit"));
+			Tap(Field<OnClickCallAction>(OtherMenuProfile.hasInstance, "m_ClickHitokotoEdit"));
 			Assert.True(GameRun.StepUntil(() => Popup<PopupInput>() != null, 30));
 			PopupInput comment = Popup<PopupInput>();
 			comment.text = "よろしく";
@@ -260,7 +260,7 @@ namespace Game.Tests
 			Assert.True(GameRun.StepUntil(() => Popup<PopupInputReadonly>() != null, 30));
 			Press(Popup<PopupInputReadonly>(), PopupButton.typeYes);
 			Answered("一言コメントを更新しました。", PopupButton.typeOk);
-			Assert.Equal("よろしく", F<UILabel>(OtherMenuProfile.hasInstance, "m_LabelHitokoto").text);
+			Assert.Equal("よろしく", Field<UILabel>(OtherMenuProfile.hasInstance, "m_LabelHitokoto").text);
 
 			// What the server now holds, as another screen reads it.
 			OpenProfile(dataContainer.UserBase.user_id);
@@ -274,10 +274,10 @@ namespace Game.Tests
 			MyPageTransControl.Instance.Trans("GuildTopMenu");
 			Assert.True(GameRun.StepUntil(Open<GuildMenuSoloTop>, 600), "a player without a guild is not on the solo screen");
 			Assert.True(Trans<GuildMenuSearchGuild>("GuildSearchMenu"));
-			Tap(F<List<OnClickCallAction>>(GuildMenuSearchGuild.hasInstance, "m_ClickActions")[7]);
+			Tap(Field<List<OnClickCallAction>>(GuildMenuSearchGuild.hasInstance, "m_ClickActions")[7]);
 			Assert.True(GameRun.StepUntil(Open<GuildMenuSearchResult>, 600));
-			GuildNode node = GuildMenuSearchResult.hasInstance.GetComponentsInChildren<GuildNode>().Single(n => F<List<UILabel>>(n, "m_Labels")[0].text == "はじまりの騎士団");
-			Tap(F<OnClickCallAction>(node, "m_Button"));
+			GuildNode node = GuildMenuSearchResult.hasInstance.GetComponentsInChildren<GuildNode>().Single(n => Field<List<UILabel>>(n, "m_Labels")[0].text == "はじまりの騎士団");
+			Tap(Field<OnClickCallAction>(node, "m_Button"));
 			Press(Popup<PopupMessage>(), PopupButton.typeYes);
 			Answered("に加入申請しました。", PopupButton.typeClose);
 			// Home reads the player's state again (GetMyPage), as the player goes back to it.
@@ -290,7 +290,7 @@ namespace Game.Tests
 
 		static string GuildLabel(MenuBase menu, string name)
 		{
-			return F<Dictionary<string, UILabel>>(menu, "m_Labels")[name].text;
+			return Field<Dictionary<string, UILabel>>(menu, "m_Labels")[name].text;
 		}
 
 		[Fact]
@@ -304,7 +304,7 @@ namespace Game.Tests
 
 			Assert.True(Trans<GuildMenuMember>("GuildMemberMenu"));
 			GameRun.StepUntil(() => false, 3);
-			var rows = GuildMenuMember.hasInstance.GetComponentsInChildren<GuildMemberNode>().Select(n => F<Dictionary<string, UILabel>>(n, "m_Labels")).ToList();
+			var rows = GuildMenuMember.hasInstance.GetComponentsInChildren<GuildMemberNode>().Select(n => Field<Dictionary<string, UILabel>>(n, "m_Labels")).ToList();
 			Assert.Contains(rows, r => r["Name"].text == dataContainer.UserBase.name && r["JobValue"].text == "メンバー");
 			Assert.Contains(rows, r => r["Name"].text == "アルト" && r["JobValue"].text == "マスター");
 			Assert.Equal(dataContainer.ClanMemberList.Length + "／20", GuildLabel(GuildMenuTop.hasInstance, "MemberValue"));	// the rows drawn are those the screen fits
@@ -316,8 +316,8 @@ namespace Game.Tests
 			Home("5202");
 			MyPageTransControl.Instance.Trans("GuildMakeMenu");
 			Assert.True(GameRun.StepUntil(Open<GuildMenuMakeGuild>, 600));
-			F<UIInput>(GuildMenuMakeGuild.hasInstance, "m_inputGuildName").value = "テスト団";
-			Tap(F<List<OnClickCallAction>>(GuildMenuMakeGuild.hasInstance, "m_ClickActions")[7]);
+			Field<UIInput>(GuildMenuMakeGuild.hasInstance, "m_inputGuildName").value = "テスト団";
+			Tap(Field<List<OnClickCallAction>>(GuildMenuMakeGuild.hasInstance, "m_ClickActions")[7]);
 			Answered("ランク10に達していないため、\nギルドを作成する事ができません。", PopupButton.typeOk);
 			Assert.Equal(-1, dataContainer.UserBase.clan_id);
 			Assert.True(GuildMenuMakeGuild.hasInstance.gameObject.activeInHierarchy);
@@ -329,22 +329,22 @@ namespace Game.Tests
 			Home("5203");
 			JoinTheGuild();
 			Assert.True(Trans<GuildMenuSchedule>("GuildScheduleMenu"));
-			var labels = F<Dictionary<string, UILabel>>(GuildMenuSchedule.hasInstance, "m_Labels");
-			GvgTodayScheduleListContainer first = F<GvgTodayScheduleListContainer>(F<Array>(GuildMenuSchedule.hasInstance, "m_MapDatas").GetValue(0), "m_GvgSchedule");
+			var labels = Field<Dictionary<string, UILabel>>(GuildMenuSchedule.hasInstance, "m_Labels");
+			GvgTodayScheduleListContainer first = Field<GvgTodayScheduleListContainer>(Field<Array>(GuildMenuSchedule.hasInstance, "m_MapDatas").GetValue(0), "m_GvgSchedule");
 			Assert.Equal(first.start_date + "～" + first.end_date, labels["Round1Time"].text);
 			// The rounds name the rival guild.
 			Assert.Equal(first.enemy_clan.name, labels["Round1Name"].text);
 			Assert.NotEqual(dataContainer.UserBase.clan_name, first.enemy_clan.name);
 
 			Assert.True(Trans<GuildMenuBattle>("GuildBattleMenu"));
-			List<GuildBattleNode> nodes = F<List<GuildBattleNode>>(GuildMenuBattle.hasInstance, "m_Nodes");
+			List<GuildBattleNode> nodes = Field<List<GuildBattleNode>>(GuildMenuBattle.hasInstance, "m_Nodes");
 			Assert.Equal(3 * 11, nodes.Count);
-			GetGvgTopExResponse top = F<GetGvgTopExResponse>(GuildMenuBattle.hasInstance, "m_GvgTop");
+			GetGvgTopExResponse top = Field<GetGvgTopExResponse>(GuildMenuBattle.hasInstance, "m_GvgTop");
 			Assert.Equal(dataContainer.UserBase.clan_id, top.GvgMapList[0].element_list[0].clan_id);
 			// The other side's castle is the rival guild's; the round's AP, full, takes the player from its base to the attack.
 			Assert.DoesNotContain(top.GvgMapList[0].element_list[10].clan_id, new[] { -1L, dataContainer.UserBase.clan_id });
 			Assert.Equal(GameServer.Server.GvgApMax, top.Ap);
-			Tap(F<OnClickCallAction>(nodes[10], "m_Click"));
+			Tap(Field<OnClickCallAction>(nodes[10], "m_Click"));
 			Assert.True(GameRun.StepUntil(() => MyPageTransControl.Instance.LastTransCode == "QuestGvGFriendMenu", 600), "the base's attack was refused");
 			Assert.Equal(GvgConst.MAPACT_STATE_ATTACK, dataContainer.GvgQuestAction);
 			Assert.Equal(dataContainer.QuestType.GVG, dataContainer.QuestTypeID);
@@ -364,12 +364,12 @@ namespace Game.Tests
 			Assert.True(Trans<GuildMenuSchedule>("GuildScheduleMenu"));
 			Start.Program.Tap("Round1Button");
 			Assert.True(GameRun.StepUntil(() => Popup<GuildDetailInfoWindow>() != null, 30), "no detail window");
-			var labels = F<Dictionary<string, UILabel>>(Popup<GuildDetailInfoWindow>(), "m_Labels");
+			var labels = Field<Dictionary<string, UILabel>>(Popup<GuildDetailInfoWindow>(), "m_Labels");
 			Assert.Equal("黄昏の傭兵団", labels["GuildNameValue"].text);
 			Assert.Equal("ディア", labels["TopNameValue"].text);
 			Assert.Equal("1／20", labels["MemberValue"].text);
 
-			Tap(F<OnClickCallAction>(Popup<GuildDetailInfoWindow>(), "m_GuildMemberButton"));
+			Tap(Field<OnClickCallAction>(Popup<GuildDetailInfoWindow>(), "m_GuildMemberButton"));
 			Assert.True(GameRun.StepUntil(Open<OtherGuildMemberMenu>, 600));
 			GameRun.StepUntil(() => false, 3);
 			Assert.Contains(OtherGuildMemberMenu.hasInstance.GetComponentsInChildren<UILabel>(), l => l.name == "Name" && l.text == "ディア");
@@ -391,7 +391,7 @@ namespace Game.Tests
 		{
 			MyPageTransControl.Instance.Trans("ChatMenu");
 			Assert.True(GameRun.StepUntil(Shown<ChatMenuGuild>, 600), "the chat window never opened");
-			Tap(F<List<OnClickCallAction>>(ChatMenu.hasInstance, "m_Clicks")[4]);
+			Tap(Field<List<OnClickCallAction>>(ChatMenu.hasInstance, "m_Clicks")[4]);
 			Assert.True(GameRun.StepUntil(Shown<ChatMenuRoomList>, 600), "the room list never opened");
 		}
 
@@ -401,8 +401,8 @@ namespace Game.Tests
 			MyPageTransControl.Instance.Trans("ChatMenu");
 			Assert.True(GameRun.StepUntil(Shown<ChatMenuGuild>, 600), "the chat window never opened");
 			ChatMenuGuild guild = Tab<ChatMenuGuild>();
-			F<UIInput>(guild, "m_inputChat").value = text;
-			Tap(F<OnClickCallAction>(guild, "m_buttonSendChat"));
+			Field<UIInput>(guild, "m_inputChat").value = text;
+			Tap(Field<OnClickCallAction>(guild, "m_buttonSendChat"));
 			Press(Popup<PopupInputReadonly>(), PopupButton.typeYes);
 			return guild;
 		}
@@ -411,7 +411,7 @@ namespace Game.Tests
 		static void ToRoomCreate()
 		{
 			ToRoomList();
-			Tap(F<OnClickCallAction>(Tab<ChatMenuRoomList>(), "m_ClickRoomCreate"));
+			Tap(Field<OnClickCallAction>(Tab<ChatMenuRoomList>(), "m_ClickRoomCreate"));
 			Assert.True(GameRun.StepUntil(Shown<ChatMenuRoomCreate>, 600), "the room-making tab never opened");
 		}
 
@@ -421,24 +421,24 @@ namespace Game.Tests
 			Home("5301");
 			ToRoomCreate();
 			ChatMenuRoomCreate create = Tab<ChatMenuRoomCreate>();
-			List<UIInput> inputs = F<List<UIInput>>(create, "m_Labels");
+			List<UIInput> inputs = Field<List<UIInput>>(create, "m_Labels");
 			inputs[0].value = "てすと部屋";
 			inputs[1].value = "よろしく";
-			Tap(F<List<OnClickCallAction>>(create, "m_Clicks")[1]);
+			Tap(Field<List<OnClickCallAction>>(create, "m_Clicks")[1]);
 			Press(Popup<ChatRoomCreateConfirm>(), PopupButton.typeYes);
 			Assert.True(GameRun.StepUntil(() => Tab<ChatMenuRoom>().gameObject.activeInHierarchy && dataContainer.Cm.isConnectComplete() && MainMenu.GetInstance().isBackAction, 600), "the new room never opened");
-			Assert.Equal("てすと部屋", F<UILabel>(Tab<ChatMenuRoom>(), "m_labelRoomName").text);
+			Assert.Equal("てすと部屋", Field<UILabel>(Tab<ChatMenuRoom>(), "m_labelRoomName").text);
 			Assert.True(dataContainer.ChatRoomId > 0);
 
 			// A line typed and sent.
 			ChatMenuRoom room = Tab<ChatMenuRoom>();
-			F<UIInput>(room, "m_inputChat").value = "はじめまして";
-			Tap(F<OnClickCallAction>(room, "m_buttonSendChat"));
+			Field<UIInput>(room, "m_inputChat").value = "はじめまして";
+			Tap(Field<OnClickCallAction>(room, "m_buttonSendChat"));
 			Press(Popup<PopupInputReadonly>(), PopupButton.typeYes);
 			// The answer clears the input and brings the room's newest lines into the screen's table.
-			Assert.True(GameRun.StepUntil(() => F<UIInput>(room, "m_inputChat").value == "" && dataContainer.Cm.isConnectComplete(), 600), "the line was never sent");
+			Assert.True(GameRun.StepUntil(() => Field<UIInput>(room, "m_inputChat").value == "" && dataContainer.Cm.isConnectComplete(), 600), "the line was never sent");
 			Assert.True(Popup<PopupMessage>() == null, "popup: " + PopupText());
-			ChatContainer line = F<object[]>(room, "mDatas").OfType<ChatContainer>().Single();
+			ChatContainer line = Field<object[]>(room, "mDatas").OfType<ChatContainer>().Single();
 			Assert.Equal("はじめまして", line.message);
 			Assert.Equal(dataContainer.UserBase.name, line.name);
 			Assert.True(GameRun.StepUntil(() => room.GetComponentsInChildren<UILabel>().Any(l => l.text == "[000000]はじめまして"), 600), "the line was never drawn in the room's rows");
@@ -452,7 +452,7 @@ namespace Game.Tests
 				fetched.SetValue(room, before.AddSeconds(-11));
 				Assert.True(GameRun.StepUntil(() => (DateTime)fetched.GetValue(room) >= before && (DateTime)fetched.GetValue(room) < DateTime.MaxValue && dataContainer.Cm.isConnectComplete(), 600), "no fetch");
 			}
-			Assert.Single(F<object[]>(room, "mDatas").OfType<ChatContainer>());
+			Assert.Single(Field<object[]>(room, "mDatas").OfType<ChatContainer>());
 		}
 
 		// The server's rooms drawn as the list's rows; a row's tap and "yes" enter the room.
@@ -462,11 +462,11 @@ namespace Game.Tests
 			Home("5304");
 			ToRoomList();
 			ChatRoomNode row = null;
-			Assert.True(GameRun.StepUntil(() => (row = Tab<ChatMenuRoomList>().GetComponentsInChildren<ChatRoomNode>().FirstOrDefault(r => F<List<UILabel>>(r, "m_Labels")[0].text == "雑談部屋")) != null, 600), "the room was never drawn");
-			Tap(F<OnClickCallAction>(row, "m_Click"));
+			Assert.True(GameRun.StepUntil(() => (row = Tab<ChatMenuRoomList>().GetComponentsInChildren<ChatRoomNode>().FirstOrDefault(r => Field<List<UILabel>>(r, "m_Labels")[0].text == "雑談部屋")) != null, 600), "the room was never drawn");
+			Tap(Field<OnClickCallAction>(row, "m_Click"));
 			Press(Popup<PopupMessage>(), PopupButton.typeYes);
 			Assert.True(GameRun.StepUntil(Shown<ChatMenuRoom>, 600), "the room never opened");
-			Assert.Equal("雑談部屋", F<UILabel>(Tab<ChatMenuRoom>(), "m_labelRoomName").text);
+			Assert.Equal("雑談部屋", Field<UILabel>(Tab<ChatMenuRoom>(), "m_labelRoomName").text);
 		}
 
 		// A member's line in the guild's chat, the tab the chat window opens on: sent after its confirmation, drawn as a row.
@@ -485,8 +485,8 @@ namespace Game.Tests
 			Home("5302");
 			ToRoomCreate();
 			ChatMenuRoomCreate create = Tab<ChatMenuRoomCreate>();
-			F<List<UIInput>>(create, "m_Labels")[0].value = "   ";
-			Tap(F<List<OnClickCallAction>>(create, "m_Clicks")[1]);
+			Field<List<UIInput>>(create, "m_Labels")[0].value = "   ";
+			Tap(Field<List<OnClickCallAction>>(create, "m_Clicks")[1]);
 			GameRun.StepUntil(() => false, 5);
 			Assert.Null(Popup<ChatRoomCreateConfirm>());
 			Assert.Equal(0, PopupBase.PopupBaseTotal());
@@ -502,13 +502,13 @@ namespace Game.Tests
 			JoinTheGuild();
 			Assert.True(Trans<GuildMenuFacility>("GuildFacilityMenu"));
 			GameRun.StepUntil(() => false, 3);
-			var nodes = F<List<FacilityNode>>(GuildMenuFacility.hasInstance, "m_Nodes");
+			var nodes = Field<List<FacilityNode>>(GuildMenuFacility.hasInstance, "m_Nodes");
 			Assert.Equal(5, nodes.Count);
 			for (int i = 2; i < 5; i++)
 			{
 				Assert.Equal(0.5f, dataContainer.ClanEquipList[i].value);
-				AtlasNumberf number = F<AtlasNumberf>(nodes[i], "m_AtlasNumberf");
-				List<UISprite> drawn = F<List<UISprite>>(number, "m_SpriteList");
+				AtlasNumberf number = Field<AtlasNumberf>(nodes[i], "m_AtlasNumberf");
+				List<UISprite> drawn = Field<List<UISprite>>(number, "m_SpriteList");
 				Assert.Equal(number.m_SpriteName + "5", drawn[0].spriteName);
 				Assert.Equal(number.m_SpriteNameDecimal, drawn[1].spriteName);
 			}
@@ -523,13 +523,13 @@ namespace Game.Tests
 			JoinTheGuild();
 			ChatMenuGuild guild = SendGuildChat("とけい");
 			BasicPost row = null;
-			Assert.True(GameRun.StepUntil(() => (row = guild.GetComponentsInChildren<BasicPost>().FirstOrDefault(p => F<List<UILabel>>(p, "m_Labels")[2].text == "[000000]とけい")) != null, 600), "the line was never drawn");
+			Assert.True(GameRun.StepUntil(() => (row = guild.GetComponentsInChildren<BasicPost>().FirstOrDefault(p => Field<List<UILabel>>(p, "m_Labels")[2].text == "[000000]とけい")) != null, 600), "the line was never drawn");
 			long shown = row.m_PostTime;
 			float until = Time.realtimeSinceStartup + 0.1f;
 			GameRun.StepUntil(() => Time.realtimeSinceStartup > until, 600);
 			Assert.True(row.m_PostTime > shown, row.m_PostTime + " after " + shown);
 
-			ChatContainer line = F<object[]>(guild, "mDatas").OfType<ChatContainer>().Single(c => c.message == "とけい");
+			ChatContainer line = Field<object[]>(guild, "mDatas").OfType<ChatContainer>().Single(c => c.message == "とけい");
 			long age = line.time_ago;
 			PropertyInfo updated = typeof(TableViewExtend).GetProperty("mUpdateTimeDate", BindingFlags.Instance | BindingFlags.NonPublic);
 			updated.SetValue(guild, DateTime.Now.AddSeconds(-11));
@@ -547,7 +547,7 @@ namespace Game.Tests
 			Assert.True(Trans<GuildMenuTop>("GuildTopMenu"));
 			Assert.True(Trans<GuildMenuSchedule>("GuildScheduleMenu"));
 			GameRun.StepUntil(() => false, 3);
-			Assert.Equal(3, F<Transform>(GuildMenuSchedule.hasInstance, "m_BGPivot").childCount);
+			Assert.Equal(3, Field<Transform>(GuildMenuSchedule.hasInstance, "m_BGPivot").childCount);
 		}
 	}
 }
