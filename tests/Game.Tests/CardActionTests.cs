@@ -230,17 +230,17 @@ namespace Game.Tests
 		public void AnAwakeningItemRaisesTheCardsAwakening()
 		{
 			// an awakening item for rarity-1 cards, from the debug screen
-			Home("4204", () => Edit(5, 16, 1));
+			Home("4204", () => Edit(5, GameServer.Master.ItemAwakeFirst, 1));
 			long id = dataContainer.UserCardList.First(c => c.rarity == 1).user_card_id;
 			int awake = Card(id).awake;
-			// the item screen's use button for item 16
-			Open("SelectTargetCardMenu", 16, () => Active(OtherMenuSelectTargetCard.hasInstance));
+			// the item screen's use button for that item
+			Open("SelectTargetCardMenu", GameServer.Master.ItemAwakeFirst, () => Active(OtherMenuSelectTargetCard.hasInstance));
 			TapCard(id);
 			var window = Popups().OfType<UnitArousalWindows>().SingleOrDefault();
 			Assert.NotNull(window);
 			Tap(window, "YesButton");
 			Assert.True(MyPageRun.Until(() => Card(id).awake == awake + 1, 600), "the awakening never came back: " + MyPageRun.State());
-			Assert.DoesNotContain(dataContainer.UserItemList, i => i.item_id == 16 && i.count > 0);
+			Assert.DoesNotContain(dataContainer.UserItemList, i => i.item_id == GameServer.Master.ItemAwakeFirst && i.count > 0);
 			// the item is used up: the screen says so
 			Assert.True(MyPageRun.Until(() => Popups().OfType<PopupMessage>().Any(p => ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(p)).text.EndsWith("を使い切りました。")), 60));
 		}

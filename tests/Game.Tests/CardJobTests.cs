@@ -221,9 +221,9 @@ namespace Game.Tests
 			Home("4104");
 			Open("ItemMenu", null, () => Active(OtherMenuItem.hasInstance) && MainMenu.GetInstance().isBackAction);
 			// a new player holds one summon ticket (item 1); the item screen lists what the server answered
-			Assert.Contains(dataContainer.UserItemList, i => i.item_id == 1 && i.count == 1);
+			Assert.Contains(dataContainer.UserItemList, i => i.item_id == GameServer.Master.ItemGachaTicket && i.count == 1);
 			var listed = (LitJson.CalreTo.UserItemContainer[])typeof(OtherMenuItem).GetField("m_LocalUserItemList", Any).GetValue(OtherMenuItem.hasInstance);
-			Assert.Contains(listed, i => i.item_id == 1);
+			Assert.Contains(listed, i => i.item_id == GameServer.Master.ItemGachaTicket);
 
 			Open("CardListMenu", null, () => Active(OtherMenuCardList.hasInstance));
 			// the binder holds every card the player has met

@@ -100,7 +100,7 @@ namespace Game.Tests
 			var drawn = dataContainer.GachaResultList.Single();
 			Assert.Contains(dataContainer.UserCardList, c => c.user_card_id == drawn.user_card_id && c.card_id == drawn.card_id);
 			Assert.Contains(drawn.card_id, new[] { 1302, 1402, 1501 });	// the medal gacha's own lineup
-			Assert.DoesNotContain(dataContainer.UserItemList, i => i.item_id == 101 && i.count > 0);
+			Assert.DoesNotContain(dataContainer.UserItemList, i => i.item_id == GameServer.Master.ItemMedal && i.count > 0);
 			Assert.Equal(50, dataContainer.UserBase.juel);
 		}
 			// The scratch tab: its card's panels come from GetScratchList for the tab's ten draw; a scratch is a paid draw's, so one

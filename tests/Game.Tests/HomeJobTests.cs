@@ -149,7 +149,7 @@ namespace Game.Tests
 			Assert.True(TapPopup(PopupButton.typeOk));
 			Assert.True(GameRun.StepUntil(() => count.text == "  1/200", 100));
 			PresentContainer left = Field<PresentContainer[]>(menu, "MyPresentContainers").Single();
-			Assert.Equal(2, left.contents_type);
+			Assert.Equal(GameServer.Master.ContentsCard, left.contents_type);
 		}
 
 		// Seven presents: the box draws six rows from the scroll position; a drag on its scrolling area brings the seventh
@@ -223,7 +223,7 @@ namespace Game.Tests
 			PresentContainer[] box = null;
 			dataContainer.Cm.setTask(dataContainer.Con.FriendRequest(new[] { "1003" }, r => { dataContainer.Cm.finish(); dataContainer.Cm.setTask(dataContainer.Con.GetPresentList(p => { dataContainer.Cm.finish(); box = p.PresentList.ToArray(); })); }));
 			Assert.True(GameRun.StepUntil(() => box != null, 300));
-			Assert.Contains(box, p => p.message_text == "パネルミッション「フレンドを作ろう」の達成報酬" && p.amount == 1000);
+			Assert.Contains(box, p => p.message_text == "パネルミッション「フレンドを作ろう」の達成報酬" && p.amount == GameServer.Master.MissionMoney);
 			MyPageTransControl.Instance.Trans("HomeTopMenu");
 			Assert.True(GameRun.StepUntil(() => TopState() == "PanelMission" && HomeMenuPanelMissions.hasInstance.gameObject.activeSelf && Settled(), 600), "the panel did not open again");
 			Assert.Equal(1, dataContainer.MissionGroupContainer[0].mission_list[2].status);	// cleared, shown now

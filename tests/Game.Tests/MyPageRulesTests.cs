@@ -300,7 +300,7 @@ namespace Game.Tests
 			Assert.Equal(LotoMenu.Type.TICKET, Tab(7));
 			Assert.Equal(LotoMenu.Type.TUTORIAL, Tab(10));
 			Assert.Equal(LotoMenu.Type.KILLER, Tab(11));
-			Assert.Equal(LotoMenu.Type.SCRATCH, Tab(14));
+			Assert.Equal(LotoMenu.Type.SCRATCH, Tab((int)LotoMenu.LotoType.Scratch10));
 			Assert.Equal(LotoMenu.Type.LIMIT, Tab(LotoMenu.TYPE.ADVANCE10));
 			Assert.Equal(LotoMenu.Type.LIMIT, Tab(LotoMenu.TYPE.LIMIT1));
 			Assert.Equal(LotoMenu.Type.ARMY, Tab(25));

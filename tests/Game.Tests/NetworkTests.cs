@@ -95,20 +95,20 @@ namespace Game.Tests
 			var got = new List<CheckClientVersionResponse>();
 
 			dummy.SetDummySuccess("CheckClientVersion", new ArrayList { 102, "market://x" });
-			cm.setTask(dummy.CheckClientVersion(40, 0, got.Add, record, null, null));
+			cm.setTask(dummy.CheckClientVersion(dataContainer.ClientVer, 0, got.Add, record, null, null));
 			Assert.True(Pump(cm));
 			Assert.Equal(102, Assert.Single(got).Rescode);
 			Assert.Equal("market://x", got[0].Storeurl);
 
 			dummy.SetDummyError(new RpcoderError(Connecter.RESTART, "down", "Title"));
-			cm.setTask(dummy.CheckClientVersion(40, 0, got.Add, record, null, null));
-			cm.setTask(dummy.CheckClientVersion(40, 0, got.Add));
+			cm.setTask(dummy.CheckClientVersion(dataContainer.ClientVer, 0, got.Add, record, null, null));
+			cm.setTask(dummy.CheckClientVersion(dataContainer.ClientVer, 0, got.Add));
 			Assert.True(Pump(cm));
 			Assert.Single(got);
 			Assert.Equal(new[] { "default RESTART", "RESTART|down|Title|True" }.OrderBy(x => x), errors.OrderBy(x => x));
 
 			dummy.SetDummyError(null);
-			cm.setTask(dummy.CheckClientVersion(40, 0, got.Add, record, null, null));
+			cm.setTask(dummy.CheckClientVersion(dataContainer.ClientVer, 0, got.Add, record, null, null));
 			Assert.True(Pump(cm));
 			Assert.Equal(2, got.Count);
 		}
@@ -167,7 +167,7 @@ namespace Game.Tests
 		{
 			var con = new Connecter(url);
 			con.ErrorHandler = new ConnectManager().defaultErrorHandler;
-			con.setClientVersion("40");
+			con.setClientVersion(dataContainer.ClientVer.ToString());
 			return con;
 		}
 

@@ -74,8 +74,8 @@ namespace Game.Tests
 			RaidPrologue menu = RaidPrologue.hasInstance;
 			Assert.True(Until(() => menu.IsBeginEnd(), 200));
 			// The server's raid and its prologue quests landed where the screen reads them, one node a quest.
-			Assert.Equal(1, dataContainer.CommonRaidInfo.raid_id);
-			Assert.Equal(6, dataContainer.RaidQuestList[0].eventdata.category);
+			Assert.Equal(GameServer.Server.RaidId, dataContainer.CommonRaidInfo.raid_id);
+			Assert.Equal(GameServer.Server.EventRaidPrologue, dataContainer.RaidQuestList[0].eventdata.category);
 			Assert.Same(dataContainer.RaidQuestList[0], dataContainer.CurrentEventQuest);
 			var nodes = Field<List<RaidPrologueNode>>(menu, "MyRaidPrologueNodeList");
 			Assert.True(dataContainer.RaidQuestList[0].quest.Length > 0);
@@ -91,7 +91,7 @@ namespace Game.Tests
 			Open("RaidMainMenu");
 			RaidVersus menu = RaidVersus.hasInstance;
 			Assert.True(Until(() => menu.IsBeginEnd(), 200));
-			Assert.Equal(1, dataContainer.CommonRaidInfo.raid_id);
+			Assert.Equal(GameServer.Server.RaidId, dataContainer.CommonRaidInfo.raid_id);
 			Assert.Equal(0.0, dataContainer.CommonRaidInfo.tp.juel_tp);
 			long juel = dataContainer.UserBase.juel;
 
@@ -322,7 +322,7 @@ namespace Game.Tests
 			QuestMenuMusouMission menu = QuestMenuMusouMission.hasInstance;
 			Assert.True(menu.gameObject.activeInHierarchy);
 			// The server's musou info and its three bosses, one node each with the boss's stage.
-			Assert.Equal(1, dataContainer.MusouInfo.musou_id);
+			Assert.Equal(GameServer.Server.MusouId, dataContainer.MusouInfo.musou_id);
 			Assert.Equal(dataContainer.MusouInfo.max_bp, dataContainer.MusouInfo.bp);
 			var nodes = Field<List<MusouNode>>(menu, "m_MusouNode");
 			Assert.Equal(3, nodes.Count);
@@ -413,7 +413,7 @@ namespace Game.Tests
 			Assert.Equal(dispId, PlayerPrefs.GetString("dispID"));
 			byte[] masked = System.Text.Encoding.UTF8.GetBytes(dispId);
 			RC4Util.Cipher(ref masked, "CIPHER_KEY_PLACEHOLDER");
-			string query = "?msk=" + Convert.ToBase64String(masked) + "&nkj=40";
+			string query = "?msk=" + Convert.ToBase64String(masked) + "&nkj=" + dataContainer.ClientVer;
 
 			Open("OtherTopMenu");
 			Open("SerialCodeMenu");

@@ -204,9 +204,9 @@ namespace Game.Tests
 		}
 
 		[Theory]
-		[InlineData("DailyQuestMenuID", 1)]
-		[InlineData("DropQuestMenuID", 5)]
-		[InlineData("StoryQuestMenuID", 3)]
+		[InlineData("DailyQuestMenuID", GameServer.Server.EventDaily)]
+		[InlineData("DropQuestMenuID", GameServer.Server.EventDrop)]
+		[InlineData("StoryQuestMenuID", GameServer.Server.EventStory)]
 		public void EventQuestScreensShowTheirEvent(string code, int category)
 		{
 			Home(code == "DailyQuestMenuID" ? "6104" : code == "DropQuestMenuID" ? "6105" : "6106");

@@ -338,7 +338,7 @@ namespace Game.Tests
 
 			Assert.True(Trans<GuildMenuBattle>("GuildBattleMenu"));
 			List<GuildBattleNode> nodes = Field<List<GuildBattleNode>>(GuildMenuBattle.hasInstance, "m_Nodes");
-			Assert.Equal(3 * 11, nodes.Count);
+			Assert.Equal(3 * GameServer.World.GvgElements, nodes.Count);
 			GetGvgTopExResponse top = Field<GetGvgTopExResponse>(GuildMenuBattle.hasInstance, "m_GvgTop");
 			Assert.Equal(dataContainer.UserBase.clan_id, top.GvgMapList[0].element_list[0].clan_id);
 			// The other side's castle is the rival guild's; the round's AP, full, takes the player from its base to the attack.
