@@ -52,8 +52,7 @@ namespace Game.Tests
 		// A tap on a screen's object of that name.
 		internal static void Tap(Component screen, string name)
 		{
-			Transform found = screen.GetComponentsInChildren<Transform>(true).First(t => t.name == name);
-			UICamera.Click(found.gameObject);
+			UICamera.Click(screen.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject);
 		}
 
 		// Opens a screen as its button does and steps until MainMenu has switched to it.

@@ -30,7 +30,7 @@ namespace Game.Tests
 		{
 			Home(account);
 			Func<MenuBase> menu = tab == "Event-1" ? () => LotoMenuEvent.hasInstance
-				: tab == "Killer-1" ? () => LotoMenuKiller.hasInstance : (Func<MenuBase>)(() => LotoMenuArmy.hasInstance);
+				: tab == "Killer-1" ? () => LotoMenuKiller.hasInstance : () => LotoMenuArmy.hasInstance;
 			Open("LotoMenu", null, () => Shown(LotoMenuRare.hasInstance));
 			Tap(LotoMenu.GetInstance().GetTopParts(), tab);
 			Assert.True(MyPageRun.Until(() => MyPageRun.Settled() && Shown(menu()), 1500), tab + " never opened: " + MyPageRun.State());

@@ -309,8 +309,7 @@ namespace Game.Tests
 
 		static void Press(PopupMessage popup, PopupButton.Type type)
 		{
-			PopupButton button = popup.GetComponentsInChildren<PopupButton>().Single(b => b.type == type);
-			UICamera.Click(button.gameObject);
+			UICamera.Click(popup.GetComponentsInChildren<PopupButton>().Single(b => b.type == type).gameObject);
 			EngineHost.Run(2);
 		}
 
