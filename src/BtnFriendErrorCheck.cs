@@ -56,7 +56,7 @@ public class BtnFriendErrorCheck : MonoBehaviour
 		if( mEndFlag == false )
 		{
 			mEndFlag = true;
-			mBattleManager.GetAudioManager().PlaySe( 13 );
+			mBattleManager.GetAudioManager().PlaySe( Common.SE_ARMY_SELECT_1_INDEX );
 
 			//バトルシーン終了
 			Object.Destroy( mBattleManager.mBattleRoot.gameObject );

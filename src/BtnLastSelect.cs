@@ -21,7 +21,7 @@ public class BtnLastSelect : MonoBehaviour
 	{
 		if( mSelectFlag == false )
 		{
-			mBattleManager.GetAudioManager().PlaySe( 13 );
+			mBattleManager.GetAudioManager().PlaySe( Common.SE_ARMY_SELECT_1_INDEX );
 			mSelectFlag = true;
 		}
 	}
