@@ -56,7 +56,7 @@ public class GuildMenuBattle : MenuBaseSingleton<GuildMenuBattle>
 		get_gvg_top = () =>
 		{
 			// ウエイトアイコン開始
-			WaitIcon.Go(0.8f);
+			WaitIcon.Go(AppCoroutine.WAIT_ICON_APPEAR_TIME);
 			dataContainer.Cm.setTask(
 				dataContainer.Con.GetGvgTopEx(
 					0,

@@ -51,7 +51,7 @@ public class GuildMenuClanScoutToUser : MenuBaseSingleton<GuildMenuClanScoutToUs
 		scout_user = () =>
 		{
 			// ウエイトアイコン開始
-			WaitIcon.Go(0.8f);
+			WaitIcon.Go(AppCoroutine.WAIT_ICON_APPEAR_TIME);
 			dataContainer.Cm.setTask(
 				dataContainer.Con.GetScoutUserList(
 					// The guild's own policy filters the users who hope for such a guild.

@@ -49,7 +49,7 @@ public class GuildMenuFacility : MenuBaseSingleton<GuildMenuFacility>
 		get_clan_equip = () =>
 		{
 			// ウエイトアイコン開始
-			WaitIcon.Go(0.8f);
+			WaitIcon.Go(AppCoroutine.WAIT_ICON_APPEAR_TIME);
 			dataContainer.Cm.setTask(
 				dataContainer.Con.GetClanEquip(
 					(getClanEquipRes) =>
@@ -88,7 +88,7 @@ public class GuildMenuFacility : MenuBaseSingleton<GuildMenuFacility>
 		contribution = () =>
 		{
 			// ウエイトアイコン開始
-			WaitIcon.Go(0.8f);
+			WaitIcon.Go(AppCoroutine.WAIT_ICON_APPEAR_TIME);
 			dataContainer.Cm.setTask(
 				dataContainer.Con.ContributionClanEquip(
 					equip_id,
