@@ -47,8 +47,8 @@ public class GuildMenuClanScoutToUser : MenuBaseSingleton<GuildMenuClanScoutToUs
 
 		// Declared null first so the lambda can pass itself to PopupError.GetHandler as the retry
 		// action.
-		Action scout_user = null;
-		scout_user = () =>
+		Action get_scout_user = null;
+		get_scout_user = () =>
 		{
 			// ウエイトアイコン開始
 			WaitIcon.Go(AppCoroutine.WAIT_ICON_APPEAR_TIME);
@@ -75,7 +75,7 @@ public class GuildMenuClanScoutToUser : MenuBaseSingleton<GuildMenuClanScoutToUs
 						WaitIcon.Stop();
 						m_IsGetScoutUser = true;
 					},
-					PopupError.GetHandler(scout_user),
+					PopupError.GetHandler(get_scout_user),
 					() =>
 					{
 						//キャンセル時の処理
@@ -85,7 +85,7 @@ public class GuildMenuClanScoutToUser : MenuBaseSingleton<GuildMenuClanScoutToUs
 			);
 		};
 		// 一発取得
-		scout_user();
+		get_scout_user();
 	}
 
 	// 初期化
