@@ -97,8 +97,8 @@ public class GuildMemberNode : MonoBehaviour {
                                     dataContainer.Cm.finish();
                                     Debug.Log("UpdateClanMemberJob Complete.\n");
                                     if (res.Rescode != 0) {
-                                        var builder3 = new PopupMessage.Builder();
-                                        builder3.setText("通信に失敗しました。")
+                                        new PopupMessage.Builder()
+                                            .setText("通信に失敗しました。")
                                             .addButton(PopupButton.typeOk, null)
                                             .open();
                                         return;
