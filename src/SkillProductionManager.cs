@@ -556,7 +556,7 @@ public class SkillProductionManager {
 				mSkillParticleObject.transform.localScale 	= new Vector3(1,1,1);
 
 				//オーラを消して
-				if((int)mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
+				if(mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < eRARITY_TYPE.eRARITY_STAR4)
 				{
 					mBattleManager.GetPlayerUnit(mUseUnitID).AuraEnd();
 				}
@@ -567,7 +567,7 @@ public class SkillProductionManager {
 				mSkillParticleObject.transform.localPosition 	= mBattleManager.GetPlayerUnit(mUseUnitID).GetTransPosition();
 				mSkillParticleObject.SetActive(true);
 				mBattleManager.GetPlayerUnit(mUseUnitID).SetSkillAtkAnim();
-				if((int)mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
+				if(mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < eRARITY_TYPE.eRARITY_STAR4)
 				{
 					mBattleManager.GetPlayerUnit(mUseUnitID).DoppelStart();
 				}
@@ -623,7 +623,7 @@ public class SkillProductionManager {
 			if(!mSkillSkipFlag)
 			{
 				//オーラを出して
-				if((int)mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
+				if(mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < eRARITY_TYPE.eRARITY_STAR4)
 				{
 					mBattleManager.GetPlayerUnit(mUseUnitID).SetSkillWaitAnim();
 					mSkillBack.SetFadeOut(0.05f, 0.8f);
@@ -668,7 +668,7 @@ public class SkillProductionManager {
 	{
 
 		bool bFlag = false;
-		if((int)mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
+		if(mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < eRARITY_TYPE.eRARITY_STAR4)
 		{
 			bFlag = true;
 		}
@@ -739,7 +739,7 @@ public class SkillProductionManager {
 				Time.timeScale = 2.0f;
 			}
 
-			if((int)mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < 4)
+			if(mBattleManager.mBattleRoot.mPlayerArmyParam[mUseUnitID].paramRarityType < eRARITY_TYPE.eRARITY_STAR4)
 			{
 				mBattleManager.GetPlayerUnit(mUseUnitID).DoppelEnd();
 			}
