@@ -2267,8 +2267,8 @@ public class PlayerUnit : UnitBase
 	public void TutorialWaitSet()
 	{
 		//マップリミットの設定
-		mMapLimitLU = mBattleManager.GetTileMap().GetPostRaceLimited((int)BattleRaceLimitedMap.MAP_RLIMITED_LU);
-		mMapLimitRD = mBattleManager.GetTileMap().GetPostRaceLimited((int)BattleRaceLimitedMap.MAP_RLIMITED_RD);
+		mMapLimitLU = mBattleManager.GetTileMap().GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_LU);
+		mMapLimitRD = mBattleManager.GetTileMap().GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_RD);
 
 		mTileTipWidth = mBattleManager.GetTileMap().GetTipWidth();
 		mTileTipHeight = mBattleManager.GetTileMap().GetTipHeight();

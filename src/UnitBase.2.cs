@@ -498,21 +498,21 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
 			tAttr		= mBattleManager.GetUnitMapAttribute(mTileMapNo);
 			// The death flag is recomputed every check, so it only holds while the unit stands on a
 			// non-movable tile.
-			mDeathFlag	= (tAttr == (int)BattleUnitMapAttr.MAP_ATTR_DEATH);
+			mDeathFlag	= (tAttr == BattleUnitMapAttr.MAP_ATTR_DEATH);
 			// Speed is reset only when the tile attribute changes, so water halves the maximum
 			// speed once instead of compounding every frame.
 			if(mUnitMapAttr != tAttr) {	//アトリビュート変更
 				mUnitMapAttr = tAttr;
 				switch(mUnitMapAttr) {
-				case (int)BattleUnitMapAttr.MAP_ATTR_NORMAL:	//地上
+				case BattleUnitMapAttr.MAP_ATTR_NORMAL:	//地上
 					mArmyParamData.paramMoveSpeed	= mParamMaxMoveSpeed;
 					break;
-				case (int)BattleUnitMapAttr.MAP_ATTR_SLOW:	//水上
+				case BattleUnitMapAttr.MAP_ATTR_SLOW:	//水上
 					mArmyParamData.paramMoveSpeed	= mParamMaxMoveSpeed*0.5f;
 					break;
 				// A non-movable tile leaves the speed unchanged, marking the unit for death
 				// through PushBack.
-				case (int)BattleUnitMapAttr.MAP_ATTR_DEATH:	//移動不可
+				case BattleUnitMapAttr.MAP_ATTR_DEATH:	//移動不可
 					mDeathFlag						= true;
 					break;
 				}

@@ -2763,7 +2763,7 @@ namespace Battle {
 		/// </summary>
 		public int GetTouchMapAttribute ( float posX, float posY)
 		{
-			int retValue = (int)BattleTouchMapAttr.ATTR_INVALID;
+			int retValue = BattleTouchMapAttr.ATTR_INVALID;
 			Vector2 mStartScroll = mTileMap.GetPostRaceLimited(0);
 			Vector2 mEndScroll = mTileMap.GetPostRaceLimited(3);
 			
