@@ -291,7 +291,7 @@ public class GuildMenuRecruitUser : MenuBaseSingleton<GuildMenuRecruitUser>
             				dataContainer.Cm.finish();
 							WaitIcon.Stop();
 
-							if(answerRecruitRes.Rescode == ResCode.typeSuccess) 
+							if(answerRecruitRes.Rescode == (int)ApiEventResponse.EventResultStatus.Success) 
 							{
 								// After a successful answer, the applicant is dropped from the
 								// local list and NodeReset frees every row, so Update rebuilds the
