@@ -2843,12 +2843,12 @@ public class StoryManager : MonoBehaviour
 		{
 			if (mChrStDraw[i] != null && mChrStDraw[i].IsActive())
 			{
-				int c = mChrStDrawIndex[i];
-				mBackLogData[nID].mVisibleFaceID[c] = mChrStDraw[i].GetFaceID();
-				mBackLogData[nID].mVisibleChrPosID[c] = i;
+				int nChrIndex = mChrStDrawIndex[i];
+				mBackLogData[nID].mVisibleFaceID[nChrIndex] = mChrStDraw[i].GetFaceID();
+				mBackLogData[nID].mVisibleChrPosID[nChrIndex] = i;
 
-				mBackLogData[nID].mVisibleChrPos[c] = mChrStDraw[i].GetPos();
-				mBackLogData[nID].mVisibleChrRightFlag[c] = mChrStDraw[i].GetRightFlag();
+				mBackLogData[nID].mVisibleChrPos[nChrIndex] = mChrStDraw[i].GetPos();
+				mBackLogData[nID].mVisibleChrRightFlag[nChrIndex] = mChrStDraw[i].GetRightFlag();
 			}
 		}
 	}
