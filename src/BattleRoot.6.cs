@@ -332,7 +332,7 @@ public partial class BattleRoot : MonoBehaviour
                     int i = mSkillSeList[mSePlayerStartID[nIndex] + mSePlayerCount[nIndex]];
                     string url = Global.GetSkillSeDataUrl(i);
                     mSePlayerAssetBundleID[nIndex] = Global.assetBundleManager.Load(url, null, false, false);
-                    m_SePlayerAssetBundleObjects[nIndex] = (AssetBundleObjects)Global.assetBundleManager.Get(mSePlayerAssetBundleID[nIndex]);
+                    m_SePlayerAssetBundleObjects[nIndex] = Global.assetBundleManager.Get(mSePlayerAssetBundleID[nIndex]);
                     mSePlayerBundleLoadFlag[nIndex] = true;
                 }
                 else
@@ -384,14 +384,14 @@ public partial class BattleRoot : MonoBehaviour
                         value -= 10000;
                         string bossurl = Global.GetBossSeDataUrl(value);
                         mSeBossAssetBundleID = Global.assetBundleManager.Load(bossurl, null, false, false);
-                        m_SeBossAssetBundleObjects = (AssetBundleObjects)Global.assetBundleManager.Get(mSeBossAssetBundleID);
+                        m_SeBossAssetBundleObjects = Global.assetBundleManager.Get(mSeBossAssetBundleID);
                         mSeBossBundleLoadFlag = true;
                     }
                     else
                     {
                         string normalurl = Global.GetSkillSeDataUrl(value);
                         mSeBossAssetBundleID = Global.assetBundleManager.Load(normalurl, null, false, false);
-                        m_SeBossAssetBundleObjects = (AssetBundleObjects)Global.assetBundleManager.Get(mSeBossAssetBundleID);
+                        m_SeBossAssetBundleObjects = Global.assetBundleManager.Get(mSeBossAssetBundleID);
                         mSeBossBundleLoadFlag = true;
                     }
                 }
@@ -434,7 +434,7 @@ public partial class BattleRoot : MonoBehaviour
                 string url = Global.GetBcDataImageUrl();
                 string[] tags = { "BCData" };
                 mCommonAssetBundleID = Global.assetBundleManager.Load(url, tags, false, false);
-                m_CommonAssetBundleObjects = (AssetBundleObjects)Global.assetBundleManager.Get(mCommonAssetBundleID);
+                m_CommonAssetBundleObjects = Global.assetBundleManager.Get(mCommonAssetBundleID);
             }
             else
             {
@@ -512,7 +512,7 @@ public partial class BattleRoot : MonoBehaviour
                             string url = Global.GetBattleBgImageUrl(type);
                             string[] tags = { "BattleBg" + type };
                             mBattleAssetBundleID = Global.assetBundleManager.Load(url, tags, false, false);
-                            m_BattleAssetBundleObjects = (AssetBundleObjects)Global.assetBundleManager.Get(mBattleAssetBundleID);
+                            m_BattleAssetBundleObjects = Global.assetBundleManager.Get(mBattleAssetBundleID);
                             mBattleBundleLoadFlag = true;
                         }
                         else
@@ -569,7 +569,7 @@ public partial class BattleRoot : MonoBehaviour
                                     {
                                         string url = Global.GetSSImageUrl(mPlayerArmyParam[mLoadCardCount].paramID);
                                         mBattleAssetBundleID = Global.assetBundleManager.Load(url, null, false, false);
-                                        m_BattleAssetBundleObjects = (AssetBundleObjects)Global.assetBundleManager.Get(mBattleAssetBundleID);
+                                        m_BattleAssetBundleObjects = Global.assetBundleManager.Get(mBattleAssetBundleID);
                                         mBattleBundleLoadFlag = true;
                                     }
                                     else
@@ -589,7 +589,7 @@ public partial class BattleRoot : MonoBehaviour
                                     {
                                         string url = Global.GetSSImageUrl(leaderid);
                                         mBattleAssetBundleID = Global.assetBundleManager.Load(url, null, false, false);
-                                        m_BattleAssetBundleObjects = (AssetBundleObjects)Global.assetBundleManager.Get(mBattleAssetBundleID);
+                                        m_BattleAssetBundleObjects = Global.assetBundleManager.Get(mBattleAssetBundleID);
                                         mBattleBundleLoadFlag = true;
                                     }
                                     else
@@ -639,7 +639,7 @@ public partial class BattleRoot : MonoBehaviour
                             // becomes "General0012".
                             string[] tags = { "General" + dataContainer.QuestInfo.hero_id.ToString("D4") };
                             mBattleAssetBundleID = Global.assetBundleManager.Load(url, tags, false, false);
-                            m_BattleAssetBundleObjects = (AssetBundleObjects)Global.assetBundleManager.Get(mBattleAssetBundleID);
+                            m_BattleAssetBundleObjects = Global.assetBundleManager.Get(mBattleAssetBundleID);
                         }
                         else
                         {
@@ -696,7 +696,7 @@ public partial class BattleRoot : MonoBehaviour
                                 // Only the first card in the reward list is loaded.
                                 string url = Global.GetSImageUrl(dataContainer.QuestGetCardList[0].cardno);
                                 mBattleAssetBundleID = Global.assetBundleManager.Load(url, null, false, false);
-                                m_BattleAssetBundleObjects = (AssetBundleObjects)Global.assetBundleManager.Get(mBattleAssetBundleID);
+                                m_BattleAssetBundleObjects = Global.assetBundleManager.Get(mBattleAssetBundleID);
                             }
                             else
                             {
@@ -752,7 +752,7 @@ public partial class BattleRoot : MonoBehaviour
                                         string effecturl = Global.GetElementEffectImageUrl(elementtype);
                                         string[] effecttags = { "ElementEffect" + elementtype };
                                         mElementDataAssetBundleID = Global.assetBundleManager.Load(effecturl, effecttags, false, false);
-                                        m_ElementDataAssetBundleObjects = (AssetBundleObjects)Global.assetBundleManager.Get(mElementDataAssetBundleID);
+                                        m_ElementDataAssetBundleObjects = Global.assetBundleManager.Get(mElementDataAssetBundleID);
                                         break;
                                     case ELEMENT_STATE.eAURA_ELEMENT:
                                         // ユニットエレメントオーラエフェクト
@@ -761,7 +761,7 @@ public partial class BattleRoot : MonoBehaviour
                                         // element 3 gives "efc_element_aura0003".
                                         string[] auratags = { "efc_element_aura" + elementtype.ToString("D4") };
                                         mElementDataAssetBundleID = Global.assetBundleManager.Load(auraurl, auratags, false, false);
-                                        m_ElementDataAssetBundleObjects = (AssetBundleObjects)Global.assetBundleManager.Get(mElementDataAssetBundleID);
+                                        m_ElementDataAssetBundleObjects = Global.assetBundleManager.Get(mElementDataAssetBundleID);
                                         break;
                                 }
                             }
@@ -856,7 +856,7 @@ public partial class BattleRoot : MonoBehaviour
                                 string url = Global.GetAtkEffectImageUrl(id);
                                 string[] tags = { "UnitAtkEffect" + id.ToString() };
                                 mElementDataAssetBundleID = Global.assetBundleManager.Load(url, tags, false, false);
-                                m_ElementDataAssetBundleObjects = (AssetBundleObjects)Global.assetBundleManager.Get(mElementDataAssetBundleID);
+                                m_ElementDataAssetBundleObjects = Global.assetBundleManager.Get(mElementDataAssetBundleID);
                                 mElementDataBundleLoadFlag = true;
                             }
                             else
@@ -914,7 +914,7 @@ public partial class BattleRoot : MonoBehaviour
                                     string url = Global.GetAtkEffectImageUrl(id);
                                     string[] tags = { "UnitAtkEffect" + id.ToString() };
                                     mElementDataAssetBundleID = Global.assetBundleManager.Load(url, tags, false, false);
-                                    m_ElementDataAssetBundleObjects = (AssetBundleObjects)Global.assetBundleManager.Get(mElementDataAssetBundleID);
+                                    m_ElementDataAssetBundleObjects = Global.assetBundleManager.Get(mElementDataAssetBundleID);
                                     mElementDataBundleLoadFlag = true;
                                 }
                                 else
