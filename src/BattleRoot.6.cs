@@ -508,7 +508,7 @@ public partial class BattleRoot : MonoBehaviour
                         // 背景
                         if (mBattleBundleLoadFlag == false)
                         {
-                            int type = (int)dataContainer.QuestInfo.battlebg;
+                            int type = dataContainer.QuestInfo.battlebg;
                             string url = Global.GetBattleBgImageUrl(type);
                             string[] tags = { "BattleBg" + type };
                             mBattleAssetBundleID = Global.assetBundleManager.Load(url, tags, false, false);
@@ -910,7 +910,7 @@ public partial class BattleRoot : MonoBehaviour
                                 // no bundle.
                                 if (mEnemyArmyParam[mLoadElementCount].paramElementAtkID > -1)
                                 {
-                                    int id = (int)mEnemyArmyParam[mLoadElementCount].paramElementAtkID;
+                                    int id = mEnemyArmyParam[mLoadElementCount].paramElementAtkID;
                                     string url = Global.GetAtkEffectImageUrl(id);
                                     string[] tags = { "UnitAtkEffect" + id.ToString() };
                                     mElementDataAssetBundleID = Global.assetBundleManager.Load(url, tags, false, false);

@@ -66,7 +66,7 @@ public class ItemsManager_Script : MonoBehaviour
             Hashtable htItemsNowY = new Hashtable();
             htItemsNowY.Add("y", itemsNow.transform.localPosition.y+5);
             htItemsNowY.Add("time", 0.2F);
-            htItemsNowY.Add("islocal", (bool)true);
+            htItemsNowY.Add("islocal", true);
             htItemsNowY.Add("easetype", iTween.EaseType.easeInOutCirc);
             htItemsNowY.Add("looptype", iTween.LoopType.pingPong);
             iTween.MoveFrom(itemsNow , htItemsNowY);
@@ -96,7 +96,7 @@ public class ItemsManager_Script : MonoBehaviour
             htItemsNow.Add("y", vtv3.y);
             htItemsNow.Add("x", vtv3.x);
             htItemsNow.Add("time", 1f);
-            htItemsNow.Add("islocal", (bool)true);
+            htItemsNow.Add("islocal", true);
             htItemsNow.Add("easetype", iTween.EaseType.easeOutQuad);
 			Vector3 temp = itemsNow.transform.localScale;
 			float scaleX = temp.x;

@@ -296,7 +296,7 @@ public class Transport_Script : MonoBehaviour {
 				ArrayList listData = (ArrayList)listCircle[i] ;
 				Vector2 circlePos = new Vector2( (float)listData[1] , (float)listData[2] ) ;
 				// 円と円のどつきかチェック.
-				if( CollisionUtil.FastCircleCircleIntersect( selectPos , (float)mHitRadius , circlePos , (float)listData[0] , out circleDis ) )
+				if( CollisionUtil.FastCircleCircleIntersect( selectPos , mHitRadius , circlePos , (float)listData[0] , out circleDis ) )
 				{
 					ArrayList pointList = (ArrayList)listPoint[i] ;
 					for( int j = 0 ; j < pointList.Count ; j++ )

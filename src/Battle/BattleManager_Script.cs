@@ -3168,8 +3168,8 @@ namespace Battle {
 		/// </summary>
 		public void MapNoToGamePos (int nMapNo, out float fPosX, out float fPosY)
 		{
-			int nMapX = (int)(nMapNo % mTileMap.GetMapWidth());
-			int nMapY = (int)(nMapNo / mTileMap.GetMapWidth());
+			int nMapX = (nMapNo % mTileMap.GetMapWidth());
+			int nMapY = (nMapNo / mTileMap.GetMapWidth());
 			
 			fPosX = nMapX * mTileMap.GetTipWidth();
 			fPosY = -nMapY * mTileMap.GetTipHeight();
@@ -3848,7 +3848,7 @@ namespace Battle {
 								int nNeedExp = ((mBeforUserLv < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[mBeforUserLv].total : nExpVal) - nExpVal;
 								if(nUpExp > 0 && nNeedExp > 0)
 								{
-									mBeforeUserGageRate = (float)((float)nUpExp / (float)nNeedExp);
+									mBeforeUserGageRate = ((float)nUpExp / (float)nNeedExp);
 								}
 								else
 								{
@@ -3862,7 +3862,7 @@ namespace Battle {
 								int nNeedExp = ((mAfterUserLv < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[mAfterUserLv].total : nExpVal) - nExpVal;
 								if(nUpExp > 0 && nNeedExp > 0)
 								{
-									mAfterUserGageRate = (float)((float)nUpExp / (float)nNeedExp);
+									mAfterUserGageRate = ((float)nUpExp / (float)nNeedExp);
 								}
 								else
 								{
@@ -3917,7 +3917,7 @@ namespace Battle {
 										int nNeedExp = (dataContainer.ExpTbl[mBeforeCardLv[i]].total-nExpVal);
 										if(nUpExp > 0)
 										{
-											mBeforeGageRate[i] = (float)((float)nUpExp / (float)nNeedExp);
+											mBeforeGageRate[i] = ((float)nUpExp / (float)nNeedExp);
 										}
 										else
 										{
@@ -3931,7 +3931,7 @@ namespace Battle {
 										int nNeedExp = (dataContainer.ExpTbl[mAfterCardLv[i]].total-nExpVal);
 										if(nUpExp > 0)
 										{
-											mAfterGageRate[i] = (float)((float)nUpExp / (float)nNeedExp);
+											mAfterGageRate[i] = ((float)nUpExp / (float)nNeedExp);
 										}
 										else
 										{
@@ -4115,7 +4115,7 @@ namespace Battle {
 								int nNeedExp = ((mBeforUserLv < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[mBeforUserLv].total : nExpVal) - nExpVal;
 								if(nUpExp > 0 && nNeedExp > 0)
 								{
-									mBeforeUserGageRate = (float)((float)nUpExp / (float)nNeedExp);
+									mBeforeUserGageRate = ((float)nUpExp / (float)nNeedExp);
 								}
 								else
 								{
@@ -4129,7 +4129,7 @@ namespace Battle {
 								int nNeedExp = ((mAfterUserLv < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[mAfterUserLv].total : nExpVal) - nExpVal;
 								if(nUpExp > 0 && nNeedExp > 0)
 								{
-									mAfterUserGageRate = (float)((float)nUpExp / (float)nNeedExp);
+									mAfterUserGageRate = ((float)nUpExp / (float)nNeedExp);
 								}
 								else
 								{
@@ -4176,7 +4176,7 @@ namespace Battle {
 										int nNeedExp = (dataContainer.ExpTbl[mBeforeCardLv[i]].total-nExpVal);
 										if(nUpExp > 0)
 										{
-											mBeforeGageRate[i] = (float)((float)nUpExp / (float)nNeedExp);
+											mBeforeGageRate[i] = ((float)nUpExp / (float)nNeedExp);
 										}
 										else
 										{
@@ -4190,7 +4190,7 @@ namespace Battle {
 										int nNeedExp = (dataContainer.ExpTbl[mAfterCardLv[i]].total-nExpVal);
 										if(nUpExp > 0)
 										{
-											mAfterGageRate[i] = (float)((float)nUpExp / (float)nNeedExp);
+											mAfterGageRate[i] = ((float)nUpExp / (float)nNeedExp);
 										}
 										else
 										{
@@ -4847,7 +4847,7 @@ namespace Battle {
 		/// </summary>
 		public void SetDropItemIndex(int nID, bool bDrop = true)
 		{
-			int nElement = (int)dataContainer.QuestItemList[nID].elementType;
+			int nElement = dataContainer.QuestItemList[nID].elementType;
 			int nRarity = (int)dataContainer.QuestItemList[nID].rarity - Battle.Common.RARITY_STAR2_INDEX;
 			if(nRarity < 0)
 			{
@@ -4857,7 +4857,7 @@ namespace Battle {
 			int nRarityIndex = nRarity;
 			nRarity *= Battle.Common.ELEMENT_TYPE_MAX;
 			mItemRarityList[nRarity+nElement] = nRarityIndex;
-			mItemElementList[nRarity+nElement] = (int)nElement;
+			mItemElementList[nRarity+nElement] = nElement;
 			mItemNameList[nRarity+nElement] = dataContainer.QuestItemList[nID].item_name;
 			mItemEfficacyList[nRarity+nElement] = dataContainer.QuestItemList[nID].item_text;
 			mItemIndexList[nRarity+nElement]++;
@@ -4943,7 +4943,7 @@ namespace Battle {
 			nRarity *= Battle.Common.ELEMENT_TYPE_MAX;
 
 			mBadgeRarityList[nRarity+nBadgeID] = nRarityIndex;
-			mBadgeElementList[nRarity+nBadgeID] = (int)nBadgeID;
+			mBadgeElementList[nRarity+nBadgeID] = nBadgeID;
 			mBadgeNameList[nRarity+nBadgeID] = dataContainer.QuestBadgeList[nID].badge_name;
 			mBadgeEfficacyList[nRarity+nBadgeID] = dataContainer.QuestBadgeList[nID].badge_text;
 			mBadgeIndexList[nRarity+nBadgeID]++;
