@@ -194,7 +194,7 @@ public class CardListLoader : MonoBehaviour
 				m_LoadingFaceIcon[load_index] = m_FaceIcon[i];
                 if (mc.card_id == -1)
                 {
-			        m_LoadingFaceIcon[load_index].Set((int)mc.card_id, mc.elementType, mc.army_type);
+			        m_LoadingFaceIcon[load_index].Set(mc.card_id, mc.elementType, mc.army_type);
                 }
                 else
                 {

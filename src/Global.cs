@@ -413,7 +413,7 @@ public class Global : UnityEngine.MonoBehaviour
 		int message_id = Random.Range (0, LPRecNotification.Length);
 		string message = LPRecNotification [message_id];
 
-		int s = (int)dataContainer.UserBase.comp_recovery_time / 1000;
+		int s = dataContainer.UserBase.comp_recovery_time / 1000;
 
 		int notificationId = NativePluginLocalNotification.Schedule("輝星のリベリオン", message, s);
 
@@ -903,7 +903,7 @@ public class Global : UnityEngine.MonoBehaviour
 		if (dataContainer.GvgInfo.gvg_join_flag == null) {
 			return false;
 		}
-		for (int i = 0; i < (int)dataContainer.GvgInfo.gvg_join_flag.Length; i++) {
+		for (int i = 0; i < dataContainer.GvgInfo.gvg_join_flag.Length; i++) {
 			if (dataContainer.IsGVGTime(i)) {
 				// 開始時間から参加、不参加のフラグ
 				if (check) {

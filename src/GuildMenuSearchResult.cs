@@ -232,7 +232,7 @@ public class GuildMenuSearchResult : MenuBaseSingleton<GuildMenuSearchResult>
 		{
 			offset_y = 0;
 		}
-		int topIndex = offset_y / (int)NodeHeight;
+		int topIndex = offset_y / NodeHeight;
 
 		return topIndex;
 	}

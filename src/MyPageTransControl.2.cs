@@ -2340,7 +2340,7 @@ public partial class MyPageTransControl
                 // Chat entries are filtered out of history when a chat screen is judged, so
                 // leaving chat never steps back into another chat tab. Non-chat screens under it
                 // stay.
-                switch ((string)obj.Value.MyTransCode)
+                switch (obj.Value.MyTransCode)
                 {
                     case "ChatMenu":
                     case "GuildChatMenu":
@@ -2371,7 +2371,7 @@ public partial class MyPageTransControl
             },
             (obj) =>
             {
-                switch ((string)obj.Value.MyTransCode)
+                switch (obj.Value.MyTransCode)
                 {
                     case "ChatMenu":
                     case "GuildChatMenu":
@@ -2400,7 +2400,7 @@ public partial class MyPageTransControl
             },
             (obj) =>
             {
-                switch ((string)obj.Value.MyTransCode)
+                switch (obj.Value.MyTransCode)
                 {
                     case "ChatMenu":
                     case "GuildChatMenu":
@@ -2429,7 +2429,7 @@ public partial class MyPageTransControl
             },
             (obj) =>
             {
-                switch ((string)obj.Value.MyTransCode)
+                switch (obj.Value.MyTransCode)
                 {
                     case "ChatMenu":
                     case "GuildChatMenu":
@@ -2458,7 +2458,7 @@ public partial class MyPageTransControl
             },
             (obj) =>
             {
-                switch ((string)obj.Value.MyTransCode)
+                switch (obj.Value.MyTransCode)
                 {
                     case "ChatMenu":
                     case "GuildChatMenu":
@@ -2487,7 +2487,7 @@ public partial class MyPageTransControl
             },
             (obj) =>
             {
-                switch ((string)obj.Value.MyTransCode)
+                switch (obj.Value.MyTransCode)
                 {
                     case "ChatMenu":
                     case "GuildChatMenu":
@@ -2515,7 +2515,7 @@ public partial class MyPageTransControl
             },
             (obj) =>
             {
-                switch ((string)obj.Value.MyTransCode)
+                switch (obj.Value.MyTransCode)
                 {
                     case "ChatMenu":
                     case "GuildChatMenu":

@@ -75,7 +75,7 @@ public class QuestMenuMusouMission : MenuBaseSingleton<QuestMenuMusouMission>
 	private GameObject MyWebViewObject;
 
 	public static QuestMenuMusouMission GetInstance(){
-		return (QuestMenuMusouMission)MenuBaseSingleton<QuestMenuMusouMission>.GetInstance("Prefabs/MyPage/Quest/SelectMusouMissionMenu");
+		return MenuBaseSingleton<QuestMenuMusouMission>.GetInstance("Prefabs/MyPage/Quest/SelectMusouMissionMenu");
 	}
 
 	public override MenuManagerBase Manager {

@@ -618,7 +618,7 @@ public class QuestMenuSelectHero : MenuBaseSingleton<QuestMenuSelectHero>
 	{
 		// Picking the mode that is already active only plays the cancel sound and leaves the
 		// window open.
-		if( m_LifineMode == (int)refine_mode )
+		if( m_LifineMode == refine_mode )
 		{
 			//そのモードを繰り返し選んだ時。
 			CommonAudio.PlaySE( CommonAudio.SE.CANCEL );

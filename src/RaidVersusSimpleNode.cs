@@ -65,7 +65,7 @@ public class RaidVersusSimpleNode : MonoBehaviour
         float hp_per = (float)raid_boss.hp / (float)raid_boss.max_hp;
         // The gauge width scales to 222 px by the HP ratio, for example 111/444 gives 0.25 and 55
         // px, cut down to a whole number.
-        int width = (int)((float)GaugeWidth * (float)hp_per);
+        int width = (int)(GaugeWidth * (float)hp_per);
         // Sprite 2 is the gauge fill. Below its minimum width it is hidden rather than drawn at an
         // invalid size, so a nearly empty bar shows nothing.
         if ( width < m_RaidAtlasSprites[ 2 ].minWidth )

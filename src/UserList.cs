@@ -81,7 +81,7 @@ public class UserList : MonoBehaviour
 		if( top < 0 ){ top = 0; }
 		else if( top >= dataContainer.UserList.Length )
 		{
-			top = (int)dataContainer.UserList.Length -1;
+			top = dataContainer.UserList.Length -1;
 		}
 		return top;
 	}
@@ -102,9 +102,9 @@ public class UserList : MonoBehaviour
 		
 		// view_count is the smaller of 6 and the number of users, so short lists don't reach past
 		// the end.
-		int max_count = (int)(dataContainer.UserList == null ? 0 : dataContainer.UserList.Length );
+		int max_count = (dataContainer.UserList == null ? 0 : dataContainer.UserList.Length );
 		
-		int view_count =  ViewNodeNum <= max_count ? ViewNodeNum : (int)max_count;
+		int view_count =  ViewNodeNum <= max_count ? ViewNodeNum : max_count;
 		for (int i = 0; i < m_UseNodeIndex.Length; i++) 
 		{
 			if (m_UseNodeIndex [i] == -1) { continue; }
