@@ -369,18 +369,18 @@ public class EvolutionMember : MenuBaseSingleton<EvolutionMember> {
 			if(materials[i] != -1)
 			{
 				UserItemContainer container = dataContainer.getUserItemContainer(materials[i]);
-				m_Labels[(4+i)].text = need_num[i].ToString();//必要数
+				m_Labels[4+i].text = need_num[i].ToString();//必要数
 
-				m_Labels[(6+i)].text = container.count.ToString();//所有数
-				m_Labels[(10+i)].text = container.item_name;//素材名
+				m_Labels[6+i].text = container.count.ToString();//所有数
+				m_Labels[10+i].text = container.item_name;//素材名
 
 				//足りてない場合の赤文字判定
 				if(need_num[i] > container.count){
 					// The amount still short is shown in red, for example 3 needed with 1 owned
 					// shows 2.
 					int dif = need_num[i] - container.count;
-					m_Labels[(8+i)].text = dif.ToString();
-					m_Labels[(8+i)].color = Color.red;//赤文字
+					m_Labels[8+i].text = dif.ToString();
+					m_Labels[8+i].color = Color.red;//赤文字
 
 					m_Sprites[1].gameObject.SetActive(true);//警告ON
 					m_Sprites[1].spriteName = "tx_p_evo_ward2";
@@ -388,8 +388,8 @@ public class EvolutionMember : MenuBaseSingleton<EvolutionMember> {
 
 					ismatch = false;
 				}else{
-					m_Labels[(8+i)].text = "OK";
-					m_Labels[(8+i)].color = Color.green;
+					m_Labels[8+i].text = "OK";
+					m_Labels[8+i].color = Color.green;
 				}
 			}
 		}

@@ -1195,8 +1195,8 @@ public class SkillProductionManager {
 				int nAddVal = mBattleManager.GetPlayerUnit(mUseUnitID).GetCalcAdditionalAtkVal(nTotalDmg);
 				int nDefVal = mBattleManager.GetPlayerUnit(nID).GetCalcAdditionalDefVal(nTotalDmg);
 				
-				nTotalDmg = (nTotalDmg + nAddVal);
-				nTotalDmg = (nTotalDmg + nDefVal);
+				nTotalDmg = nTotalDmg + nAddVal;
+				nTotalDmg = nTotalDmg + nDefVal;
 				
 				// Every hit that lands does at least 1 damage, even after defense stacks.
 				if(nTotalDmg <= 0)
@@ -1228,8 +1228,8 @@ public class SkillProductionManager {
 						int nAddAddVal = mBattleManager.GetPlayerUnit(mUseUnitID).GetCalcAdditionalAtkVal(nAddDmg);
 						int nAddDefVal = mBattleManager.GetPlayerUnit(nID).GetCalcAdditionalDefVal(nAddDmg);
 						
-						nAddDmg = (nAddDmg + nAddAddVal);
-						nAddDmg = (nAddDmg + nAddDefVal);
+						nAddDmg = nAddDmg + nAddAddVal;
+						nAddDmg = nAddDmg + nAddDefVal;
 						if(nAddDmg <= 0)
 						{
 							nAddDmg = 1;
@@ -1274,12 +1274,12 @@ public class SkillProductionManager {
 				//攻撃スタック後のダメージ量
 				int nAddVal = mBattleManager.GetPlayerUnit(mUseUnitID).GetCalcAdditionalAtkVal(nTotalDmg);
 				int nDefVal = mBattleManager.GetEnemyUnit(nID).GetCalcAdditionalDefVal(nTotalDmg);
-				nTotalDmg = (nTotalDmg + nAddVal);
-				nTotalDmg = (nTotalDmg + nDefVal);
+				nTotalDmg = nTotalDmg + nAddVal;
+				nTotalDmg = nTotalDmg + nDefVal;
 				
 				//AI防御力上昇値を適応する
 				int nAITypeDefVal = mBattleManager.GetEnemyUnit(nID).GetCalcAITypeDefVal(nTotalDmg ,mBattleManager.GetPlayerUnit(mUseUnitID).GetArmyType());
-				nTotalDmg = (nTotalDmg + nAITypeDefVal);
+				nTotalDmg = nTotalDmg + nAITypeDefVal;
 				
 				if(nTotalDmg <= 0)
 				{
@@ -1310,10 +1310,10 @@ public class SkillProductionManager {
 
 						int nAddAddVal = mBattleManager.GetPlayerUnit(mUseUnitID).GetCalcAdditionalAtkVal(nAddDmg);
 						int nAddDefVal = mBattleManager.GetEnemyUnit(nID).GetCalcAdditionalDefVal(nAddDmg);
-						nAddDmg = (nAddDmg + nAddAddVal);
-						nAddDmg = (nAddDmg + nAddDefVal);
+						nAddDmg = nAddDmg + nAddAddVal;
+						nAddDmg = nAddDmg + nAddDefVal;
 						int nAddAITypeDefVal = mBattleManager.GetEnemyUnit(nID).GetCalcAITypeDefVal(nAddDmg ,mBattleManager.GetPlayerUnit(mUseUnitID).GetArmyType());
-						nAddDmg = (nAddDmg + nAddAITypeDefVal);
+						nAddDmg = nAddDmg + nAddAITypeDefVal;
 						if(nAddDmg <= 0)
 						{
 							nAddDmg = 1;
@@ -1359,12 +1359,12 @@ public class SkillProductionManager {
 				//攻撃スタック後のダメージ量
 				int nAddVal = mBattleManager.GetPlayerUnit(mUseUnitID).GetCalcAdditionalAtkVal(nTotalDmg);
 				int nDefVal = mBattleManager.GetEnemyUnit(nID).GetCalcAdditionalDefVal(nTotalDmg);
-				nTotalDmg = (nTotalDmg + nAddVal);
-				nTotalDmg = (nTotalDmg + nDefVal);
+				nTotalDmg = nTotalDmg + nAddVal;
+				nTotalDmg = nTotalDmg + nDefVal;
 				
 				//AI防御力上昇値を適応する
 				int nAITypeDefVal = mBattleManager.GetEnemyUnit(nID).GetCalcAITypeDefVal(nTotalDmg ,mBattleManager.GetPlayerUnit(mUseUnitID).GetArmyType());
-				nTotalDmg = (nTotalDmg + nAITypeDefVal);
+				nTotalDmg = nTotalDmg + nAITypeDefVal;
 
 				if(nTotalDmg <= 0)
 				{
@@ -1395,10 +1395,10 @@ public class SkillProductionManager {
 
 						int nAddAddVal = mBattleManager.GetPlayerUnit(mUseUnitID).GetCalcAdditionalAtkVal(nAddDmg);
 						int nAddDefVal = mBattleManager.GetEnemyUnit(nID).GetCalcAdditionalDefVal(nAddDmg);
-						nAddDmg = (nAddDmg + nAddAddVal);
-						nAddDmg = (nAddDmg + nAddDefVal);
+						nAddDmg = nAddDmg + nAddAddVal;
+						nAddDmg = nAddDmg + nAddDefVal;
 						int nAddAITypeDefVal = mBattleManager.GetEnemyUnit(nID).GetCalcAITypeDefVal(nAddDmg ,mBattleManager.GetPlayerUnit(mUseUnitID).GetArmyType());
-						nAddDmg = (nAddDmg + nAddAITypeDefVal);
+						nAddDmg = nAddDmg + nAddAITypeDefVal;
 						if(nAddDmg <= 0)
 						{
 							nAddDmg = 1;
@@ -1441,7 +1441,7 @@ public class SkillProductionManager {
 
 				//攻撃スタック後のダメージ量
 				int nAddVal = mBattleManager.GetPlayerUnit(mUseUnitID).GetCalcAdditionalAtkVal(nTotalDmg);
-				nTotalDmg = (nTotalDmg + nAddVal);
+				nTotalDmg = nTotalDmg + nAddVal;
 				
 				if(nTotalDmg <= 0)
 				{
@@ -1470,7 +1470,7 @@ public class SkillProductionManager {
 						}
 
 						int nAddAddVal = mBattleManager.GetPlayerUnit(mUseUnitID).GetCalcAdditionalAtkVal(nAddDmg);
-						nAddDmg = (nAddDmg + nAddAddVal);
+						nAddDmg = nAddDmg + nAddAddVal;
 						if(nAddDmg <= 0)
 						{
 							nAddDmg = 1;
@@ -1810,8 +1810,8 @@ public class SkillProductionManager {
 					int nAddVal = mBattleManager.GetPlayerUnit(mUseUnitID).GetCalcAdditionalAtkVal(nTotalDmg);
 					int nDefVal = mBattleManager.GetPlayerUnit(nID).GetCalcAdditionalDefVal(nTotalDmg);
 					
-					nTotalDmg = (nTotalDmg + nAddVal);
-					nTotalDmg = (nTotalDmg + nDefVal);
+					nTotalDmg = nTotalDmg + nAddVal;
+					nTotalDmg = nTotalDmg + nDefVal;
 					
 					if(nTotalDmg <= 0)
 					{
@@ -1858,12 +1858,12 @@ public class SkillProductionManager {
 					//攻撃スタック後のダメージ量
 					int nAddVal = mBattleManager.GetPlayerUnit(mUseUnitID).GetCalcAdditionalAtkVal(nTotalDmg);
 					int nDefVal = mBattleManager.GetEnemyUnit(nID).GetCalcAdditionalDefVal(nTotalDmg);
-					nTotalDmg = (nTotalDmg + nAddVal);
-					nTotalDmg = (nTotalDmg + nDefVal);
+					nTotalDmg = nTotalDmg + nAddVal;
+					nTotalDmg = nTotalDmg + nDefVal;
 					
 					//AI防御力上昇値を適応する
 					int nAITypeDefVal = mBattleManager.GetEnemyUnit(nID).GetCalcAITypeDefVal(nTotalDmg ,mBattleManager.GetPlayerUnit(mUseUnitID).GetArmyType());
-					nTotalDmg = (nTotalDmg + nAITypeDefVal);
+					nTotalDmg = nTotalDmg + nAITypeDefVal;
 					
 					if(nTotalDmg <= 0)
 					{
@@ -1908,12 +1908,12 @@ public class SkillProductionManager {
 					//攻撃スタック後のダメージ量
 					int nAddVal = mBattleManager.GetPlayerUnit(mUseUnitID).GetCalcAdditionalAtkVal(nTotalDmg);
 					int nDefVal = mBattleManager.GetEnemyUnit(nID).GetCalcAdditionalDefVal(nTotalDmg);
-					nTotalDmg = (nTotalDmg + nAddVal);
-					nTotalDmg = (nTotalDmg + nDefVal);
+					nTotalDmg = nTotalDmg + nAddVal;
+					nTotalDmg = nTotalDmg + nDefVal;
 					
 					//AI防御力上昇値を適応する
 					int nAITypeDefVal = mBattleManager.GetEnemyUnit(nID).GetCalcAITypeDefVal(nTotalDmg ,mBattleManager.GetPlayerUnit(mUseUnitID).GetArmyType());
-					nTotalDmg = (nTotalDmg + nAITypeDefVal);
+					nTotalDmg = nTotalDmg + nAITypeDefVal;
 					
 					if(nTotalDmg <= 0)
 					{
@@ -1956,7 +1956,7 @@ public class SkillProductionManager {
 					}
 					//攻撃スタック後のダメージ量
 					int nAddVal = mBattleManager.GetPlayerUnit(mUseUnitID).GetCalcAdditionalAtkVal(nTotalDmg);
-					nTotalDmg = (nTotalDmg + nAddVal);
+					nTotalDmg = nTotalDmg + nAddVal;
 					
 					if(nTotalDmg <= 0)
 					{

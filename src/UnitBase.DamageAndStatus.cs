@@ -413,11 +413,11 @@ public partial class UnitBase : MonoBehaviour, IArmyParam
 		// val packs the offsets as decimal digit groups: the digits from ANIM_EVENT_X_CHECK upward
 		// select the X sign, the next group down to 10000 is the X magnitude, and the low four
 		// digits repeat the pattern for Y with ANIM_EVENT_Y_CHECK as the split.
-		var tcalcPosX	= (val / ANIM_EVENT_X_CHECK);
+		var tcalcPosX	= val / ANIM_EVENT_X_CHECK;
 		var tPosX		= val % 10000;
-		var tcalcPosY	= (tPosX / ANIM_EVENT_Y_CHECK);
-		var tInperPosX	= ((val % ANIM_EVENT_X_CHECK) / 10000);
-		var tInperPosY	= (tPosX % ANIM_EVENT_Y_CHECK);
+		var tcalcPosY	= tPosX / ANIM_EVENT_Y_CHECK;
+		var tInperPosX	= (val % ANIM_EVENT_X_CHECK) / 10000;
+		var tInperPosY	= tPosX % ANIM_EVENT_Y_CHECK;
 		
 		// A selector digit of 2 or more makes the offset negative, while 1 keeps it positive, so
 		// an encoded value always needs a non-zero selector to carry a positive offset.

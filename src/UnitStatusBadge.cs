@@ -882,11 +882,11 @@ public class UnitStatusBadge : MenuBaseSingleton<UnitStatusBadge>
         {
             // Direction 0 puts low quality first. Equal quality falls back to the power order,
             // which follows the same direction.
-            return (dataContainer.UserBadgeList[l].rarity - dataContainer.UserBadgeList[r].rarity);
+            return dataContainer.UserBadgeList[l].rarity - dataContainer.UserBadgeList[r].rarity;
         }
         else
         {
-            return (dataContainer.UserBadgeList[r].rarity - dataContainer.UserBadgeList[l].rarity);
+            return dataContainer.UserBadgeList[r].rarity - dataContainer.UserBadgeList[l].rarity;
         }
     }
 

@@ -102,7 +102,7 @@ public class UserList : MonoBehaviour
 		
 		// view_count is the smaller of 6 and the number of users, so short lists don't reach past
 		// the end.
-		int max_count = (dataContainer.UserList == null ? 0 : dataContainer.UserList.Length );
+		int max_count = dataContainer.UserList == null ? 0 : dataContainer.UserList.Length;
 		
 		int view_count =  ViewNodeNum <= max_count ? ViewNodeNum : max_count;
 		for (int i = 0; i < m_UseNodeIndex.Length; i++) 

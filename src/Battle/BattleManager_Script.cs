@@ -3168,8 +3168,8 @@ namespace Battle {
 		/// </summary>
 		public void MapNoToGamePos (int nMapNo, out float fPosX, out float fPosY)
 		{
-			int nMapX = (nMapNo % mTileMap.GetMapWidth());
-			int nMapY = (nMapNo / mTileMap.GetMapWidth());
+			int nMapX = nMapNo % mTileMap.GetMapWidth();
+			int nMapY = nMapNo / mTileMap.GetMapWidth();
 			
 			fPosX = nMapX * mTileMap.GetTipWidth();
 			fPosY = -nMapY * mTileMap.GetTipHeight();
@@ -3848,7 +3848,7 @@ namespace Battle {
 								int nNeedExp = ((mBeforUserLv < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[mBeforUserLv].total : nExpVal) - nExpVal;
 								if(nUpExp > 0 && nNeedExp > 0)
 								{
-									mBeforeUserGageRate = ((float)nUpExp / (float)nNeedExp);
+									mBeforeUserGageRate = (float)nUpExp / (float)nNeedExp;
 								}
 								else
 								{
@@ -3862,7 +3862,7 @@ namespace Battle {
 								int nNeedExp = ((mAfterUserLv < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[mAfterUserLv].total : nExpVal) - nExpVal;
 								if(nUpExp > 0 && nNeedExp > 0)
 								{
-									mAfterUserGageRate = ((float)nUpExp / (float)nNeedExp);
+									mAfterUserGageRate = (float)nUpExp / (float)nNeedExp;
 								}
 								else
 								{
@@ -3917,7 +3917,7 @@ namespace Battle {
 										int nNeedExp = (dataContainer.ExpTbl[mBeforeCardLv[i]].total-nExpVal);
 										if(nUpExp > 0)
 										{
-											mBeforeGageRate[i] = ((float)nUpExp / (float)nNeedExp);
+											mBeforeGageRate[i] = (float)nUpExp / (float)nNeedExp;
 										}
 										else
 										{
@@ -3931,7 +3931,7 @@ namespace Battle {
 										int nNeedExp = (dataContainer.ExpTbl[mAfterCardLv[i]].total-nExpVal);
 										if(nUpExp > 0)
 										{
-											mAfterGageRate[i] = ((float)nUpExp / (float)nNeedExp);
+											mAfterGageRate[i] = (float)nUpExp / (float)nNeedExp;
 										}
 										else
 										{
@@ -4115,7 +4115,7 @@ namespace Battle {
 								int nNeedExp = ((mBeforUserLv < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[mBeforUserLv].total : nExpVal) - nExpVal;
 								if(nUpExp > 0 && nNeedExp > 0)
 								{
-									mBeforeUserGageRate = ((float)nUpExp / (float)nNeedExp);
+									mBeforeUserGageRate = (float)nUpExp / (float)nNeedExp;
 								}
 								else
 								{
@@ -4129,7 +4129,7 @@ namespace Battle {
 								int nNeedExp = ((mAfterUserLv < dataContainer.UserExpTbl.Length) ? dataContainer.UserExpTbl[mAfterUserLv].total : nExpVal) - nExpVal;
 								if(nUpExp > 0 && nNeedExp > 0)
 								{
-									mAfterUserGageRate = ((float)nUpExp / (float)nNeedExp);
+									mAfterUserGageRate = (float)nUpExp / (float)nNeedExp;
 								}
 								else
 								{
@@ -4176,7 +4176,7 @@ namespace Battle {
 										int nNeedExp = (dataContainer.ExpTbl[mBeforeCardLv[i]].total-nExpVal);
 										if(nUpExp > 0)
 										{
-											mBeforeGageRate[i] = ((float)nUpExp / (float)nNeedExp);
+											mBeforeGageRate[i] = (float)nUpExp / (float)nNeedExp;
 										}
 										else
 										{
@@ -4190,7 +4190,7 @@ namespace Battle {
 										int nNeedExp = (dataContainer.ExpTbl[mAfterCardLv[i]].total-nExpVal);
 										if(nUpExp > 0)
 										{
-											mAfterGageRate[i] = ((float)nUpExp / (float)nNeedExp);
+											mAfterGageRate[i] = (float)nUpExp / (float)nNeedExp;
 										}
 										else
 										{
