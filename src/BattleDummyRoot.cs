@@ -13,7 +13,7 @@ public class BattleDummyRoot : MonoBehaviour
         // Outside the battle tutorial phase, the quest category is set to 999.
         if (Global.Get_TutorialPhase() != Global.TUTORIAL_STATE.BATTLE)
         {
-            dataContainer.QuestInfo.category = 999;
+            dataContainer.QuestInfo.category = Global.QUEST_CATEGORY_TUTORIAL;
 
         }
 

@@ -609,7 +609,7 @@ public partial class BattleRoot : MonoBehaviour
 	{
 		// -1 makes Unity use the platform's default frame rate.
 		Application.targetFrameRate = -1;
-		if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == 999)
+		if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == Global.QUEST_CATEGORY_TUTORIAL)
 		{
 			// Tutorial and category 999 battles take fixed parameters from the bundled dummy root
 			// instead of the user's deck.
@@ -798,13 +798,13 @@ public partial class BattleRoot : MonoBehaviour
 		// The icon array grows by mGvGStartIconCount, which is 0 except in GvG.
 		this.mPlayerSprite = new Sprite[5 + this.mGvGStartIconCount];
 		this.mSkillSprite = new Sprite[5];
-		if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == 999)
+		if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == Global.QUEST_CATEGORY_TUTORIAL)
 		{
 			for (int l = 0; l < 5; l++)
 			{
 				// This repeats the outer condition, so every one of the five slots is filled from
 				// the same source index.
-				if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == 999)
+				if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == Global.QUEST_CATEGORY_TUTORIAL)
 				{
 					this.SetPlayerData(l, l);
 					this.SetPlayerBulletData(l, l);
@@ -851,7 +851,7 @@ public partial class BattleRoot : MonoBehaviour
 		// lists, which may be empty, and then give zero-length arrays.
 		this.mDataUnitSkillMax = 20;
 		this.mBaseCost = 0;
-		if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == 999)
+		if (Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == Global.QUEST_CATEGORY_TUTORIAL)
 		{
 			// Tutorial and category 999 battles read five fixed cards and sum cost. Normal battles
 			// sum sp instead.

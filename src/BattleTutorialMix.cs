@@ -317,7 +317,7 @@ public class BattleTutorialMix : MonoBehaviour {
             Resources.UnloadUnusedAssets();
             // Category 999 goes back through the battle end scene; any other category records the
             // tutorial phase and returns to the tutorial scene.
-            if (dataContainer.QuestInfo.category != 999) {
+            if (dataContainer.QuestInfo.category != Global.QUEST_CATEGORY_TUTORIAL) {
                 Global.Save_TutorialPhase(Global.TUTORIAL_STATE.BATTLE_END);
                 Application.LoadLevel("Tutorial");
             }
@@ -607,7 +607,7 @@ public class BattleTutorialMix : MonoBehaviour {
 					Destroy(mBattleManager.mBattleRoot.gameObject);
 					Resources.UnloadUnusedAssets();
 
-					if(dataContainer.QuestInfo.category != 999){
+					if(dataContainer.QuestInfo.category != Global.QUEST_CATEGORY_TUTORIAL){
 						Global.Save_TutorialPhase(Global.TUTORIAL_STATE.BATTLE_END);
 						Application.LoadLevel("Tutorial");
 					}
@@ -827,7 +827,7 @@ public class BattleTutorialMix : MonoBehaviour {
 			mBattleManager.SetGameMoveStopFlag(true);
 
 			// The skip button is offered only for category 999.
-			if(dataContainer.QuestInfo.category == 999){
+			if(dataContainer.QuestInfo.category == Global.QUEST_CATEGORY_TUTORIAL){
 				mSkipBtn.gameObject.SetActive(true);
 			}
 

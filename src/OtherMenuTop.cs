@@ -115,7 +115,7 @@ public class OtherMenuTop : MenuBaseSingleton< OtherMenuTop >
 			// Category 999 together with the ReBattleTutorial last page is what this button passes
 			// to BattleLoad for the tutorial replay.
 			dataContainer.QuestInfo = new LitJson.CalreTo.DbResQuest();
-			dataContainer.QuestInfo.category = 999;
+			dataContainer.QuestInfo.category = Global.QUEST_CATEGORY_TUTORIAL;
 			MyPageData.m_LastPage = MyPageData.LastPage.ReBattleTutorial;
 	        MainMenu main = MainMenu.GetInstance();
 	        main.ChangeSceneFade( "BattleLoad" );

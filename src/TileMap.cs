@@ -587,7 +587,7 @@ public class TileMap : MonoBehaviour
 									
 									// Revenge HP is only applied outside the tutorial, outside
 									// category 999 quests, and outside GvG.
-									if( Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.NONE && dataContainer.QuestInfo.category != 999 && ! mBattleManager.GetGvGModeFlag() )
+									if( Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.NONE && dataContainer.QuestInfo.category != Global.QUEST_CATEGORY_TUTORIAL && ! mBattleManager.GetGvGModeFlag() )
 									{
 										attr_unit.SetRevengeHp( dataContainer.getCurrentQuestRank().questrank );
 									}

@@ -1496,7 +1496,7 @@ namespace Battle {
 			Time.timeScale = mBattleTimeScale;
 			
 			// Either condition puts the battle in tutorial mode, and slot 4 loses its friend flag.
-			if(Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == 999 )
+			if(Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == Global.QUEST_CATEGORY_TUTORIAL )
 			{
 				mBattleTutorialFlag = true;
 				GameObject prefab = Resources.Load( "OnRom/BattleData/BattleTutorial/TutorialMixPanel" ) as GameObject;
@@ -1564,7 +1564,7 @@ namespace Battle {
 			SetSkillSkipFlag(MyPageData.m_BattleSkillEffect);
 			
 			// Tutorial settings override the saved options, so this block must stay after them.
-			if(Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == 999 )
+			if(Global.Get_TutorialPhase() == Global.TUTORIAL_STATE.BATTLE || dataContainer.QuestInfo.category == Global.QUEST_CATEGORY_TUTORIAL )
 			{
 				SetGameManualFlag(false);
 				SetGameQuickFlag(false);
