@@ -989,7 +989,7 @@ public class QuestMenuConfirmation : MenuBaseSingleton<QuestMenuConfirmation>
 		{
 			// RaidRescode is set to 700 while a raid request is in flight and reset to 0 on any
 			// error, as well as in StartQuestError.
-			dataContainer.RaidRescode = 0;
+			dataContainer.RaidRescode = (int)CalreTo.Constant.ResCode.SUCCESS;
 			if (quest_rescode == 2)
 			{	// LP回復選択時。
 				MenuManagerBase manager = Manager;
@@ -1019,13 +1019,13 @@ public class QuestMenuConfirmation : MenuBaseSingleton<QuestMenuConfirmation>
 				} else if (quest_rescode == 12) {	
 					error_message = "プレゼントボックスが" + 200.ToString () + "件を超えています。\nプレゼントを受け取ってください。";	
 					ok_click = () => MyPageTransControl.Instance.Trans("PresentMenu");
-				} else if (raid_rescode == 701) {
+				} else if (raid_rescode == (int)CalreTo.Constant.ResCode.RAID_ALREADY_FINISHED) {
 					error_message       = "開催期間が終わっています。\nホームに戻ります。";
 					ok_click = () => MyPageTransControl.Instance.Trans("HomeTopMenu");
-				} else if (raid_rescode == 702) {
+				} else if (raid_rescode == (int)CalreTo.Constant.ResCode.RAID_BOSS_ALREADY_FINISHED) {
 					error_message       = "すでに凶敵が討伐されています。";
 					ok_click = () => MyPageTransControl.Instance.Back();
-				} else if (raid_rescode == 703) {
+				} else if (raid_rescode == (int)CalreTo.Constant.ResCode.RAID_BOSS_UP_TIME) {
 					error_message       = "すでに凶敵は立ち去りました。";
 					ok_click = () => MyPageTransControl.Instance.Back();
 				}
@@ -1042,7 +1042,7 @@ public class QuestMenuConfirmation : MenuBaseSingleton<QuestMenuConfirmation>
 		System.Action SendAction = null;
 		SendAction = () =>
 		{
-			dataContainer.RaidRescode = 700;
+			dataContainer.RaidRescode = (int)CalreTo.Constant.ResCode.RAID_QUEST_FAIL;
 			QuestPartyManager manager = GetCenterManager();
 			dataContainer.QuestActiveDeckID = manager.m_DeckIndex;
 			Debug.Log("Send Deck ID = " + manager.m_DeckIndex.ToString());
@@ -1054,7 +1054,7 @@ public class QuestMenuConfirmation : MenuBaseSingleton<QuestMenuConfirmation>
 				WaitIcon.Stop ();
 					if(getStartRaidQuestResponse.Rescode == 0)
 					{
-					    if(getStartRaidQuestResponse.RaidRescode == 0)
+					    if(getStartRaidQuestResponse.RaidRescode == (int)CalreTo.Constant.ResCode.SUCCESS)
 					    {
 						dataContainer.QuestInfo    			= getStartRaidQuestResponse.Quest[0];
 						dataContainer.MapXml        		= getStartRaidQuestResponse.MapXml;
@@ -1289,7 +1289,7 @@ public class QuestMenuConfirmation : MenuBaseSingleton<QuestMenuConfirmation>
 			// in-flight code.
 			System.Action ret_home = 
 				() => {
-					dataContainer.RaidRescode = 0;
+					dataContainer.RaidRescode = (int)CalreTo.Constant.ResCode.SUCCESS;
 					MyPageTransControl.Instance.Trans("HomeTopMenu");
 				};
 			WaitIcon.Stop();

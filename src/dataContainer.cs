@@ -266,7 +266,7 @@ public static class dataContainer
 	public static int QuestCost		= 0;
 	public static int QuestCostSp		= 0;
 
-	public static int RaidRescode		= 0;
+	public static int RaidRescode		= (int)CalreTo.Constant.ResCode.SUCCESS;
 	public static RaidInfoContainer CommonRaidInfo		= null;
 	public static StoryEventInfoContainer CommonStoryInfo		= null;
 	public static int RaidDamage		= 0;
