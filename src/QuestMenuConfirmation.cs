@@ -493,7 +493,7 @@ public class QuestMenuConfirmation : MenuBaseSingleton<QuestMenuConfirmation>
 		if(dataContainer.CommonRaidInfo.cost_type == 0){
 			// Another player's newly shared boss shows only a support button; owner_user_status 2
 			// selects the guild variant. All support starts use boost mode 0.
-			if(raid_boss.owner_user_id != dataContainer.UserBase.user_id && raid_boss.new_flag == 1){
+			if(raid_boss.owner_user_id != dataContainer.UserBase.user_id && raid_boss.new_flag == (int)CalreTo.Constant.NewEntry.ON){
 				if(raid_boss.owner_user_status == 2){
 					Global.SetActiveCompletion(m_Clicks[RaidStartSupportGuildFile].gameObject, true);
 					m_Clicks[RaidStartSupportGuildFile].m_Action = () => RaidQuestStart(0);
@@ -525,7 +525,7 @@ public class QuestMenuConfirmation : MenuBaseSingleton<QuestMenuConfirmation>
 				m_Labels["RaidHardLP"].text = "LP-" + dataContainer.QuestCostSp;
 			}
 		}else{
-			if(raid_boss.owner_user_id != dataContainer.UserBase.user_id && raid_boss.new_flag == 1){
+			if(raid_boss.owner_user_id != dataContainer.UserBase.user_id && raid_boss.new_flag == (int)CalreTo.Constant.NewEntry.ON){
 				if(raid_boss.owner_user_status == 2){
 					Global.SetActiveCompletion(m_Clicks[RaidStartSupportGuildFile].gameObject, true);
 					m_Clicks[RaidStartSupportGuildFile].m_Action = () => RaidQuestStart(0);

@@ -161,7 +161,7 @@ public class RaidVersusNode : MonoBehaviour
                 Global.SetActiveCompletion(MyBonusIcon2Object, false);
                 // A new node shows one bonus icon: icon 2 for the G faction (status 2), icon 1 for
                 // any other owner status.
-                if ( MyRaidBossContainer.new_flag == 1 )
+                if ( MyRaidBossContainer.new_flag == (int)CalreTo.Constant.NewEntry.ON )
                 {
                     if (MyRaidBossContainer.owner_user_status == 2 ) 
                     {
