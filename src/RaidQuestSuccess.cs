@@ -80,7 +80,7 @@ public class RaidQuestSuccess : PopupBase
 		MyOKAction = okAct;
 		MyTitleLabel.text      = string.Format("結果");
 		// Status 1 means the boss was defeated; any other value shows the failure text in red.
-		if (MyRaidBossContainer.status == 1)
+		if (MyRaidBossContainer.status == (int)CalreTo.Constant.RAID_BOSS_STATUS_TYPE.DEAD)
 		{
 			MyMessageLabel.text    = string.Format("[0055FF][Lv.{0}]{1}を討伐しました。[-]", MyRaidBossContainer.level, MyRaidBossContainer.name);	
 		}

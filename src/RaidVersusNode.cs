@@ -139,7 +139,7 @@ public class RaidVersusNode : MonoBehaviour
         {
             // Only status 1 counts as defeated; every other value, unknown ones included, is drawn
             // as alive.
-            case 1:    // 討伐完了
+            case (int)CalreTo.Constant.RAID_BOSS_STATUS_TYPE.DEAD:    // 討伐完了
                 Global.SetActiveCompletion(MyRaidBossDeadObject, true);
                 // 発見者ユーザー名
                 MyUserName2Label.text = string.Format("発見者：{0}", container.owner_user_name);
