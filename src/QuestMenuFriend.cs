@@ -318,7 +318,7 @@ public class QuestMenuFriend : MenuBaseSingleton<QuestMenuFriend>
 			return false;
 		}
 		// Musou type 2 never shows the killer icon.
-		if (dataContainer.CurrentMusouType == 2)
+		if (dataContainer.CurrentMusouType == (int)MusouType.Period)
 		{
 			return false;
 		}

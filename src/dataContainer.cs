@@ -276,7 +276,7 @@ public static class dataContainer
 
 	public static bool IsJustClearPrologue		= true;
 
-	public static int CurrentMusouType		= -1;
+	public static int CurrentMusouType		= (int)MusouType.None;
 	public static HelpMemberBattleCardContainer[] MusouHelpMemberList		= null;
 	public static UserCardBoostContainer[] MusouBoostCard		= null;
 	public static MusouInfoContainer MusouInfo		= null;
