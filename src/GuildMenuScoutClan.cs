@@ -313,7 +313,7 @@ public class GuildMenuScoutClan : MenuBaseSingleton<GuildMenuScoutClan>
 										MyPageTransControl.Instance.Trans("GuildTopMenu", null);
 								});
 							}
-							else if (res.Rescode == 201)
+							else if (res.Rescode == ResCode.typeClanBlockOccured)
 							{
 								msg1.setText("[ff0000]" + clan_data.name + "\n[000000]のギルドマスターにブロックされているため、\n加入できません。");
 							}
