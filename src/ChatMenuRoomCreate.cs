@@ -74,7 +74,7 @@ public class ChatMenuRoomCreate : MenuBase
 						case 0:
 						// Rescode 301 is handled the same as success: the room data is stored and
 						// the room opens.
-						case 301:
+						case ResCode.typeChatWordReplaced:
 							{
 								dataContainer.ChatRoomName		= m_Labels[0].value;
 								dataContainer.ChatRoomInfo		= m_Labels[1].value;
@@ -88,7 +88,7 @@ public class ChatMenuRoomCreate : MenuBase
 							}
 							break;
 						//不適切な表現
-						case 300:
+						case ResCode.typeInvalidChatWord:
 							{
 								string str = "不適切な表現が含まれています。";
 								PopupMessage.Builder builder = new PopupMessage.Builder();
@@ -977,7 +977,7 @@ public abstract class ChatTableView : ChatTableViewBase
 					return;
 				}
 
-				if(res.Rescode != 0 && res.Rescode != 301)
+				if(res.Rescode != 0 && res.Rescode != ResCode.typeChatWordReplaced)
 				{
 					errorProc = eErrorProc.SERVER;
 				}
