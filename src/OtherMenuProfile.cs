@@ -415,7 +415,7 @@ public class OtherMenuProfile : MenuBaseSingleton<OtherMenuProfile> {
                                                 // 更新
                                                 dataContainer.UserBase.gvg_message = x.text;
                                                 break;
-                                            case 300:
+                                            case ResCode.typeInvalidChatWord:
                                                 builder_msg.setText("[000000]不適切な表現が含まれています。");
                                                 break;
                                             case 530:
@@ -507,7 +507,7 @@ public class OtherMenuProfile : MenuBaseSingleton<OtherMenuProfile> {
                                                 // 更新
                                                 m_LabelHitokoto.text = dataContainer.Profile.profile = x.text;
                                                 break;
-                                            case 300:
+                                            case ResCode.typeInvalidChatWord:
                                                 builder_msg.setText("[000000]不適切な表現が含まれています。");
                                                 break;
                                             default:
