@@ -110,7 +110,7 @@ public class GVGMemberNode : MonoBehaviour
 								//deta update.
 								dataContainer.SetUserBase( res.UserBase[0] );
 								break;
-							case 601:
+							case StatusCodeConstants.RESCODE_0601:
 								msg = "ギルドバトル開始時に\nギルドに所属していなかったため\n救援を送ることができません。";
 								m_HelpButtonCollider.Set( false );
 								break;
