@@ -268,7 +268,7 @@ public partial class BattleRoot : MonoBehaviour
 		// Attack speed has a floor: 0.25 for short-range attackers and 0.35 for long-range ones. A
 		// zero or negative value from the data therefore cannot get through. The comparison with 0
 		// assumes that eSHORT_ATTACK is 0.
-		if (mEnemyArmyParam[nIndex].paramAttackType == 0)
+		if (mEnemyArmyParam[nIndex].paramAttackType == eATTACK_TYPE.eSHORT_ATTACK)
 		{
 			if (mEnemyArmyParam[nIndex].paramAttackSpeed <= 0.25f)
 			{
@@ -607,7 +607,7 @@ public partial class BattleRoot : MonoBehaviour
 			}
 		}
 
-		if (mClanArmyParam[nIndex].paramAttackType == 0)
+		if (mClanArmyParam[nIndex].paramAttackType == eATTACK_TYPE.eSHORT_ATTACK)
 		{
 			if (mClanArmyParam[nIndex].paramAttackSpeed <= 0.25f)
 			{
