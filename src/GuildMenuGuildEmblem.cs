@@ -374,7 +374,7 @@ public class GuildMenuGuildEmblem : MenuBaseSingleton<GuildMenuGuildEmblem>
 		}
 		else
 		{
-			BackGroundManager.SetBG(1);
+			BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE_GUILD);
 		}
 
 		if(GuildID == dataContainer.UserBase.clan_id && ChangeUserList)

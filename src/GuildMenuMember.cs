@@ -412,7 +412,7 @@ public class GuildMenuMember : MenuBaseSingleton<GuildMenuMember>
         this.gameObject.SetActive(true);
         MenuFrame.SetTitlePlate(MenuFrame.TitlePlateType.Member);
 
-        BackGroundManager.SetBG(1);
+        BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE_GUILD);
 
         InitNodes();
 

@@ -298,7 +298,7 @@ public class GuildMenuSchedule : MenuBaseSingleton<GuildMenuSchedule>
 		MenuFrame.SetTitlePlate(MenuFrame.TitlePlateType.Schedule);
 		
 		// BG更新
-		BackGroundManager.SetBG(1);
+		BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE_GUILD);
 		
 		WaitIcon.Stop();
 		MenuStatusBar.GetInstance().SetOrbApBar_Return(() =>

@@ -84,7 +84,7 @@ public class GuildMenuSetting : MenuBaseSingleton<GuildMenuSetting> {
 
 		MenuFrame.SetTitlePlate(MenuFrame.TitlePlateType.GuildSetting);
 
-		BackGroundManager.SetBG(1);
+		BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE_GUILD);
 
 		 {
 			m_Labels[0].text = dataContainer.ClanBase.name;

@@ -284,7 +284,7 @@ public class GuildMenuSoloTop : MenuBaseSingleton<GuildMenuSoloTop>
 		
 		MenuFrame.SetTitlePlate(MenuFrame.TitlePlateType.GuildSoloTop);
 		
-		BackGroundManager.SetBG(1);
+		BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE_GUILD);
 		
 		MenuStatusBar.GetInstance().DisableBar();
 

@@ -597,7 +597,7 @@ public class HomeMenuPresent : MenuBaseSingleton<HomeMenuPresent>
         //------------------
         UpdatePresentCount(MyPresentContainers.Length);
         MenuFrame.SetTitlePlate(MenuFrame.TitlePlateType.Present);
-        BackGroundManager.SetBG(0);
+        BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE);
         m_ScrollView.ResetPosition();
 
         //→プレゼントの空っぽ時に表示をする

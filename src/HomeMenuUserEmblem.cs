@@ -329,7 +329,7 @@ public class HomeMenuUserEmblem : MenuBaseSingleton<HomeMenuUserEmblem>
 		MenuFrame.SetTitlePlate( MenuFrame.TitlePlateType.UserEmblem );
 		
 		//背景を変える
-		BackGroundManager.SetBG (0);
+		BackGroundManager.SetBG ((int)BackGroundManager.BGType.MYPAGE);
 
 		SetNewUserEmblemView ();
 		

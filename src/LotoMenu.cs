@@ -889,7 +889,7 @@ public class LotoMenu : MenuBaseManagerSingleton<LotoMenu>
 		WaitIcon.Stop();
 		
 		MenuFrame.SetTitlePlate(MenuFrame.TitlePlateType.Loto);
-		BackGroundManager.SetBG(0);
+		BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE);
 
 		if(m_TopParts != null){
 			m_TopParts.gameObject.SetActive(true);

@@ -149,7 +149,7 @@ public class LotoMenuProductList : MenuBaseSingleton< LotoMenuProductList >
 
 		m_ScrollView.ResetPosition();
 
-		BackGroundManager.SetBG(2);
+		BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE_LOTO);
 	}
 
 	public override void End()

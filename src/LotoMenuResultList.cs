@@ -469,7 +469,7 @@ public class LotoMenuResultList : MenuBaseSingleton<LotoMenuResultList> {
 			m_ScrollView.ResetPosition();
 		}
 
-		BackGroundManager.SetBG(2);
+		BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE_LOTO);
 
 		/* 可視状態の結果リストを更新 */
 		Activate();

@@ -967,7 +967,7 @@ public class MainMenu : MonoBehaviour
 		MenuStatusBar.GetInstance().DisableBar() ;
 
 		//背景
-		BackGroundManager.SetBG( 0 ) ;
+		BackGroundManager.SetBG( (int)BackGroundManager.BGType.MYPAGE ) ;
 
 		//タイトル背景
 		MenuFrame.SetTitlePlate( MenuFrame.TitlePlateType.Home ) ;

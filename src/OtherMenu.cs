@@ -72,7 +72,7 @@ public class OtherMenu : MenuBaseManagerSingleton<OtherMenu>
 		if(FadeManager.Instance.isActive)
 			FadeManager.Instance.FadeIn(0.4f);
 		
-		BackGroundManager.SetBG(0);
+		BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE);
 		
 		base.Begin();
 	}

@@ -29,7 +29,7 @@ public class OtherMenuTop : MenuBaseSingleton< OtherMenuTop >
 		gameObject.SetActive(true);
 
 		MenuFrame.SetTitlePlate(MenuFrame.TitlePlateType.Menu);
-		BackGroundManager.SetBG(0);
+		BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE);
 
 		MenuStatusBar bar = MenuStatusBar.GetInstance();
 		// The top menu has no return bar. Leaving happens through Prev.

@@ -244,7 +244,7 @@ public class QuestMenuWorld : MenuBaseSingleton<QuestMenuWorld> {
 		MenuFrame.SetTitlePlate(MenuFrame.TitlePlateType.World);
 
 		// Base 設定.
-		BackGroundManager.SetBG(0);
+		BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE);
 
 		// 初期設定.
 		m_MenuState = MenuState.SelectWorld;

@@ -89,7 +89,7 @@ public class LotoAnimMenu : MenuBaseSingleton<LotoAnimMenu>
                     dataContainer.UserBase.money = dataContainer.GachaNewMoney;
                 }
                 MyPageTransControl.Instance.Trans("LotoResultListMenu", new MyPageTransControl.LOTO_RESULTLIST_INFO(m_ResultType, m_Retry));
-                BackGroundManager.SetBG(2);
+                BackGroundManager.SetBG((int)BackGroundManager.BGType.MYPAGE_LOTO);
             };
 
             System.Action a = () => {
