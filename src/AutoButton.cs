@@ -93,7 +93,7 @@ public class AutoButton : MonoBehaviour {
 			if( !pressed ){
 				//ボタンの上で押されているかどうか
 				if( CheckOnButton() ){
-					mBattleManager.GetAudioManager().PlaySe(13);
+					mBattleManager.GetAudioManager().PlaySe(Common.SE_ARMY_SELECT_1_INDEX);
 					//現在オートモード
 					if(mBattleManager.GetGameManuaFlag()){
 						//スキルを使えなくする

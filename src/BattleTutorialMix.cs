@@ -333,7 +333,7 @@ public class BattleTutorialMix : MonoBehaviour {
         // The skip sound plays once; SkipUpdate then repeats each frame until the fade finishes.
         if (mSkipBtn.IsSkip() == true) {
             if (mSkipSe == false) {
-                mBattleManager.GetAudioManager().PlaySe(13);
+                mBattleManager.GetAudioManager().PlaySe(Common.SE_ARMY_SELECT_1_INDEX);
                 mSkipSe = true;
 
             }

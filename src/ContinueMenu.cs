@@ -219,7 +219,7 @@ public class ContinueMenu : MonoBehaviour {
 				}, null, delegate {
 				}, null));
 			}
-			mBattleManager.GetAudioManager().PlaySe(13);
+			mBattleManager.GetAudioManager().PlaySe(Common.SE_ARMY_SELECT_1_INDEX);
 			
 		}
 	}

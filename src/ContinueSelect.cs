@@ -27,7 +27,7 @@ public class ContinueSelect : MonoBehaviour {
 			if(mBattleManager.IsConnectWait() == false) {
 				if(pressed == false) {
 					if(CheckOnButton()) {
-						mBattleManager.GetAudioManager().PlaySe(13);
+						mBattleManager.GetAudioManager().PlaySe(Common.SE_ARMY_SELECT_1_INDEX);
 						mSelectFlag = true;
 					}
 				}

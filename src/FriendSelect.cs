@@ -161,7 +161,7 @@ public class FriendSelect : MonoBehaviour
 		{
 			if( this.mState == eFRIEND_STATE.eSELECT_STATE )
 			{
-				this.mBattleManager.GetAudioManager().PlaySe( 13 );
+				this.mBattleManager.GetAudioManager().PlaySe( Common.SE_ARMY_SELECT_1_INDEX );
 
 				this.mFriendMenu.gameObject.SetActive( false );
 				this.mState = eFRIEND_STATE.eEND_STATE;

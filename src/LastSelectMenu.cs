@@ -113,7 +113,7 @@ public class LastSelectMenu : MonoBehaviour
 		// Once Yes is chosen the fade-out is not cancelled.
 		if( mSelectBtn != 0 )
 		{
-			mBattleManager.GetAudioManager().PlaySe( 13 );
+			mBattleManager.GetAudioManager().PlaySe( Common.SE_ARMY_SELECT_1_INDEX );
 			
 			mSelectBtn = -1;
 			mBtnYes.SetSelectFlag( false );

@@ -68,7 +68,7 @@ public class QuickButton : MonoBehaviour {
 			//ボタンON
 			if (CheckOnButton()) {
 				//サウンド
-				mBattleManager.GetAudioManager().PlaySe(13);
+				mBattleManager.GetAudioManager().PlaySe(Common.SE_ARMY_SELECT_1_INDEX);
 		
 				//ON
 				if (mBattleManager.GetGameQuickFlag()) {

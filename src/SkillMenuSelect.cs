@@ -200,7 +200,7 @@ public class SkillMenuSelect : MonoBehaviour
         mTouchManager.ForceRangeUpdate();
 
         // 決定音
-        mBattleManager.GetAudioManager().PlaySe(13);
+        mBattleManager.GetAudioManager().PlaySe(Common.SE_ARMY_SELECT_1_INDEX);
 
         mBattleManager.UseBattleSkillPoint();
         mBattleManager.GetPlayerUnit(mBattleManager.GetCardSkillID()).OneShotAbility();
@@ -269,7 +269,7 @@ public class SkillMenuSelect : MonoBehaviour
     /// </summary>
     public void SetPressUnitChange(bool bAdd)
     {
-        mBattleManager.GetAudioManager().PlaySe(13);
+        mBattleManager.GetAudioManager().PlaySe(Common.SE_ARMY_SELECT_1_INDEX);
         
         int nAdd = 0;
         int nCalc = 0;

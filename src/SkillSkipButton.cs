@@ -35,7 +35,7 @@ public class SkillSkipButton : MonoBehaviour {
 
 		if(!pressed){
 			if(CheckOnButton()){
-				mBattleManager.GetAudioManager().PlaySe(13);
+				mBattleManager.GetAudioManager().PlaySe(Common.SE_ARMY_SELECT_1_INDEX);
 
 				if(mBattleManager.GetSkillSkipFlag()){
 					mBattleManager.SetSkillSkipFlag(false);
