@@ -1474,7 +1474,7 @@ public class BossUnit : MonoBehaviour, IBossParam
 			}
 			else if (!mBattleManager.GetAudioManager().IsPlayBgm() && !mWarningObj.activeSelf)
 			{
-				mBattleManager.GetAudioManager().PlayBgm(1);
+				mBattleManager.GetAudioManager().PlayBgm(Common.BGM_BF_BOSS_INDEX);
 				mBattleManager.GetAudioManager().SetLoopBgm(true);
 			}
 			mBossHitEnable = true;

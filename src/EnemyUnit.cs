@@ -1273,7 +1273,7 @@ public class EnemyUnit : UnitBase {
 			}
 			// The boss BGM only starts after the warning animation has closed.
 			if(mRaidFlag && !mBattleManager.GetAudioManager().IsPlayBgm() && !mWarningObj.activeSelf) {
-				mBattleManager.GetAudioManager().PlayBgm(1);
+				mBattleManager.GetAudioManager().PlayBgm(Battle.Common.BGM_BF_BOSS_INDEX);
 				mBattleManager.GetAudioManager().SetLoopBgm(true);
 			}
 		} else {

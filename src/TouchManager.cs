@@ -719,8 +719,8 @@ public class TouchManager : MonoBehaviour
 			mBattleManager.GetClearBackObj().SetActive(true);
 			mBattleManager.GetGeneralUnit( 0 ).SetWinAnim();
 			mBattleManager.GetGameSceneEffect().DrawClear();
-			mBattleManager.GetAudioManager().PlayBgm( 2 );
-			mBattleManager.GetAudioManager().PlaySe( 17 );
+			mBattleManager.GetAudioManager().PlayBgm( Common.BGM_BF_CLEAR_INDEX );
+			mBattleManager.GetAudioManager().PlaySe( Common.SE_BF_FINISH_INDEX );
 		}else if( diff >= FINISH_WAIT_HALF_TIME )
 		{
 			mBattleManager.SetGameQuickFlag( false );
@@ -790,8 +790,8 @@ public class TouchManager : MonoBehaviour
 					mBattleManager.GetGameSceneEffect().DrawClear();
 					mBattleManager.GetGeneralUnit( 0 ).SetWinAnim();
 
-					mBattleManager.GetAudioManager().PlayBgm( 2 );
-					mBattleManager.GetAudioManager().PlaySe( 17 );
+					mBattleManager.GetAudioManager().PlayBgm( Common.BGM_BF_CLEAR_INDEX );
+					mBattleManager.GetAudioManager().PlaySe( Common.SE_BF_FINISH_INDEX );
 				}
 				else
 				{
