@@ -195,14 +195,14 @@ public class BattleTutorial1 : MonoBehaviour
 		case eTUTRIAL_STATE.eSTATE_PAGE1:
 			if( mMsgDrawCount == mMsgDrawMaxCount )
 			{
-				SetDrawPageInit(1);
+				SetDrawPageInit((int)eTUTRIAL_STATE.eSTATE_PAGE2);
 			}
 			break;
 
 		case eTUTRIAL_STATE.eSTATE_PAGE2:
 			if( mMsgDrawCount == mMsgDrawMaxCount )
 			{
-				SetDrawPageInit(2);
+				SetDrawPageInit((int)eTUTRIAL_STATE.eSTATE_PAGE3);
 			}
 			break;
 
@@ -213,14 +213,14 @@ public class BattleTutorial1 : MonoBehaviour
 		case eTUTRIAL_STATE.eSTATE_PAGE4:
 			if( mMsgDrawCount == mMsgDrawMaxCount )
 			{
-				SetDrawPageInit(4);
+				SetDrawPageInit((int)eTUTRIAL_STATE.eSTATE_PAGE5);
 			}
 			break;
 
 		case eTUTRIAL_STATE.eSTATE_PAGE5:
 			if( mMsgDrawCount == mMsgDrawMaxCount )
 			{
-				SetDrawPageInit(5);
+				SetDrawPageInit((int)eTUTRIAL_STATE.eSTATE_PAGE6);
 			}
 			break;
 
@@ -267,14 +267,14 @@ public class BattleTutorial1 : MonoBehaviour
 		// been cleared by SetDrawPageInit(9). It is reached with the count at 0 and max from page
 		// 9.
 		case eTUTRIAL_STATE.eSTATE_PAGE9:
-			SetDrawPageInit(9);
+			SetDrawPageInit((int)eTUTRIAL_STATE.eSTATE_PAGE10);
 			break;
 
 
 		case eTUTRIAL_STATE.eSTATE_PAGE10:
 			if( mMsgDrawCount == mMsgDrawMaxCount )
 			{
-				SetDrawPageInit(10);
+				SetDrawPageInit((int)eTUTRIAL_STATE.eSTATE_PAGE11);
 				// Places the skill button over player unit 1's on-screen position.
 				Vector2 vecPos = mBattleManager.GetPlayerUnit( 1 ).GetNowPosition();
 				Vector3 vecMove = SetPosition( vecPos.x, vecPos.y );
@@ -346,7 +346,7 @@ public class BattleTutorial1 : MonoBehaviour
 				}
 				else
 				{
-					SetDrawPageInit( 3 );
+					SetDrawPageInit( (int)eTUTRIAL_STATE.eSTATE_PAGE4 );
 				}
 			}
 		}
@@ -455,7 +455,7 @@ public class BattleTutorial1 : MonoBehaviour
 			// Page 7 (index 6) opens once both of these scores are above zero.
 			if( mBattleManager.GetYuniScoreManager().GetScore() > 0 && mBattleManager.GetSpScoreManager().GetScore() > 0 ) 
 			{
-				SetDrawPageInit( 6 );
+				SetDrawPageInit( (int)eTUTRIAL_STATE.eSTATE_PAGE7 );
 			}
 			return;
 		}

@@ -353,7 +353,7 @@ public class BattleTutorial2 : MonoBehaviour
 					else
 					{
 						// ページを最初から表示する
-						SetDrawPageInit( 1 );	
+						SetDrawPageInit( (int)eTUTRIAL_STATE.eSTATE_PAGE2 );	
 					}
 				}
 			}
@@ -449,7 +449,7 @@ public class BattleTutorial2 : MonoBehaviour
 		if ( !mMapInitFlag && mBattleManager.GetMapCreatedFlag() ) 
 		{			
 			// ページを初期化
-			SetDrawPageInit( 0 ); 
+			SetDrawPageInit( (int)eTUTRIAL_STATE.eSTATE_PAGE1 ); 
 
 			// 召喚
 			mBattleManager.SetSelectCard( 0 );
@@ -516,7 +516,7 @@ public class BattleTutorial2 : MonoBehaviour
 				{
 					// 敵を殺して次へ行く
 					UnitAllWait();
-					SetDrawPageInit( 2 );
+					SetDrawPageInit( (int)eTUTRIAL_STATE.eSTATE_PAGE3 );
 					mBattleManager.SetGameMoveStopFlag( true );
 				}
 			}
@@ -528,7 +528,7 @@ public class BattleTutorial2 : MonoBehaviour
 				{
 					mBattleManager.SetGameMoveStopFlag( true );
 					UnitAllWait();
-					SetDrawPageInit( 6 );
+					SetDrawPageInit( (int)eTUTRIAL_STATE.eSTATE_PAGE7 );
 				}
 			}
 			// ページが7から開始でページ移動が完了したら０以外になるときにページが切り替わる
@@ -542,7 +542,7 @@ public class BattleTutorial2 : MonoBehaviour
 				{
 					// 敵を殺して次へ行く
 					UnitAllWait();
-					SetDrawPageInit( 7 );
+					SetDrawPageInit( (int)eTUTRIAL_STATE.eSTATE_PAGE8 );
 				}
 			}
 			// ページが8から開始でスコアが０になったらWaitを解除する
