@@ -578,8 +578,8 @@ public class BossUnit : MonoBehaviour, IBossParam
 
 	private void Start()
 	{
-		mMapLimitLU = mBattleManager.GetTileMap().GetPostRaceLimited(0);
-		mMapLimitRD = mBattleManager.GetTileMap().GetPostRaceLimited(3);
+		mMapLimitLU = mBattleManager.GetTileMap().GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_LU);
+		mMapLimitRD = mBattleManager.GetTileMap().GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_RD);
 		mUnitHpBar.SetInitHpData(mBossParamData.paramHp, UnitHpBar_Script.eHP_TYPE.eBOSS_HP, (int)mBossParamData.paramElementType);
 	}
 

@@ -476,8 +476,8 @@ public class Bullet_Script : MonoBehaviour, IBulletParam
         {
             if (mBattleManager.GetMapCreatedFlag())
             {
-                mMapLimitLU = mBattleManager.GetTileMap().GetPostRaceLimited(0);
-                mMapLimitRD = mBattleManager.GetTileMap().GetPostRaceLimited(3);
+                mMapLimitLU = mBattleManager.GetTileMap().GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_LU);
+                mMapLimitRD = mBattleManager.GetTileMap().GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_RD);
 
                 mMapInit = true;
             }

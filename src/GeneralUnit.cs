@@ -179,7 +179,7 @@ public class GeneralUnit : MonoBehaviour, IGeneralParam
         mAnimRightFlag = true;
 
         // Only the y of this limit is used, as the base for the draw-order depth in CalcPriority.
-        mMapLimitRD = mBattleManager.GetTileMap().GetPostRaceLimited(3);
+        mMapLimitRD = mBattleManager.GetTileMap().GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_RD);
 
         mGeneralAnim.PlayAnim(eGENERAL_ANIMATION_STATE.eSTATE_GENERAL_WAIT);
 

@@ -64,7 +64,7 @@ public class MiniMapGauge : MonoBehaviour {
 			if (mBattleManager.GetMapCreatedFlag() && null != mBattleManager.GetGeneralUnit(0))
 			{
 				mStartX = mBattleManager.GetGeneralUnit(0).GetNowPosition().x;
-				mStageLengthX = mBattleManager.GetTileMap().GetPostRaceLimited(3).x - mStartX - 80f;
+				mStageLengthX = mBattleManager.GetTileMap().GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_RD).x - mStartX - 80f;
 				mMiniMapState = eMINIMAP_STATE.eSTATE_UPDATE;
 				mDrawNowPosX = mPos.x;
 				mDrawNextPosX = mPos.x;

@@ -161,7 +161,7 @@ public class MoveCamera_Script : MonoBehaviour
             case eCAMERA_STATE.eSTATE_INIT:
                 if (mBattleManager.GetMapCreatedFlag() && mMagicCircle.IsCheckFastLine() && mBattleManager.GetAllCardInitEnd())
                 {
-                    Vector2 postRaceLimited = mBattleManager.GetTileMap().GetPostRaceLimited(1);
+                    Vector2 postRaceLimited = mBattleManager.GetTileMap().GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_RU);
                     // For example, a race limit 1 x of 2000 gives an end line of -1520. The camera
                     // first jumps to -2000, then to the line.
                     mEndLine = -(postRaceLimited.x - 480f);

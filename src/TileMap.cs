@@ -233,14 +233,14 @@ public class TileMap : MonoBehaviour
 					
 					// The four march limit corners are fixed values. They are written again for
 					// every layer, whatever the layer's name.
-					mPostRaceLimited[0].x = 0;
-					mPostRaceLimited[0].y = 230;
-					mPostRaceLimited[1].x = mTileTipWidth * mTileMapWidth;
-					mPostRaceLimited[1].y = 230;
-					mPostRaceLimited[2].x = 0;
-					mPostRaceLimited[2].y = -150;
-					mPostRaceLimited[3].x = mTileTipWidth * mTileMapWidth;
-					mPostRaceLimited[3].y = -150;
+					mPostRaceLimited[BattleRaceLimitedMap.MAP_RLIMITED_LU].x = 0;
+					mPostRaceLimited[BattleRaceLimitedMap.MAP_RLIMITED_LU].y = 230;
+					mPostRaceLimited[BattleRaceLimitedMap.MAP_RLIMITED_RU].x = mTileTipWidth * mTileMapWidth;
+					mPostRaceLimited[BattleRaceLimitedMap.MAP_RLIMITED_RU].y = 230;
+					mPostRaceLimited[BattleRaceLimitedMap.MAP_RLIMITED_LD].x = 0;
+					mPostRaceLimited[BattleRaceLimitedMap.MAP_RLIMITED_LD].y = -150;
+					mPostRaceLimited[BattleRaceLimitedMap.MAP_RLIMITED_RD].x = mTileTipWidth * mTileMapWidth;
+					mPostRaceLimited[BattleRaceLimitedMap.MAP_RLIMITED_RD].y = -150;
 					
 					for( int loop1 = 0; loop1 < 6; loop1 ++ )
 					{

@@ -2764,8 +2764,8 @@ namespace Battle {
 		public int GetTouchMapAttribute ( float posX, float posY)
 		{
 			int retValue = BattleTouchMapAttr.ATTR_INVALID;
-			Vector2 mStartScroll = mTileMap.GetPostRaceLimited(0);
-			Vector2 mEndScroll = mTileMap.GetPostRaceLimited(3);
+			Vector2 mStartScroll = mTileMap.GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_LU);
+			Vector2 mEndScroll = mTileMap.GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_RD);
 			
 			{	
 				if (mStartScroll.x > posX)
@@ -3396,7 +3396,7 @@ namespace Battle {
 		
 		public float GetLimitLeftX()
 		{
-			return mTileMap.GetPostRaceLimited(0).x;
+			return mTileMap.GetPostRaceLimited(BattleRaceLimitedMap.MAP_RLIMITED_LU).x;
 		}
 		
 		public int GetBattleCardCost(int id)
