@@ -22,7 +22,7 @@ public class PointItemManager : MonoBehaviour {
 		mPointItem = new BattlePointItem[POINT_ITEM_MAX];
 		for (int i=0; i < POINT_ITEM_MAX; i++) {
 			//ポイントアイテム
-			GameObject point_obj = Instantiate(mBattleManager.mBattleRoot.mCommonDataObj[11], new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
+			GameObject point_obj = Instantiate(mBattleManager.mBattleRoot.mCommonDataObj[(int)BattleDefine.COMMON_LIST.ePOINT_AND_ITEM_LIST], new Vector3(0.0f, 0.0f, 0.0f), Quaternion.identity) as GameObject;
 			point_obj.transform.parent = tPanelMain;
 
 			mPointItem[i] = point_obj.GetComponent<BattlePointItem>();
