@@ -351,12 +351,12 @@ public class BossUnit : MonoBehaviour, IBossParam
 		mParamMaxAtkSpeed = mBossParamData.paramAttackSpeed;
 		mParamMaxMoveSpeed = mBossParamData.paramMoveSpeed;
 		// Indexed by eELEMENT_TYPE. Slot 5 is fixed at a neutral multiplier of 1.
-		mParamElementVal[0] = mBossParamData.paramElementRed;
-		mParamElementVal[1] = mBossParamData.paramElementBlue;
-		mParamElementVal[2] = mBossParamData.paramElementGreen;
-		mParamElementVal[3] = mBossParamData.paramElementYellow;
-		mParamElementVal[4] = mBossParamData.paramElementPurple;
-		mParamElementVal[5] = 1f;
+		mParamElementVal[(int)eELEMENT_TYPE.eELEMENT_RED] = mBossParamData.paramElementRed;
+		mParamElementVal[(int)eELEMENT_TYPE.eELEMENT_BLUE] = mBossParamData.paramElementBlue;
+		mParamElementVal[(int)eELEMENT_TYPE.eELEMENT_GREEN] = mBossParamData.paramElementGreen;
+		mParamElementVal[(int)eELEMENT_TYPE.eELEMENT_YELLOW] = mBossParamData.paramElementYellow;
+		mParamElementVal[(int)eELEMENT_TYPE.eELEMENT_PURPLE] = mBossParamData.paramElementPurple;
+		mParamElementVal[(int)eELEMENT_TYPE.eELEMENT_NON] = 1f;
 		// Random damage spread is a tenth of attack, and never less than 1. Example: attack 25
 		// gives 2, and attack 5 gives 0, which is raised to 1.
 		mParamRandomDamage = mBossParamData.paramAttack / RANDOM_DAMAGE_RATE;
