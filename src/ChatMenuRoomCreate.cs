@@ -376,7 +376,7 @@ public class ChatMenuRoomList : TableViewExtend
 		};
 
 		gameObject.SetActive(true);
-		m_ChatWindow.SetButton(4);
+		m_ChatWindow.SetButton((int)ChatMenu.CHAT_TYPE.ROOM_LIST);
 		
 		m_InputSearchWord.value  = dataContainer.SearchWord;
 
