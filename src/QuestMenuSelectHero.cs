@@ -243,7 +243,7 @@ public class QuestMenuSelectHero : MenuBaseSingleton<QuestMenuSelectHero>
 	{
 		IsStartView = false;
 		m_ListMode = 0;
-		m_LifineMode = 0;
+		m_LifineMode = (int)RarityRefine.ALL;
 		m_StartUnitId = -1;
 	}
 
