@@ -684,11 +684,11 @@ public class GuildMenuSchedule : MenuBaseSingleton<GuildMenuSchedule>
 		{
 			sprite.gameObject.SetActive(true);
 
-			if (schedule.status == 0)
+			if (schedule.status == GvgConst.GVG_RESULT_WIN)
 			{
 				sprite.spriteName = ResultWin;
 			}
-			else if (schedule.status == 1)
+			else if (schedule.status == GvgConst.GVG_RESULT_LOSE)
 			{
 				sprite.spriteName = ResultLose;
 			}
