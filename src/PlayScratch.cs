@@ -204,7 +204,7 @@ public class PlayScratch : MonoBehaviour {
 		int gacha_id = -1;
 		// The last gacha of type 14 gives the id; without one, the tap does nothing.
 		foreach(GachaListContainer gacha_data in dataContainer.GachaList) {
-			if(gacha_data.gacha_type == 14) gacha_id = gacha_data.gacha_id;
+			if(gacha_data.gacha_type == (int)LotoMenu.LotoType.Scratch10) gacha_id = gacha_data.gacha_id;
 		}
 		if(gacha_id == -1) return;//取れていないのでエラー
 		//削ったマス目登録リクエスト
