@@ -525,7 +525,7 @@ public class BadgeList : MonoBehaviour {
 
 	/// <summary>
 	/// Same as SetBadgeNode but for cards, using the filtered index array. faceback_click is
-	/// accepted but not forwarded to the node.
+	/// accepted but not forwarded to the node; face_click goes to the card's face icon.
 	/// </summary>
 	void SetUserNode( int index , Action<long> frame_click = null , Action<long> face_click = null , Action<long> faceback_click = null ) {
 		if( dataContainer.UserCardList == null ) {
@@ -555,7 +555,7 @@ public class BadgeList : MonoBehaviour {
 		unit.gameObject.SetActive( true );
 		unit.transform.localPosition = new Vector3( 0 , tileY * index , 0 );
 
-		unit.Set( udc , null , frame_click );
+		unit.Set( udc , face_click , frame_click );
 	}
 
 	/// <summary>

@@ -40,6 +40,7 @@ public class BadgeUserNode : MonoBehaviour {
 			this.m_FaceIcon.transform.localPosition = new Vector3(-321.0f, -2.0f, 0.0f);
 		}
 		this.m_FaceIcon.Set(card_data);
+		if(face_click != null) this.m_FaceIcon.Click = () => face_click(this.m_CardData.user_card_id);
 
 		this.m_Labels["NameValue"].text  = card_data.card_name;
 		this.m_Labels["HPValue"].text    = card_data.last_hp.ToString();
