@@ -27,14 +27,13 @@ public class ChatRoomCreateConfirm : PopupButtons
 		addButton(PopupButton.typeYes, onConfirm);
 		switch(roomType)
 		{
-		// Sprite and tag pairs differ per case; the mapping is kept exactly as written.
 		case 1:
 			m_IconRoomType.spriteName = "tx_c_ch_roomsetting_icon_senyuu";
-			m_LabelRoomName.text = "[雑談] " + roomName;
+			m_LabelRoomName.text = "[戦友] " + roomName;
             break;
 		case 0:
 			m_IconRoomType.spriteName = "tx_c_ch_roomsetting_icon_zatugaku";
-			m_LabelRoomName.text = "[戦友] " + roomName;
+			m_LabelRoomName.text = "[雑談] " + roomName;
             break;
 		case 2:
 			m_IconRoomType.spriteName = "tx_c_ch_roomsetting_icon_situmon";
