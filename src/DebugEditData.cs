@@ -318,12 +318,10 @@ public class DebugEditData : MonoBehaviour
 					}
 					num2 += (int)(120f * scale);
 				}
-				// The back button lives inside the else branch, so with no guild data this panel
-				// has no back button.
-				if (GUI.Button(new Rect(20f * scale, 20f * scale, 128f * scale, 64f * scale), "戻る"))
-				{
-					m_state = State.STATE_DEBUG_MENU;
-				}
+			}
+			if (GUI.Button(new Rect(20f * scale, 20f * scale, 128f * scale, 64f * scale), "戻る"))
+			{
+				m_state = State.STATE_DEBUG_MENU;
 			}
 			break;
 		case State.STATE_DEBUG_GVG_JOIN_POINT:
