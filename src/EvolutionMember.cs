@@ -361,7 +361,8 @@ public class EvolutionMember : MenuBaseSingleton<EvolutionMember> {
 
 
 		// Labels go by material slot i: 4+i is the needed count, 6+i the count owned, 8+i the
-		// amount short or OK, and 10+i the name.
+		// amount short or OK, and 10+i the name. There are labels for two slots; a third material
+		// is checked without them.
 		int[] materials = new int[]{dataContainer.EvolutionInfo.material1,dataContainer.EvolutionInfo.material2,dataContainer.EvolutionInfo.material3};
 		int[] need_num = new int[]{dataContainer.EvolutionInfo.neednum1,dataContainer.EvolutionInfo.neednum2,dataContainer.EvolutionInfo.neednum3};
 		for(int i=0;i<materials.Length;i++)
@@ -369,25 +370,29 @@ public class EvolutionMember : MenuBaseSingleton<EvolutionMember> {
 			if(materials[i] != -1)
 			{
 				UserItemContainer container = dataContainer.getUserItemContainer(materials[i]);
-				m_Labels[4+i].text = need_num[i].ToString();//必要数
+				if(i < 2){
+					m_Labels[4+i].text = need_num[i].ToString();//必要数
 
-				m_Labels[6+i].text = container.count.ToString();//所有数
-				m_Labels[10+i].text = container.item_name;//素材名
+					m_Labels[6+i].text = container.count.ToString();//所有数
+					m_Labels[10+i].text = container.item_name;//素材名
+				}
 
 				//足りてない場合の赤文字判定
 				if(need_num[i] > container.count){
 					// The amount still short is shown in red, for example 3 needed with 1 owned
 					// shows 2.
 					int dif = need_num[i] - container.count;
-					m_Labels[8+i].text = dif.ToString();
-					m_Labels[8+i].color = Color.red;//赤文字
+					if(i < 2){
+						m_Labels[8+i].text = dif.ToString();
+						m_Labels[8+i].color = Color.red;//赤文字
+					}
 
 					m_Sprites[1].gameObject.SetActive(true);//警告ON
 					m_Sprites[1].spriteName = "tx_p_evo_ward2";
 					m_Sprites[1].MakePixelPerfect();
 
 					ismatch = false;
-				}else{
+				}else if(i < 2){
 					m_Labels[8+i].text = "OK";
 					m_Labels[8+i].color = Color.green;
 				}
