@@ -66,6 +66,9 @@ public class GuildMenuSearchGuild : MenuBaseSingleton<GuildMenuSearchGuild>
 			// 方針設定、承認設定の初期値
 			PolicyChange(0);
             ApprovalChange(0);
+
+			// 入力内容をクリア
+			m_NameInput.value = string.Empty;
         }
 
 		//ボタンのアクション設定
@@ -143,9 +146,6 @@ public class GuildMenuSearchGuild : MenuBaseSingleton<GuildMenuSearchGuild>
 					0,
 					0));
 		};
-
-		// 入力内容をクリア
-		m_NameInput.value = string.Empty;
 	}
 
 	//このメニューがアクティブになった瞬間
