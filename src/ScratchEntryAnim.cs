@@ -614,21 +614,21 @@ public class TradeMedalNode : MonoBehaviour
 										trade_medal_data.shop_id, x.GetTrade(),
 										delegate( CalreTo.SummonRoad.BuyShopItemResponse res)
 									{
-										//更新
-										trade_medal_data.buy_count += x.GetTrade();
-										UpdateLabel(trade_medal_data.buy_count);
-										//上限に達していたら
-										if(trade_medal_data.buy_count >= trade_medal_data.buy_limit)
-										{
-											//ボタン画像を無効表示に
-											m_Sprites ["ButtonImage"].spriteName = "tx_g_medal_ng";
-										}
 										dataContainer.Cm.finish();
 										WaitIcon.Stop();
 										dataContainer.ShopSaleMode = res.ShopSaleMode;
 
 										if(res.Rescode == 0)
 										{
+											//更新
+											trade_medal_data.buy_count += x.GetTrade();
+											UpdateLabel(trade_medal_data.buy_count);
+											//上限に達していたら
+											if(trade_medal_data.buy_count >= trade_medal_data.buy_limit)
+											{
+												//ボタン画像を無効表示に
+												m_Sprites ["ButtonImage"].spriteName = "tx_g_medal_ng";
+											}
 											dataContainer.SetUserBase(res.UserBase[0]);
 											new PopupMessage.Builder()
 												.setText("[ff0000]"+x.GetItemName()+"×"+x.GetTrade()+"\n[000000]と交換しました。\n[ff0000]プレゼントボックス[000000]に届いていますので\nご確認ください。[-]")
