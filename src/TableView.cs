@@ -509,8 +509,9 @@ public abstract class TableView : MenuBase
 	/// <summary>セル削除</summary>
 	protected virtual void releaseCell(MonoBehaviour cell)
 	{
-		// Default release destroys the object; subclasses may override this to pool instead.
-		Destroy(cell.gameObject);
+		// Default release destroys the object; subclasses may override this to pool instead. A row
+		// that createCell left empty has nothing to destroy.
+		if (cell != null) Destroy(cell.gameObject);
 	}
 
 	/// <summary>セルの更新フラグ</summary>
