@@ -229,14 +229,13 @@ public class UnitStatusBadge : MenuBaseSingleton<UnitStatusBadge>
                             Debug.Log("EquipBadgeMulti Complete.\n");
                             Debug.Log("EquipBadgeMulti ResCode." + EquipBadgeMultiRes.Rescode.ToString());
 
-                            // The success popup and the list rebuild are deferred to Update by 0.5
-                            // seconds. On success the wait icon stays up until then, while on a
-                            // failure code it is stopped at once.
-                            m_EquipBadgeMulti = true;
-                            m_EquipBadgeMultiPopupInterval = 0.5f;
-
+                            // On success the popup and the list rebuild are deferred to Update by 0.5
+                            // seconds, and the wait icon stays up until then; on a failure code it
+                            // is stopped at once.
                             if(EquipBadgeMultiRes.Rescode == CalreTo.SummonRoad.ResultCode.SUCCESS)
                             {
+                                m_EquipBadgeMulti = true;
+                                m_EquipBadgeMultiPopupInterval = 0.5f;
                                 dataContainer.UserBadgeList = EquipBadgeMultiRes.UserBadgeList.ToArray();
                                 dataContainer.UserCardList = EquipBadgeMultiRes.UserCardList.ToArray();
                             }
