@@ -137,7 +137,7 @@ public class XUIManager : MonoBehaviour
                 }
             },
                                            PopupError.GetHandler(() => {
-                loadXml(xml_path);
+                loadConstXml(xml_path);
             }),
                                            () => {
             },
