@@ -5,7 +5,8 @@ using UnityEngine;
 namespace MyPageConnectAPI
 {
 	/// <summary>
-	/// Fetches quest lists; any result code other than 0, 9001 and 9002 stores nothing.
+	/// Fetches quest lists; any result code other than 0, 9001 and 9002 stores nothing and shows the
+	/// error popup, which returns to the title.
 	/// </summary>
 	public static class GetQuestList
 	{
@@ -91,7 +92,7 @@ namespace MyPageConnectAPI
 				#endregion
 
 				default:
-					PopupError.GetHandler();
+					PopupError.Open();
 					break;
 				}
 				#endregion
