@@ -129,8 +129,8 @@ public class RaidPrologue : MenuBaseSingleton<RaidPrologue>
 	//-------------------------------------------
 	private void GetRaidPrologue(System.Action complete)
 	{
-		// The result code is checked inside the callback, and complete runs only on success, which
-		// leaves MyServerLoaded false otherwise.
+		// The result code is checked inside the callback, and complete runs only on success; any
+		// other code shows the error popup, whose retry asks again.
 		dataContainer.Cm.setTask(dataContainer.Con.GetRaidPrologue(res =>
 	    {
 			dataContainer.Cm.finish();
@@ -154,7 +154,7 @@ public class RaidPrologue : MenuBaseSingleton<RaidPrologue>
 					complete ();
 				}
 			}else {
-				PopupError.GetHandler (() => {GetRaidPrologue (complete);});
+				PopupError.Open (null, () => {GetRaidPrologue (complete);});
 			}
 		}, PopupError.GetHandler(() => {
 			GetRaidPrologue(complete);}), null, null));
