@@ -380,9 +380,9 @@ public class RaidVersus : MenuBaseSingleton<RaidVersus>
 							complete();
 						}
 					}else{
-						// This line only builds a retry handler and does not show it, so a nonzero
-						// Rescode leaves the data unchanged and complete is never called.
-						PopupError.GetHandler(() => GetRaidTop(reload, complete));
+						// A nonzero Rescode leaves the data unchanged and shows the error popup,
+						// whose retry asks again.
+						PopupError.Open(null, () => GetRaidTop(reload, complete));
 					}
 					// Cleared after both success and failure, which lets _RenewGetRaidTop's wait
 					// loop end and the next poll start.
