@@ -182,8 +182,9 @@ public class BackGroundManager : MonoBehaviour
 		{
 			return;
 		}
-		// Same id as current does nothing, though the loaded backdrop was already hidden above.
-		if(m_PrevId == id)
+		// Same id as current, still shown, does nothing, though the loaded backdrop was already
+		// hidden above; after DisableBG it is shown again.
+		if(m_PrevId == id && MyObjectList[id].activeSelf)
 		{
 			return;
 		}
