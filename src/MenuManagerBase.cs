@@ -479,6 +479,7 @@ public abstract class MenuManagerBase : MonoBehaviour
 		_End( m_ChildMenuList );
 		m_OpenMenuNode							= null;
 		m_OpenMenuList.Clear();
+		m_RenewDictionary.Clear();
 
 		gameObject.SetActive( false );
 	}
