@@ -191,8 +191,8 @@ public class ScoreManager : MonoBehaviour
         { Awake(); }
 
         // This is the same digit update as SetScore, applied to the sum. Edit both methods
-        // together.
-        nScore += mScoreVal;
+        // together. The -1 that OffVisible leaves counts as no score.
+        nScore += (mScoreVal == -1) ? 0 : mScoreVal;
         if (nScore > mScoreMax) { nScore = mScoreMax; }
 
         if (mScoreVal != nScore)
@@ -453,8 +453,8 @@ public class ScoreManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// A score of -1 makes the next SetScore or AddScore always differ and redraw. Note that
-    /// AddScore starts from -1 here.
+    /// A score of -1 makes the next SetScore or AddScore always differ and redraw; AddScore then
+    /// starts from 0.
     /// </summary>
     public void OffVisible()
     {
