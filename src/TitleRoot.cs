@@ -209,7 +209,7 @@ public class TitleRoot : MonoBehaviour
 				
 				// 始めの文字が配列になっていないとエラー扱いになるため、リストタイプにして読み込む
 				IList familyList;
-				if (www.text[0] == '[')
+				if (www.text.StartsWith("["))
 				{
 					familyList = Json.Deserialize(www.text) as IList;
 				}
@@ -218,7 +218,8 @@ public class TitleRoot : MonoBehaviour
 					familyList = Json.Deserialize("[" + www.text + "]") as IList;
 				}
 				
-				foreach (IDictionary person in familyList)
+				// A body that is empty or not JSON reads as an empty list: no maintenance.
+				foreach (IDictionary person in familyList ?? new ArrayList())
 				{
 					if (person.Contains("maintenance") && person.Contains("message"))
 					{
