@@ -77,11 +77,15 @@ public class BackLogManager : MonoBehaviour
   }
 
   /// <summary>
-  /// Precondition: fewer than MAX_LOG (200) entries have been added; the next call past that
-  /// indexes beyond the array and throws.
+  /// Keeps the newest MAX_LOG (200) entries: when full, the oldest is dropped.
   /// </summary>
   public void SetLogData(string Name, string Top, string Bottom)
   {
+    if (mLogCount == MAX_LOG)
+    {
+      System.Array.Copy(mLogParam, 1, mLogParam, 0, MAX_LOG - 1);
+      mLogCount--;
+    }
     mLogParam[mLogCount].mName = Name;
     mLogParam[mLogCount].mTop = Top;
     mLogParam[mLogCount].mBottom = Bottom;
