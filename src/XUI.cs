@@ -198,6 +198,23 @@ public class XUI {
       mOnBackMethod.RemoveAt(last_idx);
    }
 
+   // How many keys _createObj gives the elements under this node in one pass, whichever way the
+   // "if"s among them go.
+   private int _countKeys(XmlNode node) {
+      int count = 0;
+      foreach (XmlNode child in node.ChildNodes) {
+         switch (child.Name) {
+         case "div": case "img": case "bundle": case "label": case "slide": case "grid": case "if": case "for":
+            count += 1 + _countKeys(child);
+            break;
+         case "init": case "update": case "complete": case "back":
+            count++;
+            break;
+         }
+      }
+      return count;
+   }
+
    private void _searchChilds(XUIElement parent, XmlNode node) {
       if (mElements == null) {
          return;
@@ -274,8 +291,8 @@ public class XUI {
 
       XUIElement obj = null;
 
-      // Keys depend on document order and on which branches run; an "if" that flips between passes
-      // shifts every later key, pairing nodes with the wrong cached element.
+      // Keys follow document order. A false "if" skips the keys its children take when it is true,
+      // so an "if" that flips between passes leaves every later element its own key.
       this.mElementIdx++;
       if (!this.mElements.ContainsKey(this.mElementIdx)) {
          obj = new XUIElement(parent);
@@ -291,7 +308,8 @@ public class XUI {
          // 条件に合えば子をオブジェクト解析
          if (_if(node)) {
             _searchChilds(parent, node);
-         } else if (obj.Progress.Equals(XUIElement.PROGSTAT.SUCCESS)) {
+         } else {
+            this.mElementIdx += _countKeys(node);
          }
          return;
       } else if (obj.Progress == XUIElement.PROGSTAT.SUCCESS) {
