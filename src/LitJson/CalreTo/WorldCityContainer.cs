@@ -8,12 +8,12 @@ namespace LitJson.CalreTo
     /// <summary>
     /// 街の固有キー
     /// </summary>
-    private int world_city_id;
+    public int world_city_id;
 
     /// <summary>
     /// 街の名前
     /// </summary>
-    private string name;
+    public string name;
         public string ToJson()
 {
     return JsonMapper.ToJson(this);
