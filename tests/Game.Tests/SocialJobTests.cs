@@ -424,8 +424,13 @@ namespace Game.Tests
 			List<UIInput> inputs = Field<List<UIInput>>(create, "m_Labels");
 			inputs[0].value = "てすと部屋";
 			inputs[1].value = "よろしく";
+			// The comrade room picked: its confirmation tags the name and shows the icon of that type.
+			Tap(Field<List<OnClickCallAction>>(create, "m_Clicks")[3]);
 			Tap(Field<List<OnClickCallAction>>(create, "m_Clicks")[1]);
-			Press(Popup<ChatRoomCreateConfirm>(), PopupButton.typeYes);
+			ChatRoomCreateConfirm confirm = Popup<ChatRoomCreateConfirm>();
+			Assert.Equal("[戦友] てすと部屋", Field<UILabel>(confirm, "m_LabelRoomName").text);
+			Assert.Equal("tx_c_ch_roomsetting_icon_senyuu", Field<UISprite>(confirm, "m_IconRoomType").spriteName);
+			Press(confirm, PopupButton.typeYes);
 			Assert.True(GameRun.StepUntil(() => Tab<ChatMenuRoom>().gameObject.activeInHierarchy && dataContainer.Cm.isConnectComplete() && MainMenu.GetInstance().isBackAction, 600), "the new room never opened");
 			Assert.Equal("てすと部屋", Field<UILabel>(Tab<ChatMenuRoom>(), "m_labelRoomName").text);
 			Assert.True(dataContainer.ChatRoomId > 0);
