@@ -113,6 +113,34 @@ namespace Game.Tests
 			Assert.Equal(popups, PopupBase.PopupBaseTotal());
 		}
 
+		// The raid's prologue, then its top, each refused once by the server: the retry popup shows, and its yes asks again
+		// and the screen loads.
+		[Fact]
+		public void ARefusedRaidPrologueAndRaidTopOfferARetryThatLoadsThem()
+		{
+			GameRun.ToMyPageHome("3116");
+			try
+			{
+				GameServer.Server.ForcedRescode["GetRaidPrologue"] = 1;
+				MyPageTransControl.Instance.Trans("RaidPrologueMenu");
+				Assert.True(Until(() => TopPopup() != null, 300));
+				Assert.Equal("[ff0000]通信に失敗しました。\nリトライしますか？", Text(TopPopup()));
+				GameServer.Server.ForcedRescode.Clear();
+				Press(TopPopup(), PopupButton.typeYes);
+				Assert.True(Until(() => RaidPrologue.hasInstance.IsBeginEnd(), 300));
+				Assert.Equal(GameServer.Server.RaidId, dataContainer.CommonRaidInfo.raid_id);
+
+				GameServer.Server.ForcedRescode["GetRaidTop"] = 1;
+				MyPageTransControl.Instance.Trans("RaidMainMenu");
+				Assert.True(Until(() => TopPopup() != null, 300));
+				Assert.Equal("[ff0000]通信に失敗しました。\nリトライしますか？", Text(TopPopup()));
+				GameServer.Server.ForcedRescode.Clear();
+				Press(TopPopup(), PopupButton.typeYes);
+				Assert.True(Until(() => RaidVersus.hasInstance != null && RaidVersus.hasInstance.IsBeginEnd(), 300));
+			}
+			finally { GameServer.Server.ForcedRescode.Clear(); }
+		}
+
 		// The player's raid boss fought from its button: a fight that runs out of time lowers the boss's HP on the server by the
 		// damage sent and shows the failure; a later fight ends it, and its success popup's OK sends UpdateRaidResult.
 		[Fact]
@@ -490,10 +518,18 @@ namespace Game.Tests
 			TestServer.Own(w => world = w, () =>
 			{
 				GameRun.Fresh();
+				dataContainer.DebugClanEquipList = null;	// a new start has read no guild equipment yet
 				Application.LoadLevel("DebugEditData");
 				EngineHost.Run(1);
 				// signed in (the API test's page loaded), the editor's menu drawn
 				Assert.True(Until(() => Layouts().ContainsKey("XUI/debug/ApiTest.xml") && UnityEngine.GUI.Drawn.Contains("button 最終ログインを一日前に"), 600));
+				// no debug lists read yet (the scene's own read goes out before the sign-in): the guild equipment panel says
+				// 未所属, and its back button returns to the menu
+				Assert.True(UnityEngine.GUI.Press("兵団施設値", 1));
+				Assert.True(Until(() => UnityEngine.GUI.Drawn.Contains("label 未所属")));
+				Assert.True(UnityEngine.GUI.Press("戻る", 1));
+				Assert.True(Until(() => UnityEngine.GUI.Drawn.Contains("button 最終ログインを一日前に")));
+
 				GameServer.User account = world.FindAccount("7");
 				long lastDay = account.LastLoginDay;
 				dataContainer.DebugCardList = null;
