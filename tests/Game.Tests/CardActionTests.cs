@@ -226,6 +226,32 @@ namespace Game.Tests
 			Assert.EndsWith("すでに同じユニットを所持していたので、\n剣士は覚醒に使用されます。", ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(Popups().Last())).text);
 		}
 
+		// The lancer's evolution taking a third material too (two summon tickets, more than he holds): the screen's rows stay the
+		// first material's and the level gap its own, and the button takes no tap.
+		[Fact]
+		public void AThirdMaterialShortStopsTheEvolutionAndLeavesTheRowsAlone()
+		{
+			long id = 0;
+			Home("4211", () =>
+			{
+				id = dataContainer.UserCardList.First(c => c.card_id == 1101).user_card_id;
+				Edit(10, id, GameServer.Master.CardExp(19));
+				Edit(5, 32, 1);
+			});
+			var evolution = GameServer.Master.Evolutions.Single(e => e.base_id == 1101);
+			evolution.material3 = GameServer.Master.ItemGachaTicket;
+			evolution.neednum3 = 2;
+			try { OpenEvolution(id); }
+			finally { evolution.material3 = -1; evolution.neednum3 = 0; }
+			var labels = (List<UILabel>)typeof(EvolutionMember).GetField("m_Labels", Any).GetValue(EvolutionMember.hasInstance);
+			// needed, owned, short, name of the stone; the level gap
+			Assert.Equal(new[] { "1", "1", "OK", dataContainer.getUserItemContainer(32).item_name, "OK" }, new[] { 4, 6, 8, 10, 12 }.Select(i => labels[i].text));
+			Assert.Equal("tx_p_evo_ward2", ((List<UISprite>)typeof(EvolutionMember).GetField("m_Sprites", Any).GetValue(EvolutionMember.hasInstance))[1].spriteName);
+			Evolve();
+			MyPageRun.Until(() => false, 10);
+			Assert.Empty(Popups());
+		}
+
 		[Fact]
 		public void AnAwakeningItemRaisesTheCardsAwakening()
 		{
@@ -287,6 +313,29 @@ namespace Game.Tests
 			Assert.True(MyPageRun.Until(() => dataContainer.UserBadgeList.Single().user_card_id == -1, 600), "the badge was never taken off: " + MyPageRun.State());
 			Assert.Equal(-1, dataContainer.GetEquipUserBadgeID(dataContainer.getUserCardContainer(card.user_card_id), 0));
 			Assert.EndsWith("をユニットから外しました。", ((UILabel)typeof(PopupMessage).GetField("m_LabelText", Any).GetValue(Popups().Last())).text);
+		}
+
+		// A confirm the server refuses: its error shows, and no word that the artifacts changed follows it.
+		[Fact]
+		public void ARefusedEquipSaysNothingChanged()
+		{
+			Home("4212");
+			Open("ArtifactMenu", null, () => Active(ArtifactMenu.hasInstance));
+			Open("UnitStatusBadge", dataContainer.UserCardList[0], () => Active(UnitStatusBadge.hasInstance));
+			Assert.True(MyPageRun.Until(() => UnitStatusBadge.hasInstance.GetComponentsInChildren<BadgeNodeSmall>(false).Length > 0, 60));
+			var node = UnitStatusBadge.hasInstance.GetComponentsInChildren<BadgeNodeSmall>(false).Single();
+			UICamera.Click(((Component)typeof(BadgeNodeSmall).GetField("m_Click", Any).GetValue(node)).gameObject);
+			GameServer.Server.ForcedRescode["EquipBadgeMulti"] = 1;
+			try
+			{
+				UICamera.Click(((Component)typeof(UnitStatusBadge).GetField("m_Confine", Any).GetValue(UnitStatusBadge.hasInstance)).gameObject);
+				Assert.True(MyPageRun.Until(() => Popups().OfType<PopupMessage>().Any(), 600), "nothing said: " + MyPageRun.State());
+				MyPageRun.Until(() => false, 60);	// past the half second a change waits before it is told
+			}
+			finally { GameServer.Server.ForcedRescode.TryRemove("EquipBadgeMulti", out _); }
+			var said = Popups().OfType<PopupMessage>().Select(p => Text(p)).ToList();
+			Assert.Contains(said, t => t.EndsWith("通信に失敗しました。\nタイトルに戻ります。"));
+			Assert.DoesNotContain(said, t => t.EndsWith("アーティファクトを変更しました。"));
 		}
 
 		[Fact]

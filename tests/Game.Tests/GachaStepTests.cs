@@ -135,5 +135,25 @@ namespace Game.Tests
 			Assert.Empty(Popups());
 			Assert.Equal(1, dataContainer.ShopMedalList[0].buy_count);
 		}
+
+		// A trade the server refuses: the screen says so, and the trade is not counted.
+		[Fact]
+		public void ARefusedTicketTradeCountsNothing()
+		{
+			Home("4405", 23, 10);
+			Open("TradeMenu", null, () => LotoMenuTrade.hasInstance != null && LotoMenuTrade.hasInstance.gameObject.activeInHierarchy);
+			var node = Field<List<TradeMedalNode>>(LotoMenuTrade.hasInstance, "m_TradeMedalNodes")[0];
+			GameServer.Server.ForcedRescode["BuyShopItem"] = 1;
+			try
+			{
+				Tap(node, "m_TradeButton");
+				Tap(Popups().OfType<PopupTicketCheck>().Single(), PopupButton.typeOk);
+				Assert.True(MyPageRun.Until(() => Message() != null && dataContainer.Cm.isConnectComplete(), 600), "the trade never came back: " + MyPageRun.State());
+			}
+			finally { GameServer.Server.ForcedRescode.TryRemove("BuyShopItem", out _); }
+			Assert.EndsWith("エラーが発生しました。", Text(Message()));
+			Assert.Equal(0, dataContainer.ShopMedalList[0].buy_count);
+			Assert.Equal("現在の交換回数:0", Field<Dictionary<string, UILabel>>(node, "m_Labels")["ChangeNum"].text);
+		}
 	}
 }
