@@ -38,6 +38,9 @@ namespace GameServer
 		/// <summary>The message of the maintenance file.</summary>
 		public static string MaintenanceMessage = "ただいまメンテナンス中です。";
 
+		/// <summary>The whole body of the maintenance file, as sent, when set (e.g. "" for an empty file).</summary>
+		public static string MaintenanceBody;
+
 		/// <summary>API name → rescode put into every answer of that API (e.g. "CheckClientVersion" → 102).
 		/// The answer is built as usual; only its rescode is replaced.</summary>
 		public static readonly ConcurrentDictionary<string, int> ForcedRescode = new ConcurrentDictionary<string, int>();
@@ -148,7 +151,7 @@ namespace GameServer
 				byte[] image = null;
 				if (name == "metaInfo.json")
 				{
-					text = MaintenanceJson();
+					text = MaintenanceBody ?? MaintenanceJson();
 				}
 				else if (name == "GetServerTime")
 				{

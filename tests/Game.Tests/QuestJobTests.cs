@@ -281,6 +281,25 @@ namespace Game.Tests
 			});
 		}
 
+		// The quest footer, and the server refuses the quest list with a code the game has no case for: the error popup
+		// says so, and its OK goes back to the title.
+		[Fact]
+		public void ARefusedQuestListShowsTheErrorPopup()
+		{
+			Home("6110");
+			GameServer.Server.ForcedRescode["GetQuestListCompress"] = 1;
+			try
+			{
+				MyPageTransControl.Instance.Trans("QuestWorldMenu");
+				PopupMessage error = TopPopup();
+				Assert.NotNull(error);
+				Assert.StartsWith("[ff0000]通信に失敗しました。", Field<UILabel>(error, "m_LabelText").text);
+				Press(error, PopupButton.typeOk);
+				Assert.True(GameRun.StepUntil(() => Application.loadedLevelName == "Title", 300), "OK never went back to the title");
+			}
+			finally { GameServer.Server.ForcedRescode.Clear(); }
+		}
+
 		[Fact]
 		public void HeroQuestsListAQuestForEachKindOfCardOwned()
 		{

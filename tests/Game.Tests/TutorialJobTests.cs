@@ -223,6 +223,21 @@ namespace Game.Tests
 			finally { GameServer.Server.Maintenance = false; }
 		}
 
+		// An empty maintenance file says nothing of a maintenance: the title shows and waits for its tap.
+		[Fact]
+		public void AnEmptyMaintenanceFileLetsTheTitleShow()
+		{
+			GameServer.Server.MaintenanceBody = "";
+			try
+			{
+				GameRun.Fresh();
+				EngineHost.Run(1);
+				Assert.True(GameRun.StepUntil(() => GameRun.TitleState() == "INIT_WAIT"), "the title never waited for a tap");
+				Assert.Equal("Title", Application.loadedLevelName);
+			}
+			finally { GameServer.Server.MaintenanceBody = null; }
+		}
+
 		[Fact]
 		public void FullDownloadFetchesEveryFileFromTheServerAndAServerStoppedMidwayOpensTheRetryWindow()
 		{
