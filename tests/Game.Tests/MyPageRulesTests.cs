@@ -336,6 +336,22 @@ namespace Game.Tests
 			Assert.True(MyPageTutorialData.Get(MyPageTutorialData.TutorialType.PartyTop));
 		}
 
+		// A menu manager ended with a menu still queued takes that menu again.
+		[Fact]
+		public void AMenuManagerEndedWithAMenuQueuedOpensItAgain()
+		{
+			GameRun.Fresh();
+			EngineHost.Run(1);
+			HomeMenuManager manager = HomeMenuManager.GetInstance();
+			HomeMenuPresent present = HomeMenuPresent.GetInstance();
+			manager.SetOpenMenu(present, true);
+			manager.End();
+			Assert.False(manager.isMenu(present));
+
+			manager.SetOpenMenu(present, true);
+			Assert.True(manager.isMenu(present));
+		}
+
 		// An army banner's link ("Move21" + gacha id) opens the army tab at that gacha, not the rare tab that "Move2" + id opens.
 		[Fact]
 		public void AnArmyBannerLinkOpensTheArmyTab()

@@ -91,6 +91,21 @@ namespace Game.Tests
 			Assert.Equal(-310f, shown.GetPos().x);
 		}
 
+		// A story past the back log's 200 lines keeps going: the log opens with the newest line at the bottom.
+		[Fact]
+		public void TheBackLogPastItsLastLineOpensOnTheNewest()
+		{
+			using var server = new NovelServer("一。$nex二。$end");
+			StoryManager story = null;
+			Assert.True(Play(server, () => (story = StoryManagerOnStage()) != null && story.mStoryTextTop.text == "一。" && story.mEndObject.activeSelf));
+			for (int line = 1; line <= 201; line++) story.mBackLogManager.SetLogData("", "line " + line, "");
+
+			UICamera.Click(GameObject.Find("BtnLog"));
+			Assert.True(story.mListRootObj.activeSelf);
+			Assert.Equal("line 201", story.mBackLogManager.mLogMsg[0].mTop.text);
+			Assert.Equal("line 200", story.mBackLogManager.mLogMsg[1].mTop.text);
+		}
+
 		// The Story scene for a quest's story before its battle, with the script that server answers.
 		static bool Play(NovelServer server, Func<bool> condition)
 		{

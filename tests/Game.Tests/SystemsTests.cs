@@ -250,6 +250,34 @@ namespace Game.Tests
 			xui.destroy("menu");
 		}
 
+		// A condition that turns true on the next pass, before the layout is complete: its child is built then, and the
+		// element after it keeps its own object.
+		[Fact]
+		public void XuiConditionTurningTrueOnALaterPassBuildsItsChildAndLeavesTheNextElementAlone()
+		{
+			StartInQuietScene();
+			new GameObject("XuiAnchor");
+			Global.Save_TutorialName("Bob");
+			XUIManager xui = XUIManager.getInstance();
+			xui.setXml("flip", "<root name=\"XuiAnchor\"><div name=\"panel\">" +
+				"<if comp=\"Global.Get_TutorialName() = Alice\"><div name=\"inside\"/></if>" +
+				"<label name=\"after\"><text>After</text></label></div></root>");
+			xui.updateMain();
+			GameObject panel = GameObject.Find("panel");
+			Assert.Null(GameObject.Find("inside"));
+			Assert.Equal("After", GameObject.Find("after").GetComponent<UILabel>().text);
+
+			Global.Save_TutorialName("Alice");
+			xui.updateMain();
+			Assert.NotNull(GameObject.Find("inside"));
+			Assert.Equal("panel", GameObject.Find("inside").transform.parent.name);
+			UILabel after = panel.GetComponentsInChildren<UILabel>().Single();
+			Assert.Equal("after", after.name);
+			Assert.Equal("After", after.text);
+			Assert.Equal(2, panel.transform.childCount);
+			xui.destroy("flip");
+		}
+
 		// A layout whose root was hidden before its picture came, then destroyed by a scene change (My page's banners when
 		// a quest starts): it waits, and the layouts after it are still built.
 		[Fact]
@@ -276,6 +304,62 @@ namespace Game.Tests
 			Assert.NotNull(GameObject.Find("later"));
 			xui.destroy("banner");
 			xui.destroy("other");
+		}
+
+		// A digit display hidden (OffVisible) and then added to counts from no score.
+		[Fact]
+		public void ScoreManagerAddsToNoScoreAfterItWasHidden()
+		{
+			StartInQuietScene();
+			GameObject go = new GameObject("Score");
+			go.SetActive(false);	// its digits are wired before it wakes, as the prefab holds them
+			ScoreManager score = go.AddComponent<ScoreManager>();
+			score.VAL_NAME = "num_";
+			score.mVal3Obj = new GameObject("Val3");
+			score.mVal3Obj.AddComponent<UISprite>();
+			score.mVal3Obj.transform.SetParent(go.transform, false);
+			score.mVal4Obj = new GameObject("Val4");
+			score.mVal4Obj.AddComponent<UISprite>();
+			score.mVal4Obj.transform.SetParent(go.transform, false);
+			go.SetActive(true);
+
+			score.SetScore(3);
+			score.OffVisible();
+			score.AddScore(5);
+			Assert.Equal(5, score.GetScore());
+			Assert.Equal("num_5", score.mVal4Obj.GetComponent<UISprite>().spriteName);
+			Assert.Equal("num_0", score.mVal3Obj.GetComponent<UISprite>().spriteName);
+		}
+
+		// The backdrops as My page's manager holds them: shown, hidden, then the same one asked for again is shown again.
+		[Fact]
+		public void BackGroundManagerShowsTheSameBackdropAgainAfterItWasHidden()
+		{
+			StartInQuietScene();
+			GameObject go = new GameObject("BackGroundManager");
+			var backdrops = new List<GameObject> { new GameObject("bg_common"), new GameObject("bg_guild"), new GameObject("bg_loto") };
+			go.AddComponent<BackGroundManager>();
+			typeof(BackGroundManager).GetField("MyObjectList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(go.GetComponent<BackGroundManager>(), backdrops);
+
+			BackGroundManager.SetBG(BackGroundManager.BGType.MYPAGE);
+			Assert.True(backdrops[0].activeSelf);
+			BackGroundManager.DisableBG();
+			Assert.False(backdrops[0].activeSelf);
+			BackGroundManager.SetBG(BackGroundManager.BGType.MYPAGE);
+			Assert.True(backdrops[0].activeSelf);
+			Assert.False(backdrops[1].activeSelf);
+			Assert.False(backdrops[2].activeSelf);
+		}
+
+		// The world cities as GetWorldCity's answer is read: each city's id and name.
+		[Fact]
+		public void GetWorldCityAnswerGivesEachCitysIdAndName()
+		{
+			var response = CalreTo.SummonRoad.GetWorldCityResponse.Parse(LitJson.JsonMapper.ToObject(
+				"{\"rescode\":0,\"world_city_list\":[{\"world_city_id\":3,\"name\":\"Lumina\"}]}"));
+			WorldCityContainer city = Assert.Single(response.WorldCityList);
+			Assert.Equal(3, city.world_city_id);
+			Assert.Equal("Lumina", city.name);
 		}
 
 		[Fact]
