@@ -23,6 +23,20 @@ namespace Game.Tests
 			Restart(accountId);
 		}
 
+		// A returning player whose card of that kind is at its top level, with the stone it takes (the debug screen's level and
+		// item): that card's user card id.
+		static long HomeReadyToEvolve(string accountId, int cardId, int stone)
+		{
+			long id = 0;
+			Home(accountId, () =>
+			{
+				id = dataContainer.UserCardList.First(c => c.card_id == cardId).user_card_id;
+				Edit(10, id, GameServer.Master.CardExp(19));
+				Edit(5, stone, 1);
+			});
+			return id;
+		}
+
 		static void Restart(string accountId)
 		{
 			GameRun.Fresh();
@@ -206,13 +220,7 @@ namespace Game.Tests
 		[Fact]
 		public void AnEvolutionIntoACardHeHasAwakensThatOne()
 		{
-			long id = 0;
-			Home("4210", () =>
-			{
-				id = dataContainer.UserCardList.First(c => c.card_id == 1001).user_card_id;
-				Edit(10, id, GameServer.Master.CardExp(19));
-				Edit(5, 31, 1);
-			});
+			long id = HomeReadyToEvolve("4210", 1001, 31);
 			var had = dataContainer.UserCardList.Single(c => c.card_id == 1002);
 			int cards = dataContainer.UserCardList.Length;
 			OpenEvolution(id);
@@ -231,13 +239,7 @@ namespace Game.Tests
 		[Fact]
 		public void AThirdMaterialShortStopsTheEvolutionAndLeavesTheRowsAlone()
 		{
-			long id = 0;
-			Home("4211", () =>
-			{
-				id = dataContainer.UserCardList.First(c => c.card_id == 1101).user_card_id;
-				Edit(10, id, GameServer.Master.CardExp(19));
-				Edit(5, 32, 1);
-			});
+			long id = HomeReadyToEvolve("4211", 1101, 32);
 			var evolution = GameServer.Master.Evolutions.Single(e => e.base_id == 1101);
 			evolution.material3 = GameServer.Master.ItemGachaTicket;
 			evolution.neednum3 = 2;

@@ -118,25 +118,23 @@ namespace Game.Tests
 		[Fact]
 		public void ARefusedRaidPrologueAndRaidTopOfferARetryThatLoadsThem()
 		{
+			void RefusedOnceThenRetried(string api, string menu, Func<bool> loaded)
+			{
+				GameServer.Server.ForcedRescode[api] = 1;
+				MyPageTransControl.Instance.Trans(menu);
+				Assert.True(Until(() => TopPopup() != null, 300));
+				Assert.Equal("[ff0000]通信に失敗しました。\nリトライしますか？", Text(TopPopup()));
+				GameServer.Server.ForcedRescode.Clear();
+				Press(TopPopup(), PopupButton.typeYes);
+				Assert.True(Until(loaded, 300));
+			}
+
 			GameRun.ToMyPageHome("3116");
 			try
 			{
-				GameServer.Server.ForcedRescode["GetRaidPrologue"] = 1;
-				MyPageTransControl.Instance.Trans("RaidPrologueMenu");
-				Assert.True(Until(() => TopPopup() != null, 300));
-				Assert.Equal("[ff0000]通信に失敗しました。\nリトライしますか？", Text(TopPopup()));
-				GameServer.Server.ForcedRescode.Clear();
-				Press(TopPopup(), PopupButton.typeYes);
-				Assert.True(Until(() => RaidPrologue.hasInstance.IsBeginEnd(), 300));
+				RefusedOnceThenRetried("GetRaidPrologue", "RaidPrologueMenu", () => RaidPrologue.hasInstance.IsBeginEnd());
 				Assert.Equal(GameServer.Server.RaidId, dataContainer.CommonRaidInfo.raid_id);
-
-				GameServer.Server.ForcedRescode["GetRaidTop"] = 1;
-				MyPageTransControl.Instance.Trans("RaidMainMenu");
-				Assert.True(Until(() => TopPopup() != null, 300));
-				Assert.Equal("[ff0000]通信に失敗しました。\nリトライしますか？", Text(TopPopup()));
-				GameServer.Server.ForcedRescode.Clear();
-				Press(TopPopup(), PopupButton.typeYes);
-				Assert.True(Until(() => RaidVersus.hasInstance != null && RaidVersus.hasInstance.IsBeginEnd(), 300));
+				RefusedOnceThenRetried("GetRaidTop", "RaidMainMenu", () => RaidVersus.hasInstance != null && RaidVersus.hasInstance.IsBeginEnd());
 			}
 			finally { GameServer.Server.ForcedRescode.Clear(); }
 		}
