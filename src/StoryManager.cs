@@ -2547,6 +2547,7 @@ public class StoryManager : MonoBehaviour
 
 	/// <summary>
 	/// Hides every character and centres the one matching the speaker alone, then shows its name.
+	/// The characters on stage are the drawn copies: the speaker's stays and moves to the centre.
 	/// </summary>
 	private void NaoSetting(int nID)
 	{
@@ -2564,6 +2565,24 @@ public class StoryManager : MonoBehaviour
 
 				mNameLabel.text = dataContainer.NovelChar[mTalkID].name;
 				mNameBgObj.SetActive(true);
+			}
+		}
+
+		for (int i = 0; i < DRAW_CHR_MAX; ++i)
+		{
+			if (mChrStDraw[i] == null)
+			{
+				continue;
+			}
+
+			if (mChrID[mChrStDrawIndex[i]] == dataContainer.NovelChar[mTalkID].res_id)
+			{
+				mChrStDraw[i].SetPos(CENTER_CHR_X, CHR_Y, 0.0f);
+				mChrStDraw[i].SetReversal(false);
+			}
+			else
+			{
+				mChrStDraw[i].SetActive(-1);
 			}
 		}
 	}
