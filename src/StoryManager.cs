@@ -2215,6 +2215,15 @@ public class StoryManager : MonoBehaviour
 			{
 				mChrSt[i].SetActive(-1);
 
+				// The character on stage is its drawn copy.
+				for (int j = 0; j < DRAW_CHR_MAX; ++j)
+				{
+					if (mChrStDraw[j] != null && mChrStDrawIndex[j] == i)
+					{
+						mChrStDraw[j].SetActive(-1);
+					}
+				}
+
 				if (mTalkID != -1 && mChrID[i] == dataContainer.NovelChar[mTalkID].res_id)
 				{
 					mTalkID = -1;
