@@ -91,6 +91,27 @@ namespace Game.Tests
 			Assert.Equal(-310f, shown.GetPos().x);
 		}
 
+		// "$dch" takes one character off the stage; "$nao" leaves the speaker alone at the centre, with its name.
+		[Fact]
+		public void TheStageCommandsHideTheCharacterTheyNameOrAllButTheSpeaker()
+		{
+			using var server = new NovelServer("$chr0012$pos2$chn0020$dch002一。$nex$pos2$chn0020$nao001二。$end", "\"loadimglist\":[1,2],\"loadbgilist\":[1]");
+			StoryManager story = null;
+			Assert.True(Play(server, () => (story = StoryManagerOnStage()) != null && story.mStoryTextTop.text == "一。" && story.mEndObject.activeSelf));
+			StoryChr shown = story.mObjectRoot.GetComponentsInChildren<StoryChr>().Single(c => c.IsActive());
+			Assert.Equal(-310f, shown.GetPos().x);						// character 1 on the left; 2 is gone
+
+			GameObject tap = GameObject.Find("StoryTapButton");
+			UICamera.Press(tap);
+			EngineHost.Step();
+			UICamera.Release(tap);
+			Assert.True(Step(() => story.mStoryTextTop.text == "二。"));
+			shown = story.mObjectRoot.GetComponentsInChildren<StoryChr>().Single(c => c.IsActive());
+			Assert.Equal(2, shown.GetFaceID());							// character 1 alone
+			Assert.Equal(0f, shown.GetPos().x);
+			Assert.Equal("ミンティー", story.mNameLabel.text);
+		}
+
 		// A story past the back log's 200 lines keeps going: the log opens with the newest line at the bottom.
 		[Fact]
 		public void TheBackLogPastItsLastLineOpensOnTheNewest()
@@ -117,6 +138,7 @@ namespace Game.Tests
 			dataContainer.Connecting = true;
 			dataContainer.NovelChar = new DbResNovelChar[32];
 			dataContainer.NovelChar[1] = new DbResNovelChar { id = 1, name = "ミンティー", res_id = 1, cardno = -1 };
+			dataContainer.NovelChar[2] = new DbResNovelChar { id = 2, name = "ボブ", res_id = 2, cardno = -1 };
 			dataContainer.QuestInfo = new DbResQuest { novel_prev = "1000001", novel_after = "0.0" };
 			BattleData.StoryOnlyFlag = false;
 			Application.LoadLevel("Story");
