@@ -75,12 +75,7 @@ namespace Game.Tests
 			Assert.True(Play(server, () => (story = StoryManagerOnStage()) != null && story.mStoryTextTop.text == "一。"));
 			foreach (string page in new[] { "二。", "三。" })
 			{
-				GameObject tap = GameObject.Find("StoryTapButton");
-				Assert.True(Step(() => story.mEndObject.activeSelf));		// the page is typed out
-				UICamera.Press(tap);
-				EngineHost.Step();
-				UICamera.Release(tap);
-				Assert.True(Step(() => story.mStoryTextTop.text == page && story.mEndObject.activeSelf));
+				Assert.True(TurnPage(story, page));
 			}
 			Assert.Empty(story.mObjectRoot.GetComponentsInChildren<StoryChr>().Where(c => c.IsActive()));	// "$dca"
 
@@ -95,17 +90,13 @@ namespace Game.Tests
 		[Fact]
 		public void TheStageCommandsHideTheCharacterTheyNameOrAllButTheSpeaker()
 		{
-			using var server = new NovelServer("$chr0012$pos2$chn0020$dch002一。$nex$pos2$chn0020$nao001二。$end", "\"loadimglist\":[1,2],\"loadbgilist\":[1]");
+			using var server = new NovelServer("$chr0012$pos2$chn0020$dch002一。$nex$pos2$chn0020$nao001二。$nex$end", "\"loadimglist\":[1,2],\"loadbgilist\":[1]");
 			StoryManager story = null;
 			Assert.True(Play(server, () => (story = StoryManagerOnStage()) != null && story.mStoryTextTop.text == "一。" && story.mEndObject.activeSelf));
 			StoryChr shown = story.mObjectRoot.GetComponentsInChildren<StoryChr>().Single(c => c.IsActive());
 			Assert.Equal(-310f, shown.GetPos().x);						// character 1 on the left; 2 is gone
 
-			GameObject tap = GameObject.Find("StoryTapButton");
-			UICamera.Press(tap);
-			EngineHost.Step();
-			UICamera.Release(tap);
-			Assert.True(Step(() => story.mStoryTextTop.text == "二。"));
+			Assert.True(TurnPage(story, "二。"));
 			shown = story.mObjectRoot.GetComponentsInChildren<StoryChr>().Single(c => c.IsActive());
 			Assert.Equal(2, shown.GetFaceID());							// character 1 alone
 			Assert.Equal(0f, shown.GetPos().x);
@@ -143,6 +134,20 @@ namespace Game.Tests
 			BattleData.StoryOnlyFlag = false;
 			Application.LoadLevel("Story");
 			return Step(condition);
+		}
+
+		// Once the page is typed out, a tap on the story; true when the next page is typed out too.
+		static bool TurnPage(StoryManager story, string page)
+		{
+			GameObject tap = GameObject.Find("StoryTapButton");
+			if (!Step(() => story.mEndObject.activeSelf))
+			{
+				return false;
+			}
+			UICamera.Press(tap);
+			EngineHost.Step();
+			UICamera.Release(tap);
+			return Step(() => story.mStoryTextTop.text == page && story.mEndObject.activeSelf);
 		}
 
 		static StoryManager StoryManagerOnStage()
